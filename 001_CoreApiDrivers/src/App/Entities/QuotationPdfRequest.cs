@@ -1,0 +1,15 @@
+namespace Core.Api.Drivers.App.Entities
+{
+    using System.Collections.Generic;
+    using Core.Business.Entities.ERP.Costings.CostingSheet;
+
+    public class QuotationPdfRequest : RequestBase
+    {
+        public List<Quotation.Detail> Details { get; set; } = new List<Quotation.Detail>();
+    }
+
+    public class QuotationPdfResponsve : ResponseBase
+    {
+        public string HtmlContent { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Core.Api.Drivers.Server.Entities
+{
+    using Core.Web.Api;
+
+    public class ResetGlocalConfig
+    {
+        public class Request
+        {
+        }
+
+        public class Response : ResponseBase
+        {
+        }
+    }
+}

@@ -1,0 +1,53 @@
+namespace Core.Api.Drivers.Utilities
+{
+    using Core.Extensions;
+    using System;
+    using System.Net.Http;
+    using System.Net.Http.Formatting;
+    using System.Net.Http.Headers;
+    using Core.Web.Api;
+
+    public class ApiDriverBase
+    {
+        private string baseUrl = string.Empty;
+
+        public string BaseUrl
+        {
+            get
+            {
+                return baseUrl;
+            }
+
+            set
+            {
+                if((baseUrl = value).IsNotNull())
+                {
+                    Client.BaseAddress = new Uri(baseUrl);
+                }
+            }
+        }
+
+        protected HttpClient Client { get; set; } = CreateClient();
+
+        protected static HttpClient CreateClient()
+        {
+            var _client = new HttpClient();
+            _client.DefaultRequestHeaders.Accept.Clear();
+            _client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            return _client;
+        }
+
+        protected TResponse Call<TRequest, TResponse>(string api, TRequest request) where TResponse : ResponseBase
+        {
+            TResponse response = default(TResponse);
+
+            var httpResponse = Client.PostAsJsonAsync(api, request).GetAwaiter().GetResult();
+            if (httpResponse.IsSuccessStatusCode)
+            {
+                response = httpResponse.Content.ReadAsAsync<TResponse>().GetAwaiter().GetResult();
+            }
+
+            return response;
+        }
+    }
+}
