@@ -5,6 +5,7 @@ using System.Net;
 using System.IO;
 using System.Diagnostics;
 using System.Xml.Serialization;
+using Core.Utility.Xml;
 
 namespace Core.Downloader
 {
