@@ -1,5 +1,5 @@
 using Core.Business.Entities.Notification;
-using Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
 using System.Collections.Generic;
 
 namespace Core.Business;

@@ -1,4 +1,4 @@
-using Core.Api.Drivers.WebHub.Entities.FIM.Client;
+using static Core.Api.Drivers.WebHub.Entities.FIM.Client;
 using Core.Business.Entities.ERP.IPO;
 using Core.Forms;
 using Core.Localhost.Libraries.FabricInspectionMachine;

@@ -1,5 +1,5 @@
 using Core.Business.Enums;
-using Core.Business.Entities.Trans;
+//using Core.Business.Entities.Trans;
 using Core.Business.Services;
 
 namespace Core.Business.Entities;

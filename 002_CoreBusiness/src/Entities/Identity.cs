@@ -1,4 +1,4 @@
-using MainDb;
+using static Core.Business.MainDb;
 using Core.DataBase.ADOProvider.Attributes;
 using System;
 using Core.Utility;

@@ -2,7 +2,7 @@ using Core.Attributes;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 

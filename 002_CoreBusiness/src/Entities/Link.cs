@@ -3,7 +3,7 @@ using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Attributes;
 using Core.Extensions;
-using MainDb;
+using static Core.Business.MainDb;
 using Core.Utility;
 
 namespace Core.Business.Entities

@@ -1,8 +1,8 @@
 using Core.Attributes;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.Functions.Attributes;
+//using Core.DataBase.Functions.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Core.Business.Entities

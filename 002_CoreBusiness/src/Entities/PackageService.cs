@@ -2,8 +2,8 @@ using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Exceptions;
 using Core.Attributes;
-using MainDb;
-using Core.Web.Security;
+using static Core.Business.MainDb;
+//using Core.Web.Security;
 using Core.Attributes.Validators;
 using Core.Web.WebBase.HtmlBuilders;
 

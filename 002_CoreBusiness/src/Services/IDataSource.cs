@@ -58,7 +58,7 @@ namespace Core.Business.Services
 
         public List<string> ExtendFieldSelects { get; private set; } = new List<string>();
 
-        private class JoinHelper<T, TE> : IJoinHelper<T, TE> where T : ModelBase, new()
+        private class JoinHelper<T, TE> : IJoinHelper<T, TE>
             where TE : ModelBase
         {
             private readonly IDataSource source;
@@ -239,7 +239,7 @@ namespace Core.Business.Services
             JoinHelpers.Add(new JoinStringHelper(this, join));
         }
 
-        public IJoinHelper<T, TEntity> Join<T>(string alias) where T : ModelBase, new()
+        public IJoinHelper<T, TEntity> Join<T>(string alias)
         {
             var join = new JoinHelper<T, TEntity>(this, alias);
             JoinHelpers.Add(join);

@@ -17,6 +17,16 @@ namespace Core.Business.Services
 
         public class EqualAttribute : Where
         {
+            public EqualAttribute()
+            {
+            }
+
+            /// <param name="alias">The alias of the joined table the field is read from.</param>
+            public EqualAttribute(string alias)
+            {
+                Alias = alias;
+            }
+
             protected virtual string Operator => "=";
             protected virtual string OperatorWhenNull => "IS NULL";
             public bool AllowDefault { get; set; }

@@ -1,7 +1,7 @@
 namespace Core.Api.Drivers.App.Entities
 {
     using System.Collections.Generic;
-    using Core.Business.Entities.ERP.Costings.CostingSheet;
+    using static Core.Business.Entities.ERP.Costings.CostingSheet;
 
     public class QuotationPdfRequest : RequestBase
     {

@@ -1,6 +1,6 @@
 namespace Core.Api.Drivers.Server.Entities
 {
-    using Core.Business.Entities.Label;
+    using static Core.Business.Entities.Label;
     using Core.Web.Api;
     using System.Collections.Generic;
 

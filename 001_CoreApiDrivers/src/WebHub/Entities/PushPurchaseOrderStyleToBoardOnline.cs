@@ -1,7 +1,7 @@
 namespace Core.Api.Drivers.WebHub.Entities
 {
     using System.Collections.Generic;
-    using Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
+    using static Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
     using Core.Web.Api;
 
     public class PushPurchaseOrderStyleToBoardOnline

@@ -5,7 +5,7 @@ namespace Core.Business.Entities.Acc
     using Core.Attributes.Validators;
     using Core.DataBase.ADOProvider;
     using Core.DataBase.ADOProvider.Attributes;
-    using MainDb;
+    using static MainDb;
 
     public class AccBase<T> : EntityAuthor<T>, ICompanyValidate, IVersion
         where T : ModelBase, new()

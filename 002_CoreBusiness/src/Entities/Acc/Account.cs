@@ -7,13 +7,13 @@ using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
 using Core.Utility.Trees;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using Core.Attributes.Validators;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Business.Services;
 using Comm = Core.Business.Entities.Accounts;
-using Comm2 = Core.Business.Entities.Common;
+//using Comm2 = Core.Business.Entities.Common;
 using Core.DataBase.ADOProvider;
 using Core.Utility;
 

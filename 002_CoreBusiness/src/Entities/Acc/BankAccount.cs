@@ -4,7 +4,7 @@ using Core.Attributes.Validators;
 using Core.Business.Entities.Accounts;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.Acc;

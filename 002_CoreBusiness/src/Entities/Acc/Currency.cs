@@ -6,7 +6,7 @@ using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 
 namespace Core.Business.Entities.Acc;
 

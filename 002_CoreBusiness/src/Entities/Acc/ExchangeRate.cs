@@ -2,13 +2,13 @@ using System.Linq;
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.Accounts;
-using Core.Business.Entities.Common;
+//using Core.Business.Entities.Common;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Settings;
-using MainDb;
+using static Core.Business.MainDb;
 
 namespace Core.Business.Entities.Acc;
 

@@ -5,7 +5,7 @@ namespace Core.Business.Entities.Admin
     using Core.DataBase.ADOProvider;
     using Core.DataBase.ADOProvider.Attributes;
     using Core.Utility;
-    using MainDb;
+    using static MainDb;
 
     [TableInfo(TableName = "[Core.WeakPasswords]", Name = "Mật khẩu yếu")]
     public class WeakPassword : EntityAuthor<WeakPassword>, IModel<int>, IEntityForLogShowName

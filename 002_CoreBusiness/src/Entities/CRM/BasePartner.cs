@@ -2,12 +2,12 @@ using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.Ultities;
+//using Core.Ultities;
 using Core.Utility;
-using Core.Utility.Builders;
+//using Core.Utility.Builders;
 using Core.Web.WebBase.HtmlBuilders;
 using Newtonsoft.Json;
 using System;
@@ -19,7 +19,7 @@ namespace Core.Business.Entities.CRM
     /// Generic base shared by partner entities; TPartner is the concrete entity type passed to the
     /// session-authored base class. Key maps to PartnerId to satisfy the int model interfaces.
     /// </summary>
-    public class BasePartner<TPartner> : MainDb.EntityAuthorBySession<TPartner>, Core.DataBase.ADOProvider.IModelCode<int>, Core.DataBase.ADOProvider.IModel<int>, Core.Business.Entities.CRM.ICompanyValidate, Core.DataBase.ADOProvider.Attributes.IEntityForLogShowName where TPartner : Core.DataBase.ADOProvider.ModelBase, new()
+    public class BasePartner<TPartner> : MainDb.EntityAuthorBySession<TPartner>, Core.DataBase.ADOProvider.IModelCode<int>, Core.DataBase.ADOProvider.IModel<int>, Core.Business.Entities.ICompanyValidate, Core.DataBase.ADOProvider.Attributes.IEntityForLogShowName where TPartner : Core.DataBase.ADOProvider.ModelBase, new()
     {
         /// <summary>
         /// Identity key, assigned by the database on insert; Key reads and writes this same value.

@@ -1,6 +1,6 @@
 using Core.Attributes;
 using Core.Attributes.Validators;
-using Core.Business.Entities.ERP.Settings;
+//using Core.Business.Entities.ERP.Settings;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
@@ -16,7 +16,7 @@ namespace Core.Business.Entities.CRM
     /// this class.
     /// </summary>
     [TableInfo(TableName = "[CRM.Deliveries]", Name = "Delivery Method")]
-    public class Delivery : EntityAuthor<Delivery>, IModel<int>, Attributes.ICompanyValidate, IEntityForLogShowName, IVersion
+    public class Delivery : MainDb.EntityAuthor<Delivery>, IModel<int>, ICompanyValidate, IEntityForLogShowName, IVersion
     {
         #region Dinh danh doi tuong
         [FieldIdentity]

@@ -13,7 +13,7 @@ namespace Core.Business.Entities.CRM
     /// EnterPriseSizeId.
     /// </summary>
     [TableInfo(TableName = "[CRM.EnterPriseSizes]", Name = "Enterprise Size")]
-    public class EnterpriseSize : EntityAuthor<EnterpriseSize>, IModel<int>, Attributes.ICompanyValidate, IVersion, IEntityForLogShowName
+    public class EnterpriseSize : MainDb.EntityAuthor<EnterpriseSize>, IModel<int>, ICompanyValidate, IVersion, IEntityForLogShowName
     {
         #region Dinh danh doi tuong
         [FieldIdentity]

@@ -1,4 +1,4 @@
-using Core.Business.Entities.CRM.ValueObjects;
+//using Core.Business.Entities.CRM.ValueObjects;
 using Core.DataBase.ADOProvider;
 using Core.Utility;
 using Core.Utility.Json;

@@ -1,12 +1,12 @@
 using Core.Attributes;
-using Core.Business.Entities.CRM.ValueObjects;
-using Core.Business.Entities.SaleOrders;
-using Core.Business.Entities.Shippings;
-using Core.Business.Entities.ST.Warehouses;
+//using Core.Business.Entities.CRM.ValueObjects;
+//using Core.Business.Entities.SaleOrders;
+//using Core.Business.Entities.Shippings;
+//using Core.Business.Entities.ST.Warehouses;
 using Core.Business.Enums;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.Sql;
+//using Core.DataBase.Sql;
 using Core.Utility;
 using static Core.Business.Entities.CRM.Partner;
 

@@ -1,5 +1,5 @@
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.CRM.ValueObjects;
+//using Core.Business.Entities.CRM.ValueObjects;
 using Core.DataBase.ADOProvider;
 using System;
 using System.Collections.Generic;

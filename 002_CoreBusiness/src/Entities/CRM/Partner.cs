@@ -7,7 +7,7 @@ using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
-using Core.Services;
+//using Core.Services;
 using Core.Utility;
 using Core.Utility.Json;
 using Core.Web.WebBase.HtmlBuilders;

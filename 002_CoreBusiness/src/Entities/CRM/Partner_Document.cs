@@ -3,7 +3,7 @@ using Core.Attributes.Validators;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
-using Core.Services;
+//using Core.Services;
 using Newtonsoft.Json;
 using System.IO;
 

@@ -4,12 +4,12 @@ using System.Globalization;
 using Core.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
 using Core.Business.Services;
-using Core.Business.Services.Where;
-using Core.Ultities;
+using static Core.Business.Services.Where;
+//using Core.Ultities;
 using Core.Extensions;
 using Core.Business.Entities.ERP.PO;
 using Core.Attributes.Validators;
-using Core.Data.Schema;
+using Core.DataBase.ADOProvider;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.CRM

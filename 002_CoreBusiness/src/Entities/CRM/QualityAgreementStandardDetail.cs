@@ -9,9 +9,9 @@ using Core.Utility;
 using Core.Business.Entities.ERP.IPO;
 using Core.Business.Entities.ERP.Configs;
 using Core.Attributes.Validators;
-using Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
-using Core.Business.Services.Where;
-using Core.Data.Schema;
+using static Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
+using static Core.Business.Services.Where;
+using Core.DataBase.ADOProvider;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.CRM
@@ -38,7 +38,7 @@ namespace Core.Business.Entities.CRM
         /// Blank maps to an empty name; other values take the name from their FieldInfo attribute.
         /// </summary>
         [Core.Attributes.PropertyInfo(Name = "Inspection Type")]
-        public string FabricInspectionName => FabricInspectionType != FabricInspectionType.Blank ? EnumHelper<FabricInspectionType, FieldInfoAttribute>.Inst
+        public string FabricInspectionName => FabricInspectionType != FabricInspectionType.Unknown ? EnumHelper<FabricInspectionType, FieldInfoAttribute>.Inst
              .GetAttribute(FabricInspectionType).Name : string.Empty;
 
 
@@ -55,7 +55,7 @@ namespace Core.Business.Entities.CRM
         /// The null-conditional gives null, not empty, for a value without a FieldInfo attribute.
         /// </summary>
         [Core.Attributes.PropertyInfo(Name = "L/D Type")]
-        public string LDTypeName => LDTypeId != LDType.Blank ? EnumHelper<LDType, FieldInfoAttribute>.Inst.GetAttribute(LDTypeId)?.Name : string.Empty;
+        public string LDTypeName => LDTypeId != LDType.Unknown ? EnumHelper<LDType, FieldInfoAttribute>.Inst.GetAttribute(LDTypeId)?.Name : string.Empty;
 
         [Field(Name = "UoM", TypeRef = typeof(UnitOfMeasurement))]
         public int UnitOfMeasurementId { get; set; }

@@ -1,6 +1,6 @@
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.Enums;
+//using Core.Enums;
 
 namespace Core.Business.Entities.Send
 {

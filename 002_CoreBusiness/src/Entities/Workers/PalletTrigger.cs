@@ -1,8 +1,8 @@
 using Core.Business.Enums;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.zalretraHub;
+//using Core.zalretraHub;
 using System;
 using System.Collections.Generic;
 using static Core.Utility.FireTrigger;

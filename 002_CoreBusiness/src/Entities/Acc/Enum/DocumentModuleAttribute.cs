@@ -1,6 +1,6 @@
 using Core.Attributes;
 using Core.Caching;
-using Core.Caching.ObjectCores;
+//using Core.Caching.ObjectCores;
 using Core.Utility;
 
 namespace Core.Business.Entities.Acc.Enum;

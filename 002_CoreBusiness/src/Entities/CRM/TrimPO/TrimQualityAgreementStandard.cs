@@ -1,14 +1,14 @@
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Services;
-using Core.Business.Services.Condition;
-using Core.Business.Services.ViewSource;
-using Core.Business.Services.Where;
+//using Core.Business.Services.Condition;
+//using Core.Business.Services.ViewSource;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations;
@@ -121,14 +121,14 @@ namespace Core.Business.Entities.CRM.TrimPO
 {
     using Core.Attributes.Validators;
     using Core.Business.Entities.ERP.Configs;
-    using Core.Business.Entities.ERP.ItemMat;
-    using Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
-    using Core.Business.Entities.ERP.TrimPO.FitSizes;
+    //using Core.Business.Entities.ERP.ItemMat;
+    using static Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
+    //using Core.Business.Entities.ERP.TrimPO.FitSizes;
     using Core.Business.Entities.ERP.TrimPO.Inspections;
-    using Core.Business.Entities.ERP.TrimPO.Inspections.ConditioningA72h;
+    //using Core.Business.Entities.ERP.TrimPO.Inspections.ConditioningA72h;
     using Core.Business.Enums.ERP;
     using Core.Web.WebBase.HtmlBuilders;
-    using MainDb;
+    using static MainDb;
     using Newtonsoft.Json;
     using Result_PassFail = Entities.ERP.Inspections.FabricInspectionLot.PassFail;
     using System;
@@ -158,7 +158,7 @@ namespace Core.Business.Entities.CRM.TrimPO
         [PropertyInfo(Name = "Inspection Name")]
         public TrimInspectionType TrimInspectionType { get; set; }
         [PropertyInfo(Name = "Inspection Name")]
-        public string TrimInspectionTypeName => this.TrimInspectionType == TrimInspectionType.none ? string.Empty
+        public string TrimInspectionTypeName => this.TrimInspectionType == TrimInspectionType.Unknown ? string.Empty
                 : Singleton<EnumHelper<TrimInspectionType, FieldInfoAttribute>>.Inst.GetAttribute(this.TrimInspectionType).Name;
 
         [FieldSearch(Name = "Detail")]

@@ -11,7 +11,7 @@ namespace Core.Business.Entities.ERP.CMP
     /// OperationTimingImportId, not stored columns of their own.
     /// </summary>
     [TableInfo(TableName = "[ERP.Configs.CMP.Operations.Timings.Imports]", Name = "Operation Timing Import", NeedValidateDelete = true)]
-    public class CmpOperationTimingImport : EntityAuthor<CmpOperationTimingImport>, IModel<int>, Attributes.ICompanyValidate, IVersion, IEntityForLogShowName
+    public class CmpOperationTimingImport : MainDb.EntityAuthor<CmpOperationTimingImport>, IModel<int>, ICompanyValidate, IVersion, IEntityForLogShowName
     {
         #region Dinh danh doi tuong
         [FieldIdentity]

@@ -1,16 +1,16 @@
 using Core.Attributes.Validators;
 using Core.Business.Entities;
-using Core.Business.Entities.Procedures;
-using Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
-using Core.Business.Model;
+//using Core.Business.Entities.Procedures;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
+//using Core.Business.Model;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
 using Newtonsoft.Json;
-using Core.Business.Entities.ERP.PO.PurchaseOrder.QuotationSources;
-using Core.Business.Entities.ERP.PO.PurchaseOrder.Quotations;
-using Core.Business.Entities.ERP.Inventory.Active.SalesDocument;
+//using Core.Business.Entities.ERP.PO.PurchaseOrder.QuotationSources;
+//using Core.Business.Entities.ERP.PO.PurchaseOrder.Quotations;
+//using Core.Business.Entities.ERP.Inventory.Active.SalesDocument;
 
 namespace Core.Business.Entities.ERP.CMP
 {
@@ -19,7 +19,7 @@ namespace Core.Business.Entities.ERP.CMP
     /// has no Version field.
     /// </summary>
     [TableInfo(TableName = "[ERP.Configs.CMP.ProductGroups]", NeedValidateDelete = true, Name = "CmpProductGroup")]
-    public class CmpProductGroup : EntityAuthor<CmpProductGroup>, IModel<int>, Attributes.ICompanyValidate, IEntityForLogShowName
+    public class CmpProductGroup : MainDb.EntityAuthor<CmpProductGroup>, IModel<int>, ICompanyValidate, IEntityForLogShowName
     {
         #region Dinh danh doi tuong
         /// <summary>

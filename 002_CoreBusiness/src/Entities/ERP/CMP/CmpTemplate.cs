@@ -1,6 +1,6 @@
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.Shared.Users;
-using Core.Business.Entities.Statistics;
+//using Core.Business.Entities.Shared.Users;
+//using Core.Business.Entities.Statistics;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
@@ -9,8 +9,8 @@ using Core.Web.WebBase.HtmlBuilders;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Technical;
-using Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Technical.CMP;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Technical;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Technical.CMP;
 using Core.Attributes;
 using Core.Attributes.Validators;
 
@@ -22,7 +22,7 @@ namespace Core.Business.Entities.ERP.CMP
     /// </summary>
     [TableInfo(TableName = "[ERP.Configs.CMP.Templates]", NeedValidateDelete = true, Name = "Cmp Template")]
     [TableExcludeValidateDelete(TableName = "[ERP.Configs.CMP.Templates.Details]")]
-    public class CmpTemplate : BaseCMP<CmpTemplate>, Attributes.ICompanyValidate, IVersion, IModel<int>, IEntityForLogShowName, IAuthor
+    public class CmpTemplate : BaseCMP<CmpTemplate>, ICompanyValidate, IVersion, IModel<int>, IEntityForLogShowName, IAuthor
     {
         #region Dinh danh doi tuong
         [FieldIdentity]

@@ -1,19 +1,19 @@
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using MainDb;
+using static Core.Business.MainDb;
 using Core.Web.WebBase.HtmlBuilders;
 using Newtonsoft.Json;
-using Core.Business.Common;
+//using Core.Business.Common;
 
 namespace Core.Business.Entities.ERP.CMP
 {
     [TableInfo(TableName = "[ERP.Configs.CMP.Features]", NeedValidateDelete = true,
         Name = "Cmp Feature")]
-    public class CmpFeature : EntityAuthor<CmpFeature>, IModel<int>, ICompanyValidate, IVersion, Attributes.IEntityForLogShowName
+    public class CmpFeature : EntityAuthor<CmpFeature>, IModel<int>, ICompanyValidate, IVersion, IEntityForLogShowName
     {
         [FieldIdentity()]
         [DataValueField0]
@@ -57,7 +57,7 @@ namespace Core.Business.Entities.ERP.CMP
 
     [TableInfo(TableName = "[ERP.Configs.Machines]", NeedValidateDelete = true,
         Name = "Cmp Machine")]
-    public class Machine : EntityAuthor<Machine>, IModel<int>, ICompanyValidate, IVersion, Attributes.IEntityForLogShowName
+    public class Machine : EntityAuthor<Machine>, IModel<int>, ICompanyValidate, IVersion, IEntityForLogShowName
     {
         [FieldIdentity()]
         [DataValueField0]
@@ -107,7 +107,7 @@ namespace Core.Business.Entities.ERP.CMP
 
     [TableInfo(TableName = "[ERP.Configs.Machines.Area]", NeedValidateDelete = true,
         Name = "Machine Area")]
-    public class MachineArea : EntityAuthor<MachineArea>, IModel<int>, ICompanyValidate, IVersion, Attributes.IEntityForLogShowName
+    public class MachineArea : EntityAuthor<MachineArea>, IModel<int>, ICompanyValidate, IVersion, IEntityForLogShowName
     {
         [FieldIdentity()]
         [DataValueField0]
@@ -138,7 +138,7 @@ namespace Core.Business.Entities.ERP.CMP
 
     [TableInfo(TableName = "[ERP.Configs.CMP.Operations]",
         Name = "CMP Section", NeedValidateDelete = true)]
-    public class CmpOperation : EntityAuthor<CmpOperation>, IModel<int>, ICompanyValidate, IVersion, Attributes.IEntityForLogShowName
+    public class CmpOperation : EntityAuthor<CmpOperation>, IModel<int>, ICompanyValidate, IVersion, IEntityForLogShowName
     {
         [FieldIdentity()]
         [DataValueField0]
@@ -195,7 +195,7 @@ namespace Core.Business.Entities.ERP.CMP
     /// </summary>
     [TableInfo(TableName = "[ERP.Configs.CMP.Operations.Timings]",
         Name = "Operation Timing", NeedValidateDelete = true)]
-    public class CmpOperationTiming : EntityAuthor<CmpOperationTiming>, IModel<int>, ICompanyValidate, IVersion, Attributes.IEntityForLogShowName
+    public class CmpOperationTiming : EntityAuthor<CmpOperationTiming>, IModel<int>, ICompanyValidate, IVersion, IEntityForLogShowName
     {
         [FieldIdentity()]
         [DataValueField0]

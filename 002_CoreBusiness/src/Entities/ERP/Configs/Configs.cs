@@ -1,13 +1,13 @@
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Attributes.Joins;
+//using Core.DataBase.ADOProvider.Attributes.Joins;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -15,7 +15,7 @@ using System.ComponentModel.DataAnnotations;
 namespace Core.Business.Entities.ERP.Configs
 {
     [TableInfo(TableName = "[ERP.Configs.Fabrics.WeaveParameters]", Name = "WeaveParameter", NeedValidateDelete = true)]
-    public class WeaveParameter : EntityAuthor<WeaveParameter>, IModel<int>, ICompanyValidate, Attributes.IEntityForLogShowName
+    public class WeaveParameter : EntityAuthor<WeaveParameter>, IModel<int>, ICompanyValidate, IEntityForLogShowName
     {
         [FieldIdentity()]
         [DataValueField0]
@@ -117,7 +117,7 @@ namespace Core.Business.Entities.ERP.Configs
     /// non-zero, while the second and third may stay 0 when unused.
     /// </summary>
     [TableInfo(TableName = "[ERP.Configs.UnitRates]", Name = "Unit Group", NeedValidateDelete = true)]
-    public class UnitRate : EntityAuthor<UnitRate>, IModel<int>, ICompanyValidate, Attributes.IEntityForLogShowName, IVersion
+    public class UnitRate : EntityAuthor<UnitRate>, IModel<int>, ICompanyValidate, IEntityForLogShowName, IVersion
     {
         [FieldIdentity()]
         [DataValueField0]
@@ -183,7 +183,7 @@ namespace Core.Business.Entities.ERP.Configs
     }
 
     [TableInfo(TableName = "[ERP.Configs.Units]", Name = "Unit", NeedValidateDelete = true)]
-    public class Unit : EntityAuthor<Unit>, IModel<int>, ICompanyValidate, Attributes.IEntityForLogShowName, IVersion
+    public class Unit : EntityAuthor<Unit>, IModel<int>, ICompanyValidate, IEntityForLogShowName, IVersion
     {
         /// <summary>
         /// Stored as a byte; Unknown is zero and is rejected on UnitType by ValidatorDenyValue0, so
@@ -360,7 +360,7 @@ namespace Core.Business.Entities.ERP.Configs
     }
 
     [TableInfo(TableName = "[ERP.Configs.WorkTypes]", Name = "WorkType", NeedValidateDelete = true)]
-    public class WorkType : EntityAuthor<WorkType>, IModel<int>, ICompanyValidate, Attributes.IEntityForLogShowName
+    public class WorkType : EntityAuthor<WorkType>, IModel<int>, ICompanyValidate, IEntityForLogShowName
     {
         [FieldIdentity()]
         [DataValueField0]

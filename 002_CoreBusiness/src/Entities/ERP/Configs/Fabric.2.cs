@@ -1,8 +1,8 @@
 using Core.Attributes;
 using Core.Attributes.Validators;
-using Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
+using static Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
@@ -75,7 +75,7 @@ namespace Core.Business.Entities.ERP.Configs
         /// </summary>
         [Field("Standard Cutting Width (cm)")]
         [ValidatorRequire]
-        [ValidatorRange(Core.Attributes.Validators.RangeType.Larger0, Min = 0d)]
+        [ValidatorRange(Core.Attributes.Validators.RangeType.Greater, Min = 0d)]
         public decimal? StandardCuttingWidth { get; set; }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace Core.Business.Entities.ERP.Configs
         /// </summary>
         [Field("Standard Qty")]
         [ValidatorRequire]
-        [ValidatorRange(Core.Attributes.Validators.RangeType.Larger0, Min = 0d)]
+        [ValidatorRange(Core.Attributes.Validators.RangeType.Greater, Min = 0d)]
         public int? StandardQty { get; set; }
 
         [Field]

@@ -9,7 +9,7 @@ using Core.Attributes.Validators;
 using Core.Business.Enums.ERP;
 using Core.Utility;
 using Core.DataBase;
-using Core.Business.Entities.PO.Supplier;
+//using Core.Business.Entities.PO.Supplier;
 using Core.Web.WebBase.HtmlBuilders;
 using Core.Extensions;
 using Core.Business.Entities.Acc;
@@ -17,10 +17,11 @@ using System.Collections.Generic;
 using Core.Business.Entities.ST.Configs;
 using OfficeOpenXml.Attributes;
 using Core.Business.Entities.ERP.PO;
-using Core.Business.Entities.AsyncTableData;
+//using Core.Business.Entities.AsyncTableData;
 using Core.Utility.Json;
-using Core.Business.Entities.MD;
-using Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Fabric;
+//using Core.Business.Entities.MD;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Fabric;
+using static Core.Business.MainDb;
 
 namespace Core.Business.Entities.ERP.Configs
 {

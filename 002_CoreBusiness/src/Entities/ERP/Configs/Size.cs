@@ -4,7 +4,7 @@ using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.Configs
@@ -44,7 +44,7 @@ namespace Core.Business.Entities.ERP.Configs
         /// </summary>
         [Field(Name = "Display Order")]
         [ValidatorDenyValue0]
-        [ValidatorRange(RangeType.GreaterOrEqual, Min = 0)]
+        [ValidatorRange(RangeType.GreaterEqual, Min = 0)]
         public int Stt { get; set; }
         [Field]
         public int Version { get; set; }

@@ -5,7 +5,7 @@ using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.Configs

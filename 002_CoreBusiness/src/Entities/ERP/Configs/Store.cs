@@ -3,7 +3,7 @@ using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.Configs

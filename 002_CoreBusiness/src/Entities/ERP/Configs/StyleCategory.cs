@@ -5,7 +5,7 @@ using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility.Trees;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.Configs
@@ -35,7 +35,7 @@ namespace Core.Business.Entities.ERP.Configs
         /// Lead time may be zero but not negative.
         /// </summary>
         [Field(Name = "Lead Time")]
-        [ValidatorRange(RangeType.GreaterOrEqual, Min = 0)]
+        [ValidatorRange(RangeType.GreaterEqual, Min = 0)]
         public int LeadTime { get; set; }
         [Field]  //Chuẩn bị cho việc validate giá trị
         public int CompanyId { get; set; }

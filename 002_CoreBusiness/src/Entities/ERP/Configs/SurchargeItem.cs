@@ -4,7 +4,7 @@ using Core.Business.Entities.ERP.Treatments;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.Configs

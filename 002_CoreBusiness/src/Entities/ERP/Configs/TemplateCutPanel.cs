@@ -8,7 +8,7 @@ using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

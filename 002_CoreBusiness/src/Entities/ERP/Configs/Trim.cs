@@ -3,7 +3,7 @@ using Core.Attributes.Validators;
 using Core.Business.Entities.CRM;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;

@@ -6,7 +6,7 @@ using Core.Business.Entities.Acc;
 using Core.Business.Entities.CRM;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
@@ -796,7 +796,7 @@ namespace Core.Business.Entities.ERP.Configs
             /// name from its attribute.
             /// </summary>
             [EpplusTableColumn(Order = 50, Header = "Shipping Type"), PropertyInfo(Name = "Shipping Type")]
-            public string ShippingTypeName => ShippingType != Fabric.FabricSupplier.Detail.ShippingTypes.Greige ? Singleton<EnumHelper<Fabric.FabricSupplier.Detail.ShippingTypes, Core.Attributes.FieldInfoAttribute>>.Inst.GetAttribute(ShippingType)?.Name : string.Empty;
+            public string ShippingTypeName => ShippingType != Fabric.FabricSupplier.Detail.ShippingTypes.Unknown ? Singleton<EnumHelper<Fabric.FabricSupplier.Detail.ShippingTypes, Core.Attributes.FieldInfoAttribute>>.Inst.GetAttribute(ShippingType)?.Name : string.Empty;
 
             public class DataSource : DataSource<TrimSupplierExcel>.Module, ICompanyValidate, ILanguage
             {

@@ -4,11 +4,11 @@ using Core.Business.Entities.Acc;
 using Core.Business.Entities.ERP ;
 using Core.Business.Entities.ERP.Treatments;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.Costings
@@ -49,16 +49,16 @@ namespace Core.Business.Entities.ERP.Costings
         [PropertyInfo(Name = "Currency")]
         public string CurrencyCode { get; set; }
 
-        [Field(Name = "Cmp Factor (%)"), ValidatorRequire, ValidatorRange(Core.Attributes.Validators.RangeType.LargeThanOrEqual, Min = 0)]
+        [Field(Name = "Cmp Factor (%)"), ValidatorRequire, ValidatorRange(Core.Attributes.Validators.RangeType.GreaterEqual, Min = 0)]
         public decimal? CmpFactor { get; set; }
         
-        [Field(Name = "Testing (%)"), ValidatorRequire, ValidatorRange(Core.Attributes.Validators.RangeType.LargeThanOrEqual, Min = 0)]
+        [Field(Name = "Testing (%)"), ValidatorRequire, ValidatorRange(Core.Attributes.Validators.RangeType.GreaterEqual, Min = 0)]
         public decimal? TestingPercent { get; set; }
 
-        [Field(Name = "SG&A Factor (%)"), ValidatorRequire, ValidatorRange(Core.Attributes.Validators.RangeType.LargeThanOrEqual, Min = 0)]
+        [Field(Name = "SG&A Factor (%)"), ValidatorRequire, ValidatorRange(Core.Attributes.Validators.RangeType.GreaterEqual, Min = 0)]
         public decimal? SgaFactor { get; set; }
 
-        [Field(Name = "Number Of Thread"), ValidatorRange(Core.Attributes.Validators.RangeType.LargeThanOrEqual, Min = 0)]
+        [Field(Name = "Number Of Thread"), ValidatorRange(Core.Attributes.Validators.RangeType.GreaterEqual, Min = 0)]
         public int NumberOfThread { get; set; }
 
         [Field(Name = "All Part Position"), ValidatorDenyValue0, ValidatorRequire]

@@ -2,11 +2,11 @@ using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.Acc;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Utility;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 

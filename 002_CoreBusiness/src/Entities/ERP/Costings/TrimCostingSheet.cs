@@ -11,7 +11,7 @@ using System.Linq.Expressions;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Services;
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
+using static Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
 
 namespace Core.Business.Entities.ERP.Costings
 {
@@ -200,7 +200,7 @@ namespace Core.Business.Entities.ERP.Costings
         {
             // The Empty shipping type shows as an empty string. Any other value shows its
             // FieldInfo attribute name, which is null if that value carries no attribute.
-            get => ShippingType == ShippingTypes.Empty ? "" : EnumHelper<ShippingTypes, FieldInfoAttribute>.Inst.GetAttribute(ShippingType)?.Name;
+            get => ShippingType == ShippingTypes.Unknown ? "" : EnumHelper<ShippingTypes, FieldInfoAttribute>.Inst.GetAttribute(ShippingType)?.Name;
         }
 
         /// <summary>

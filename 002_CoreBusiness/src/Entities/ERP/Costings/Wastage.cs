@@ -20,18 +20,18 @@ namespace Core.Business.Entities.ERP.Costings
 
         [FieldIdentity, DataValueField(0)]
         public int WastageId { get; set; }
-        [Field(Name = "Type"), ValidatorDenyValue(Values = new byte[] { (byte)ErpCommonEnum.WastageTypes.None })]
+        [Field(Name = "Type"), ValidatorDenyValue(Values = new byte[] { (byte)ErpCommonEnum.WastageTypes.Unknown })]
         public ErpCommonEnum.WastageTypes Type { get; set; }
         /// <summary>
         /// The display name repeats the deny rule on None so the Type column and its name reject
         /// the same value.
         /// </summary>
-        [PropertyInfo(Name = "Type"), ValidatorDenyValue(Values = new byte[] { (byte)ErpCommonEnum.WastageTypes.None })]
+        [PropertyInfo(Name = "Type"), ValidatorDenyValue(Values = new byte[] { (byte)ErpCommonEnum.WastageTypes.Unknown })]
         public string TypeName
         {
             // None maps to an empty string instead of an attribute lookup; a value without a
             // FieldInfo attribute yields null through the conditional access.
-            get { return Type != ErpCommonEnum.WastageTypes.None ? Singleton<EnumHelper<ErpCommonEnum.WastageTypes, FieldInfoAttribute>>.Inst.GetAttribute(Type)?.Name : string.Empty; }
+            get { return Type != ErpCommonEnum.WastageTypes.Unknown ? Singleton<EnumHelper<ErpCommonEnum.WastageTypes, FieldInfoAttribute>>.Inst.GetAttribute(Type)?.Name : string.Empty; }
         }
         [FieldSearch(Name = "Name"), ValidatorRequire, DataTextField("Wastage")]
         public string Name { get; set; }
@@ -44,7 +44,7 @@ namespace Core.Business.Entities.ERP.Costings
         [PropertyInfo(Name = "Kind Of Print")]
         public string KindOfPrintName
         {
-            get { return KindOfPrint != ErpCommonEnum.KindOfPrintEnum.None ? Singleton<EnumHelper<ErpCommonEnum.KindOfPrintEnum, FieldInfoAttribute>>.Inst.GetAttribute(KindOfPrint)?.Name : string.Empty; }
+            get { return KindOfPrint != ErpCommonEnum.KindOfPrintEnum.Unknown ? Singleton<EnumHelper<ErpCommonEnum.KindOfPrintEnum, FieldInfoAttribute>>.Inst.GetAttribute(KindOfPrint)?.Name : string.Empty; }
         }
         [Field(Name = "Display Order")]
         public int DisplayOrder { get; set; }

@@ -5,7 +5,7 @@ using Core.Business.Entities.ERP.PO;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,16 +1,16 @@
 using Core.Attributes;
-using Core.Business.Entities.ERP.Configs.Fabric;
-using Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
+using static Core.Business.Entities.ERP.Configs.Fabric;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
 using Core.Business.Entities.ERP.Treatments.Artworks;
-using Core.Business.Entities.ERP.Treatments.NotTakenCutPanels;
+//using Core.Business.Entities.ERP.Treatments.NotTakenCutPanels;
 using Core.Business.Services;
-using Core.Business.Services.Join;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Join;
+using static Core.Business.Services.Where;
 using Core.Utility;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 

@@ -88,7 +88,7 @@ namespace Core.Business.Entities.ERP.Destinations
             {
                 // None has no display name, so it maps to an empty string before the attribute
                 // lookup.
-                if (WorkType == WorkTypes.None) return string.Empty;
+                if (WorkType == WorkTypes.Unknown) return string.Empty;
                 return Singleton<EnumHelper<WorkTypes, FieldInfoAttribute>>.Inst.GetAttribute(WorkType).Name;
             }
         }
@@ -128,7 +128,7 @@ namespace Core.Business.Entities.ERP.Destinations
         /// null-conditional.
         /// </summary>
         [PropertyInfo(Name = "Shipment Mode")]
-        public string ShippingTypeName => ShippingType == Configs.Fabric.FabricSupplier.Detail.ShippingTypes.None ? "" : Singleton<EnumHelper<Configs.Fabric.FabricSupplier.Detail.ShippingTypes, Configs.Fabric.FabricSupplier.Detail.ShippingTypesAttribute>>.Inst.GetAttribute(ShippingType)?.Name;
+        public string ShippingTypeName => ShippingType == Configs.Fabric.FabricSupplier.Detail.ShippingTypes.Unknown ? "" : Singleton<EnumHelper<Configs.Fabric.FabricSupplier.Detail.ShippingTypes, Configs.Fabric.FabricSupplier.Detail.ShippingTypesAttribute>>.Inst.GetAttribute(ShippingType)?.Name;
 
 
         [PropertyInfo(Name = "Order# (Internal)")]

@@ -15,11 +15,11 @@ namespace Core.Business.Entities.ERP.Destinations
 {
     using Core.Business.Entities.ST;
     using Core.Business.Entities.ST.Configs;
-    using Core.Business.Entities.ST.Fabrics.Details;
+    //using Core.Business.Entities.ST.Fabrics.Details;
     using Core.Business.Entities.ERP.Configs;
     using System.Collections.Generic;
-    using Core.Business.Entities.ERP.Configs.Fabric;
-    using Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
+    using static Core.Business.Entities.ERP.Configs.Fabric;
+    using static Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
     using Core.Business.Services;
 
     /// <summary>

@@ -13,7 +13,7 @@ using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ST;
 using Core.Business.Services;
 using Core.Utility.Json;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.Destinations

@@ -1,7 +1,7 @@
 using System;
 using Core.Attributes;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
+using static Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
 using Core.Business.Entities.ERP.PO;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
@@ -130,7 +130,7 @@ namespace Core.Business.Entities.ERP.IPO
         /// <summary>
         /// The range validator allows zero and rejects negative test quantities.
         /// </summary>
-        [Field(Name = "Test Qty"), Core.Attributes.Validators.ValidatorRange(RangeType.MinInclusive, Min = 0)]
+        [Field(Name = "Test Qty"), Core.Attributes.Validators.ValidatorRange(RangeType.GreaterEqual, Min = 0)]
 
         public decimal? Test { get; set; }
         [Field(Name = "Total Qty")]
@@ -212,7 +212,7 @@ namespace Core.Business.Entities.ERP.IPO
             public string WorkTypeName
             {
                 // An unset WorkType (None) yields an empty label instead of an attribute lookup.
-                get { return WorkType != WorkTypes.None ? Singleton<EnumHelper<WorkTypes, FieldInfoAttribute>>.Inst.GetAttribute(WorkType).Name : string.Empty; }
+                get { return WorkType != WorkTypes.Unknown ? Singleton<EnumHelper<WorkTypes, FieldInfoAttribute>>.Inst.GetAttribute(WorkType).Name : string.Empty; }
             }
 
             [PropertyInfo(Name = "Season")]
@@ -270,12 +270,12 @@ namespace Core.Business.Entities.ERP.IPO
             public string CSShipModeName {
                 // Undefined shows as empty. Other ship modes take their name from
                 // ShippingTypesAttribute.
-                get { return CSShipMode != ShippingTypes.Undefined ? Singleton<EnumHelper<ShippingTypes, ShippingTypesAttribute>>.Inst.GetAttribute(CSShipMode).Name : string.Empty; }
+                get { return CSShipMode != ShippingTypes.Unknown ? Singleton<EnumHelper<ShippingTypes, ShippingTypesAttribute>>.Inst.GetAttribute(CSShipMode).Name : string.Empty; }
             }
             [PropertyInfo(Name = "Actual Ship Mode")]
             public string ActualShipModeName { 
                 // Same rule as CSShipModeName, applied to the actual ship mode.
-                get { return ActualShipMode != ShippingTypes.Undefined ? Singleton<EnumHelper<ShippingTypes, ShippingTypesAttribute>>.Inst.GetAttribute(ActualShipMode).Name : string.Empty; }
+                get { return ActualShipMode != ShippingTypes.Unknown ? Singleton<EnumHelper<ShippingTypes, ShippingTypesAttribute>>.Inst.GetAttribute(ActualShipMode).Name : string.Empty; }
             }
             /// <summary>
             /// ShipDate is serialized through DateConverter rather than the default JSON date

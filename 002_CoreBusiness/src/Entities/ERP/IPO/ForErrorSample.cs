@@ -1,12 +1,12 @@
-using Core.ADOProvider.Attributes;
+//using Core.ADOProvider.Attributes;
 using Core.Attributes;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using System.Linq.Expressions;
-using schema = Core.Business.Schemas.ERP;
+//using schema = Core.Business.Schemas.ERP;
 
 namespace Core.Business.Entities.ERP.IPO
 {

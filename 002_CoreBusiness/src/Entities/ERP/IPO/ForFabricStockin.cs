@@ -1,15 +1,15 @@
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Inspections.FabricInspectionLot;
-using Core.Business.Entities.ERP.IPO.Fabrics.Masters;
-using Core.Business.Entities.ERP.Muses;
+using static Core.Business.Entities.ERP.Inspections.FabricInspectionLot;
+//using Core.Business.Entities.ERP.IPO.Fabrics.Masters;
+//using Core.Business.Entities.ERP.Muses;
 using Core.Business.Entities.ERP.WH.Locations;
 using Core.Business.Entities.ERP.WH.Pallets;
 using Core.Business.Enums.ERP;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
-using Core.Web.CoreMvc.Models;
+//using Core.Web.CoreMvc.Models;
 using Core.Attributes;
 using Newtonsoft.Json;
 using System;
@@ -19,8 +19,8 @@ using Core.Extensions;
 using Core.Business.Services;
 using System.Linq;
 using Core.Attributes.Validators;
-using Core.Business.Entities.ERP.IPO.Fabrics.Masters.Groups.Receivings;
-using Core.Business.Entities.ERP.IPO.Fabrics.Masters.Groups.InspectionRequests;
+//using Core.Business.Entities.ERP.IPO.Fabrics.Masters.Groups.Receivings;
+//using Core.Business.Entities.ERP.IPO.Fabrics.Masters.Groups.InspectionRequests;
 
 namespace Core.Business.Entities.ERP.IPO
 {
@@ -66,7 +66,7 @@ namespace Core.Business.Entities.ERP.IPO
             {
                 // None shows as blank; otherwise the enum's FieldInfo name is used, and it is null
                 // if that value has no attribute.
-                if (this.ColorShadeType == ColorShadeType.None) return string.Empty;
+                if (this.ColorShadeType == ColorShadeType.Unknown) return string.Empty;
                 return Singleton<EnumHelper<ColorShadeType, Core.Attributes.FieldInfoAttribute>>.Inst.GetAttribute(this.ColorShadeType)?.Name;
             }
         }

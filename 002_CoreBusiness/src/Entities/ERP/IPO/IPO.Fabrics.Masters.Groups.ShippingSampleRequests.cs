@@ -13,8 +13,8 @@ using Core.Utility.Trees;
 using System;
 using System.Collections.Generic;
 using static Core.Business.Services.Where;
-using static Core.Business.Sql;
-using static MainDb;
+//using static Core.Business.Sql;
+using static Core.Business.MainDb;
 
 namespace Core.Business.Entities.ERP.IPO
 {

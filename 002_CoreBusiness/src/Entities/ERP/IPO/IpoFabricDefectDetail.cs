@@ -3,7 +3,7 @@ using Core.Business.Entities.ERP.IPO;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

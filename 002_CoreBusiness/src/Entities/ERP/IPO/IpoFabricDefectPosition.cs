@@ -1,13 +1,13 @@
 using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.IPO;
 using Core.DataBase.ADOProvider.Attributes;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using Core.DataBase.ADOProvider;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Attributes;
 
 namespace Core.Business.Entities.ERP.IPO

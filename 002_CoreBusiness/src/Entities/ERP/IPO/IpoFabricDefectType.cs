@@ -1,13 +1,13 @@
 using System;
 using Core.Attributes.Validators;
 using Core.Business.Services;
-using Core.Business.Services.Validators;
-using Core.Business.Services.Where;
+//using Core.Business.Services.Validators;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Cacher;
-using Core.DataBase.Cache;
-using Core.Utility.Logs;
+//using Core.DataBase.ADOProvider.Cacher;
+//using Core.DataBase.Cache;
+//using Core.Utility.Logs;
 using Core.Web.WebBase.HtmlBuilders;
 using Core.Utility;
 

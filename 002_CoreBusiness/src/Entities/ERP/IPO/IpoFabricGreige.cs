@@ -1,16 +1,17 @@
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.ERP.Configs.Fabric;
-using Core.Business.Entities.ERP.Configs.Fabric.Detail;
+using Core.Business.Entities.ERP.Configs;
+using static Core.Business.Entities.ERP.Configs.Fabric;
+using static Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
 using Core.Business.Services;
-using Core.Business.Services.Validators;
-using Core.Business.Services.Where;
+//using Core.Business.Services.Validators;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Cacher;
-using Core.DataBase.Cache;
-using Core.Utility.Logs;
+//using Core.DataBase.ADOProvider.Cacher;
+//using Core.DataBase.Cache;
+//using Core.Utility.Logs;
 
 using System;
 using Newtonsoft.Json;

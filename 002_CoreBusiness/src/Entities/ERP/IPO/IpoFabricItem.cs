@@ -1,15 +1,15 @@
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
+using static Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
 using Core.Business.Entities.ERP.Costings;
-using Core.Business.Entities.ERP.FabricLDCodes;
+//using Core.Business.Entities.ERP.FabricLDCodes;
 using Core.Business.Entities.ERP.PO;
-using Core.Business.Entities.ERP.Style;
+//using Core.Business.Entities.ERP.Style;
 using Core.Business.Entities.ERP.Treatments;
-using Core.Business.Entities.ERP.Treatments.TreatmentStrikeOff.Detail;
+using static Core.Business.Entities.ERP.Treatments.TreatmentStrikeOff.Detail;
 using Core.Business.Services;
-using Core.Business.Services.Join;
-using Core.Business.Services.Where;
-using Core.Business.Services.Where.Syntax;
+using static Core.Business.Services.Join;
+using static Core.Business.Services.Where;
+//using Core.Business.Services.Where.Syntax;
 using Core.DataBase;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
@@ -102,15 +102,15 @@ namespace Core.Business.Entities.ERP.IPO
                     Where("e.IPOReasonId = 0");
                 };
 
-                JoinLeft<Season>(f => f.SeasonId).Get(f => f.Code, e => e.SeasonCode, hide: false);
+                JoinLeft<Season>(f => f.SeasonId).Get(f => f.Code, e => e.SeasonCode, false);
 
-                JoinLeft<PurchaseOrder>(f => f.PurchaseOrderId).Get(f => f.Code, e => e.OrderInternalCode, hide: false)
-                                                                  .Get(f => f.CFC, e => e.OrderExternalCode, hide: false);
+                JoinLeft<PurchaseOrder>(f => f.PurchaseOrderId).Get(f => f.Code, e => e.OrderInternalCode, false)
+                                                                  .Get(f => f.CFC, e => e.OrderExternalCode, false);
 
-                JoinLeft<Drop>(f => f.DropId).Get(f => f.Code, e => e.DropName, hide: false);
-                JoinLeft<User>(e => e.SentPurByUserId).KeyE(u => u.UserId).Get(u => u.UserName, e => e.SentPurByUserName, hide: false);
+                JoinLeft<Drop>(f => f.DropId).Get(f => f.Code, e => e.DropName, false);
+                JoinLeft<User>(e => e.SentPurByUserId).KeyE(u => u.UserId).Get(u => u.UserName, e => e.SentPurByUserName, false);
 
-                JoinLeft<Core.Business.Entities.ERP.Configs.ProcessType>(f => f.ProcessTypeId).Get(f => f.Name, e => e.ProcessTypeName, hide: false);
+                JoinLeft<Core.Business.Entities.ERP.Configs.ProcessType>(f => f.ProcessTypeId).Get(f => f.Name, e => e.ProcessTypeName, false);
 
 
             }

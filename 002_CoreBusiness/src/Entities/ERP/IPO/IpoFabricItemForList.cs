@@ -1,19 +1,19 @@
 using Core.Attributes.Validators;
-using Core.Business.Entities.ERP.Common;
+//using Core.Business.Entities.ERP.Common;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Configs.Fabric;
+using static Core.Business.Entities.ERP.Configs.Fabric;
 using Core.Business.Entities.ERP.PO;
-using Core.Business.Entities.ERP.PO.PurchaseOrder;
-using Core.Business.Entities.ERP.Suppliers;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder;
+//using Core.Business.Entities.ERP.Suppliers;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider.Attributes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using Core.Business.Entities.CRM;
-using Core.Utils;
+//using Core.Utils;
 using WorkType = Core.Business.Entities.ERP.PO.WorkTypes;
 using Core.Attributes;
 

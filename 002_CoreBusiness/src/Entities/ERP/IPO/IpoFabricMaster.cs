@@ -6,7 +6,7 @@ using System.Web.UI;
 using Core.Attributes;
 using Core.Business.Entities.ERP.PO;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
 using Core.Utility;

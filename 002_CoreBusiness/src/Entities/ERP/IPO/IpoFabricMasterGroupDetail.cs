@@ -1,10 +1,10 @@
 using Core.Attributes;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.LinqProvider;
+//using Core.DataBase.ADOProvider.LinqProvider;
 using Core.Utility;
 using Core.Utility.Json;
 using Newtonsoft.Json;

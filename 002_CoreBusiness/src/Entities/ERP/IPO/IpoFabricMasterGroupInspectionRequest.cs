@@ -1,12 +1,12 @@
 using Core.Attributes;
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.ERP.Configs.Fabric;
+using static Core.Business.Entities.ERP.Configs.Fabric;
 using Core.Business.Entities.ERP.Inspections;
 using Core.Business.Entities.ERP.PO;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -14,7 +14,7 @@ using System.Linq;
 using Core.Utility.Json;
 using static Core.DataBase.ADOProvider.Attributes.FieldAttribute;
 using static Core.DataBase.ADOProvider.Attributes.FieldDenyUpdateAttribute;
-using Core.Business.Entities.ERP.PO.Packings;
+//using Core.Business.Entities.ERP.PO.Packings;
 
 namespace Core.Business.Entities.ERP.IPO
 {

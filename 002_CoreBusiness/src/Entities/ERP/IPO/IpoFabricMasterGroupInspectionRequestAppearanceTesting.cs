@@ -1,12 +1,12 @@
 using Core.Attributes;
-using Core.Business.Configurations.ERP.PO.FabricMasters.Groups;
+//using Core.Business.Configurations.ERP.PO.FabricMasters.Groups;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Inspections;
 using Core.Business.Entities.ERP.WH.Locations;
 using Core.Business.Entities.ERP.WH.Pallets;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;

@@ -1,17 +1,17 @@
-using Core.ADOProvider.Attributes;
+//using Core.ADOProvider.Attributes;
 using Core.Attributes;
 using Core.Business.Entities.ERP.Inspections;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Relationship;
-using Core.Business.Services.Where;
+//using Core.Business.Services.Relationship;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using schema = Core.Business.Schemas.ERP;
+//using schema = Core.Business.Schemas.ERP;
 
 namespace Core.Business.Entities.ERP.IPO
 {

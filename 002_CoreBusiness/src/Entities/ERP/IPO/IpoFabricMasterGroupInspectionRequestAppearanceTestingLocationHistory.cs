@@ -1,15 +1,15 @@
-using Core.ADOProvider.Attributes;
+//using Core.ADOProvider.Attributes;
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.WH.Locations;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using System;
 using System.Linq.Expressions;
-using schema = Core.Business.Schemas.ERP;
+//using schema = Core.Business.Schemas.ERP;
 
 namespace Core.Business.Entities.ERP.IPO
 {

@@ -1,8 +1,8 @@
-using Core.ADOProvider.Attributes;
+//using Core.ADOProvider.Attributes;
 using Core.Attributes;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
@@ -10,7 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using static Core.Business.Entities.ERP.IPO.IpoFabricMasterGroupInspectionRequestDetail;
-using schema = Core.Business.Schemas.ERP;
+//using schema = Core.Business.Schemas.ERP;
 
 namespace Core.Business.Entities.ERP.IPO
 {
@@ -51,7 +51,7 @@ namespace Core.Business.Entities.ERP.IPO
 
             get
             {
-                if (RollPosition != RollPosition.None)
+                if (RollPosition != RollPosition.Unknown)
                 {
                     return Utility.Singleton<Utility.EnumHelper<RollPosition, FieldInfoAttribute>>.Inst.GetAttribute(RollPosition)?.Name;
                 }

@@ -9,8 +9,8 @@ using Core.DataBase.ADOProvider.Attributes;
 using Core.Exceptions;
 using Core.Utility.Json;
 using Newtonsoft.Json;
-using MainDb.Mapping;
-using Core.Business.Services.Where;
+//using MainDb.Mapping;
+using static Core.Business.Services.Where;
 
 namespace Core.Business.Entities.ERP.IPO
 {
@@ -28,7 +28,7 @@ namespace Core.Business.Entities.ERP.IPO
         [Field]
         public int IPOFabricMasterGroupId { get; set; }
 
-        [Field(Name = "LOT"), Validators.ValidatorRequire]
+        [Field(Name = "LOT"), ValidatorRequire]
         public string LOT { get; set; }
         [Field]
         public bool? ShippingSampleInspection { get; set; }

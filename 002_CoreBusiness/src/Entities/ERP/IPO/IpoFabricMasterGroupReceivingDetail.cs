@@ -4,10 +4,10 @@ using Core.Attributes.Validators;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Exceptions;
-using Core.Helper;
+//using Core.Helper;
 using Core.Utility;
 using Core.Utility.Json;
-using MainDb.Mapping;
+//using MainDb.Mapping;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.IPO

@@ -2,7 +2,7 @@ using Core.Attributes;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Exceptions;
-using Core.Helper;
+//using Core.Helper;
 using Core.Utility;
 using Newtonsoft.Json;
 

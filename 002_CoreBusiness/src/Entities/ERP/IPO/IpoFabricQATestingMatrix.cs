@@ -1,11 +1,11 @@
 namespace Core.Business.Entities.ERP.IPO
 {
     using Business.Entities.ERP.Configs;
-    using Business.Entities.ERP.Configs.Fabric;
+    using static Business.Entities.ERP.Configs.Fabric;
     using Business.Entities.ERP.Inspections;
     using Business.Entities.ERP.TrimPO;
     using Business.Services;
-    using Business.Services.Where;
+    using static Business.Services.Where;
     using Newtonsoft.Json;
     using System.Collections.Generic;
     using System.Linq;

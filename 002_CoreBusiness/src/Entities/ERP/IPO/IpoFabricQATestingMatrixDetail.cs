@@ -3,9 +3,9 @@ using Core.Attributes;
 using Core.Business.Entities.ERP.Inspections;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.Helper;
+//using Core.Helper;
 using Core.Utility;
-using MainDb.Mapping;
+//using MainDb.Mapping;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.IPO

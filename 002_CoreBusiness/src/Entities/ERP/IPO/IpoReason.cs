@@ -1,18 +1,18 @@
 using System;
 using Core.Attributes;
 using Core.Attributes.Validators;
-using Core.Business.Entities.Common;
-using Core.Business.Entities.SSO;
+//using Core.Business.Entities.Common;
+//using Core.Business.Entities.SSO;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Exceptions;
-using Core.Helper;
+//using Core.Helper;
 using Core.Utility;
 using Core.Utility.Json;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb.Mapping;
+//using MainDb.Mapping;
 using Newtonsoft.Json;
-using ICompanyValidate = Core.Business.Entities.Common.ICompanyValidate;
+//using ICompanyValidate = Core.Business.Entities.Common.ICompanyValidate;
 
 namespace Core.Business.Entities.ERP.IPO
 {
@@ -25,9 +25,9 @@ namespace Core.Business.Entities.ERP.IPO
         #region Fields
         [FieldIdentity, DataValueField0]
         public int IPOReasonId { get; set; }
-        [FieldSearch(Name = "Reason Code"), Validators.ValidatorRequire]
+        [FieldSearch(Name = "Reason Code"), ValidatorRequire]
         public string ReasonCode { get; set; }
-        [FieldSearch(Name = "Reason Name"), Validators.ValidatorRequire, DataTextField("Reason")]
+        [FieldSearch(Name = "Reason Name"), ValidatorRequire, DataTextField("Reason")]
         public string ReasonName { get; set; }
         [Field(Name = "Activated")]
         public bool Activated { get; set; }
@@ -35,7 +35,7 @@ namespace Core.Business.Entities.ERP.IPO
         /// ValidatorDenyValue0 rejects the enum's zero value, so a reason type must be chosen
         /// explicitly.
         /// </summary>
-        [Field(Name = "Reason Type"), Validators.ValidatorDenyValue0]
+        [Field(Name = "Reason Type"), ValidatorDenyValue0]
         public IpoReasonType ReasonType { get; set; }
         [PropertyInfo(Name = "Reason Type")]
         public string ReasonTypeName => EnumHelper<IpoReasonType, FieldInfoAttribute>.Inst.GetAttribute(this.ReasonType)?.Name;

@@ -5,7 +5,7 @@ namespace Core.Business.Entities.ERP.IPO
     using Business.Entities.Acc.Enum;
     using Business.Entities.ERP.TrimPO;
     using Business.Services;
-    using Business.Services.Where;
+    using static Business.Services.Where;
     using System;
     using Utility;
 
@@ -150,7 +150,7 @@ namespace Core.Business.Entities.ERP.IPO
             {
                 // Left join so history rows survive a deleted or missing user. UserName is then
                 // empty.
-                this.JoinLeft<Acc.User>(f => f.UserId)
+                this.JoinLeft<User>(f => f.UserId)
                     .Get(fc => fc.UserName, e => e.UserName);
             }
         }

@@ -1,9 +1,9 @@
 using Core.Business.Entities.ERP.PO;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
-using MainDb.Services.Actives;
+//using MainDb.Services.Actives;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
@@ -12,10 +12,10 @@ using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Services.Include;
+//using Core.Business.Services.Include;
 using Core.DataBase.ADOProvider;
-using Core.DataBase.ADOProvider.IDb;
-using Core.DataBase.Services.Arguments;
+//using Core.DataBase.ADOProvider.IDb;
+//using Core.DataBase.Services.Arguments;
 using static Core.Business.Entities.ERP.Configs.UnitOfMeasurement;
 
 namespace Core.Business.Entities.ERP.IPO

@@ -6,14 +6,14 @@ using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.PO;
 using Core.Business.Services;
-using Core.Business.Services.Include;
-using Core.Business.Services.Where;
+//using Core.Business.Services.Include;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.IDb;
-using Core.DataBase.Services.Arguments;
+//using Core.DataBase.ADOProvider.IDb;
+//using Core.DataBase.Services.Arguments;
 using Core.Utility;
-using MainDb.Services.Actives;
+//using MainDb.Services.Actives;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.IPO
@@ -27,7 +27,7 @@ namespace Core.Business.Entities.ERP.IPO
     {
         [FieldIdentity]
         public int SkipShippingSampleRequestId { get; set; }
-        [FieldSearch(Name = "Request Code"), Validator.Length(Max = 200)]
+        [FieldSearch(Name = "Request Code"), ValidatorLength(Max = 200)]
         public string SkipShippingSampleRequestCode { get; set; }
         [Field]
         public int ShippingSampleRequestId { get; set; }
@@ -47,9 +47,9 @@ namespace Core.Business.Entities.ERP.IPO
         [PropertyInfo(Name = "Status")]
         public string StatusName => Status != default ? Singleton<EnumHelper<SkipShippingSampleRequestStatus, FieldInfoAttribute>>.Inst.GetAttribute(Status).Name : string.Empty;
 
-        [Field(Name = "Reject Reason"), Validator.Length(Max = 500)]
+        [Field(Name = "Reject Reason"), ValidatorLength(Max = 500)]
         public string RejectedReason { get; set; }
-        [Field(Name = "Skip Reason"), Validator.Length(Max = 500)]
+        [Field(Name = "Skip Reason"), ValidatorLength(Max = 500)]
         public string SkipReason { get; set; }
         /// <summary>
         /// Zero rather than null means no rejecting user. The left join to users then finds no row,

@@ -3,7 +3,7 @@ using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.IPO;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider.Attributes;
 
 namespace Core.Business.Entities.ERP.Inspections

@@ -1,18 +1,18 @@
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
-using MainDb.Services.Actives;
+//using MainDb.Services.Actives;
 using Newtonsoft.Json;
 using System.Linq.Expressions;
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.DataBase.ADOProvider;
-using Core.DataBase.ADOProvider.IDb;
-using Core.DataBase.Services.Arguments;
-using MainDb.DB;
+//using Core.DataBase.ADOProvider.IDb;
+//using Core.DataBase.Services.Arguments;
+//using MainDb.DB;
 using Core.Web.WebBase.HtmlBuilders;
 using static Core.Business.Entities.ERP.Configs.UnitOfMeasurement;
 
@@ -33,8 +33,8 @@ namespace Core.Business.Entities.ERP.Inspections
         /// Value 0 is rejected, so a saved criterion always has a real type.
         /// </summary>
         [Field(Name = "Criteria")]
-        [Validator.DenyValue0]
-        [Validator.Require]
+        [ValidatorDenyValue0]
+        [ValidatorRequire]
         public FabricInspectionType FabricInspectionType { get; set; }
         /// <summary>
         /// Uses a null-conditional access, so a type value without an attribute gives null, while
@@ -53,7 +53,7 @@ namespace Core.Business.Entities.ERP.Inspections
         /// TypeRef links the id to UnitOfMeasurement, and 0 is rejected, so a unit is required.
         /// </summary>
         [Field(Name = "Measurement", TypeRef = typeof(UnitOfMeasurement))]
-        [Validator.DenyValue0]
+        [ValidatorDenyValue0]
         public int UnitOfMeasurementId { get; set; }
         [PropertyInfo(Name = "Measurement")]
         public string UnitOfMeasurementName { get; set; }

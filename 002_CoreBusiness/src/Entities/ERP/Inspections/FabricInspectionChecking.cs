@@ -2,10 +2,10 @@ using System;
 using System.Linq.Expressions;
 using Core.Attributes.Validators;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using MainDb.Services.Actives;
+//using MainDb.Services.Actives;
 
 namespace Core.Business.Entities.ERP.Inspections
 {

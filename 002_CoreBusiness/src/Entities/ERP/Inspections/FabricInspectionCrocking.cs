@@ -1,7 +1,7 @@
 using Core.Attributes;
 using Core.Business.Entities.ERP.IPO;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Attributes.Validators;

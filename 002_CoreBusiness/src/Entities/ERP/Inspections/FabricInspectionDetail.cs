@@ -2,7 +2,7 @@ using Core.Attributes;
 using Core.Business.Enums.ERP;
 using Core.Business.Entities.ERP.ShippingSample.QALabs;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Attributes.Validators;
@@ -42,7 +42,7 @@ namespace Core.Business.Entities.ERP.Inspections
         /// non-None member needs that attribute.
         /// </summary>
         [PropertyInfo(Name = "Inspection Type")]
-        public string FabricInspectionName => FabricInspectionType == FabricInspectionType.None ? string.Empty : Singleton<EnumHelper<FabricInspectionType, Core.Attributes.FieldInfoAttribute>>.Inst.GetAttribute(FabricInspectionType).Name;
+        public string FabricInspectionName => FabricInspectionType == FabricInspectionType.Unknown ? string.Empty : Singleton<EnumHelper<FabricInspectionType, Core.Attributes.FieldInfoAttribute>>.Inst.GetAttribute(FabricInspectionType).Name;
 
         [FieldSearch(Name = "Name")]
         [DataTextField("Inspection Detail")]

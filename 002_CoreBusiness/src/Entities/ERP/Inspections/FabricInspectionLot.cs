@@ -4,9 +4,9 @@ using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.IPO;
 using Core.Business.Entities.ERP.PO;
-using Core.Business.Enums.Settings;
+//using Core.Business.Enums.Settings;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
 using Core.Settings;
@@ -46,7 +46,7 @@ namespace Core.Business.Entities.ERP.Inspections
             {
                 // A Blank type is shown as empty text. Other values are shown by their attribute
                 // name, or null if the value has no attribute.
-                if (LDType == LDType.Blank)
+                if (LDType == LDType.Unknown)
                     return string.Empty;
                 return Singleton<EnumHelper<LDType, FieldInfoAttribute>>.Inst.GetAttribute(LDType)?.Name;
             }
@@ -57,7 +57,7 @@ namespace Core.Business.Entities.ERP.Inspections
             get
             {
                 // A Blank type is still shown as a physical test, not as empty text.
-                if (this.FabricInspectionType == FabricInspectionType.Blank)
+                if (this.FabricInspectionType == FabricInspectionType.Unknown)
                     return "Physical test";
                 return Singleton<EnumHelper<FabricInspectionType, FabricInspectionTypeAttribute>>.Inst.GetAttribute(FabricInspectionType)?.Name;
             }
@@ -214,7 +214,7 @@ namespace Core.Business.Entities.ERP.Inspections
                     .Get(rcv => rcv.LOT, true);
                 // The group is reached through the request, not through the lot. The "ifmg" alias
                 // must match the supplier and customer filter aliases above.
-                this.JoinLeft<IpoFabricMasterGroup, IpoFabricMasterGroupInspectionRequest>(ifmg => ifmg.IPOFabricMasterGroupId, alias: "ifmg")
+                this.JoinLeft<IpoFabricMasterGroup, IpoFabricMasterGroupInspectionRequest>(keyJoin: ifmg => ifmg.IPOFabricMasterGroupId, alias: "ifmg")
                     .KeyE(ifmg => ifmg.IPOFabricMasterGroupId)
                     .Get(e => e.SupplierPartnerId, true)
                     .Get(e => e.CustomerPartnerId, true)
@@ -230,7 +230,7 @@ namespace Core.Business.Entities.ERP.Inspections
                           f => f.ActualOrderQty,
                           f => f.RevisedStockInDate,
                           f => f.LDCode_OptionActual);
-                this.JoinLeft<IpoFabricMaster.ForList, IpoFabricMasterGroup>(ifmg => ifmg.IPOFabricMasterId, alias: "ifm")
+                this.JoinLeft<IpoFabricMaster.ForList, IpoFabricMasterGroup>(keyJoin: ifmg => ifmg.IPOFabricMasterId, alias: "ifm")
                     .Get(e => e.IPOFabricMasterCode, true)
                     .Get(f => f.WorkType, false);
                 // Partner is joined twice, by supplier id and by customer id, to fill two separate
@@ -410,7 +410,7 @@ namespace Core.Business.Entities.ERP.Inspections
             {
                 get
                 {
-                    if (LDType == LDType.Blank)
+                    if (LDType == LDType.Unknown)
                         return string.Empty;
                     return Singleton<EnumHelper<LDType, FieldInfoAttribute>>.Inst.GetAttribute(LDType)?.Name;
                 }
@@ -420,7 +420,7 @@ namespace Core.Business.Entities.ERP.Inspections
             {
                 get
                 {
-                    if (this.FabricInspectionType == FabricInspectionType.Blank)
+                    if (this.FabricInspectionType == FabricInspectionType.Unknown)
                         return "Physical test";
                     return Singleton<EnumHelper<FabricInspectionType, FabricInspectionTypeAttribute>>.Inst.GetAttribute(FabricInspectionType)?.Name;
                 }
@@ -599,7 +599,7 @@ namespace Core.Business.Entities.ERP.Inspections
             {
                 get
                 {
-                    if (LDType == LDType.Blank)
+                    if (LDType == LDType.Unknown)
                         return string.Empty;
                     return Singleton<EnumHelper<LDType, FieldInfoAttribute>>.Inst.GetAttribute(LDType)?.Name;
                 }
@@ -609,7 +609,7 @@ namespace Core.Business.Entities.ERP.Inspections
             {
                 get
                 {
-                    if (this.FabricInspectionType == FabricInspectionType.Blank)
+                    if (this.FabricInspectionType == FabricInspectionType.Unknown)
                         return "Physical test";
                     return Singleton<EnumHelper<FabricInspectionType, FabricInspectionTypeAttribute>>.Inst.GetAttribute(FabricInspectionType)?.Name;
                 }

@@ -1,17 +1,17 @@
 using System;
 using System.Web;
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.ERP.Items;
-using Core.Business.Entities.ERP.Masters;
-using Core.Business.Entities.ERP.Masters.ColorCards;
-using Core.Business.Entities.ERP.Receivings;
+//using Core.Business.Entities.ERP.Items;
+//using Core.Business.Entities.ERP.Masters;
+//using Core.Business.Entities.ERP.Masters.ColorCards;
+//using Core.Business.Entities.ERP.Receivings;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Settings;
 using Core.Utility;
-using MainDb;
+using static Core.Business.MainDb;
 using System.Linq.Expressions;
 using Core.Attributes;
 

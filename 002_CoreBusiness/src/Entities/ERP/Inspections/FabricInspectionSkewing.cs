@@ -1,15 +1,15 @@
 using System;
 using Core.Business.Entities.CRM;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Settings;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System.Linq.Expressions;
 using Core.Attributes;
-using Core.Business.Entities.ERP.Masters;
+//using Core.Business.Entities.ERP.Masters;
 
 namespace Core.Business.Entities.ERP.Inspections
 {

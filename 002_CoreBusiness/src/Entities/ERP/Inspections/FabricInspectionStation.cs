@@ -2,11 +2,11 @@ using System.Web;
 using Core.Attributes;
 using Core.Business.Entities.CRM;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
-using MainDb;
+using static Core.Business.MainDb;
 using Core.Settings;
 
 namespace Core.Business.Entities.ERP.Inspections

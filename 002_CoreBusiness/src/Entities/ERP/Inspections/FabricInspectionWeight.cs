@@ -1,12 +1,12 @@
 using System;
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.ERP.Masters;
+//using Core.Business.Entities.ERP.Masters;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Settings;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.Inspections

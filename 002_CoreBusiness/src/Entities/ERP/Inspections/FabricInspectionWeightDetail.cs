@@ -1,9 +1,9 @@
-using MainDb;
+using static Core.Business.MainDb;
 using System.Linq.Expressions;
 using Core.Attributes;
 using Core.Business.Entities.CRM;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Settings;

@@ -1,8 +1,8 @@
-using MainDb;
+using static Core.Business.MainDb;
 using System.Linq.Expressions;
 using Core.Attributes;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Settings;

@@ -1,7 +1,7 @@
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
 using Core.Business.Entities.ERP.Treatments.Mockup;
 using Core.Business.Entities.ERP.Treatments.Mockups;
 using Core.DataBase.ADOProvider;

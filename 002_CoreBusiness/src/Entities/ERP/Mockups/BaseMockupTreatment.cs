@@ -2,7 +2,7 @@ using Core.Attributes.Validators;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System;
 using Core.Business.Entities.ERP.PO;

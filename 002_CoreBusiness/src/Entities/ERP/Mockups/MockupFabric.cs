@@ -1,4 +1,5 @@
-using Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Fabric;
+using Core.Attributes;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Fabric;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;

@@ -119,13 +119,13 @@ public class MockupRequest<TMockupRequest> : MockupRequestBase<TMockupRequest>, 
 /// </summary>
 public class MockupRequest : MockupRequest<MockupRequest>
 {
-    public class Cutting : MockupRequest<Cutting>;
-    public class Printing : MockupRequest<Printing>;
-    public class Outsource : MockupRequest<Outsource>;
-    public class EMB : MockupRequest<EMB>;
-    public class Dyewash : MockupRequest<Dyewash>;
-    public class CMP : MockupRequest<CMP>;
-    public class POM : MockupRequest<POM>;
-    public class QC : MockupRequest<QC>;
+    public class Cutting : MockupRequest<Cutting>{}
+    public class Printing : MockupRequest<Printing>{}
+    public class Outsource : MockupRequest<Outsource>{}
+    public class EMB : MockupRequest<EMB>{}
+    public class Dyewash : MockupRequest<Dyewash>{}
+    public class CMP : MockupRequest<CMP>{}
+    public class POM : MockupRequest<POM>{}
+    public class QC : MockupRequest<QC>{}
         
 }

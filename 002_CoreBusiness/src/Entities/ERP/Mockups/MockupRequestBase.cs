@@ -1,10 +1,10 @@
 using System;
 using Core.Attributes;
-using Core.Business.Entities.ERP.Mockups.Enum;
+//using Core.Business.Entities.ERP.Mockups.Enum;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using MainDb;
-using Table = Core.Business.Entities.Acc.Table;
+using static Core.Business.MainDb;
+//using Table = Core.Business.Entities.Acc.Table;
 
 namespace Core.Business.Entities.ERP.Mockups;
 
@@ -13,7 +13,7 @@ namespace Core.Business.Entities.ERP.Mockups;
 /// NeedValidateDelete marks deletes for validation before they run.
 /// </summary>
 [TableInfo(TableName = "[ERP.Mockups.Requests]", Name = "Mockup Request", NeedValidateDelete = true)]
-public class MockupRequestBase<TMockupRequest>(): EntityAuthor<TMockupRequest>, IMockupRequestOutput, IMockupRequestQuantity, IMockupRequestInput, IMockupRequest, IVersion, ICompanyValidate
+public class MockupRequestBase<TMockupRequest>: EntityAuthor<TMockupRequest>, IMockupRequestOutput, IMockupRequestQuantity, IMockupRequestInput, IMockupRequest, IVersion, ICompanyValidate
     where TMockupRequest :ModelBase, new()
 {
     [FieldIdentity]

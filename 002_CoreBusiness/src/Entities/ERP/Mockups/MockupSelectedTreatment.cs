@@ -1,6 +1,6 @@
 using Core.Business.Entities.ERP.Mockups;
 using Core.DataBase.ADOProvider.Attributes;
-using MainDb;
+using static Core.Business.MainDb;
 
 namespace Core.Business.Entities.ERP.Mockups;
 

@@ -1,8 +1,8 @@
 using Core.Business.Entities.ERP.Mockups;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.Exceptions.DataBase.SqlException;
-using MainDb;
+//using Core.Exceptions.DataBase.SqlException;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.Mockups;

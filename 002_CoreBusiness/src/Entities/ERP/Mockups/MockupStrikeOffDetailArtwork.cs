@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Core.Business.Entities.ERP.Mockups;
-using Core.Business.Entities.ERP.Treatments.TreatmentStrikeOff;
+using static Core.Business.Entities.ERP.Treatments.TreatmentStrikeOff;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.Utility;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 
 namespace Core.Business.Entities.ERP.Mockups
 {

@@ -6,7 +6,7 @@ using Core.Business.Entities.ERP.Treatments.Artworks;
 using Core.Business.Entities.ERP.Treatments;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
@@ -261,7 +261,7 @@ namespace Core.Business.Entities.ERP.Mockups
 
                         // Dye-wash rows are excluded here. DataSourceDyewash is the complement, so
                         // the two together cover every section once.
-                        this.Sql.Wheres.Add($"sd.TreatmentSection <> {(byte)TreatmentSection.DyeWash}");
+                        this.Sql.Wheres.Add($"sd.TreatmentSection <> {(byte)TreatmentSection.DYEWASH}");
 
                         // SentToBOM carries no Where attribute, so it is applied by hand. Only
                         // true adds a filter; null and false both return sent and unsent rows
@@ -299,7 +299,7 @@ namespace Core.Business.Entities.ERP.Mockups
 
                         // This keeps only dye-wash rows, the complement of Detail.DataSource's
                         // filter.
-                        this.Sql.Wheres.Add($"sd.TreatmentSection = {(byte)TreatmentSection.DyeWash}");
+                        this.Sql.Wheres.Add($"sd.TreatmentSection = {(byte)TreatmentSection.DYEWASH}");
 
                         if (this.SentToBOM == true)
                         {
@@ -470,7 +470,7 @@ namespace Core.Business.Entities.ERP.Mockups
 
                     // The filter reads the section from the strike-off "sto", not from the detail
                     // as the Summary data sources do.
-                    this.Sql.Wheres.Add($"sto.TreatmentSection = {(byte)TreatmentSection.DyeWash}");
+                    this.Sql.Wheres.Add($"sto.TreatmentSection = {(byte)TreatmentSection.DYEWASH}");
 
                     if (SentToBOM == true)
                     {
@@ -520,7 +520,7 @@ namespace Core.Business.Entities.ERP.Mockups
 
                     // Everything except dye-wash is costed per artwork here, and dye-wash rows go
                     // through DataSourceDyeWash.
-                    this.Sql.Wheres.Add($"sto.TreatmentSection <> {(byte)TreatmentSection.DyeWash}");
+                    this.Sql.Wheres.Add($"sto.TreatmentSection <> {(byte)TreatmentSection.DYEWASH}");
 
                     if (SentToBOM == true)
                     {

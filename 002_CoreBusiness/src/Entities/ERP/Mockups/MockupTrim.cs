@@ -2,15 +2,15 @@ using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Configs.Trim;
-using Core.Business.Entities.ERP.PO.PurchaseOrder;
+using static Core.Business.Entities.ERP.Configs.Trim;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
@@ -145,7 +145,7 @@ namespace Core.Business.Entities.ERP.Mockups
                 JoinLeft<Partner>().Get(f => f.Code, e => e.PartnerCode, false).Get(f => f.Name, e => e.PartnerName, false);
                 
                 //st
-                Join<PurchaseOrder.Style>("st").Get(st => st.StyleNoInternal, e => e.StyleNoInternal_Ref, false);
+                Join<PO.PurchaseOrder.Style>("st").Get(st => st.StyleNoInternal, e => e.StyleNoInternal_Ref, false);
 
                 //mt
                 Join<MockupTrim>("mt", e => e.StyleTrimId).KeyE(mt => mt.StyleTrimId)
@@ -196,7 +196,7 @@ namespace Core.Business.Entities.ERP.Mockups
                 JoinLeft<Partner>().Get(f => f.Code, e => e.PartnerCode, false).Get(f => f.Name, e => e.PartnerName, false);
                 
                 //st
-                Join<PurchaseOrder.Style>("st").Get(st => st.StyleNoInternal, e => e.StyleNoInternal_Ref, false);
+                Join<PO.PurchaseOrder.Style>("st").Get(st => st.StyleNoInternal, e => e.StyleNoInternal_Ref, false);
 
                 //tc
                 JoinLeft<Trim.TrimComposition, Trim>("tc", tr => tr.TrimCompositionId).Get(tc => tc.Name, e => e.TrimCompositionName, false);

@@ -1,17 +1,17 @@
 using Core.Attributes;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.POM.TemplateBlock;
+using static Core.Business.Entities.ERP.POM.TemplateBlock;
 using Core.Business.Entities.ERP.POM;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
-using Core.Extensions.Queryable;
+//using Core.Extensions.Queryable;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -364,7 +364,7 @@ namespace Core.Business.Entities.ERP.PO
                         {
                             // None and values without the attribute give an empty string or null,
                             // so the result never throws on a missing attribute.
-                            return TreatmentSection != TreatmentSection.None ? Singleton<EnumHelper<TreatmentSection, TreatmentSectionAttribute>>.Inst.GetAttribute(TreatmentSection)?.Name : string.Empty;
+                            return TreatmentSection != TreatmentSection.Unknown ? Singleton<EnumHelper<TreatmentSection, TreatmentSectionAttribute>>.Inst.GetAttribute(TreatmentSection)?.Name : string.Empty;
                         }
                     }
 

@@ -1,6 +1,6 @@
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Orm;
+//using Core.DataBase.ADOProvider.Orm;
 using Core.Utility;
 using System.Collections.Generic;
 using Newtonsoft.Json;

@@ -1,7 +1,7 @@
 using Core.Attributes.Validators;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Orm;
+//using Core.DataBase.ADOProvider.Orm;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
 using Newtonsoft.Json;

@@ -2,7 +2,7 @@ using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
 using Newtonsoft.Json;
-using static Core.Business.Services;
+using Core.Business.Services;
 
 namespace Core.Business.Entities.ERP.PO
 {

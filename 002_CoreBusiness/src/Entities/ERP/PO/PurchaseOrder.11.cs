@@ -1,7 +1,7 @@
 using Core.Attributes;
 using Core.Attributes.Validators;
-using Core.Business.DbMaster;
-using Core.Business.DbMaster.Entities;
+//using Core.Business.DbMaster;
+//using Core.Business.DbMaster.Entities;
 using Core.Business.Enums;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;

@@ -5,7 +5,7 @@ using Core.Extensions;
 using Core.Utility;
 using Core.Utility.Json;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -2,9 +2,9 @@ using Core.Attributes;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Enums;
 using Core.Business.Services;
-using Core.Business.Services.ControlOption;
-using Core.Business.Services.Event;
-using Core.Business.Services.Where;
+//using Core.Business.Services.ControlOption;
+//using Core.Business.Services.Event;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
@@ -683,7 +683,7 @@ namespace Core.Business.Entities.ERP.PO
                     {
                         // None has no display name, so it maps to an empty string rather than
                         // being looked up.
-                        if (this.WorkType != WorkTypes.None)
+                        if (this.WorkType != WorkTypes.Unknown)
                         {
                             // The name comes from the FieldInfo attribute on the enum member; a
                             // member without that attribute would fail here.

@@ -10,7 +10,7 @@ using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
 using Core.Utility.Json;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.PO

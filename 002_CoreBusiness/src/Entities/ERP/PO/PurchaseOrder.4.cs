@@ -2,7 +2,7 @@ using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Configs.Fabric;
+using static Core.Business.Entities.ERP.Configs.Fabric;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;

@@ -3,20 +3,20 @@ using Core.Attributes.Validators;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Sqls;
-using Core.DataBase.ADOProvider.Sqls.Queries;
-using Core.ERP;
-using Core.ERP.Configs;
-using Core.ERP.Configs.Fabric;
+//using Core.DataBase.ADOProvider.Sqls;
+//using Core.DataBase.ADOProvider.Sqls.Queries;
+//using Core.ERP;
+//using Core.ERP.Configs;
+//using Core.ERP.Configs.Fabric;
 using Core.Extensions;
 using Core.Utility;
 using Core.Utility.Json;
 using Core.Web.WebBase.HtmlBuilders;
-using Core.Web.WebBase.Inputs;
+//using Core.Web.WebBase.Inputs;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -505,10 +505,10 @@ namespace Core.Business.Entities.ERP.PO
                             {
                                 // These are left joins, so a swatch with no fabric, partner or
                                 // supplier still comes back, with the looked-up names left null.
-                                JoinLeft<Configs.Fabric>().Get<Configs.Fabric>(f => f.Code, 
+                                JoinLeft<Configs.Fabric>().Get(f => f.Code, 
                                     e => e.FabricCode, false);
-                                JoinLeft<Partner>().Get<Partner>(f => f.Name, e => e.PartnerName, false)
-                                    .Get<Partner>(f => f.Code, e => e.PartnerCode, false);
+                                JoinLeft<Partner>().Get(f => f.Name, e => e.PartnerName, false)
+                                    .Get(f => f.Code, e => e.PartnerCode, false);
                                 JoinLeft<Configs.Fabric.FabricSupplier>("fs").Get(fs=>fs.Name, e=>e.FabricNameOfSupplier, false);
                                 // This chains through the supplier join aliased "fs" to that
                                 // supplier's LastApprovedRequestId and takes CutWidth from that

@@ -14,7 +14,7 @@ using Core.Extensions;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
 using Newtonsoft.Json;
-using Core.Business.Entities.ERP.Configs.Fabric;
+using static Core.Business.Entities.ERP.Configs.Fabric;
 
 namespace Core.Business.Entities.ERP.PO
 {
@@ -62,7 +62,7 @@ namespace Core.Business.Entities.ERP.PO
                         // lab-dip row (Row = 1) has the supplier-submitted status. Fabrics that
                         // have no lab dip, or whose latest lab dip is in any other state, are
                         // dropped from the result.
-                        Sql.Join($@"INNER JOIN ({BuildViewLabdip()}) fl ON fl.StyleFabricId = fb.StyleFabricId AND fl.Row = 1 and fl.State = {(byte)Style.Status.SUPPLIER_SUBMITTED} ");
+                        Sql.Join($@"INNER JOIN ({BuildViewLabdip()}) fl ON fl.StyleFabricId = fb.StyleFabricId AND fl.Row = 1 and fl.State = {(byte)Style.Status.Finished} ");
                         // The fl columns come from the raw SQL subquery and not from a typed join,
                         // so they have to be added as extra select text. Their names, including
                         // the PurStatus alias, must match the entity properties they fill.
@@ -84,7 +84,7 @@ namespace Core.Business.Entities.ERP.PO
                         // To allow more customer states, add enum values to this list. Each one
                         // becomes its byte value in the IN-style list, for example Submitted gives
                         // a single number with no comma.
-                        var sql = new System.Text.StringBuilder(ViewLabdip.Frmat(CompanyId, new List<Style.CustomerState>() { Style.CustomerState.Submitted }.JoinString(s => (byte)s, ",")));
+                        var sql = new System.Text.StringBuilder(ViewLabdip.Frmat(CompanyId, new List<Style.CustomerState>() { Style.CustomerState.None }.JoinString(s => (byte)s, ",")));
 
                         // Zero or a negative value means no filter. Both ids are ints, so putting
                         // them straight into the SQL text cannot inject anything beyond a number.

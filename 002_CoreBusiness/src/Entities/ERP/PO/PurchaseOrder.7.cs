@@ -1,15 +1,15 @@
 using Core.Attributes;
-using Core.Business.Hooks.Outputs;
+//using Core.Business.Hooks.Outputs;
 using Core.Business.Services;
-using Core.Business.Services.Shared.Where;
-using Core.Business.Services.Where;
-using Core.Common.Hooks;
+//using Core.Business.Services.Shared.Where;
+using static Core.Business.Services.Where;
+//using Core.Common.Hooks;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Control;
+//using Core.DataBase.ADOProvider.Control;
 using Core.Extensions;
-using Core.MainDb;
-using Core.MainDb.Golds;
+using static Core.Business.MainDb;
+//using Core.MainDb.Golds;
 using Core.Utility;
 using Core.Utility.Json;
 using Core.Web.WebBase.HtmlBuilders;
@@ -29,7 +29,7 @@ namespace Core.Business.Entities.ERP.PO
                 public partial class CMP : BaseCMP<CMP>, Core.DataBase.ADOProvider.IModel<int>, IStyleId, IPurchaseOrderId, IOriginalId, Core.DataBase.ADOProvider.IAuthor, Core.DataBase.ADOProvider.Attributes.IEntityForLogShowName
                 {
                     [Field(Name = "Technical Remark")]
-                    [Validators.ValidatorLength(Max = 500)]
+                    [Attributes.Validators.ValidatorLength(Max = 500)]
                     public string RemarkOfTechnical { get; set; }
                     /// <summary>
                     /// Sending to the bill of materials cannot be changed by a normal update.
@@ -433,7 +433,7 @@ namespace Core.Business.Entities.ERP.PO
                 }
 
                 [TableInfo(TableName = "[ERP.PurchaseOrders.Styles.Technicals]")]
-                public class ForStyle : Entity<ForStyle>, IModel<int>
+                public partial class ForStyle : Entity<ForStyle>, IModel<int>
                 {
                     [FieldIdentity()]
                     public int StyleTechnicalId { get; set; }

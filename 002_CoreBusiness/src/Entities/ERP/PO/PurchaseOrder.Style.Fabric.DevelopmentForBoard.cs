@@ -1,9 +1,9 @@
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.Currencies;
+//using Core.Business.Entities.Currencies;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.Locations;
-using Core.Business.Entities.Merchandising;
-using Core.Business.Entities.ModelDb;
+//using Core.Business.Entities.Locations;
+//using Core.Business.Entities.Merchandising;
+//using Core.Business.Entities.ModelDb;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider.Attributes;
 using System;

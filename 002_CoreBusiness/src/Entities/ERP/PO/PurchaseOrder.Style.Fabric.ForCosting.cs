@@ -1,14 +1,14 @@
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.Currencies;
+//using Core.Business.Entities.Currencies;
 using Core.Business.Entities.ERP.Configs;
 using static Core.Business.Entities.ERP.Configs.Fabric;
 using Core.Business.Entities.ERP.Costings;
-using Core.Business.Entities.Locations;
-using Core.Business.Entities.ModelDb;
-using Core.Business.Entities.System.Configs;
+//using Core.Business.Entities.Locations;
+//using Core.Business.Entities.ModelDb;
+//using Core.Business.Entities.System.Configs;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Initializes;
+//using Core.DataBase.ADOProvider.Initializes;
 using System;
 
 namespace Core.Business.Entities.ERP.PO

@@ -1,13 +1,13 @@
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.Currencies;
+//using Core.Business.Entities.Currencies;
 using Core.Business.Entities.ERP.Configs;
 using static Core.Business.Entities.ERP.Configs.Fabric;
-using Core.Business.Entities.Locations;
-using Core.Business.Entities.ModelDb;
-using Core.Business.Entities.System.Configs;
+//using Core.Business.Entities.Locations;
+//using Core.Business.Entities.ModelDb;
+//using Core.Business.Entities.System.Configs;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Initializes;
+//using Core.DataBase.ADOProvider.Initializes;
 using Core.Extensions;
 using System.Web;
 
@@ -24,7 +24,7 @@ namespace Core.Business.Entities.ERP.PO
                 /// needs plus names and codes pulled in by the joins in Query.
                 /// </summary>
                 [TableInfo(TableName = "[ERP.PurchaseOrders.Styles.Fabrics]", Name = "Fabric")]
-                public class ForCuttingDocket : Entity<ForCuttingDocket>
+                public class ForCuttingDocket : MainDb.Entity<ForCuttingDocket>
                 {
                     #region Field
                     [FieldIdentity]

@@ -1,9 +1,9 @@
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.Currencies;
+//using Core.Business.Entities.Currencies;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.Locations;
-using Core.Business.Entities.Merchandising;
-using Core.Business.Entities.ModelDb;
+//using Core.Business.Entities.Locations;
+//using Core.Business.Entities.Merchandising;
+//using Core.Business.Entities.ModelDb;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider.Attributes;
 using System;
@@ -22,7 +22,7 @@ namespace Core.Business.Entities.ERP.PO
                 /// approval dates, so an update through it touches only these columns.
                 /// </summary>
                 [TableInfo(TableName = "[ERP.PurchaseOrders.Styles.Fabrics]", Name = "Fabric")]
-                public class ForProcess : Entity<ForProcess>
+                public class ForProcess : MainDb.Entity<ForProcess>
                 {
                     #region Field
                     [FieldIdentity]

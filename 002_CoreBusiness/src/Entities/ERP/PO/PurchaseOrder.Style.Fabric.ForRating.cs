@@ -1,12 +1,12 @@
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.Currencies;
+//using Core.Business.Entities.Currencies;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.Locations;
-using Core.Business.Entities.ModelDb;
-using Core.Business.Entities.System.Configs;
+//using Core.Business.Entities.Locations;
+//using Core.Business.Entities.ModelDb;
+//using Core.Business.Entities.System.Configs;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Initializes;
+//using Core.DataBase.ADOProvider.Initializes;
 using System;
 
 namespace Core.Business.Entities.ERP.PO
@@ -22,7 +22,7 @@ namespace Core.Business.Entities.ERP.PO
                 /// point at it.
                 /// </summary>
                 [TableInfo(TableName = "[ERP.PurchaseOrders.Styles.Fabrics]", Name = "Fabric")]
-                public class ForRating : Entity<ForRating>
+                public class ForRating : MainDb.Entity<ForRating>
                 {
                     #region Field
                     [FieldIdentity]

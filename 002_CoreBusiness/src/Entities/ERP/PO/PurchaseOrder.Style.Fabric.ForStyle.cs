@@ -1,14 +1,14 @@
 using Core.Attributes;
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.Currencies;
+//using Core.Business.Entities.Currencies;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.Locations;
-using Core.Business.Entities.Merchandising;
-using Core.Business.Entities.ModelDb;
+//using Core.Business.Entities.Locations;
+//using Core.Business.Entities.Merchandising;
+//using Core.Business.Entities.ModelDb;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using MainDb = Core.Business.Entities.ModelDb.MainFactoryDbContext;
+//using MainDb = Core.Business.Entities.ModelDb.MainFactoryDbContext;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 using Core.Attributes;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Configs.Fabric;
+using static Core.Business.Entities.ERP.Configs.Fabric;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.DataBase.ADOProvider.Types;
@@ -26,7 +26,7 @@ namespace Core.Business.Entities.ERP.PO
             /// StyleFabric info
             /// </summary>
             [TableInfo(TableName = "[ERP.PurchaseOrders.Styles.Fabrics]", Name = "Fabric")]
-            public partial class Fabric : MainDb.Entity<Style.Fabric>, IModel<int>, IStyleId, IPurchaseOrderId, Business.Entities.IOriginalId, IEntityForLogShowNameByRef, IEmpty, IModelForeign<int, Style.Fabric>, IModelForeign<int>
+            public partial class Fabric : MainDb.Entity<Style.Fabric>, IModel<int>, IStyleId, IPurchaseOrderId, Business.Entities.ERP.PO.IOriginalId, IEntityForLogShowNameByRef, IEmpty, IModelForeign<int, Style.Fabric>, IModelForeign<int>
             {
                 #region Properties
                 /// <summary>

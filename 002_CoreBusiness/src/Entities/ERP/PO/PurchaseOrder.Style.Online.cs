@@ -18,9 +18,9 @@ namespace Core.Business.Entities.ERP.PO
                 [Services.Join(JoinType = Services.JoinType.Left, Table = "[ERP.Configs.Colors]", KeyJoin = nameof(ColorId), FieldSelect = "Name ColorName, Code ColorCode, ColorRGB, NameCode ColorNameCode")]
                 [Services.Join(JoinType = Services.JoinType.Left, Table = "[ERP.Configs.SizeTypes]", KeyJoin = nameof(SizeTypeId), FieldSelect = "Name SizeTypeName, Code SizeTypeCode, Color SizeTypeColor, NameCode SizeTypeNameCode")]
                 [Services.Join(JoinType = Services.JoinType.Left, Table = "[ERP.Configs.StyleCategories]", KeyJoin = nameof(StyleCategoryId), FieldSelect = "Name StyleCategoryName")]
-                [Services.Join(JoinType = Services.JoinType.Left, Table = "[ERP.Configs.ProcessTypes]", KeyJoin = nameof(PurchaseOrder.ProcessTypeId), FieldSelect = "Name ProcessTypeName")]
+                [Services.Join(JoinType = Services.JoinType.Left, Table = "[ERP.Configs.ProcessTypes]", KeyJoin = nameof(ProcessTypeId), FieldSelect = "Name ProcessTypeName")]
                 [Services.Join(JoinType = Services.JoinType.Left, Table = "[ERP.Configs.Seasons]", KeyJoin = nameof(PurchaseOrder.SeasonId), FieldSelect = "Name SeasonName")]
-                [Services.Join(JoinType = Services.JoinType.Left, Table = "[Users]", KeyJoin = nameof(PurchaseOrder.ApprovedUserId), KeyJoinRight = nameof(MainDb.User.UserId), FieldSelect = "FullName ApprovedFullName")]
+                [Services.Join(JoinType = Services.JoinType.Left, Table = "[Users]", KeyJoin = nameof(PurchaseOrder.ApprovedUserId), KeyJoinRight = nameof(User.UserId), FieldSelect = "FullName ApprovedFullName")]
                 public class DataSource : Services.DataSourceAuto<Style.Online>.ForCompany
                 {
                     #region Properties

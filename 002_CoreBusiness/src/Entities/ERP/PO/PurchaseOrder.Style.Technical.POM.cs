@@ -5,11 +5,11 @@ namespace Core.Business.Entities.ERP.PO
     using Core.Business.Services;
     using Core.DataBase.ADOProvider;
     using Core.DataBase.ADOProvider.Attributes;
-    using Core.DataBase.Source;
+    //using Core.DataBase.Source;
     using Core.Utility;
     using Core.Utility.Json;
     using Core.Web.WebBase.HtmlBuilders;
-    using MainDb;
+    using static Core.Business.MainDb;
     using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;

@@ -1,16 +1,16 @@
 namespace Core.Business.Entities.ERP.PO
 {
     using Core.Business.Entities.ERP.Configs;
-    using Core.Business.Entities.ERP.Configs.Colors;
-    using Core.Business.Entities.ERP.Configs.Fabric;
+    //using Core.Business.Entities.ERP.Configs.Colors;
+    using static Core.Business.Entities.ERP.Configs.Fabric;
     using Core.Business.Entities.ERP.Treatments.Artworks;
     using Core.Business.Services;
     using Core.DataBase.ADOProvider;
     using Core.DataBase.ADOProvider.Attributes;
     using Core.DataBase.ADOProvider.SqlExpression;
-    using Core.DataBase.Source;
+    //using Core.DataBase.Source;
     using Core.Extensions;
-    using MainDb;
+    using static Core.Business.MainDb;
     using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;

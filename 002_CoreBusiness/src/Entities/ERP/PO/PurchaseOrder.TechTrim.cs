@@ -3,9 +3,9 @@ namespace Core.Business.Entities.ERP.PO
     using Core.Attributes;
     using Core.Business.Entities.CRM;
     using Core.Business.Entities.ERP.Configs;
-    using Core.Business.Entities.ERP.Configs.Trim;
+    using static Core.Business.Entities.ERP.Configs.Trim;
     using Core.Business.Services;
-    using Core.Business.Services.Where;
+    using static Core.Business.Services.Where;
     using Core.DataBase.ADOProvider;
     using Core.DataBase.ADOProvider.Attributes;
     using Core.Extensions;

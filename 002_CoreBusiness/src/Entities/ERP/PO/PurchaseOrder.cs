@@ -3,7 +3,7 @@ using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
@@ -61,7 +61,7 @@ namespace Core.Business.Entities.ERP.PO
         /// null-checked, so a value without the attribute also gives null instead of throwing.
         /// </summary>
         [PropertyInfo(Name = "Merch Status")]
-        public string MerStatusName => MerStatus != MerStatus.None ? Singleton<EnumHelper<MerStatus, FieldInfoAttribute>>.Inst.GetAttribute(MerStatus)?.Name : string.Empty;
+        public string MerStatusName => MerStatus != MerStatus.Unknown ? Singleton<EnumHelper<MerStatus, FieldInfoAttribute>>.Inst.GetAttribute(MerStatus)?.Name : string.Empty;
 
         /// <summary>
         /// Key maps to PurchaseOrderId and is left out of JSON so the id is not serialized twice.
@@ -485,7 +485,7 @@ namespace Core.Business.Entities.ERP.PO
             public string WorkTypeName
             {
                 // None yields an empty string, so styles with no work type show a blank cell.
-                get => WorkType != WorkTypes.None ? Singleton<EnumHelper<WorkTypes, FieldInfoAttribute>>.Inst.GetAttribute(WorkType).Name : string.Empty;
+                get => WorkType != WorkTypes.Unknown ? Singleton<EnumHelper<WorkTypes, FieldInfoAttribute>>.Inst.GetAttribute(WorkType).Name : string.Empty;
             }
 
             [JsonIgnore]

@@ -4,7 +4,7 @@ using Core.Business.Entities.ERP.Configs;
 using static Core.Business.Entities.ERP.Configs.Fabric;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;

@@ -6,7 +6,7 @@ using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
 using Newtonsoft.Json;
 using System;
-using static Core.DataBase.ADOProvider.MainDb;
+using static Core.Business.MainDb;
 namespace Core.Business.Entities.ERP.PO
 {
     /// <summary>

@@ -2,7 +2,7 @@ using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Orm;
+//using Core.DataBase.ADOProvider.Orm;
 using Core.Utility;
 using Core.Utility.Json;
 using Core.Web.WebBase.HtmlBuilders;

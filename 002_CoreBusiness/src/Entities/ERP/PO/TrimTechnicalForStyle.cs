@@ -61,21 +61,21 @@ namespace Core.Business.Entities.ERP.PO
         public string SentToMerByUserName { get; set; }
 
         [TrimTechnical.FieldStatusAttribute]
-        public Core.Business.Entities.ERP.PurchaseOrder.Style.Status State { get; set; }
+        public Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Status State { get; set; }
 
         /// <summary>
         /// Name comes through the null-conditional, so a State value that carries no
         /// StatusAttribute gives a null status name instead of throwing.
         /// </summary>
         [Core.Attributes.PropertyInfo(Name = "Status")]
-        public string StateName => Utility.Singleton<Utility.EnumHelper<Core.Business.Entities.ERP.PurchaseOrder.Style.Status, Core.Business.Entities.ERP.PurchaseOrder.Style.StatusAttribute>>.Inst.GetAttribute(State)?.Name;
+        public string StateName => Utility.Singleton<Utility.EnumHelper<Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Status, Core.Business.Entities.ERP.PO.PurchaseOrder.Style.StatusAttribute>>.Inst.GetAttribute(State)?.Name;
 
         /// <summary>
         /// Unlike StateName there is no null check here, so a State value without a StatusAttribute
         /// throws when the colour is read or serialized.
         /// </summary>
         [Core.Attributes.PropertyInfo]
-        public string StateColor => Utility.Singleton<Utility.EnumHelper<Core.Business.Entities.ERP.PurchaseOrder.Style.Status, Core.Business.Entities.ERP.PurchaseOrder.Style.StatusAttribute>>.Inst.GetAttribute(State).BgColor;
+        public string StateColor => Utility.Singleton<Utility.EnumHelper<Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Status, Core.Business.Entities.ERP.PO.PurchaseOrder.Style.StatusAttribute>>.Inst.GetAttribute(State).BgColor;
 
 
         /// <summary>

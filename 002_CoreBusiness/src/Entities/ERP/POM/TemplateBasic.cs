@@ -1,14 +1,14 @@
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.SpecScales;
+//using Core.Business.Entities.ERP.SpecScales;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using System.Collections.Generic;
 
 namespace Core.Business.Entities.ERP.POM

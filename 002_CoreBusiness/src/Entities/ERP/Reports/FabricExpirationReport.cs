@@ -1,16 +1,16 @@
-using Account.Business.Entities;
+//using Account.Business.Entities;
 using Core.Attributes;
 using Core.Business.Entities;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Configs.Fabric;
+using static Core.Business.Entities.ERP.Configs.Fabric;
 using Core.Business.Entities.ERP.ShippingSample;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.ADOProvider.Extensions;
-using Core.DataBase.ADOProvider.Enums;
+//using Core.DataBase.ADOProvider.Extensions;
+//using Core.DataBase.ADOProvider.Enums;
 using Core.Utility;
-using MainDb;
+using static Core.Business.MainDb;
 using System;
 
 namespace Core.Business.Entities.ERP.Reports

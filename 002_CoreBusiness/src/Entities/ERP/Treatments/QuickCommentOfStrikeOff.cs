@@ -1,7 +1,7 @@
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Web.WebBase.HtmlBuilders;
 using Core.Attributes;
 using Newtonsoft.Json;
@@ -9,7 +9,7 @@ using System;
 using Core.Attributes.Validators;
 using Core.Utility;
 using Core.Business.Enums.ERP;
-using Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
 
 namespace Core.Business.Entities.ERP.Treatments
 {
@@ -33,7 +33,7 @@ namespace Core.Business.Entities.ERP.Treatments
             get
             {
                 // None maps to an empty string instead of looking up an attribute name.
-                return TreatmentSection == TreatmentSection.None
+                return TreatmentSection == TreatmentSection.Unknown
                     ? string.Empty
                     : Singleton<EnumHelper<TreatmentSection, TreatmentSectionAttribute>>.Inst.GetAttribute(TreatmentSection)?.Name;
             }

@@ -1,21 +1,21 @@
 using Core.Business.Enums.ERP;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Mockups.MockupTreatment;
+using static Core.Business.Entities.ERP.Mockups.MockupTreatment;
 using Core.Business.Entities.ERP.PO;
 using Core.Business.Entities.ERP.Treatments.Artworks;
-using Core.Business.Enums.ERP.Treatment.Strikeoff;
+//using Core.Business.Enums.ERP.Treatment.Strikeoff;
 using Core.Business.Services;
-using Core.Business.Services.Where;
-using Core.DataBase.Helpers;
+using static Core.Business.Services.Where;
+//using Core.DataBase.Helpers;
 using Core.Extensions;
-using Core.IService;
+//using Core.IService;
 using Core.Utility;
 using Core.Utility.Json;
 using System;
@@ -25,7 +25,7 @@ using System.Web;
 using System.Web.UI;
 using CustomerState = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.CustomerState;
 using StatusAttribute = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.StatusAttribute;
-using PartnerConstants = Core.Business.Entities.CRM.PartnerConstants;
+//using PartnerConstants = Core.Business.Entities.CRM.PartnerConstants;
 
 namespace Core.Business.Entities.ERP.Treatments
 {
@@ -341,8 +341,8 @@ namespace Core.Business.Entities.ERP.Treatments
                     Join<Detail>("dt", e => (object)e.StyleTreatmentStrikeOffDetailId);
                     // The strike-off join keys on LastStyleTreatmentStrikeOffDetailId. Only the
                     // latest detail of each strike-off is returned, and older revisions drop out.
-                    Join<Detail, TreatmentStrikeOff>("tso", dt => dt.StyleTreatmentStrikeOffDetailId).KeyE(f => f.LastStyleTreatmentStrikeOffDetailId);
-                    Join<TreatmentStrikeOff, Summary.Entity>("mts", tso => tso.StyleTreatmentStrikeOffId).KeyE(f => f.StyleTreatmentStrikeOffId);
+                    Join<TreatmentStrikeOff, Detail>("tso", dt => dt.StyleTreatmentStrikeOffDetailId).KeyE(f => f.LastStyleTreatmentStrikeOffDetailId);
+                    Join<Summary.Entity, TreatmentStrikeOff>("mts", tso => tso.StyleTreatmentStrikeOffId).KeyE(f => f.StyleTreatmentStrikeOffId);
                 }
             }
 
@@ -358,7 +358,7 @@ namespace Core.Business.Entities.ERP.Treatments
                 protected override void OnBuilding()
                 {
                     Join<Detail>("dt", e => (object)e.StyleTreatmentStrikeOffDetailId);
-                    Join<Detail, TreatmentStrikeOff>("tso", dt => dt.StyleTreatmentStrikeOffDetailId).KeyE(f => f.LastStyleTreatmentStrikeOffDetailId);
+                    Join<TreatmentStrikeOff, Detail>("tso", dt => dt.StyleTreatmentStrikeOffDetailId).KeyE(f => f.LastStyleTreatmentStrikeOffDetailId);
                     
                 }
             }

@@ -2,13 +2,13 @@ namespace Core.Business.Entities.ERP.TrimPO
 {
   using Core.Attributes;
   using Core.Business.Entities.ERP.Configs;
-  using Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
+  using static Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
   using Core.Business.Entities.ERP.Costings;
   using Core.Business.Services;
-  using Core.Business.Services.Where;
+  using static Core.Business.Services.Where;
   using Core.DataBase.ADOProvider;
   using Core.DataBase.ADOProvider.Attributes;
-  using Core.DataBase.ADOProvider.Querys;
+  //using Core.DataBase.ADOProvider.Querys;
   using System;
   using System.Collections.Generic;
   using System.Globalization;

@@ -78,7 +78,7 @@ namespace Core.Business.Entities.ERP.TrimPO
         {
             get
             {
-                return this.TrimInspectionType != Enums.ERP.TrimInspectionType.None ? Utility.Singleton<Utility.EnumHelper<Enums.ERP.TrimInspectionType, FieldInfoAttribute>>.Inst.GetAttribute(this.TrimInspectionType).Name : string.Empty;
+                return this.TrimInspectionType != Enums.ERP.TrimInspectionType.Unknown ? Utility.Singleton<Utility.EnumHelper<Enums.ERP.TrimInspectionType, FieldInfoAttribute>>.Inst.GetAttribute(this.TrimInspectionType).Name : string.Empty;
             }
         }
 

@@ -2,16 +2,16 @@ using System;
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.ERP.Configs.Product;
-using Core.Business.Entities.ERP.Configs.Trim;
+//using Core.Business.Entities.ERP.Configs.Product;
+using static Core.Business.Entities.ERP.Configs.Trim;
 using Core.Business.Entities.ERP.PO;
-using Core.Business.Entities.ERP.Style;
-using Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
-using Core.Business.Entities.ERP.Configs.Fabric;
+//using Core.Business.Entities.ERP.Style;
+using static Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
+using static Core.Business.Entities.ERP.Configs.Fabric;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.Attributes;
+//using Core.DataBase.Attributes;
 using Core.Exceptions;
 using Core.Extensions;
 using Core.Utility;
@@ -427,7 +427,7 @@ namespace Core.Business.Entities.ERP.TrimPO
                 {
                     // Empty has no display attribute to read, so it maps to an empty string
                     // instead of calling GetAttribute.
-                    return CSShipMode != ShippingTypes.Empty ? Singleton<EnumHelper<ShippingTypes, ShippingTypesAttribute>>.Inst.GetAttribute(CSShipMode).Name : String.Empty;
+                    return CSShipMode != ShippingTypes.Unknown ? Singleton<EnumHelper<ShippingTypes, ShippingTypesAttribute>>.Inst.GetAttribute(CSShipMode).Name : String.Empty;
                 }
             }
 
@@ -437,7 +437,7 @@ namespace Core.Business.Entities.ERP.TrimPO
                 get
                 {
                     // Same Empty guard as the CS ship mode name.
-                    return ActualShipMode != ShippingTypes.Empty ? Singleton<EnumHelper<ShippingTypes, ShippingTypesAttribute>>.Inst.GetAttribute(ActualShipMode).Name : String.Empty;
+                    return ActualShipMode != ShippingTypes.Unknown ? Singleton<EnumHelper<ShippingTypes, ShippingTypesAttribute>>.Inst.GetAttribute(ActualShipMode).Name : String.Empty;
                 }
             }
 
@@ -448,7 +448,7 @@ namespace Core.Business.Entities.ERP.TrimPO
                 {
                     // Status names come from FieldInfoAttribute on IpoTrimStatus, not
                     // ShippingTypesAttribute; Empty again yields an empty string.
-                    return IPOTrimStatus != IpoTrimStatus.Empty ? Singleton<EnumHelper<IpoTrimStatus, FieldInfoAttribute>>.Inst.GetAttribute(IPOTrimStatus).Name : String.Empty;
+                    return IPOTrimStatus != IpoTrimStatus.Unknown ? Singleton<EnumHelper<IpoTrimStatus, FieldInfoAttribute>>.Inst.GetAttribute(IPOTrimStatus).Name : String.Empty;
                 }
             }
 

@@ -1,10 +1,10 @@
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.Attributes;
+//using Core.DataBase.Attributes;
 using Core.Exceptions;
 using Core.Utility;
 using Newtonsoft.Json;

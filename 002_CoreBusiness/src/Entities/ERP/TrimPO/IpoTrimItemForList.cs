@@ -1,23 +1,23 @@
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Configs.Fabric;
-using Core.Business.Entities.ERP.Configs.Trim;
+using static Core.Business.Entities.ERP.Configs.Fabric;
+using static Core.Business.Entities.ERP.Configs.Trim;
 using Core.Business.Entities.ERP.IPO;
 using Core.Business.Entities.ERP.PO;
-using Core.Business.Entities.ERP.PO.PurchaseOrder;
+using static Core.Business.Entities.ERP.PO.PurchaseOrder;
 using Core.Business.Entities.CRM;
 using Core.Utility;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.Utility.HtmlHelper;
-using Core.Utility.HtmlHelper.Attributes;
+//using Core.Utility.HtmlHelper;
+//using Core.Utility.HtmlHelper.Attributes;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Entity;
 using Core.Attributes;
-using Core.Business.Services.ForeignKey;
+//using Core.Business.Services.ForeignKey;
 
 namespace Core.Business.Entities.ERP.TrimPO
 {
@@ -50,7 +50,7 @@ namespace Core.Business.Entities.ERP.TrimPO
                 // purch-cancelled and combined items stay selectable.
                 return IPOTrimStatus != IpoTrimStatus.MerchCancelled
                     && IPOTrimStatus != IpoTrimStatus.Draft
-                    && IPOTrimStatus != IpoTrimStatus.New;
+                    && IPOTrimStatus != IpoTrimStatus.Unknown;
             }
         }
 
@@ -96,8 +96,8 @@ namespace Core.Business.Entities.ERP.TrimPO
         {
             get
             {
-                if (WorkType == WorkTypes.Empty) return string.Empty;
-                // Values equal to WorkTypes.Empty show as an empty string; any other value shows
+                if (WorkType == WorkTypes.Unknown) return string.Empty;
+                // Values equal to WorkTypes.Unknown show as an empty string; any other value shows
                 // its FieldInfo name, or null when it has no such attribute.
                 return Singleton<EnumHelper<WorkTypes, FieldInfoAttribute>>.Inst.GetAttribute(WorkType)?.Name;
             }
@@ -355,7 +355,7 @@ namespace Core.Business.Entities.ERP.TrimPO
             {
                 get
                 {
-                    if (WorkType == WorkTypes.Empty) return string.Empty;
+                    if (WorkType == WorkTypes.Unknown) return string.Empty;
                     return Singleton<EnumHelper<WorkTypes, FieldInfoAttribute>>.Inst.GetAttribute(WorkType)?.Name;
                 }
             }

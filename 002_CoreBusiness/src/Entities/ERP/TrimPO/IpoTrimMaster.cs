@@ -1,17 +1,17 @@
 using Core.Attributes;
 using Core.Business.Entities.ERP.PO;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.DataBase.Attributes;
+//using Core.DataBase.Attributes;
 using Core.Extensions;
 using Core.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.ERP.Configs.Trim;
+using static Core.Business.Entities.ERP.Configs.Trim;
 
 namespace Core.Business.Entities.ERP.TrimPO
 {
@@ -58,7 +58,7 @@ namespace Core.Business.Entities.ERP.TrimPO
             {
                 get
                 {
-                    return IPOTrimMasterStatus != IpoTrimMasterStatus.Empty
+                    return IPOTrimMasterStatus != IpoTrimMasterStatus.Unknown
                         ? Singleton<EnumHelper<IpoTrimMasterStatus, IpoTrimMasterStatusAttribute>>.Inst.GetAttribute(IPOTrimMasterStatus).Name
                         : String.Empty;
                 }
@@ -145,8 +145,8 @@ namespace Core.Business.Entities.ERP.TrimPO
                     {
                         var q = new List<string>()
                         {
-                            $" e.{nameof(IpoTrimMaster.IPOTrimMasterStatus)} = {(Byte)IpoTrimMasterStatus.Reject}"
-                            , $"(e.{nameof(IpoTrimMaster.IPOTrimMasterStatus)} = {(Byte)IpoTrimMasterStatus.Procced} AND e.{nameof(IpoTrimMaster.CloneOk)} = 1)"
+                            $" e.{nameof(IpoTrimMaster.IPOTrimMasterStatus)} = {(Byte)IpoTrimMasterStatus.PurchManagerRejected}"
+                            , $"(e.{nameof(IpoTrimMaster.IPOTrimMasterStatus)} = {(Byte)IpoTrimMasterStatus.PurchManagerApproved} AND e.{nameof(IpoTrimMaster.CloneOk)} = 1)"
                         };
                         Where($"({q.JoinString(" OR ")})");
                     }
@@ -154,7 +154,7 @@ namespace Core.Business.Entities.ERP.TrimPO
                     {
                         // The normal list is the exact complement: no rejected masters and no
                         // cloned ones, with a null CloneOk counting as not cloned.
-                        Where($"e.{nameof(IpoTrimMaster.IPOTrimMasterStatus)} <> {(Byte)IpoTrimMasterStatus.Reject}");
+                        Where($"e.{nameof(IpoTrimMaster.IPOTrimMasterStatus)} <> {(Byte)IpoTrimMasterStatus.PurchManagerRejected}");
                         Where($"(e.CloneOk IS NULL OR e.CloneOk = 0)");
                     }
 

@@ -3,7 +3,7 @@ using Core.Business.Entities.ERP.PO;
 using Core.Business.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.Model;
+//using Core.Model;
 using Core.Utility;
 using Core.Utility.Json;
 using Newtonsoft.Json;

@@ -211,7 +211,7 @@ namespace Core.Business.Entities.ERP.TrimPO
 				{
 					// NotDefined has no display name to look up, so it shows blank; every other
 					// work type shows the Name of the FieldInfoAttribute on its enum member.
-					if (WorkType == WorkTypes.NotDefined)
+					if (WorkType == WorkTypes.Unknown)
 						return string.Empty;
 					else
 						return Singleton<EnumHelper<WorkTypes, FieldInfoAttribute>>.Inst.GetAttribute(WorkType).Name;

@@ -1,11 +1,11 @@
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Attributes;
 using Core.Business.Services;
-using Core.Business.Services.SQLBuilder;
-using Core.Business.Services.Where;
+//using Core.Business.Services.SQLBuilder;
+using static Core.Business.Services.Where;
 using Core.Business.Entities.ERP.PO;
 using Core.Business.Entities.ERP.TrimPO.Inspections;
-using Core.Utilities;
+//using Core.Utilities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

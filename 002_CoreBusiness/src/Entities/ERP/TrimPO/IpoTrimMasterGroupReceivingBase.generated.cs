@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Web;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 namespace Core.Business.Entities.ERP.TrimPO {
     /// <summary>
     /// Query source for receiving rows of trim purchase-order groups, scoped per company through

@@ -4,9 +4,9 @@ using Newtonsoft.Json;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Business.Services;
-using Core.Web.Helpers;
+//using Core.Web.Helpers;
 using Core.Business.Entities.CRM.TrimPO;
-using Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
+using static Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
 using Core.Business.Enums.ERP;
 
 namespace Core.Business.Entities.ERP.TrimPO

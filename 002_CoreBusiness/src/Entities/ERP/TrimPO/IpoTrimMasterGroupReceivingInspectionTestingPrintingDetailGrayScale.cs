@@ -5,9 +5,9 @@ using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Business.Entities.CRM.TrimPO;
 using Core.Business.Services;
-using Core.Web.Helpers;
+//using Core.Web.Helpers;
 using Core.Business.Enums.ERP;
-using Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
+using static Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
 
 namespace Core.Business.Entities.ERP.TrimPO
 {

@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Business.Services;
-using Core.Web.Helpers;
+//using Core.Web.Helpers;
 using Core.Business.Entities.CRM.TrimPO;
 using Core.Business.Entities.ERP.TrimPO.Inspections;
 

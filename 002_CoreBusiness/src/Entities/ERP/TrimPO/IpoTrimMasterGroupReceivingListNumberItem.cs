@@ -2,15 +2,15 @@ using Core.Attributes;
 using Newtonsoft.Json;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Business.Services;
-using Core.Web.Helpers;
-using MainDb;
+//using Core.Web.Helpers;
+using static Core.Business.MainDb;
 using Core.Business.Entities.CRM.TrimPO;
-using Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
+using static Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
 using Core.Business.Enums.ERP;
-using Core.Business.Entities.ERP.TrimPO.StockIns;
-using Core.Business.Entities.ERP.TrimPO.Receivings.masters.Groups.Receivings;
-using Core.Business.Entities.ERP.TrimPO.Receivings.Masters;
-using Core.Business.Entities.ERP.TrimPO.Receivings;
+//using Core.Business.Entities.ERP.TrimPO.StockIns;
+//using Core.Business.Entities.ERP.TrimPO.Receivings.masters.Groups.Receivings;
+//using Core.Business.Entities.ERP.TrimPO.Receivings.Masters;
+//using Core.Business.Entities.ERP.TrimPO.Receivings;
 
 namespace Core.Business.Entities.ERP.TrimPO
 {

@@ -3,17 +3,17 @@ namespace Core.Business.Entities.ERP.WH
   using Core.Attributes;
   using Core.Attributes.Validators;
   using Core.Business.Services;
-  using Core.Business.Services.Where;
-  using Core.Common;
-  using Core.Common.Messages;
-  using Core.Common.Ultilities;
-  using Core.Common.Ultilities.DatatypeExt;
+  using static Core.Business.Services.Where;
+  //using Core.Common;
+  //using Core.Common.Messages;
+  //using Core.Common.Ultilities;
+  //using Core.Common.Ultilities.DatatypeExt;
   using Core.DataBase.ADOProvider;
   using Core.DataBase.ADOProvider.Attributes;
-  using Core.DataBase.ADOProvider.Querys;
+  //using Core.DataBase.ADOProvider.Querys;
   using Core.Exceptions;
   using Core.Extensions;
-  using Core.Web.WebBase.CalendarDateField;
+  //using Core.Web.WebBase.CalendarDateField;
   using Core.Web.WebBase.HtmlBuilders;
   using Newtonsoft.Json;
 

@@ -2,12 +2,12 @@ using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Business.Entities.ERP.WH;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using System;
 using System.Linq.Expressions;
 namespace Core.Business.Entities.ERP.WH

@@ -1,15 +1,15 @@
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Configs.Fabric;
-using Core.Business.Entities.ERP.YR;
+using static Core.Business.Entities.ERP.Configs.Fabric;
+//using Core.Business.Entities.ERP.YR;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using System.Collections.Generic;
 namespace Core.Business.Entities.ERP.WH
 {

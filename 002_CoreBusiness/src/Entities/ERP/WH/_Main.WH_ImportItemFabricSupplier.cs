@@ -1,17 +1,17 @@
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Business.Entities.Acc;
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.HR;
-using Core.Business.Entities.ERP.SMD;
-using Core.Business.Entities.Enum;
+//using Core.Business.Entities.ERP.HR;
+//using Core.Business.Entities.ERP.SMD;
+//using Core.Business.Entities.Enum;
 using Core.Business.Entities.ERP.WH;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
-using MainDb;
+using static Core.Business.MainDb;
 using System;
 using Core.Web.WebBase.HtmlBuilders;
 

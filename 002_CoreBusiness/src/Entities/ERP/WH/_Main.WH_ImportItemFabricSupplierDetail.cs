@@ -1,14 +1,14 @@
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.Configs.Fabric;
+using static Core.Business.Entities.ERP.Configs.Fabric;
 using Core.Business.Entities.ERP.WH;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Utility;
-using MainDb;
+using static Core.Business.MainDb;
 using System.Collections.Generic;
 using Core.Web.WebBase.HtmlBuilders;
 namespace Core.Business.Entities.ERP.WH

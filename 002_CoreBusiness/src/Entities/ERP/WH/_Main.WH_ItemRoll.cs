@@ -1,18 +1,18 @@
 using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.Configs;
-using Core.Business.Entities.ERP.RND;
+//using Core.Business.Entities.ERP.RND;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Business.Entities.Acc;
 using Core.Business.Entities.ERP.WH;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using MainDb;
+using static Core.Business.MainDb;
 using System;
-using Core.Business.Entities.ERP.YR;
+//using Core.Business.Entities.ERP.YR;
 using Core.Web.WebBase.HtmlBuilders;
-using Core.Business.Entities.ERP.Configs.Fabric;
+using static Core.Business.Entities.ERP.Configs.Fabric;
 
 namespace Core.Business.Entities.ERP.WH
 {

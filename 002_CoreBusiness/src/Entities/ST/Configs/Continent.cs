@@ -2,14 +2,14 @@ using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.Enums;
+//using Core.Enums;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using Core.Utility.Split;
+//using Core.Utility.Split;
 using Core.Utility.Trees;
 
 namespace Core.Business.Entities.ST.Configs

@@ -2,9 +2,9 @@ using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.Enums;
+//using Core.Enums;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 
 using Newtonsoft.Json;
 using System;

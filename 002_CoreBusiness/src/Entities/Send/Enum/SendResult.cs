@@ -25,6 +25,7 @@ namespace Core.Business.Entities.Send.Enum
         Cancel=3
     }
 
+#if false // SendState.cs holds the one SendState (it adds NeedSend, Sending)
     /// <summary>
     /// Mirrors SendResult member for member, but uses NotSend where SendResult has Cancel.
     /// </summary>
@@ -47,6 +48,7 @@ namespace Core.Business.Entities.Send.Enum
         /// </summary>
         NotSend = 3
     }
+#endif
 
     public static class SendResultExtension
     {

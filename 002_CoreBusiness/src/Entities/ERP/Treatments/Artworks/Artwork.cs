@@ -1,13 +1,13 @@
-using Core.Auth.Services;
+//using Core.Auth.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Attributes;
 using Core.Attributes.Validators;
-using Core.Business.Entities.ERP.UserAccounts;
+//using Core.Business.Entities.ERP.UserAccounts;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -1,9 +1,9 @@
 using Core.Attributes.Validators;
-using Core.Auth.Services;
+//using Core.Auth.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using System;
 

@@ -3,7 +3,7 @@ using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Extensions;
@@ -97,7 +97,7 @@ namespace Core.Business.Entities.ERP.Treatments.Printings
             protected override void OnBuilding()
             {
                 this.JoinLeft<TreatmentType>().Get(f => f.Name, e => e.TreatmentTypeName, false);
-                this.JoinLeft<PrintingPriceDetail>("d", f => f.PrintingPriceId.KeyE(e => e.PrintingPriceId))
+                this.JoinLeft<PrintingPriceDetail>("d", f => f.PrintingPriceId).KeyE(e => e.PrintingPriceId)
                     .Gets(f => f.PrintingPriceDetailId, f => f.FromQty, f => f.ToQty, f => f.SizeAreaId, f => f.NumberOfColor, f => f.Price, f => f.StyleCategoryId, f => f.Remark);
                 // SizeArea must be joined before Size, because the Size join is keyed through the
                 // SizeArea columns aliased "sa".
@@ -240,7 +240,7 @@ namespace Core.Business.Entities.ERP.Treatments.Printings
             {
                 this.Join<PrintingPriceInhouse>("pp");
                 this.JoinLeft<TreatmentType>().Get(f => f.Name, e => e.TreatmentTypeName, false);
-                this.JoinLeft<PrintingPriceRequestDetail>("d", f => f.PrintingPriceRequestId.KeyE(e => e.PrintingPriceRequestId))
+                this.JoinLeft<PrintingPriceRequestDetail>("d", f => f.PrintingPriceRequestId).KeyE(e => e.PrintingPriceRequestId)
                     .Gets(f => f.FromQty, f => f.ToQty, f => f.SizeAreaId, f => f.NumberOfColor, f => f.Price, f => f.StyleCategoryId, f => f.Remark);
                 this.JoinLeft<SizeArea, PrintingPriceRequestDetail>("sa", d => d.SizeAreaId);
                 this.JoinLeft<Size, SizeArea>(sa => sa.SizeId).Get(f => f.Code, e => e.SizeCode, false);

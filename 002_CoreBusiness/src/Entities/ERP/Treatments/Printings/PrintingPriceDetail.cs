@@ -1,7 +1,7 @@
 using Core.Attributes;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;

@@ -1,4 +1,4 @@
-using Core.Auth.Services;
+//using Core.Auth.Services;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Business.Enums.ERP;

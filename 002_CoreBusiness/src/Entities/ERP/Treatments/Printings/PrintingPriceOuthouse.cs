@@ -1,10 +1,10 @@
-using Core.Auth.Services;
+//using Core.Auth.Services;
 using Core.Business.Entities.ERP.Configs;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Attributes;
 using Core.Attributes.Validators;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Business.Enums.ERP;
 
 namespace Core.Business.Entities.ERP.Treatments.Printings

@@ -1,7 +1,7 @@
-using Core.Auth.Services;
+//using Core.Auth.Services;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.Treatments.Artworks;
-using Core.Business.Entities.ERP.UserAccounts;
+//using Core.Business.Entities.ERP.UserAccounts;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Business.Enums.ERP;
@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using Core.Attributes.Validators;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 
 namespace Core.Business.Entities.ERP.Treatments.Printings
 {

@@ -1,8 +1,8 @@
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
-using Core.Business.Entities.ERP.Configs.Trim;
+using static Core.Business.Entities.ERP.Configs.Trim;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.Web.WebBase.HtmlBuilders;
 using Core.Attributes;
 using Newtonsoft.Json;
@@ -180,7 +180,7 @@ namespace Core.Business.Entities.ERP.TrimPO.AQLs
                 {
                     // Left join keeps sample-size rows whose kind of trim is missing, leaving
                     // KindOfTrimName null.
-                    this.JoinLeft<KindOfTrim>("k").Get<KindOfTrim>(k => k.Name, e => e.KindOfTrimName);
+                    this.JoinLeft<KindOfTrim>("k").Get(k => k.Name, e => e.KindOfTrimName);
                 }
             }
         }

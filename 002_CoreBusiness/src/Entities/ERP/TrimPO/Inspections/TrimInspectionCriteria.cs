@@ -1,16 +1,16 @@
-using Core.Business.Enums.CRM;
+//using Core.Business.Enums.CRM;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
-using MainDb;
+using static Core.Business.MainDb;
 using Newtonsoft.Json;
 using Core.Attributes;
 using Core.Attributes.Validators;
 using System.Collections.Generic;
 using Core.Utility;
 using Core.Business.Services;
-using Core.Business.Services.Archives;
-using Core.Business.Entities.ERP.GarmentPO.Packings.Carton;
+//using Core.Business.Services.Archives;
+//using Core.Business.Entities.ERP.GarmentPO.Packings.Carton;
 
 namespace Core.Business.Entities.ERP.TrimPO.Inspections
 {
@@ -43,7 +43,7 @@ namespace Core.Business.Entities.ERP.TrimPO.Inspections
         {
             get
             {
-                return this.TrimInspectionType != Enums.ERP.TrimInspectionType.None ? Utility.Singleton<Utility.EnumHelper<Enums.ERP.TrimInspectionType, FieldInfoAttribute>>.Inst.GetAttribute(this.TrimInspectionType).Name : string.Empty;
+                return this.TrimInspectionType != Enums.ERP.TrimInspectionType.Unknown ? Utility.Singleton<Utility.EnumHelper<Enums.ERP.TrimInspectionType, FieldInfoAttribute>>.Inst.GetAttribute(this.TrimInspectionType).Name : string.Empty;
             }
         }
          

@@ -1,7 +1,7 @@
 using Core.Business.Enums;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;
@@ -11,7 +11,7 @@ using Core.Utility;
 using Newtonsoft.Json;
 using System;
 using System.Linq.Expressions;
-using F = MainDb;
+using F = Core.Business.MainDb;
 using Q = Core;
 
 namespace Core.Business.Entities.ERP.TrimPO.Inspections
@@ -21,7 +21,7 @@ namespace Core.Business.Entities.ERP.TrimPO.Inspections
 	/// the joined criterion, not this table.
 	/// </summary>
 	[TrimInspectionDetail.TableAttribute]
-	public class TrimInspectionDetail : F.EntityAuthor<TrimInspectionDetail>, Q.Business.Services.ICompanyValidate, IModel<int>
+	public class TrimInspectionDetail : F.EntityAuthor<TrimInspectionDetail>, Q.Business.Entities.ICompanyValidate, IModel<int>
 	{
 		[FieldIdentity]
 		[DataValueField0]
@@ -43,7 +43,7 @@ namespace Core.Business.Entities.ERP.TrimPO.Inspections
 			get
 			{
 				// None yields an empty string instead of reading an enum attribute.
-				return TrimInspectionType != TrimInspectionType.None ? EnumHelper<TrimInspectionType, FieldInfo>.Inst.GetAttribute(TrimInspectionType).Name : String.Empty;
+				return TrimInspectionType != TrimInspectionType.Unknown ? EnumHelper<TrimInspectionType, FieldInfoAttribute>.Inst.GetAttribute(TrimInspectionType).Name : String.Empty;
 			}
 		}
 

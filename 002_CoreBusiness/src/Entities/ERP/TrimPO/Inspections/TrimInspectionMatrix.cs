@@ -1,12 +1,12 @@
 using Core.Business.Enums;
 using Core.Business.Enums.ERP;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Newtonsoft.Json;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Attributes.Validators;
-using MainDb;
+using static Core.Business.MainDb;
 using Core;
 using System.Collections.Generic;
 using System;
@@ -15,7 +15,7 @@ using System.Linq.Expressions;
 using System.Linq;
 using Core.Extensions;
 using Core.Utility;
-using Core.Business.Entities.ERP.Configs.Trim;
+using static Core.Business.Entities.ERP.Configs.Trim;
 
 namespace Core.Business.Entities.ERP.TrimPO.Inspections
 {
@@ -25,7 +25,7 @@ namespace Core.Business.Entities.ERP.TrimPO.Inspections
     /// </summary>
     [TableInfo(TableName = "[ERP.Trim.PO.InspectionMatrix]", Name = "TrimInspectionMatrix")]
     public class TrimInspectionMatrix : EntityAuthor<TrimInspectionMatrix>, IModel<int>,
-        Business.Services.ICompanyValidate, IVersion, IEntityForLogShowName
+        Business.Entities.ICompanyValidate, IVersion, IEntityForLogShowName
     {
         [FieldIdentity]
         public int TrimInspectionMatrixId { get; set; }
@@ -281,7 +281,7 @@ namespace Core.Business.Entities.ERP.TrimPO.Inspections
             {
                 // No None guard here, unlike TrimInspectionTypeName; a detail whose station join
                 // found nothing reaches GetAttribute with the default StationType.
-                get { return EnumHelper<StationType, FieldInfo>.Inst.GetAttribute(StationType).Name; }
+                get { return EnumHelper<StationType, FieldInfoAttribute>.Inst.GetAttribute(StationType).Name; }
             }
 
             [PropertyInfo(Name = "Inspection Name")]
@@ -292,8 +292,8 @@ namespace Core.Business.Entities.ERP.TrimPO.Inspections
             {
                 get
                 {
-                    return TrimInspectionType != TrimInspectionType.None
-                        ? EnumHelper<TrimInspectionType, FieldInfo>.Inst.GetAttribute(TrimInspectionType).Name
+                    return TrimInspectionType != TrimInspectionType.Unknown
+                        ? EnumHelper<TrimInspectionType, FieldInfoAttribute>.Inst.GetAttribute(TrimInspectionType).Name
                         : String.Empty;
                 }
             }

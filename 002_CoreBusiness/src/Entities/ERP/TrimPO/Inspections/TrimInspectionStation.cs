@@ -1,7 +1,7 @@
 using Core.Business.Enums;
 using Core.Business.Entities.ERP.TrimPO.AQLs;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Newtonsoft.Json;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
@@ -11,7 +11,7 @@ using Core.Attributes.Validators;
 using Core.Utility;
 using System;
 using System.Linq.Expressions;
-using F = MainDb;
+using F = Core.Business.MainDb;
 using Q = Core;
 
 namespace Core.Business.Entities.ERP.TrimPO.Inspections
@@ -20,7 +20,7 @@ namespace Core.Business.Entities.ERP.TrimPO.Inspections
 	/// Inspection station with its group and sample-size standard, per company.
 	/// </summary>
 	[TrimInspectionStation.TableAttribute]
-	public class TrimInspectionStation : F.EntityAuthor<TrimInspectionStation>, IModel<int>, Q.Business.Services.ICompanyValidate
+	public class TrimInspectionStation : F.EntityAuthor<TrimInspectionStation>, IModel<int>, Q.Business.Entities.ICompanyValidate
 	{
         [FieldIdentity]
         [DataValueField0]
@@ -59,13 +59,13 @@ namespace Core.Business.Entities.ERP.TrimPO.Inspections
         {
             // None gives an empty string instead of reading an enum attribute; this text is the
             // display field for station lists.
-            get { return StationType != StationType.None ? EnumHelper<StationType, FieldInfo>.Inst.GetAttribute(StationType).Name : String.Empty; }
+            get { return StationType != StationType.Unknown ? EnumHelper<StationType, FieldInfoAttribute>.Inst.GetAttribute(StationType).Name : String.Empty; }
         }
 
         [PropertyInfo(Name = "Group")]
         public String StationGroupName
         {
-            get { return StationGroup != StationGroup.None ? EnumHelper<StationGroup, FieldInfo>.Inst.GetAttribute(StationGroup).Name : String.Empty; }
+            get { return StationGroup != StationGroup.Unknown ? EnumHelper<StationGroup, FieldInfoAttribute>.Inst.GetAttribute(StationGroup).Name : String.Empty; }
         }
 
         [PropertyInfo(Name = "Accessories Sample Size Standard")]

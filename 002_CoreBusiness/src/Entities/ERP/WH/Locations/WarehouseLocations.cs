@@ -4,8 +4,8 @@ namespace Core.Business.Entities.ERP.WH.Locations
   using Core.Attributes.Validators;
   using Core.Business.Entities.ERP.WH.Pallets;
   using Core.Business.Services;
-  using Core.Business.Services.Where;
-  using Core.Common.JsonFactories;
+  using static Core.Business.Services.Where;
+  //using Core.Common.JsonFactories;
   using Core.DataBase.ADOProvider;
   using Core.DataBase.ADOProvider.Attributes;
   using Core.Web.WebBase.HtmlBuilders;

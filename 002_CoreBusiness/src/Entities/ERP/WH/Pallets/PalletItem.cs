@@ -1,15 +1,15 @@
 namespace Core.Business.Entities.ERP.WH.Pallets
 {
-  using Core.Business.Entities.Acc.SaleOrders;
-  using Core.Business.Entities.ERP.Procuts;
-  using Core.Business.Entities.ERP.TNA.TransferOutOrders;
+  //using Core.Business.Entities.Acc.SaleOrders;
+  //using Core.Business.Entities.ERP.Procuts;
+  //using Core.Business.Entities.ERP.TNA.TransferOutOrders;
   using Core.Business.Entities.ERP.WH.Locations;
   using Core.Business.Entities.ERP.WH.Pallets;
-  using Core.Business.Entities.ERP.WH.Receiving;
-  using Core.Common.Ultilities;
+  //using Core.Business.Entities.ERP.WH.Receiving;
+  //using Core.Common.Ultilities;
   using Core.DataBase.ADOProvider;
   using Core.DataBase.ADOProvider.Attributes;
-  using Core.DataBase.ADOProvider.Querys;
+  //using Core.DataBase.ADOProvider.Querys;
 
   /// <summary>
   /// Narrow view of the pallet table that holds only roll count, location and empty state.

@@ -2,7 +2,7 @@ using Core.Attributes;
 using Core.Attributes.Validators;
 using Core.Business.Entities.ERP.WH.Locations;
 using Core.Business.Services;
-using Core.Business.Services.Where;
+using static Core.Business.Services.Where;
 using Core.DataBase.ADOProvider;
 using Core.DataBase.ADOProvider.Attributes;
 using Core.Web.WebBase.HtmlBuilders;

@@ -1,0 +1,10 @@
+namespace Core.Web.WebBase.HtmlBuilders
+{
+    /// <summary>
+    /// An input that can take one value or several.
+    /// </summary>
+    public interface IMultiple
+    {
+        void Multiple(bool multiple);
+    }
+}

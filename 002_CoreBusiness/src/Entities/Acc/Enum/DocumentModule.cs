@@ -1,0 +1,9 @@
+namespace Core.Business.Entities.Acc.Enum;
+
+/// <summary>
+/// The module a numbered document belongs to; each member carries a DocumentModuleAttribute
+/// (type, add permission, colour, code prefix) and keys its own counter in Identity.
+/// </summary>
+public enum DocumentModule
+{
+}
