@@ -44,13 +44,16 @@ namespace Core.Localhost.Clients
         {
             try
             {
-                return ExternalCaller.ImHereMessage;
+                return ReadImHereMessage();
             }
             catch (TypeInitializationException)
             {
                 return 0;
             }
         }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static int ReadImHereMessage() => ExternalCaller.ImHereMessage;
 
         private void ShowMessage(string message)
         {

@@ -36,6 +36,11 @@ namespace Core.Utility
         [JsonIgnore]
         public Action<List<T>> ActionList { get; set; }
 
+        /// <summary>
+        /// Raised by PrepairAndGet on the rows just read, before AfterLoadAction.
+        /// </summary>
+        public event Action<List<T>> AfterGetEntities;
+
         protected abstract List<T> GetEntities();
 
         protected abstract int GetTotal();
@@ -48,6 +53,7 @@ namespace Core.Utility
         {
             Prepair();
             var entities = GetEntities();
+            AfterGetEntities?.Invoke(entities);
             AfterLoadAction?.Invoke(entities);
             ActionList?.Invoke(entities);
             Total = GetTotal();

@@ -91,7 +91,8 @@ namespace Core.DataBase.ADOProvider
         /// <summary>
         /// Writes the named columns of this model to its row; with no names, every column that is neither a key
         /// nor marked [FieldDenyUpdate], a [FieldUpdateByCondition] column only when its condition holds. Gives the
-        /// number of rows changed.
+        /// number of rows changed. A column whose validator attributes fail is not written: the ValidatorException
+        /// says which property and rule.
         /// </summary>
         public int Update(params string[] fields)
         {
@@ -103,6 +104,13 @@ namespace Core.DataBase.ADOProvider
             if (sets.Count == 0)
             {
                 return 0;
+            }
+
+            // The validator attributes of the columns written are checked first; the first rule broken is thrown.
+            var error = Core.Attributes.Validators.EntityValidator.GetErrors(this).FirstOrDefault(e => sets.Any(f => f.Property.Name == e.PropertyName));
+            if (error != null)
+            {
+                throw error;
             }
 
             var parameters = KeyParameters(mapping);

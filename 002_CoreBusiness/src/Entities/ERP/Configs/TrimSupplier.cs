@@ -872,6 +872,8 @@ namespace Core.Business.Entities.ERP.Configs
                       IsAllCustomer,
                       KeySearch);
                 }
+                public DataSource() => AfterGetEntities += DataSource_AfterGetEntities;
+
                 /// <summary>
                 /// Fills the code columns of a report page from in-memory lookups of all units and
                 /// all currencies, so each row needs no extra query. An id of 0 or one with no

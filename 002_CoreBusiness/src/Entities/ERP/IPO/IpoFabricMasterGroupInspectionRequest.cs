@@ -406,6 +406,8 @@ namespace Core.Business.Entities.ERP.IPO
             {
                 [Where.Equal]
                 public int IPOFabricMasterGroupInspectionRequestId { set; get; }
+                public Query() => AfterGetEntities += DataSource_AfterGetEntities;
+
                 /// <summary>
                 /// The pantones for each roll-label row are the distinct pantones of all details in
                 /// its master group, joined with ", ". Example: details P1, P2, P1 give "P1, P2".

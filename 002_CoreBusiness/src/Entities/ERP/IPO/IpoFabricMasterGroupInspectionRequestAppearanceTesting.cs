@@ -419,6 +419,8 @@ namespace Core.Business.Entities.ERP.IPO
                     return true;
                 }
             }
+            public Datasource() => AfterGetEntities += DataSource_AfterGetEntities;
+
             /// <summary>
             /// If there are no palet results in the case of location button
             /// Hiển thị dummy 1 row với palet đã chọn

@@ -120,6 +120,8 @@ namespace Core.Business.Entities.ERP.IPO
             [Where.Equal]
             public bool? Activated { get; set; }
 
+            public DataSource() => AfterGetEntities += DataSource_AfterGetEntities;
+
             /// <summary>
             /// Fills the eight inspection flags from the detail rows after the matrices are loaded.
             /// Stations with no case, and matrices with no detail row for a station, keep the flag

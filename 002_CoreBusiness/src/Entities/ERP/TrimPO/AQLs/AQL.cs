@@ -60,6 +60,8 @@ namespace Core.Business.Entities.ERP.TrimPO.AQLs
             {
                 base.OnBuilding();
             }
+            public DataSource() => AfterGetEntities += DataSource_AfterGetEntities;
+
             /// <summary>
             /// For each standard, flags IsShowAlert when any active kind of trim has no
             /// AQLSampleSize row for that standard; stops at the first missing kind, and a standard

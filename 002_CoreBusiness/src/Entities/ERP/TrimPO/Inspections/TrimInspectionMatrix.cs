@@ -181,6 +181,8 @@ namespace Core.Business.Entities.ERP.TrimPO.Inspections
                 JoinLeft<TrimComposition>("c").Get(c => c.Name, e => e.TrimCompositionName, false);
             }
 
+            public DataSource() => AfterGetEntities += DataSource_AfterGetEntities;
+
             /// <summary>
             /// Spreads the detail rows onto the flag properties of each loaded matrix.
             /// </summary>

@@ -1,0 +1,59 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+
+namespace Core.Tests
+{
+    /// <summary>
+    /// Starts stubs/fim_machine (the stand-in of the fabric inspection machine) on a pty pair of its own.
+    /// </summary>
+    public sealed class MachineStandIn : IDisposable
+    {
+        private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "fim-" + Guid.NewGuid().ToString("N"))).FullName;
+        private readonly Process process;
+
+        public string PortName => Path.Combine(dir, "ttyClient");
+
+        public MachineStandIn()
+        {
+            var info = new ProcessStartInfo("bash", "\"" + Path.Combine(ErpServer.RepoRoot, "stubs", "fim_machine", "start.sh") + "\" --registers \"3=120,5=7\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            info.EnvironmentVariables["FIM_DIR"] = dir;
+            info.EnvironmentVariables.Remove("LD_PRELOAD");
+            process = Process.Start(info);
+            while (!(process.StandardOutput.ReadLine() ?? "client port").Contains("client port"))
+            {
+            }
+            new Thread(() => process.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
+        }
+
+        /// <summary>
+        /// The frames the machine received, as hex lines ("02 04 03 E8 ...").
+        /// </summary>
+        public string[] Received()
+        {
+            var log = Path.Combine(dir, "fim_machine.log");
+            if (!File.Exists(log))
+            {
+                return new string[0];
+            }
+            using (var reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                return reader.ReadToEnd().Split('\n').Where(l => l.Contains(" RX ")).Select(l => l.Substring(l.IndexOf(" RX ") + 4).Trim()).ToArray();
+            }
+        }
+
+        public void Dispose()
+        {
+            var stop = new ProcessStartInfo("bash", "\"" + Path.Combine(ErpServer.RepoRoot, "stubs", "fim_machine", "stop.sh") + "\"") { UseShellExecute = false };
+            stop.EnvironmentVariables["FIM_DIR"] = dir;
+            Process.Start(stop).WaitForExit();
+            process.WaitForExit(5000);
+        }
+    }
+}
