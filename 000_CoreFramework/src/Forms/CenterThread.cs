@@ -33,8 +33,8 @@ namespace Core.Forms
         protected abstract void Run();
 
         /// <summary>
-        /// A worker that wakes once a second and runs each control whose Time (in milliseconds) has passed since its
-        /// last run; so a Time under a second runs on every tick.
+        /// A worker that runs each control's RunInFirst at once, then wakes once a second and runs each control whose
+        /// Time (in milliseconds) has passed since its last run; so a Time under a second runs on every tick.
         /// </summary>
         public class WorkerOneSecond : CenterThread<TCenter>
         {
@@ -53,7 +53,7 @@ namespace Core.Forms
                 }
 
                 var lastRun = new Dictionary<Control, DateTime>();
-                do
+                while (!Stopping.WaitOne(1000))
                 {
                     foreach (var control in ControlsRun)
                     {
@@ -64,7 +64,6 @@ namespace Core.Forms
                         }
                     }
                 }
-                while (!Stopping.WaitOne(1000));
 
                 foreach (var control in ControlsRun)
                 {

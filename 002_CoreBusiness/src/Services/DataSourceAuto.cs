@@ -320,7 +320,7 @@ namespace Core.Business.Services
 
         public ISourceUpdate<TEntity> Set<TEntityJoin>(Expression<Func<TEntity, object>> ex, Expression<Func<TEntity, object>> value)
         {
-            return ((ISourceUpdateSet<TEntity>)GetUpdater()).Set(ex, (object)value);
+            return ((ISourceUpdateSet<TEntity>)GetUpdater()).Set<TEntityJoin>(ex, value);
         }
 
         public ISourceUpdate<TEntity> GetUpdater()
