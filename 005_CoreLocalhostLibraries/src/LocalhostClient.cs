@@ -51,6 +51,7 @@ namespace Core.Localhost.Libraries
         {
             private HubConnection connection;
             private IHubProxy hub;
+            private bool stopped;
 
             public event Action<string> ShowMessage;
             public event Action<IHubProxy> OnHubCreated;
@@ -71,10 +72,11 @@ namespace Core.Localhost.Libraries
                 // subscriptions run here and not after Start.
                 OnHubCreated?.Invoke(hub);
 
-                // On every close this waits five seconds and restarts; a failed restart throws
-                // inside the async handler and is not retried here.
+                // On every close but the one Stop asks for this waits five seconds and restarts; a
+                // failed restart throws inside the async handler and is not retried here.
                 connection.Closed += async () =>
                 {
+                    if (stopped) { return; }
                     ShowMessage?.Invoke("Kết nối bị mất. Đang thực hiện kết nối lại...");
 
                     await Task.Delay(5000);
@@ -98,10 +100,11 @@ namespace Core.Localhost.Libraries
             }
 
             /// <summary>
-            /// Stopping also raises Closed, which triggers the reconnect handler above.
+            /// Stopping also raises Closed; the reconnect handler above then leaves the connection closed.
             /// </summary>
             public void Stop()
             {
+                stopped = true;
                 connection?.Stop();
             }
         }

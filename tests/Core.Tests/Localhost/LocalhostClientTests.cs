@@ -258,6 +258,10 @@ namespace Core.Tests.Localhost
                 Assert.Same(port, reader.SerialPort);
                 Assert.True(port.IsOpen);
                 Assert.Equal(newCode, ReadConfig<LocalhostClient.Setting>.Load(null).MachineCode);
+
+                // The replaced hub connection stays closed (its reconnect would come 5 s after the close).
+                System.Threading.Thread.Sleep(7000);
+                Assert.DoesNotContain(server.Control("hub")["clients"], c => (string)c["m"] == machineCode && (bool)c["connected"]);
             }
         }
 
