@@ -25,10 +25,6 @@ namespace Core.Business.Entities.ERP.PO
         public enum InputBy : byte
         {
             None = 0,
-            [Core.Attributes.FieldInfo(Name = "Technical")]
-            Technical = 1,
-            [Core.Attributes.FieldInfo(Name = "Merchandiser")]
-            Merchandiser = 2,
         }
 
         /// <summary>
