@@ -45,7 +45,7 @@ namespace Core.Tests.Business
         [Fact]
         public void Joins_AreBuiltFromTheirKeysAndConditions_AndAJoinedFieldCanBeSearchedAndSortedBy()
         {
-            var db = new NoDatabase();
+            var db = new DataBaseStandIn();
             var source = new SizeList
             {
                 CompanyId = 3, SizeTypeId = 2, KeySearch = " M ", Start = 20, Length = 10,
@@ -78,7 +78,7 @@ namespace Core.Tests.Business
         [Fact]
         public void EntityDataSource_WithItsJoinAttribute_ListsOnePageOfTheCompany()
         {
-            var db = new NoDatabase();
+            var db = new DataBaseStandIn();
             var source = new Size.DataSource { CompanyId = 3, SizeTypeId = 2, FieldOrder = "SizeTypeName", Service = db };
 
             source.PrepairAndGet();
@@ -95,7 +95,7 @@ namespace Core.Tests.Business
         [Fact]
         public void SetAndDelele_UpdateOrDeleteTheRowsOfTheFilter()
         {
-            var db = new NoDatabase();
+            var db = new DataBaseStandIn();
             var holidays = new Holiday.DataSource { CompanyId = 3, Year = 2024, Month = 2, Service = db };
             const string filter = "FROM [Core.Holidays] e  WHERE 1 = 1 AND e.CompanyId = @CompanyId AND e.Year = 2024 AND e.Month = 2";
 

@@ -31,7 +31,7 @@ namespace Core.Tests.Business
             Assert.Equal(new[] { "Size Code phải nhỏ hơn 50 ký tự", "Size Name is required", "Vui lòng chọn Size Type" },
                 errors.Select(Text));
 
-            var db = new NoDatabase();
+            var db = new DataBaseStandIn();
             var error = Assert.Throws<ValidatorException>(() => size.InService(db).Update());
             Assert.Equal("Code", error.PropertyName);
             Assert.Empty(db.Commands);

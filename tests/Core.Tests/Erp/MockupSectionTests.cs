@@ -1,6 +1,8 @@
 using System.Data;
 using System.Linq;
+using Core.Business.Entities;
 using Core.Business.Entities.ERP.Mockups;
+using Core.DataBase.ADOProvider;
 using Xunit;
 
 namespace Core.Tests.Erp
@@ -35,12 +37,21 @@ namespace Core.Tests.Erp
                 rows.Rows.Add(mockupId, (byte)section);
             }
 
-            using (var db = new ErpDataBaseStandIn(rows))
+            // GetForMockup reads through ModelBase<User.Db>.Inst, which is given the stand-in for the call.
+            var db = new DataBaseStandIn(rows);
+            var inst = ModelBase<User.Db>.Inst;
+            inst.SetDataBaseService(db);
+            try
             {
                 var offered = MockupSectionExtension.GetForMockup(mockupId).ToArray();
-                // The details read are those of this mockup.
-                Assert.Contains("e.MockupId = " + mockupId, db.Commands[0]);
+                // The details read are those of this mockup, and nothing is written.
+                Assert.Contains("e.MockupId = " + mockupId, db.Commands[0].CommandText);
+                Assert.All(db.Commands, c => Assert.StartsWith("SELECT", c.CommandText));
                 return offered;
+            }
+            finally
+            {
+                inst.SetDataBaseService(null);
             }
         }
     }
