@@ -1,4 +1,6 @@
+using System.Configuration;
 using System.Data.Common;
+using System.Linq;
 
 namespace Core.DataBase.ADOProvider
 {
@@ -13,11 +15,14 @@ namespace Core.DataBase.ADOProvider
         protected abstract string Provider { get; }
 
         /// <summary>
-        /// A new, still closed connection made by the provider's factory.
+        /// A new, still closed connection made by the provider's factory: the providerName of the configuration's
+        /// connection-string entry that holds ConnectionString when it names one, else Provider.
         /// </summary>
         public DbConnection CreateConnection()
         {
-            var connection = DbProviderFactories.GetFactory(Provider).CreateConnection();
+            var entry = ConfigurationManager.ConnectionStrings.Cast<ConnectionStringSettings>().FirstOrDefault(c => c.ConnectionString == ConnectionString);
+            var provider = string.IsNullOrEmpty(entry?.ProviderName) ? Provider : entry.ProviderName;
+            var connection = DbProviderFactories.GetFactory(provider).CreateConnection();
             connection.ConnectionString = ConnectionString;
             return connection;
         }

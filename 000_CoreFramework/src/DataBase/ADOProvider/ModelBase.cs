@@ -106,17 +106,54 @@ namespace Core.DataBase.ADOProvider
                 return 0;
             }
 
-            // The validator attributes of the columns written are checked first; the first rule broken is thrown.
-            var error = Core.Attributes.Validators.EntityValidator.GetErrors(this).FirstOrDefault(e => sets.Any(f => f.Property.Name == e.PropertyName));
-            if (error != null)
-            {
-                throw error;
-            }
-
+            Validate(sets);
             var parameters = KeyParameters(mapping);
             parameters.AddRange(sets.Select(f => new KeyValuePair<string, object>("@" + f.FieldName, f.Property.GetValue(this))));
             var sql = $"UPDATE {mapping.TableInfo.TableName} SET {string.Join(", ", sets.Select(f => $"[{f.FieldName}] = @{f.FieldName}"))} WHERE {KeyCondition(mapping)}";
             return Execute(sql, parameters, c => c.ExecuteNonQuery());
+        }
+
+        /// <summary>
+        /// Adds this model as a new row of its table, every mapped column but the identity; the identity the database
+        /// gives is set on the model. Validated as Update is; gives the number of rows added.
+        /// </summary>
+        public int Insert()
+        {
+            var mapping = Mapping;
+            var columns = mapping.Fields.Where(f => !f.IsIdentity).ToList();
+            Validate(columns);
+            var parameters = columns.Select(f => new KeyValuePair<string, object>("@" + f.FieldName, f.Property.GetValue(this))).ToList();
+            var sql = $"INSERT INTO {mapping.TableInfo.TableName} ({string.Join(", ", columns.Select(f => $"[{f.FieldName}]"))}) VALUES ({string.Join(", ", columns.Select(f => "@" + f.FieldName))})";
+            var identity = mapping.Fields.FirstOrDefault(f => f.IsIdentity);
+            if (identity == null)
+            {
+                return Execute(sql, parameters, c => c.ExecuteNonQuery());
+            }
+
+            var id = Execute(sql + "; SELECT SCOPE_IDENTITY()", parameters, c => c.ExecuteScalar());
+            identity.Property.SetValue(this, DbMapper.ConvertTo(id, identity.Property.PropertyType));
+            return 1;
+        }
+
+        /// <summary>
+        /// Deletes this model's row (found by its key values); gives the number of rows deleted.
+        /// </summary>
+        public int Delete()
+        {
+            var mapping = Mapping;
+            return Execute($"DELETE FROM {mapping.TableInfo.TableName} WHERE {KeyCondition(mapping)}", KeyParameters(mapping), c => c.ExecuteNonQuery());
+        }
+
+        /// <summary>
+        /// The validator attributes of the columns written are checked first; the first rule broken is thrown.
+        /// </summary>
+        private void Validate(List<FieldAttribute> columns)
+        {
+            var error = Core.Attributes.Validators.EntityValidator.GetErrors(this).FirstOrDefault(e => columns.Any(f => f.Property.Name == e.PropertyName));
+            if (error != null)
+            {
+                throw error;
+            }
         }
 
         private List<KeyValuePair<string, object>> KeyParameters(TSqlBuilder mapping)

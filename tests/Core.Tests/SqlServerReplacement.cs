@@ -1,0 +1,93 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using Core.Business;
+using Xunit;
+
+namespace Core.Tests
+{
+    /// <summary>
+    /// The ERP database's replacement (stubs/sqlserver: MariaDB behind the SQL Server stand-in provider), started
+    /// afresh for the tests of the "Database" collection on the port of App.config's MainDb, in a folder beside the
+    /// tests, and stopped after them.
+    /// </summary>
+    public sealed class SqlServerReplacement : IDisposable
+    {
+        private static readonly string Folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sqlserver");
+
+        private static readonly string Stubs = Path.Combine(FindRoot(), "stubs", "sqlserver");
+
+        public SqlServerReplacement()
+        {
+            Run("start.sh", "--port", "3317", "--dir", Folder);
+        }
+
+        public void Dispose()
+        {
+            Run("stop.sh", "--dir", Folder);
+        }
+
+        /// <summary>
+        /// The rows of a query, sent as the program sends its own: MainDb's service, through the configured provider.
+        /// </summary>
+        public static DataTable Rows(string sql, params object[] values)
+        {
+            return new MainDb.Service().Execute(command =>
+            {
+                command.CommandText = sql;
+                for (var i = 0; i < values.Length; i++)
+                {
+                    var parameter = command.CreateParameter();
+                    parameter.ParameterName = "@p" + i;
+                    parameter.Value = values[i] ?? DBNull.Value;
+                    command.Parameters.Add(parameter);
+                }
+
+                var table = new DataTable();
+                using (var reader = command.ExecuteReader())
+                {
+                    table.Load(reader);
+                }
+
+                return table;
+            });
+        }
+
+        private static void Run(string script, params string[] args)
+        {
+            var start = new ProcessStartInfo("bash", $"\"{Path.Combine(Stubs, script)}\" {string.Join(" ", args)}")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            using (var process = Process.Start(start))
+            {
+                var error = process.StandardError.ReadToEndAsync();
+                var output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                {
+                    throw new InvalidOperationException($"{script} failed: {output}{error.Result}");
+                }
+            }
+        }
+
+        private static string FindRoot()
+        {
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(folder, "Core.sln")))
+            {
+                folder = Path.GetDirectoryName(folder.TrimEnd('/'));
+            }
+
+            return folder;
+        }
+    }
+
+    [CollectionDefinition("Database")]
+    public sealed class DatabaseCollection : ICollectionFixture<SqlServerReplacement>
+    {
+    }
+}
