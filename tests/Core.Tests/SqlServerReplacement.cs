@@ -16,7 +16,7 @@ namespace Core.Tests
     {
         private static readonly string Folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sqlserver");
 
-        private static readonly string Stubs = Path.Combine(FindRoot(), "stubs", "sqlserver");
+        private static readonly string Stubs = Path.Combine(ErpServer.RepoRoot, "stubs", "sqlserver");
 
         public SqlServerReplacement()
         {
@@ -72,17 +72,6 @@ namespace Core.Tests
                     throw new InvalidOperationException($"{script} failed: {output}{error.Result}");
                 }
             }
-        }
-
-        private static string FindRoot()
-        {
-            var folder = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(folder, "Core.sln")))
-            {
-                folder = Path.GetDirectoryName(folder.TrimEnd('/'));
-            }
-
-            return folder;
         }
     }
 
