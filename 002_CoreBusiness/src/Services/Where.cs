@@ -70,6 +70,13 @@ namespace Core.Business.Services
                     }
                 }
 
+                if (t == typeof(Core.Utility.Bool))
+                {
+                    if ((Core.Utility.Bool)value != Core.Utility.Bool.None)
+                        BuildBool(pi, (Core.Utility.Bool)value == Core.Utility.Bool.True, source);
+                    return;
+                }
+
                 if (t.IsEnum)
                 {
                     if (Enum.GetUnderlyingType(t) == typeof(int) && ((int)value > 0 || AllowDefault) 
