@@ -301,7 +301,7 @@ namespace Core.Business.Services
         {
             Sql.PrepairNoneQuery();
 
-            var result = ModelBase<Entities.User.Db>.Inst.ModuleSummary<TSummary>(CompanyId, Sql.Where, select + "," + groupBy, Sql.TableName, groupBy);
+            var result = (Service == null ? ModelBase<Entities.User.Db>.Inst : ModelBase<Entities.User.Db>.New.InService(Service)).ModuleSummary<TSummary>(CompanyId, Sql.Where, select + "," + groupBy, Sql.TableName, groupBy);
 
             SqlQuery = Convert.ToString((result.T2["SqlOutput", string.Empty] as IDbDataParameter).Value);
 

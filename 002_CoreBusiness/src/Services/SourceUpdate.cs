@@ -45,7 +45,7 @@ namespace Core.Business.Services
             }
             else
             {
-                sets.Add($"e.{name} = '{value}'");
+                sets.Add(FormattableString.Invariant($"e.{name} = '{value}'"));
             }
             return this;
         }

@@ -57,6 +57,8 @@ namespace Core.Business.Services
                             BuildWhenNull(pi, source);
                             return;
                         }
+
+                        return;
                     }
                     source.Wheres.Add(GetFieldWhere(pi) + " " + Operator + " N'" + v?.Replace("'", "''") + "'");
                 }
