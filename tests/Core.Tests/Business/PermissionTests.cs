@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Core.Business;
 using Core.Business.Entities;
 using Core.Business.Mappers;
 using Xunit;
@@ -9,7 +10,7 @@ using Permission = Core.Business.Mappers.MenuInfoData.MenuGroup.MenuItem.Permiss
 namespace Core.Tests.Business
 {
     /// <summary>
-    /// Who passes a permission check (job 6) and which permissions the menu shows a user (job 7).
+    /// Who passes a permission check (job 6), the catalogue of rights and which of them the menu shows a user (job 7).
     /// </summary>
     public class PermissionTests
     {
@@ -51,6 +52,22 @@ namespace Core.Tests.Business
             });
 
             Assert.Equal(new[] { true, true, true, true, true, false, true }, answers);
+        }
+
+        [Fact]
+        public void PerList_HoldsEachRightOnceWithItsLabel_AndGetGivesThoseOfASessionType()
+        {
+            var constants = typeof(Per).GetFields().Where(f => f.IsLiteral).Select(f => (int)f.GetValue(null)).ToList();
+
+            Assert.Equal(constants.Count, constants.Distinct().Count());
+            Assert.Equal(constants.OrderBy(id => id), Per.List.Select(p => p.PermissionId).OrderBy(id => id));
+            Assert.Equal(new[] { "Xem", "Fabric Master Price", "Cập nhật Label" },
+                new[] { Per.P_1, Per.P_1003001, Per.P_1392 }.Select(id => Per.List.Single(p => p.PermissionId == id).Name));
+
+            var session = Per.Get(default(SessionType));
+            Assert.Equal(Per.List, session);
+            Assert.NotSame(Per.List, session);
+            Assert.Empty(Per.Get((SessionType)1));
         }
 
         [Fact]

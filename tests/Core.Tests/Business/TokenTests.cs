@@ -8,7 +8,8 @@ using Xunit;
 namespace Core.Tests.Business
 {
     /// <summary>
-    /// The login tokens: each decrypts to what was put in it, and a tampered token gives nothing (job 8).
+    /// The login tokens: each decrypts to what was put in it, and a tampered token gives nothing (job 8); the hub key
+    /// of a user's device (job 9).
     /// </summary>
     public class TokenTests
     {
@@ -61,6 +62,16 @@ namespace Core.Tests.Business
             var tampered = UserLoginInfo.Decrypt(Tamper(new UserLoginInfo { UserName = "an@acong", Password = "x" }.Encryt()));
             Assert.Null(tampered.UserName);
             Assert.Null(tampered.Password);
+        }
+
+        [Fact]
+        public void UserDevice_IsKeyedByUserAndDevice_AndReadBackFromTheKey()
+        {
+            Assert.Equal("12-3", new UserDevice { UserId = 12, Device = (DeviceType)3 }.ToString());
+
+            UserDevice both = "12-3";
+            UserDevice userOnly = "12";
+            Assert.Equal(new object[] { 12, (DeviceType)3, 12, (DeviceType)0 }, new object[] { both.UserId, both.Device, userOnly.UserId, userOnly.Device });
         }
     }
 }

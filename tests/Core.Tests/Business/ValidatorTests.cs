@@ -1,42 +1,42 @@
-using System;
 using System.Linq;
 using Core.Attributes.Validators;
 using Core.Business;
-using Core.Business.Entities.ERP.Configs;
-using Core.Exceptions;
+using Core.Business.Entities;
 using Xunit;
 
 namespace Core.Tests.Business
 {
     /// <summary>
-    /// The validator attributes of an entity, checked before it is written, and the message each broken rule
-    /// shows through Const.Data.
+    /// The rules of the login and password forms (job 10): the first broken rule of each field, in the order of the
+    /// rules' Stt, with the message it shows through Const.Data.
     /// </summary>
     public class ValidatorTests
     {
-        private static string Text(ValidatorException error)
+        private static string Errors(object form)
         {
-            return string.Format(Const.Data[error.Code].Value, error.Args);
+            return string.Join(" | ", EntityValidator.GetErrors(form)
+                .Select(e => e.PropertyName + ": " + string.Format(Const.Data[e.Code].Value, e.Args)));
         }
 
         [Fact]
-        public void Entity_WithAMissingTooLongOrZeroField_FailsNamingTheFieldAndRule_AndIsNotWritten()
+        public void Login_forms_need_a_user_name_of_5_to_30_characters_and_a_password_of_8_without_double_spaces()
         {
-            var size = new Size { Code = new string('X', 51), Name = " ", SizeTypeId = 0, Stt = 1 };
+            Assert.Equal("RealUserName: Tài khoản is required | RealPassword: Mật khẩu phải từ 8 đến 100 ký tự",
+                Errors(new UserForLogin { RealUserName = " " }));
+            Assert.Equal("RealUserName: Tài khoản không được chứa các khoảng trắng liên tiếp | RealPassword: Mật khẩu không được chứa các khoảng trắng liên tiếp",
+                Errors(new UserForLogin { RealUserName = "a  b", RealPassword = "pass  word" })); // before the length of the user name
+            Assert.Equal("RealUserName: Tài khoản phải từ 5 đến 30 ký tự", Errors(new UserForResetPassWord { RealUserName = new string('a', 31) }));
+            Assert.Equal("QRCode: QR Code is required", Errors(new UserForLoginQRCode()));
+            Assert.Empty(Errors(new UserForLogin { RealUserName = "an@acong", RealPassword = "pass word" }));
+        }
 
-            var errors = EntityValidator.GetErrors(size);
-
-            Assert.Equal(new[] { "Code ValidatorLength", "Name ValidatorRequire", "SizeTypeId ValidatorDenyValue0" },
-                errors.Select(e => e.PropertyName + " " + e.Rule));
-            Assert.Equal(new[] { "Size Code phải nhỏ hơn 50 ký tự", "Size Name is required", "Vui lòng chọn Size Type" },
-                errors.Select(Text));
-
-            var db = new DataBaseStandIn();
-            var error = Assert.Throws<ValidatorException>(() => size.InService(db).Update());
-            Assert.Equal("Code", error.PropertyName);
-            Assert.Empty(db.Commands);
-
-            Assert.Empty(EntityValidator.GetErrors(new Size { Code = new string('X', 50), Name = "M", SizeTypeId = 2, Stt = 1 }));
+        [Fact]
+        public void A_new_password_needs_8_characters_no_double_spaces_and_upper_lower_digit_and_sign()
+        {
+            Assert.Equal("Password: New Password phải từ 8 đến 100 ký tự", Errors(new UserResetPassword { Password = "Ab1!" }));
+            Assert.Equal("Password: Mật khẩu <b>abcdefg1!</b> quá yếu. Vui lòng chọn mật khẩu khác", Errors(new UserResetPassword { Password = "abcdefg1!" }));
+            Assert.Equal("Password: New Password không được chứa các khoảng trắng liên tiếp", Errors(new UserChangePassword { Password = "Ab1!  cdefg" }));
+            Assert.Empty(Errors(new UserChangePassword { Password = "Ab1!cdefg", OldPassword = "old", RePassword = "x" }));
         }
     }
 }

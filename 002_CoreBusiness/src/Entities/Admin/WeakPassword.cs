@@ -21,19 +21,13 @@ namespace Core.Business.Entities.Admin
             /// them, all inside the stored procedure.
             /// </summary>
             protected override List<WeakPassword> GetEntities() => Inst.ExeStoreToList("sp_Core_WeakPasswords_GetData",
-                new
-                {
-                    this.Name, this.Start, this.Length, FieldOrder = this.FieldOrder, Dir = this.Dir
-                });
+                this.Name, this.Start, this.Length, this.FieldOrder, this.Dir);
 
             /// <summary>
             /// The count takes only Name, so the total is for all matching rows, not one page.
             /// </summary>
             protected override int GetTotal() => Inst.SelectFirstValue<int>("sp_CRM_Core_WeakPasswords_GetData_Count",
-                new
-                {
-                    this.Name
-                });
+                this.Name);
         }
 
         #endregion
