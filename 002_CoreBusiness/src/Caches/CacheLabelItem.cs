@@ -29,7 +29,7 @@ public class CacheLabelItem : CacheByWebCacheFactory<Dictionary<string, LabelIte
         // the full-permission company itself.
         if (this.CompanyId != 0 && this.CompanyId != BackendSetting.CompanyFullPermission)
         {
-            Business.Entities.Label.GetAllLabelItems(this.CompanyId, this.LanguageId).ForEach(l => data[l.Lexicon].Value = l.Value);
+            Business.Entities.Label.GetAllLabelItems(this.CompanyId, this.LanguageId).ForEach(l => data[l.Lexicon] = new LabelItemForCache { Value = l.Value });
         }
         return data;
     }

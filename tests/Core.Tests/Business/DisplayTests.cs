@@ -1,15 +1,37 @@
 using System;
+using System.Linq;
 using Core.Business;
+using Core.Business.Entities;
 using Core.Business.Enums;
+using Core.Business.Entities.ERP.PO;
+using Core.Web.WebBase.HtmlBuilders;
 using Xunit;
 
 namespace Core.Tests.Business
 {
     /// <summary>
-    /// Message texts by code (job 11) and report periods (job 16).
+    /// Message texts by code (job 11), the enums given to the client (job 14), report periods (job 16) and the inputs of
+    /// the company-config editor (job 17).
     /// </summary>
     public class DisplayTests
     {
+        /// <summary>A select input as a config property names it.</summary>
+        public class TagInput : IHtml, IMultiple, ISelectCan
+        {
+            private string state = string.Empty;
+
+            public void Multiple(bool multiple) => state += multiple ? " multiple" : string.Empty;
+
+            public void Can(bool add, bool edit) => state += $" add={add} edit={edit}";
+
+            public string ToHtml() => $"<select{state}></select>";
+        }
+
+        public class TagSelectAttribute : ConfigSelectAttribute
+        {
+            protected override string InputType => typeof(TagInput).FullName;
+        }
+
         [Fact]
         public void ConstData_IsKeyedByTheCodeValue_NamesTheField_AndLeavesOutConstantsWithoutALabel()
         {
@@ -24,6 +46,42 @@ namespace Core.Tests.Business
 
             Assert.False(Const.Data.ContainsKey(Const.CONFIRM_SELECT));
             Assert.False(Const.Data.ContainsKey(Const.Admin));
+        }
+
+        [Fact]
+        public void EnumCenter_GivesEachEnumOfTheClientOnce()
+        {
+            var types = EnumCenter.Inst.Types;
+
+            Assert.All(types, t => Assert.True(t.IsEnum, t.FullName));
+            Assert.Equal(types.Count, types.Distinct().Count());
+            Assert.Contains(typeof(POStatus), types);
+            Assert.Contains(typeof(Core.Business.Entities.ERP.IPO.ForUpdateFabricStockin.TypeUpdateLocation), types);
+        }
+
+        [Fact]
+        public void ConfigAttributes_GiveTheInputOfTheirKind_AndThePermissionsGivenOrNone()
+        {
+            var inputs = OwnDomain.Run(() => new[]
+            {
+                new ConfigInputNumericAttribute().GetInput().ToHtml(),
+                new ConfigInputTextAreaAttribute().GetInput().ToHtml(),
+                new ConfigInputHtmlAttribute { Cols = 40, Rows = 3 }.GetInput().ToHtml(),
+                new TagSelectAttribute { Multiple = true }.GetInput().ToHtml(),
+                new TagSelectAttribute().GetInput().ToHtml(),
+            });
+
+            Assert.Equal(new[]
+            {
+                "<input type=\"number\" class=\"form-control numeric\" />",
+                "<textarea class=\"form-control\" cols=\"5\" rows=\"20\"></textarea>",
+                "<textarea class=\"form-control editor\" cols=\"40\" rows=\"3\"></textarea>",
+                "<select multiple add=True edit=True></select>",
+                "<select add=True edit=True></select>",
+            }, inputs);
+            Assert.Null(new ConfigAttribute().GetInput());
+            Assert.Equal(new[] { 0 }, new ConfigInputNumericAttribute().PermissionIds);
+            Assert.Equal(new[] { 7, 8 }, new ConfigInputHtmlAttribute(7, 8).PermissionIds);
         }
 
         [Fact]
