@@ -116,6 +116,8 @@ namespace Core.Tests.Database
             Assert.Equal(5, sizes.Total);
             Assert.Matches(@"ORDER BY t_\d+_\d+_\d+\.\[Name\] DESC", sizes.SqlQuery);
 
+            // A caller's own joins: found by the creator's name, only sizes of a type of the company and of Stt < 9; an
+            // empty Name filters nothing.
             var list = new SizeList { CompanyId = 101, KeySearch = " anna ", Name = string.Empty, Codes = new List<string> { "S", "M", "XL", "XS" }, FieldOrder = "SizeTypeName" };
             Assert.Equal(new[] { "M Kids eng_anna ", "S Tops eng_anna eng_binh" },
                 list.PrepairAndGet().Select(s => $"{s.Code} {s.SizeTypeName} {s.CreatedByUserName} {s.UpdatedByUserName}"));
