@@ -28,7 +28,14 @@ namespace Core.DataBase.ADOProvider.ShSqlCommand
                 .Select(g => g.OrderByDescending(p => Depth(p.DeclaringType)).First())
                 .Select(p =>
                 {
-                    var attributes = p.GetCustomAttributes<FieldAttribute>(true).ToList();
+                    // An override's own [Field...] replaces the base property's (e.g. a key of the base that is a plain
+                    // column of the derived table); an override without one keeps the base's.
+                    var attributes = p.GetCustomAttributes<FieldAttribute>(false).ToList();
+                    if (attributes.Count == 0)
+                    {
+                        attributes = p.GetCustomAttributes<FieldAttribute>(true).ToList();
+                    }
+
                     if (attributes.Count == 0)
                     {
                         return null;
