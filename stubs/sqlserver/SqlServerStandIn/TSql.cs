@@ -16,6 +16,8 @@ namespace SqlServerStandIn
 
         private static readonly Regex UpdateAlias = new Regex(@"^\s*UPDATE\s+(\w+)\s+SET\s", RegexOptions.IgnoreCase);
 
+        private static readonly Regex BitText = new Regex(@"(=\s*)'(True|False)'", RegexOptions.IgnoreCase);
+
         public static string Rewrite(string sql)
         {
             if (string.IsNullOrWhiteSpace(sql))
@@ -31,7 +33,25 @@ namespace SqlServerStandIn
                 return $"CALL {exec.Groups[1].Value}({exec.Groups[2].Value})";
             }
 
-            return UpdateFrom(sql);
+            return UpdateFrom(BitSets(sql));
+        }
+
+        /// <summary>
+        /// In the sets of UPDATE e SET ... FROM, a bool written as text ('True', 'False'), which SQL Server turns into
+        /// the bit 1 or 0 and MariaDB into 0, becomes 1 or 0.
+        /// </summary>
+        private static string BitSets(string sql)
+        {
+            var update = UpdateAlias.Match(sql);
+            var from = update.Success ? Find(sql, update.Length, "FROM") : -1;
+            if (from < 0)
+            {
+                return sql;
+            }
+
+            var sets = BitText.Replace(sql.Substring(update.Length, from - update.Length),
+                m => m.Groups[1].Value + (string.Equals(m.Groups[2].Value, "True", StringComparison.OrdinalIgnoreCase) ? "1" : "0"));
+            return sql.Substring(0, update.Length) + sets + sql.Substring(from);
         }
 
         /// <summary>
