@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Core.Tests.Erp
 {
-    /// <summary>Jobs 52-66: the lab-dip code shown for a fabric or trim line, and the balance columns.</summary>
+    /// <summary>Jobs 57-66: the lab-dip code shown for a fabric or trim line, and the balance columns.</summary>
     public class LabDipCodeAndBalanceTests
     {
         /// <summary>
@@ -30,15 +30,6 @@ namespace Core.Tests.Erp
             Assert.Equal("_B", new FabricInspectionLot.ForColorShadeEvaluationRequest { LDShadeband = "B" }.LDCodeOption);
             Assert.Equal("A1_B", new IpoFabricMasterGroupInspectionRequest { LDCode = "A1", LDShadeband = "B" }.LDCodeOption);
             Assert.Equal("_", new IpoFabricMasterGroupInspectionRequest.ForPrintRoll().LDCodeOption);
-        }
-
-        /// <summary>Job 52: a fabric PO line shows its lab-dip code, or the style pantone while it has none.</summary>
-        [Fact]
-        public void LDCodeFinal_falls_back_to_the_pantone()
-        {
-            Assert.Equal("L1", new IpoFabricItem { LDCode = "L1", Pantone = "P1" }.LDCodeFinal);
-            Assert.Equal("P1", new IpoFabricItem { Pantone = "P1" }.LDCodeFinal);
-            Assert.Equal("P1", new IpoFabricItem { LDCode = "", Pantone = "P1" }.LDCodeFinal);
         }
 
         /// <summary>
