@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Core.Business.Entities;
 using Core.Business.Entities.CRM;
+using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.Costings;
+using Core.Business.Entities.ERP.Inspections;
 using Core.Business.Entities.ERP.IPO;
 using Core.Business.Entities.ERP.PO;
 using Core.Exceptions;
@@ -148,6 +150,153 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { "LD9_B", "", "", "" }, Read(mine, "IFNULL(LDCode_OptionActual, '')"));
             IpoFabricMasterGroupDetail.QueryUpdateLDActual.With(styleFabric, "LD9_B").Exe();
             Assert.Equal(new[] { "LD9_B", "" }, SqlServerReplacement.Rows("SELECT IFNULL(LDCode_OptionActual, '') FROM [ERP.IPO.Fabrics.Masters.Groups.Details] WHERE IPOFabricMasterGroupDetailId IN (@p0, @p1) ORDER BY IPOFabricMasterGroupDetailId", d1, d2).Rows.Cast<System.Data.DataRow>().Select(r => r[0]));
+        }
+
+        /// <summary>
+        /// Job 54: the master list hides unreceived and cloned masters (reject-and-resend shows just those), joins the
+        /// customer, the combining user and the currency, and names the suppliers of the id list that exist.
+        /// </summary>
+        [Fact]
+        public void Master_pos_are_listed_by_status_with_customer_and_supplier_names()
+        {
+            const int company = 655;
+            var customer = Partner(company, "Customer 55");
+            var supA = Partner(company, "Sup A 55");
+            var supB = Partner(company, "Sup B 55");
+            var user = new User { CompanyId = company, UserName = "comb55" };
+            user.Insert();
+            var currency = new Core.Business.Entities.Acc.Currency { Name = "Dong", Code = "VND" };
+            currency.Insert();
+            int Add(string code, IpoMasterStatus status, bool? cloned, string suppliers, int customerId)
+            {
+                var master = new IpoFabricMaster { CompanyId = company, IPOFabricMasterCode = code, IPOFabricMasterStatus = status, CloneOk = cloned, SupplierPartnerIds = suppliers, CustomerPartnerId = customerId, CombinedByUserId = user.UserId, CurrencyId = code == "M1" ? currency.CurrencyId : 0 };
+                master.Insert();
+                return master.IPOFabricMasterId;
+            }
+
+            var draft = Add("M1", IpoMasterStatus.Draft, null, $"{supB},999999,{supA}", customer);
+            var cloned = Add("M2", IpoMasterStatus.Received, true, $"{supA}", customer);
+            var unreceived = Add("M3", IpoMasterStatus.UnReceived, null, null, customer);
+            var received = Add("M4", IpoMasterStatus.Received, false, string.Empty, customer);
+            Add("M5", IpoMasterStatus.Draft, null, $"{supA}", 0);
+
+            var masters = new IpoFabricMaster.ForList.DataSource { CompanyId = company, FieldOrder = "IPOFabricMasterCode" };
+            var list = masters.PrepairAndGet();
+            Assert.Equal(new[] { draft, received }, list.Select(m => m.IPOFabricMasterId));
+            Assert.Equal(2, masters.Total);
+            Assert.Equal(new[] { $"Sup B 55,Sup A 55", string.Empty }, list.Select(m => m.SupplierPartnerNames));
+            Assert.All(list, m => Assert.Equal(("Customer 55", "comb55"), (m.CustomerPartnerName, m.CombinedByUserName)));
+            Assert.Equal(new[] { "VND", null }, list.Select(m => m.CurrencyCode));
+            Assert.Equal(new[] { "Draft", "Received" }, list.Select(m => m.IPOFabricMasterStatusName));
+
+            var resend = new IpoFabricMaster.ForList.DataSource { CompanyId = company, ForRejectAndResend = true, FieldOrder = "IPOFabricMasterCode" };
+            Assert.Equal(new[] { cloned, unreceived }, resend.PrepairAndGet().Select(m => m.IPOFabricMasterId));
+            var drafts = new IpoFabricMaster.ForList.DataSource { CompanyId = company, IPOFabricMasterStatuses = new List<IpoMasterStatus> { IpoMasterStatus.Draft } };
+            Assert.Equal(new[] { draft }, drafts.PrepairAndGet().Select(m => m.IPOFabricMasterId));
+            Assert.Contains("e.IPOFabricMasterStatus = 1", drafts.SqlQuery);
+        }
+
+        /// <summary>
+        /// Job 54: greige POs join their fabric supplier, last approved request, supplier and composition; a QA testing
+        /// matrix gets its station flags from its detail rows.
+        /// </summary>
+        [Fact]
+        public void Greiges_and_qa_matrices_are_listed_with_their_joined_names_and_flags()
+        {
+            const int company = 656;
+            var supplier = Partner(company, "Mill 56");
+            var composition = new Fabric.FabricComposition { CompanyId = company, Name = "Cotton 100%" };
+            composition.Insert();
+            var fabric = new Fabric { CompanyId = company, Code = "F56", KindOfFabricId = 1, FabricStructureId = 1, FabricCompositionId = composition.FabricCompositionId, FabricYarnId = 1, Weight = 120, UnitId = 1, WeaveParameterId = 1, FabricColorId = 1 };
+            fabric.Insert();
+            var quote = new Fabric.FabricSupplier { CompanyId = company, FabricId = fabric.FabricId, PartnerId = supplier, NationalityId = 1, Name = "Poplin 56", FabricSupplierCode = "FS56", CutWidth = 150, MOC = 100, PriceQuotedDate = DateTime.Today, Shrinkage = 3 };
+            quote.Insert();
+            var request = new Fabric.FabricSupplierRequest { CompanyId = company, FabricSupplierId = quote.FabricSupplierId, FabricSupplierRequestCode = "RQ56", FabricId = fabric.FabricId, PartnerId = supplier, NationalityId = 1, CutWidth = 145, MOC = 100, PriceQuotedDate = DateTime.Today, Shrinkage = 3 };
+            request.Insert();
+            quote.LastApprovedRequestId = request.FabricSupplierRequestId;
+            quote.Update(nameof(quote.LastApprovedRequestId));
+            var greige = new IpoFabricGreige { CompanyId = company, IPOFabricGreigeCode = "G56", FabricSupplierId = quote.FabricSupplierId, ShippingType = ShippingTypes.SEA, Qty = 10 };
+            greige.Insert();
+            new IpoFabricGreige { CompanyId = company, IPOFabricGreigeCode = "G56-2", ShippingType = ShippingTypes.AIR, Qty = 0 }.Insert();
+            Assert.Equal("ShippingType", Assert.Throws<ValidatorException>(() => new IpoFabricGreige { CompanyId = company, Qty = 1 }.Insert()).PropertyName);
+
+            var greiges = new IpoFabricGreige.DataSource { CompanyId = company, PartnerId = supplier };
+            var g = Assert.Single(greiges.PrepairAndGet());
+            Assert.Equal(("G56", "Poplin 56", "FS56", 145m, "Mill 56", "Cotton 100%"), (g.IPOFabricGreigeCode, g.FabricSupplierName, g.FabricSupplierCode, g.CutWidth, g.SupplierName, g.FabricCompositionName));
+            Assert.Equal(2, new IpoFabricGreige.DataSource { CompanyId = company }.PrepairAndGet().Count);
+
+            var color = new Fabric.FabricColor { CompanyId = company, Code = "C56", Name = "Navy 56" };
+            color.Insert();
+            var type = new Core.Business.Entities.ERP.Configs.GroupFabricType { CompanyId = company, Name = "Knit 56" };
+            type.Insert();
+            var matrix = new IpoFabricQATestingMatrix { CompanyId = company, QATestingMatrixCode = "QA56", GroupFabricTypeId = type.GroupFabricTypeId, FabricColorId = color.FabricColorId, Activated = true };
+            matrix.Insert();
+            new IpoFabricQATestingMatrix { CompanyId = company, QATestingMatrixCode = "QA56-2", GroupFabricTypeId = type.GroupFabricTypeId, FabricColorId = 999999 }.Insert();
+            Assert.Equal("FabricColorId", Assert.Throws<ValidatorException>(() => new IpoFabricQATestingMatrix { CompanyId = company, QATestingMatrixCode = "QA56-3", GroupFabricTypeId = type.GroupFabricTypeId }.Insert()).PropertyName);
+            foreach (var (station, check) in new[] { (InspectionTypes.APPEARANCE_INSPECTION, (bool?)true), (InspectionTypes.BLANKET, false), (InspectionTypes.SHIPPINGSAMPLE, true), (InspectionTypes.COLORFASTNESS, null) })
+            {
+                new IpoFabricQATestingMatrixDetail { QATestingMatrixId = matrix.QATestingMatrixId, InspectionStation = station, IsChecked = check }.Insert();
+            }
+
+            var matrices = new IpoFabricQATestingMatrix.DataSource { CompanyId = company, FieldOrder = "QATestingMatrixCode" }.PrepairAndGet();
+            Assert.Equal(new[] { "QA56", "QA56-2" }, matrices.Select(m => m.QATestingMatrixCode));
+            Assert.Equal(new[] { "Navy 56", null }, matrices.Select(m => m.FabricColorName));
+            Assert.All(matrices, m => Assert.Equal("Knit 56", m.GroupFabricTypeName));
+            var flags = matrices[0];
+            Assert.Equal((true, false, true, false, false), (flags.AppearanceInsp, flags.Blanket, flags.ShippingSample, flags.ColorFastness, flags.BasicInsp));
+            Assert.False(matrices[1].AppearanceInsp || matrices[1].ShippingSample);
+            Assert.Single(new IpoFabricQATestingMatrix.DataSource { CompanyId = company, Activated = true }.PrepairAndGet());
+        }
+
+        /// <summary>
+        /// Job 54: defect types, their details, positions and densities, PO reasons and the state history of a PO line,
+        /// each by company and filter.
+        /// </summary>
+        [Fact]
+        public void Defect_catalogues_reasons_and_state_histories_are_listed_by_their_filters()
+        {
+            const int company = 657;
+            var active = new IpoFabricDefectType { CompanyId = company, FabricDefectTypeCode = "A", FabricDefectTypeName = "Weaving", Activated = true };
+            active.Insert();
+            var inactive = new IpoFabricDefectType { CompanyId = company, FabricDefectTypeCode = "B", FabricDefectTypeName = "Dyeing", Activated = false };
+            inactive.Insert();
+            Assert.Equal("FabricDefectTypeCode", Assert.Throws<ValidatorException>(() => new IpoFabricDefectType { CompanyId = company, FabricDefectTypeCode = "AB", FabricDefectTypeName = "Two letters" }.Insert()).PropertyName);
+            void AddDetail(IpoFabricDefectType t, string code, bool on) => new IpoFabricDefectDetail { CompanyId = company, FabricDefectTypeId = t.FabricDefectTypeId, Code = code, Description = "Defect " + code, Activated = on }.Insert();
+            AddDetail(active, "A1", true);
+            AddDetail(active, "A2", false);
+            AddDetail(inactive, "B1", true);
+
+            var details = new IpoFabricDefectDetail.DataSource { FabricDefectTypeId = active.FabricDefectTypeId, FieldOrder = "Code" }.PrepairAndGet();
+            Assert.Equal(new[] { "A1", "A2" }, details.Select(d => d.Code));
+            Assert.All(details, d => Assert.True(d.FabricDefectTypeName == "Weaving" && d.FabricDefectTypeActivated && d.CanEdit));
+            Assert.False(new IpoFabricDefectDetail().GetDetails(inactive.FabricDefectTypeId).Single().CanEdit);
+            var items = new IpoFabricDefectDetail.Item.Query { CompanyId = company }.PrepairAndGet();
+            Assert.Equal(("A1", "Weaving", "A"), (items.Single().Code, items.Single().FabricDefectTypeName, items.Single().FabricDefectTypeCode));
+            IpoFabricDefectDetail.DataSource.UpdateDeactivated(active).Exe();
+            Assert.Empty(new IpoFabricDefectDetail.Item.Query { CompanyId = company }.PrepairAndGet());
+            Assert.Equal(new[] { "A1", "A2" }, new IpoFabricDefectDetail.Item.Query { CompanyId = company, Activated = false }.PrepairAndGet().Select(d => d.Code).OrderBy(c => c));
+            Assert.Equal(new[] { "Dyeing" }, new IpoFabricDefectType.DataSource { CompanyId = company, Activated = false }.PrepairAndGet().Select(t => t.Name));
+
+            new IpoFabricDefectPosition { CompanyId = company, KindOfDefect = IpoKindOfDefect.Position, Name = "Selvedge", Activated = true }.Insert();
+            new IpoFabricDefectDensity { CompanyId = company, KindOfDefect = IpoKindOfDefect.Density, Name = "Heavy", Activated = true }.Insert();
+            var positions = new IpoFabricDefectPosition.Query { CompanyId = company, KindOfDefect = IpoKindOfDefect.Position }.PrepairAndGet();
+            Assert.Equal(("Selvedge", "Position"), (positions.Single().Name, positions.Single().KindOfDefectName));
+            Assert.Equal(new[] { "Heavy" }, new IpoFabricDefectDensity.Query { CompanyId = company, KindOfDefect = IpoKindOfDefect.Density }.PrepairAndGet().Select(d => d.Name));
+
+            new IpoReason { CompanyId = company, ReasonCode = "R1", ReasonName = "Add more", ReasonType = IpoReasonType.AddMore, Activated = true }.Insert();
+            Assert.Equal("ReasonType", Assert.Throws<ValidatorException>(() => new IpoReason { CompanyId = company, ReasonCode = "R2", ReasonName = "No type" }.Insert()).PropertyName);
+            var reasons = new IpoReason.DataSource { CompanyId = company }.PrepairAndGet();
+            Assert.Equal(("Add more", "Add More"), (reasons.Single().ReasonName, reasons.Single().ReasonTypeName));
+
+            var user = new User { CompanyId = company, UserName = "mer57" };
+            user.Insert();
+            void State(Core.Business.Entities.Acc.Enum.ObjectType type, int id, byte from, byte to) => new IpoStateHistory { CompanyId = company, ObjectTypeId = type, ObjectId = id, DateTime = DateTime.Now, OldState = from, NewState = to, UserId = user.UserId }.Insert();
+            State(Core.Business.Entities.Acc.Enum.ObjectType.IPO_Fabric, 57, 0, (byte)IpoStatus.Draft);
+            State(Core.Business.Entities.Acc.Enum.ObjectType.IPO_Fabric, 57, (byte)IpoStatus.Draft, (byte)IpoStatus.Waiting);
+            State(Core.Business.Entities.Acc.Enum.ObjectType.IPO_Trim, 57, 0, 1);
+            var history = new IpoStateHistory.DataSource { CompanyId = company, ObjectTypeId = Core.Business.Entities.Acc.Enum.ObjectType.IPO_Fabric, ObjectId = 57, FieldOrder = "IPOStateHistoryId", Dir = "asc" }.PrepairAndGet();
+            Assert.Equal(new[] { "/Draft", "Draft/Waiting" }, history.Select(h => h.OldStatus + "/" + h.NewStatus));
+            Assert.All(history, h => Assert.Equal(("mer57", "Fabric PO"), (h.UserName, h.ObjectName)));
         }
 
         private class Costing : IFabricCostingSheetForPoItem
