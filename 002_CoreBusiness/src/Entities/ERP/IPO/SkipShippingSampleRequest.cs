@@ -127,18 +127,18 @@ namespace Core.Business.Entities.ERP.IPO
                 JoinLeft<IpoFabricMasterGroup>("ifmg")
                     .Get(e => e.IPOFabricItemCodeCombined, true)
                     .Gets(e => e.CustomerPartnerId, e => e.SupplierPartnerId, e => e.TreatmentTypes, e => e.LDCode, e => e.LDShadeband, e => e.FabricSupplierCode, e => e.FabricSupplierName, e => e.UnitId, e => e.GroupFabricTypes, e => e.FabricReceivingRemark, e => e.TotalLOT, e => e.ETAFabricReceivedDate, e => e.ETAShippingSampleReceivedDate, e => e.ActShippingSampleReceivedDate, e => e.RevisedStockInDate, e => e.LDCode_OptionActual);
-                JoinLeft<IpoFabricMaster.ForList, IpoFabricMasterGroup>("ifm", e => e.IPOFabricMasterId).KeyE(e => e.IPOFabricMasterId)
+                JoinLeft<IpoFabricMaster.ForList, IpoFabricMasterGroup>("ifm", ifmg => ifmg.IPOFabricMasterId).KeyE(e => e.IPOFabricMasterId)
                                                                                            .Get(e => e.IPOFabricMasterCode, true)
                                                                                            .Get(e => e.WorkType);
-                JoinLeft<Unit, IpoFabricMasterGroup>("u", e => e.UnitId).KeyE(e => e.UnitId)
+                JoinLeft<Unit, IpoFabricMasterGroup>("u", ifmg => ifmg.UnitId).KeyE(e => e.UnitId)
                                                                                            .Get(e => e.Code, e => e.UnitName);
                 // LOT comes from the detail row. This entity stores only
                 // ShippingSampleRequestDetailId, not the lot text.
                 JoinLeft<ShippingSampleRequestDetail>("ssdt")
                     .Get(e => e.LOT, e => e.LOT, true);
-                JoinLeft<Partner, IpoFabricMasterGroup>("cp", e => e.CustomerPartnerId).KeyE(e => e.PartnerId)
+                JoinLeft<Partner, IpoFabricMasterGroup>("cp", ifmg => ifmg.CustomerPartnerId).KeyE(e => e.PartnerId)
                                                                                            .Get(e => e.Name, e => e.CustomerName);
-                JoinLeft<Partner, IpoFabricMasterGroup>("sp", e => e.SupplierPartnerId).KeyE(e => e.PartnerId)
+                JoinLeft<Partner, IpoFabricMasterGroup>("sp", ifmg => ifmg.SupplierPartnerId).KeyE(e => e.PartnerId)
                                                                                            .Get(e => e.Name, e => e.SupplierName);
                 // The same user table is joined twice under separate aliases, ua and ur. This
                 // keeps the approver and rejecter names from colliding.
