@@ -299,6 +299,130 @@ namespace Core.Tests.Database
             Assert.All(history, h => Assert.Equal(("mer57", "Fabric PO"), (h.UserName, h.ObjectName)));
         }
 
+        /// <summary>
+        /// Job 55: a group's shipping-sample requests are listed with the group, master, partners, unit and QA sender;
+        /// UpdateTotalLOT counts a request's lots without copies, its top-level lots apart.
+        /// </summary>
+        [Fact]
+        public void Shipping_sample_requests_are_listed_and_count_their_lots()
+        {
+            const int company = 658;
+            var (group, other, supplier) = SampleGroups(company);
+            var sender = new User { CompanyId = company, UserName = "pur58" };
+            sender.Insert();
+            var waiting = Request(company, group, ShippingSampleStatus.Waiting, sender.UserId);
+            var approved = Request(company, group, ShippingSampleStatus.Approved, 0);
+            var rejected = Request(company, other, ShippingSampleStatus.Rejected, 0);
+
+            var requests = new ShippingSampleRequest.DataSource { CompanyId = company, LDCode = "L58", FieldOrder = "ShippingSampleRequestId", Dir = "asc" };
+            var list = requests.PrepairAndGet();
+            Assert.Equal(new[] { waiting, approved }, list.Select(r => r.ShippingSampleRequestId));
+            Assert.Equal(2, requests.Total);
+            var first = list[0];
+            Assert.Equal(("M58", "Bulk", "Mill 58", "Buyer 58", "Meter", "pur58", "B"), (first.IPOFabricMasterCode, first.WorkTypeName, first.SupplierPartnerName, first.CustomerPartnerName, first.UnitName, first.SentQAByUserName, first.LDShadeband));
+            Assert.All(list, r => Assert.False(r.CanEdit));
+            Assert.Equal(new[] { rejected, waiting }, new ShippingSampleRequest.DataSource { CompanyId = company, PartnerId = supplier, SkipQAStatus = ShippingSampleStatus.Approved }.PrepairAndGet().Select(r => r.ShippingSampleRequestId));
+            Assert.Equal(new[] { approved, waiting }, new ShippingSampleRequest.Query { IPOFabricMasterGroupId = group, QAStatus = new List<ShippingSampleStatus> { ShippingSampleStatus.Waiting, ShippingSampleStatus.Approved } }.PrepairAndGet().Select(r => r.ShippingSampleRequestId));
+
+            var lot1 = Lot(waiting, group, "LOT1", 10m, null);
+            Lot(waiting, group, "LOT2", null, null);
+            Lot(waiting, group, "LOT1-1", 5m, l => l.ShippingSampleRequestDetailParentId = lot1);
+            Lot(waiting, group, "LOT1-copy", 100m, l => l.Copy = true);
+            Assert.Equal("QtyLOT", Assert.Throws<ValidatorException>(() => new ShippingSampleRequestDetail.OnlyLOT { ShippingSampleRequestId = waiting, LOT = "LOT3", QtyLOT = 0 }.Insert()).PropertyName);
+            ShippingSampleRequest.UpdateTotalLOT.With(waiting).Exe();
+            ShippingSampleRequest.UpdateTotalLOT.With(approved).Exe();
+            var totals = new ShippingSampleRequest.Query { IPOFabricMasterGroupId = group }.PrepairAndGet().OrderBy(r => r.ShippingSampleRequestId).ToList();
+            Assert.Equal((3, 15m, 2, 10m), (totals[0].TotalLOT, totals[0].TotalQtyByLOT, totals[0].TotalLOTForGroup, totals[0].TotalQtyByLOTForGroup));
+            Assert.Equal((null, null, null, null), (totals[1].TotalLOT, totals[1].TotalQtyByLOT, totals[1].TotalLOTForGroup, (decimal?)totals[1].TotalQtyByLOTForGroup));
+
+            new ShippingSampleRequest.Summary { CompanyId = company, QAStatus = ShippingSampleStatus.Waiting, Total = 4 }.Insert();
+            new ShippingSampleRequest.Summary { CompanyId = company, QAStatus = ShippingSampleStatus.Draft, Total = 1 }.Insert();
+            var summary = new ShippingSampleRequest.Summary.Query { CompanyId = company, SkipQAStatus = ShippingSampleStatus.Draft }.PrepairAndGet();
+            Assert.Equal(("Waiting", "#f39c12", 4), (summary.Single().StateName, summary.Single().BgColor, summary.Single().Total));
+        }
+
+        /// <summary>
+        /// Job 55: a group's lots: the quick view without copies and with their request, the lots still to send to
+        /// receiving, the failed leaf lots of approved requests, and the skip requests with their group's names.
+        /// </summary>
+        [Fact]
+        public void Shipping_sample_lots_are_listed_for_view_receiving_and_skipping()
+        {
+            const int company = 659;
+            var (group, other, _) = SampleGroups(company);
+            var approved = Request(company, group, ShippingSampleStatus.Approved, 0);
+            var waiting = Request(company, group, ShippingSampleStatus.Waiting, 0);
+            var passed = Lot(approved, group, "P1", 10m, l => l.FinalResult = true);
+            var failed = Lot(approved, group, "F1", 10m, l => { l.FinalResult = false; l.ShippingSampleRequestDetailIdChild = 0; });
+            var retested = Lot(approved, group, "F2", 10m, l => { l.FinalResult = false; l.ShippingSampleRequestDetailIdChild = 99; });
+            var copy = Lot(approved, group, "F1-copy", 10m, l => { l.FinalResult = false; l.Copy = true; l.ShippingSampleRequestDetailParentId = failed; });
+            var sent = Lot(approved, group, "P2", 10m, l => { l.FinalResult = true; l.SendReceiving = true; });
+            var pending = Lot(waiting, group, "W1", 10m, null);
+            Lot(Request(company, other, ShippingSampleStatus.Approved, 0), other, "O1", 10m, l => l.FinalResult = true);
+
+            var user = new User { CompanyId = company, UserName = "qa59" };
+            user.Insert();
+            var skip = new SkipShippingSampleRequest { CompanyId = company, SkipShippingSampleRequestCode = "SK59", IPOFabricMasterGroupId = group, ShippingSampleRequestId = approved, ShippingSampleRequestDetailId = failed, Status = SkipShippingSampleRequestStatus.Rejected, RejectedReason = "Too light", RejectedByUserId = user.UserId };
+            skip.Insert();
+            var failedLot = new ShippingSampleRequestDetail { ShippingSampleRequestDetailId = failed };
+            failedLot.GetByKey();
+            failedLot.LastSkipShippingSampleRequestId = skip.SkipShippingSampleRequestId;
+            failedLot.LastSkipShippingSampleRequestStatus = SkipShippingSampleRequestStatus.Rejected;
+            failedLot.Update(nameof(failedLot.LastSkipShippingSampleRequestId), nameof(failedLot.LastSkipShippingSampleRequestStatus));
+
+            var view = new ShippingSampleRequestDetail.ForQuickViewAll.Query { IPOFabricMasterGroupId = group, FieldOrder = "ShippingSampleRequestDetailId", Dir = "asc" }.PrepairAndGet();
+            Assert.Equal(new[] { passed, failed, retested, sent, pending }, view.Select(l => l.ShippingSampleRequestDetailId));
+            Assert.Equal(new[] { "Finished", "Finished", "Finished", "Finished", "Waiting" }, view.Select(l => l.QAStatusName));
+            Assert.Equal(new[] { null, "Too light", null, null, null }, view.Select(l => l.RejectedReason));
+            var lots = new ShippingSampleRequestDetail.Query { ShippingSampleRequestId = approved, FinalResult = false, IsNotCopy = true }.PrepairAndGet();
+            Assert.Equal(new[] { retested, failed }, lots.Select(l => l.ShippingSampleRequestDetailId));
+            Assert.Equal("Rejected", lots.Single(l => l.ShippingSampleRequestDetailId == failed).StatusName);
+            Assert.Equal(new[] { copy }, new ShippingSampleRequestDetail.Query { ShippingSampleRequestDetailParentId = failed }.PrepairAndGet().Select(l => l.ShippingSampleRequestDetailId));
+
+            var toReceiving = new ShippingSampleRequestDetail.ForSendToReceiving.Query { IPOFabricMasterGroupId = group, QAStatus = ShippingSampleStatus.Approved, NotSendReceiving = true, CanCountLot = true };
+            Assert.Equal(new[] { failed, passed }, toReceiving.PrepairAndGet().Select(l => l.ShippingSampleRequestDetailId));
+            Assert.Equal(new[] { failed }, new ShippingSampleRequestDetail.QueryTotalPassFail { IPOFabricMasterGroupId = group, FinalResult = false, Failed = true }.PrepairAndGet().Select(l => l.ShippingSampleRequestDetailId));
+            Assert.Equal(3, new ShippingSampleRequestDetail.QueryTotalPassFail { IPOFabricMasterGroupId = group, FinalResult = false }.PrepairAndGet().Count);
+
+            var skips = new SkipShippingSampleRequest.DataSource { WorkType = WorkTypes.Bulk, SkipShippingSampleRequestId = skip.SkipShippingSampleRequestId }.PrepairAndGet();
+            var s = Assert.Single(skips);
+            Assert.Equal(("M58", "F1", "Meter 58", "Buyer 58", "Mill 58", "qa59", null, "Rejected"), (s.IPOFabricMasterCode, s.LOT, s.UnitName, s.CustomerName, s.SupplierName, s.RejectedByUserName, s.ApprovedByUserName, s.StatusName));
+            Assert.Empty(new SkipShippingSampleRequest.DataSource { WorkType = WorkTypes.Sample, SkipShippingSampleRequestId = skip.SkipShippingSampleRequestId }.PrepairAndGet());
+        }
+
+        private static (int Group, int Other, int Supplier) SampleGroups(int company)
+        {
+            var supplier = Partner(company, "Mill 58");
+            var customer = Partner(company, "Buyer 58");
+            var unit = new Unit { CompanyId = company, Code = "Meter 58", Name = "Meter", UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric };
+            unit.Insert();
+            var master = new IpoFabricMaster { CompanyId = company, IPOFabricMasterCode = "M58", WorkType = WorkTypes.Bulk };
+            master.Insert();
+            int Add(string ldCode)
+            {
+                var group = new IpoFabricMasterGroup { IPOFabricMasterId = master.IPOFabricMasterId, LDCode = ldCode, LDShadeband = "B", SupplierPartnerId = supplier, CustomerPartnerId = customer, UnitId = unit.UnitId };
+                group.Insert();
+                return group.IPOFabricMasterGroupId;
+            }
+
+            return (Add("L58"), Add("L58X"), supplier);
+        }
+
+        private static int Request(int company, int group, ShippingSampleStatus status, int sender)
+        {
+            var request = new ShippingSampleRequest { CompanyId = company, IPOFabricMasterGroupId = group, ShippingSampleRequestCode = "SS-" + ++order, QAStatus = status, SentQAByUserId = sender };
+            request.Insert();
+            return request.ShippingSampleRequestId;
+        }
+
+        private static int Lot(int request, int group, string lot, decimal? qty, Action<ShippingSampleRequestDetail> set)
+        {
+            var detail = new ShippingSampleRequestDetail { ShippingSampleRequestId = request, IPOFabricMasterGroupId = group, LOT = lot, QtyLOT = qty };
+            set?.Invoke(detail);
+            detail.Insert();
+            return detail.ShippingSampleRequestDetailId;
+        }
+
         private class Costing : IFabricCostingSheetForPoItem
         {
             public int StyleFabricId { get; set; }
