@@ -154,10 +154,10 @@ namespace Core.Business.Entities.ERP.IPO
                 // is read as a shipping sample request detail key here.
                 this.JoinLeft<ShippingSampleRequestDetail>("ssrdt", e => e.ObjectId).KeyE(f => f.ShippingSampleRequestDetailId);
                 
-                // The second join goes through the detail alias "ssr" and copies LDType and the
+                // The second join goes through the detail alias "ssrdt" and copies LDType and the
                 // request id back onto the lot; lots with no request leave them at their defaults.
                 this
-                    .JoinLeft<ShippingSampleRequest, ShippingSampleRequest>("ssr", f => f.ShippingSampleRequestId)
+                    .JoinLeft<ShippingSampleRequest, ShippingSampleRequestDetail>("ssr", ssrdt => ssrdt.ShippingSampleRequestId)
                     .KeyE(f => f.ShippingSampleRequestId)
                     .Gets(f => f.LDType, f => f.ShippingSampleRequestId);
             }
