@@ -52,7 +52,7 @@ namespace Core.Business.Entities.ERP.Inspections
 
             // The master group is reached through the request's IPOFabricMasterGroupId, so the
             // request join must already exist under "ireq".
-            this.JoinLeft<IpoFabricMasterGroup, IpoFabricMasterGroupInspectionRequest>("ifmg", ifmg => ifmg.IPOFabricMasterGroupId)
+            this.JoinLeft<IpoFabricMasterGroup, IpoFabricMasterGroupInspectionRequest>("ifmg", ireq => ireq.IPOFabricMasterGroupId)
                 .KeyE(ifmg => ifmg.IPOFabricMasterGroupId)
                 .Get(e => e.SupplierPartnerId, true)
                 .Get(e => e.CustomerPartnerId, true)

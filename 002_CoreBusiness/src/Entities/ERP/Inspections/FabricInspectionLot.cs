@@ -214,7 +214,7 @@ namespace Core.Business.Entities.ERP.Inspections
                     .Get(rcv => rcv.LOT, true);
                 // The group is reached through the request, not through the lot. The "ifmg" alias
                 // must match the supplier and customer filter aliases above.
-                this.JoinLeft<IpoFabricMasterGroup, IpoFabricMasterGroupInspectionRequest>(keyJoin: ifmg => ifmg.IPOFabricMasterGroupId, alias: "ifmg")
+                this.JoinLeft<IpoFabricMasterGroup, IpoFabricMasterGroupInspectionRequest>(keyJoin: ireq => ireq.IPOFabricMasterGroupId, alias: "ifmg")
                     .KeyE(ifmg => ifmg.IPOFabricMasterGroupId)
                     .Get(e => e.SupplierPartnerId, true)
                     .Get(e => e.CustomerPartnerId, true)
