@@ -78,11 +78,96 @@ namespace Core.Tests.Database
             Assert.Equal(new DateTime?[] { new DateTime(2026, 6, 1), new DateTime(2026, 5, 1) }, new IpoFabricMasterGroupRevisedStockinDateHistory.DataSource { IPOFabricMasterGroupId = group }.PrepairAndGet().Select(h => h.RevisedStockinDate));
         }
 
-        private static int Group(int company, string masterCode)
+        /// <summary>
+        /// Job 57: an inspection request keeps its arrived quantity and writes its roll and cut totals only when asked;
+        /// its details, rolls, stations and quick view join the receiving; its lots are listed with request, group,
+        /// master and supplier, the top-level ones, those sent to the QA lab and those checked by the physical lab.
+        /// </summary>
+        [Fact]
+        public void Inspection_requests_and_their_lots_are_listed_with_receiving_and_group()
+        {
+            const int company = 661;
+            var supplier = new Core.Business.Entities.CRM.Partner { CompanyId = company, Name = "Mill 61" };
+            supplier.Insert();
+            var group = Group(company, "M61", supplier.PartnerId);
+            var other = Group(company, "M61X", supplier.PartnerId);
+            var rc1 = Receiving(company, group, "L1", r => { r.ReceivedQty = 100; r.TotalRoll = 2; r.LocationNames = "A-01"; });
+            var rc2 = Receiving(company, group, "L2", r => r.TotalRoll = 1);
+            var rd1 = Roll(rc1, 1, 10m, null);
+            var rd2 = Roll(rc1, 2, 12m, null);
+            var rd3 = Roll(rc2, 1, 9m, null);
+
+            var request = new IpoFabricMasterGroupInspectionRequest { CompanyId = company, IPOFabricMasterGroupId = group, RequestCode = "REQ61", RequestType = InspectionTypes.APPEARANCE_INSPECTION, ForPhysical = true, ForApperance = true, TotalRollsPerRequest = 3, TotalCutQty = 6, TotalQtyArrived = 100, StockInQty = 90 };
+            request.Insert();
+            var retest = new IpoFabricMasterGroupInspectionRequest { CompanyId = company, IPOFabricMasterGroupId = group, RequestCode = "REQ61-R", RequestType = InspectionTypes.BASIC_INSPECTION, IPOFabricMasterGroupInspectionRequestIdParent = request.IPOFabricMasterGroupInspectionRequestId };
+            retest.Insert();
+            var elsewhere = new IpoFabricMasterGroupInspectionRequest { CompanyId = company, IPOFabricMasterGroupId = other, RequestCode = "REQ61-X" };
+            elsewhere.Insert();
+            var id = request.IPOFabricMasterGroupInspectionRequestId;
+
+            request.TotalRollsPerRequest = 5;
+            request.TotalQtyArrived = 1;
+            request.Remark = "first";
+            request.Update();
+            var read = new IpoFabricMasterGroupInspectionRequest { IPOFabricMasterGroupInspectionRequestId = id };
+            read.GetByKey();
+            Assert.Equal((3, 100m, "first"), (read.TotalRollsPerRequest, read.TotalQtyArrived, read.Remark));
+            request.NeedUpdateField = true;
+            request.Update();
+            new IpoFabricMasterGroupInspectionRequest.ForSendQA { IPOFabricMasterGroupInspectionRequestId = id, SentToQALab_All = true, SentToQALabDate_Last = new DateTime(2026, 4, 2) }.Update();
+            read.GetByKey();
+            Assert.Equal((5, 100m, "first", true, new DateTime(2026, 4, 2)), (read.TotalRollsPerRequest, read.TotalQtyArrived, read.Remark, read.SentToQALab_All, read.SentToQALabDate_Last));
+            Assert.Equal("Appearance Inspection", read.RequestTypeName);
+
+            new IpoFabricMasterGroupInspectionRequestDetail { IPOFabricMasterGroupInspectionRequestId = id, IPOFabricMasterGroupReceivingId = rc1, CutTestQty = 2 }.Insert();
+            new IpoFabricMasterGroupInspectionRequestDetail { IPOFabricMasterGroupInspectionRequestId = id, IPOFabricMasterGroupReceivingId = rc2, CutTestQty = 1 }.Insert();
+            var details = new IpoFabricMasterGroupInspectionRequestDetail().GetDetails(id);
+            Assert.Equal(new[] { ("L2", null), ("L1", "A-01") }, details.Select(d => (d.LOT, d.LocationNames)));
+            var quick = new IpoFabricMasterGroupInspectionRequestDetail.QueryQuickView { IPOFabricMasterGroupInspectionRequestId = id }.PrepairAndGet();
+            Assert.Equal(new decimal?[] { null, 100m }, quick.Select(d => d.ReceivedQty));
+            Assert.All(quick, d => Assert.Equal((6m, 90m), (d.TotalCutQty, d.StockInQty.Value)));
+
+            foreach (var (roll, receiving) in new[] { (rd1, rc1), (rd2, rc1), (rd3, rc2) })
+            {
+                new IpoFabricMasterGroupInspectionRequestRoll { IPOFabricMasterGroupInspectionRequestId = id, IPOFabricMasterGroupReceivingDetailId = roll, IPOFabricMasterGroupReceivingId = receiving, CutTestQty = 1 }.Insert();
+            }
+
+            Assert.Equal(new[] { ("L2", 1), ("L1", 2), ("L1", 2) }, new IpoFabricMasterGroupInspectionRequestRoll().GetDetails(id).Select(r => (r.LOT, r.TotalRoll)));
+            Assert.Equal(new[] { rd3 }, new IpoFabricMasterGroupInspectionRequestRoll.Query2 { IPOFabricMasterGroupInspectionRequestId = id, IPOFabricMasterGroupReceivingId = rc2 }.PrepairAndGet().Select(r => r.IPOFabricMasterGroupReceivingDetailId));
+            new IpoFabricMasterGroupInspectionRequestStation { IPOFabricMasterGroupInspectionRequestId = id, Station = InspectionTypes.APPEARANCE_INSPECTION, StationPercent = 10 }.Insert();
+            new IpoFabricMasterGroupInspectionRequestStation { IPOFabricMasterGroupInspectionRequestId = id, Station = InspectionTypes.BLANKET, StationPercent = 5 }.Insert();
+            var station = Assert.Single(new IpoFabricMasterGroupInspectionRequestStation.Query { IPOFabricMasterGroupInspectionRequestId = id, Station = InspectionTypes.BLANKET }.PrepairAndGet());
+            Assert.Equal(("Blanket", 4, 5m), (station.StationName, station.StationDisPlay, station.StationPercent.Value));
+            var view = new IpoFabricMasterGroupInspectionRequest.ForQuickView.Query { IPOFabricMasterGroupId = group }.PrepairAndGet();
+            Assert.Equal(new[] { "REQ61" }, view.Select(v => v.RequestCode).Distinct());
+            Assert.Equal(new[] { ($"R{rc1}-1", 10m, "L1", 2), ($"R{rc1}-2", 12m, "L1", 2), ($"R{rc2}-1", 9m, "L2", 1) }, view.Select(v => (v.RollCode, v.Weight.Value, v.LOT, v.TotalRoll)).OrderBy(v => v.Item1));
+
+            var lot1 = Lot(company, id, rc1, l => { l.SentToQALab = true; l.Physical_SentToQALab = true; });
+            var lot2 = Lot(company, id, rc2, l => { l.IPOFabricMasterGroupInspectionRequestLOTIdParent = lot1; l.Physical_SentToQALab = true; });
+            var lot3 = Lot(company, retest.IPOFabricMasterGroupInspectionRequestId, rc1, l => l.SentToQALab = false);
+            Lot(company, elsewhere.IPOFabricMasterGroupInspectionRequestId, rc1, l => l.SentToQALab = true);
+            Assert.Equal("RemarkOfQA", Assert.Throws<ValidatorException>(() => Lot(company, id, rc1, l => l.RemarkOfQA = new string('x', 501))).PropertyName);
+
+            var lots = new FabricInspectionLot.DataSource { CompanyId = company, IPOFabricMasterGroupInspectionRequestId = id };
+            var list = lots.PrepairAndGet();
+            Assert.Equal(new[] { lot2, lot1 }, list.Select(l => l.IPOFabricMasterGroupInspectionRequestLOTId));
+            Assert.Equal(2, lots.Total);
+            Assert.Equal(new[] { "L2", "L1" }, list.Select(l => l.LOT));
+            Assert.All(list, l => Assert.Equal(("REQ61", "M61", "Mill 61", "LD-M61_A", "NEW", "Bulk"), (l.RequestCode, l.IPOFabricMasterCode, l.SupplierPartnerName, l.LDCodeOption, l.RequestType, l.WorkTypeName)));
+            Assert.Equal(new[] { lot2, lot1 }, new FabricInspectionLot.DataSource { CompanyId = company, SupplierPartnerId = supplier.PartnerId, RequestType = InspectionTypes.APPEARANCE_INSPECTION }.PrepairAndGet().Select(l => l.IPOFabricMasterGroupInspectionRequestLOTId));
+
+            var top = new DataSource_Base<FabricInspectionLot> { CompanyId = company, IPOFabricMasterGroupId = group, IsLOTIdParent = true }.PrepairAndGet();
+            Assert.Equal(new[] { (lot3, "RE-TEST", "L1"), (lot1, "NEW", "L1") }, top.Select(l => (l.IPOFabricMasterGroupInspectionRequestLOTId, l.RequestType, l.LOT)));
+            Assert.All(top, l => Assert.Equal(("M61", "Mill 61"), (l.IPOFabricMasterCode, l.SupplierPartnerName)));
+            Assert.Equal(new[] { lot1 }, new FabricInspectionLot.ForLotSend.DataSource { IPOFabricMasterGroupId = group }.PrepairAndGet().Select(l => l.IPOFabricMasterGroupInspectionRequestLOTId));
+            Assert.Equal(new[] { lot1 }, new FabricInspectionLot.ForLotCheckedByPhysical.Query { IPOFabricMasterGroupId = group }.PrepairAndGet().Select(l => l.IPOFabricMasterGroupInspectionRequestLOTId));
+        }
+
+        private static int Group(int company, string masterCode, int supplier = 0)
         {
             var master = new IpoFabricMaster { CompanyId = company, IPOFabricMasterCode = masterCode, WorkType = WorkTypes.Bulk };
             master.Insert();
-            var group = new IpoFabricMasterGroup { IPOFabricMasterId = master.IPOFabricMasterId, FabricSupplierCode = "FS-" + masterCode, LDCode = "LD-" + masterCode, LDShadeband = "A" };
+            var group = new IpoFabricMasterGroup { IPOFabricMasterId = master.IPOFabricMasterId, FabricSupplierCode = "FS-" + masterCode, LDCode = "LD-" + masterCode, LDShadeband = "A", SupplierPartnerId = supplier };
             group.Insert();
             return group.IPOFabricMasterGroupId;
         }
@@ -93,6 +178,14 @@ namespace Core.Tests.Database
             set?.Invoke(receiving);
             receiving.Insert();
             return receiving.IPOFabricMasterGroupReceivingId;
+        }
+
+        private static int Lot(int company, int request, int receiving, Action<FabricInspectionLot> set)
+        {
+            var lot = new FabricInspectionLot { CompanyId = company, IPOFabricMasterGroupInspectionRequestId = request, IPOFabricMasterGroupReceivingId = receiving };
+            set?.Invoke(lot);
+            lot.Insert();
+            return lot.IPOFabricMasterGroupInspectionRequestLOTId;
         }
 
         private static int Roll(int receiving, int stt, decimal? weight, Action<IpoFabricMasterGroupReceivingDetail> set)
