@@ -28,8 +28,7 @@ namespace Core.DataBase.ADOProvider.ShSqlCommand
                 .Select(g => g.OrderByDescending(p => Depth(p.DeclaringType)).First())
                 .Select(p =>
                 {
-                    // An override's own [Field...] replaces the base property's (e.g. a key of the base that is a plain
-                    // column of the derived table); an override without one keeps the base's.
+                    // An override's own attributes win over those of the property it overrides.
                     var attributes = p.GetCustomAttributes<FieldAttribute>(false).ToList();
                     if (attributes.Count == 0)
                     {
