@@ -43,7 +43,9 @@ namespace Core.Business.Entities.ERP.Inspections
                     , ireq => ireq.TotalRollsPerRequest
                     , ireq => ireq.CutDate
                     , ireq => ireq.Status
-                    , ireq => ireq.IPOFabricMasterGroupId)
+                    , ireq => ireq.IPOFabricMasterGroupId
+                    , ireq => ireq.ForPhysical
+                    , ireq => ireq.ForApperance)
                 ;
 
             this.JoinLeft<IpoFabricMasterGroupReceiving>("rcv")
