@@ -163,6 +163,64 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { lot1 }, new FabricInspectionLot.ForLotCheckedByPhysical.Query { IPOFabricMasterGroupId = group }.PrepairAndGet().Select(l => l.IPOFabricMasterGroupInspectionRequestLOTId));
         }
 
+        /// <summary>
+        /// Job 58: a lot's final inspection is the review verdict, else undecided while a test its request requires has
+        /// no result, else passed only when every required test passed; a commercial decision overrides it for the
+        /// return of the lot. A roll goes back on a failed final result; a physical result's retest replaces it.
+        /// </summary>
+        [Fact]
+        public void A_lots_verdict_and_return_follow_its_required_tests_and_decisions()
+        {
+            const int company = 662;
+            var group = Group(company, "M62");
+            int Request(bool physical, bool appearance)
+            {
+                var request = new IpoFabricMasterGroupInspectionRequest { CompanyId = company, IPOFabricMasterGroupId = group, RequestCode = "REQ62-" + physical + appearance, ForPhysical = physical, ForApperance = appearance };
+                request.Insert();
+                return request.IPOFabricMasterGroupInspectionRequestId;
+            }
+
+            var both = Request(true, true);
+            var appearanceOnly = Request(false, true);
+            int Verdict(int request, string lot, Action<FabricInspectionLot.ForFabricInspectionReport> set)
+            {
+                var report = new FabricInspectionLot.ForFabricInspectionReport { CompanyId = company, IPOFabricMasterGroupInspectionRequestId = request, IPOFabricMasterGroupReceivingId = Receiving(company, group, lot, null), State = FabricInspectionLotStatus.Approved };
+                set(report);
+                report.Insert();
+                return report.IPOFabricMasterGroupInspectionRequestLOTId;
+            }
+
+            var physicalFailed = Verdict(both, "L1", l => { l.AppearanceInps = true; l.PhysicalInps = false; });
+            var physicalPending = Verdict(both, "L2", l => l.AppearanceInps = true);
+            var commercialFail = Verdict(appearanceOnly, "L3", l => { l.AppearanceInps = true; l.CommercialPass = false; });
+            var reviewed = Verdict(both, "L4", l => { l.AppearanceInps = true; l.PhysicalInps = false; l.ReviewPhycicalTest = true; });
+            Assert.Equal("Remark", Assert.Throws<ValidatorException>(() => Verdict(both, "L5", l => l.Remark = new string('x', 501))).PropertyName);
+
+            var reports = new DataSource_Base<FabricInspectionLot.ForFabricInspectionReport> { CompanyId = company, IPOFabricMasterGroupId = group, FieldOrder = "IPOFabricMasterGroupInspectionRequestLOTId", Dir = "asc" }.PrepairAndGet();
+            Assert.Equal(new[] { physicalFailed, physicalPending, commercialFail, reviewed }, reports.Select(r => r.IPOFabricMasterGroupInspectionRequestLOTId));
+            Assert.Equal(new bool?[] { false, null, true, true }, reports.Select(r => r.FinalInpsDisplay));
+            Assert.Equal(new[] { "FAIL", string.Empty, "PASS", "PASS" }, reports.Select(r => r.FinalInpsDisplay_PassFail));
+            Assert.Equal(new bool?[] { true, false, true, false }, reports.Select(r => r.ReturnToSupplier));
+            Assert.Equal(new[] { "L1", "L2", "L3", "L4" }, reports.Select(r => r.LOT));
+
+            var receiving = reports[0].IPOFabricMasterGroupReceivingId;
+            foreach (var result in new bool?[] { false, true, null })
+            {
+                new IpoFabricMasterGroupInspectionRequestAppearanceTesting { CompanyId = company, IPOFabricMasterGroupInspectionRequestId = both, IPOFabricMasterGroupReceivingId = receiving, FinalResult = result }.Insert();
+            }
+
+            var rolls = new IpoFabricMasterGroupInspectionRequestAppearanceTesting.Query { CompanyId = company, IPOFabricMasterGroupInspectionRequestId = both, IPOFabricMasterGroupReceivingId = receiving, FieldOrder = "IPOFabricMasterGroupInspectionRequestAppearanceTestingId", Dir = "asc" }.PrepairAndGet();
+            Assert.Equal(new bool?[] { true, false, null }, rolls.Select(r => r.ReturnToSupplier));
+
+            foreach (var (first, retest) in new (bool?, bool?)[] { (true, false), (false, true), (false, null), (null, null) })
+            {
+                new FabricInspectionResult { IPOFabricMasterGroupInspectionRequestLOTId = physicalFailed, FinalResult = first, RetestResult = retest }.Insert();
+            }
+
+            var results = new FabricInspectionResult.DataSource { IPOFabricMasterGroupInspectionRequestLOTId = physicalFailed, FieldOrder = "IPOFabricMasterGroupInspectionRequestLOT_PhysicalResultId", Dir = "asc" }.PrepairAndGet();
+            Assert.Equal(new bool?[] { false, true, false, null }, results.Select(r => r.OverallResult));
+        }
+
         private static int Group(int company, string masterCode, int supplier = 0)
         {
             var master = new IpoFabricMaster { CompanyId = company, IPOFabricMasterCode = masterCode, WorkType = WorkTypes.Bulk };
