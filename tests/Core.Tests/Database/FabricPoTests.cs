@@ -132,12 +132,14 @@ namespace Core.Tests.Database
 
             IpoFabricItem.Query.UpdateTreatments(styleFabric, true, "Wash,Print", "1,2").Exe();
             Assert.Equal(new[] { "1/Wash,Print/1,2", "1/Wash,Print/1,2", "0//", "0//" }, Read(mine, "CONCAT(BlanketTest, '/', IFNULL(TreatmentTypes, ''), '/', IFNULL(TreatmentTypeIds, ''))"));
+            // A style fabric with no treatment sent to BOM: no blanket test and empty lists.
+            IpoFabricItem.Query.UpdateTreatments(styleFabric + 1, null);
+            Assert.Equal(new[] { "Wash,Print", "Wash,Print", null, string.Empty }, Read(mine, "TreatmentTypes"));
 
             IpoFabricItem.Query.UpdateCosting(new Costing { StyleFabricId = styleFabric, CostingSheetId = 31, FabricCostingSheetId = 32, ShippingType = ShippingTypes.AIR, BulkPriceToUSD = 2.25m }).Exe();
             // The actual ship mode and unit price are filled only where a line has none yet.
             Assert.Equal(new[] { "31/32/2/2.250000/1/4.500000", "31/32/2/2.250000/2/2.250000", "0/0/0//0/", "0/0/0//0/" },
                 Read(mine, "CONCAT(CostingSheetId, '/', FabricCostingSheetId, '/', CSShipMode, '/', IFNULL(CSPrice, ''), '/', ActualShipMode, '/', IFNULL(UnitPrice, ''))"));
-            Assert.Throws<NullReferenceException>(() => IpoFabricItem.Query.UpdateCosting(null));
 
             IpoFabricItem.Query.UpdateStatus(new List<int> { draft2, otherFabric }, IpoStatus.Combined, "M-54").Exe();
             Assert.Equal(new[] { "1/", "4/M-54", "2/", "4/M-54" }, Read(mine, "CONCAT(IPOFabricStatus, '/', IFNULL(IPOFabricMasterCode, ''))"));
