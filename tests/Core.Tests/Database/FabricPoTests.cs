@@ -115,8 +115,8 @@ namespace Core.Tests.Database
             const int company = 654;
             const int styleFabric = 65401;
             var draft1 = Line(company, 0, IpoStatus.Draft, l => { l.StyleFabricId = styleFabric; l.UnitPrice = 4.5m; l.ActualShipMode = ShippingTypes.SEA; });
-            var draft2 = Line(company, 0, IpoStatus.Draft, l => { l.StyleFabricId = styleFabric; l.Ref_StyleFabricLabDipId = 77; });
-            var sent = Line(company, 0, IpoStatus.Waiting, l => { l.StyleFabricId = styleFabric; l.LDCode = "OLD"; l.Ref_StyleFabricLabDipId = 77; });
+            var draft2 = Line(company, 0, IpoStatus.Draft, l => { l.StyleFabricId = styleFabric; l.Ref_StyleFabricLabDipId = 65477; });
+            var sent = Line(company, 0, IpoStatus.Waiting, l => { l.StyleFabricId = styleFabric; l.LDCode = "OLD"; l.Ref_StyleFabricLabDipId = 65477; });
             var otherFabric = Line(company, 0, IpoStatus.Draft, l => l.StyleFabricId = styleFabric + 1);
             var mine = new[] { draft1, draft2, sent, otherFabric };
 
@@ -124,10 +124,10 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { "LD9/B/3/9", "LD9/B/3/9", "OLD//0/0", "//0/0" }, Read(mine, "CONCAT(IFNULL(LDCode, ''), '/', IFNULL(LDShadeband, ''), '/', IFNULL(ShadebandId, ''), '/', StyleFabricLabDipId)"));
 
             IpoFabricItem.Query.UpdateLabdipRef(styleFabric).Exe();
-            Assert.Equal(new[] { "//0", "//0", "OLD//77", "//0" }, Read(mine, "CONCAT(IFNULL(LDCode, ''), '/', IFNULL(LDShadeband, ''), '/', Ref_StyleFabricLabDipId)"));
+            Assert.Equal(new[] { "//0", "//0", "OLD//65477", "//0" }, Read(mine, "CONCAT(IFNULL(LDCode, ''), '/', IFNULL(LDShadeband, ''), '/', Ref_StyleFabricLabDipId)"));
 
             // A referenced lab dip is pushed to every line that follows it and has no lab dip of its own, whatever its status.
-            IpoFabricItem.Query.ForRefLabdip.UpdateLabdipRef(77, "REF", 5, "C").Exe();
+            IpoFabricItem.Query.ForRefLabdip.UpdateLabdipRef(65477, "REF", 5, "C").Exe();
             Assert.Equal(new[] { "/", "/", "REF/C", "" }, Read(mine, "CONCAT_WS('/', LDCode, LDShadeband)"));
 
             IpoFabricItem.Query.UpdateTreatments(styleFabric, true, "Wash,Print", "1,2").Exe();
