@@ -260,6 +260,9 @@ namespace Core.Business.Services
 
         public int Update(List<string> sets, IDataBaseService service = null)
         {
+            if (!Condition)
+                return 0;
+
             Sql.PrepairNoneQuery();
 
             if (service == null)
