@@ -253,7 +253,7 @@ namespace Core.Business.Entities.ERP.IPO
                 this.JoinLeft<IpoFabricMasterGroupReceiving>("rcv")
                     .Get(rcv => rcv.LOT, true);
                 //ifmg
-                this.JoinLeft<IpoFabricMasterGroup, IpoFabricMasterGroupInspectionRequest>("ifmg", ifmg => ifmg.IPOFabricMasterGroupId)
+                this.JoinLeft<IpoFabricMasterGroup, IpoFabricMasterGroupInspectionRequest>("ifmg", ireq => ireq.IPOFabricMasterGroupId)
                     .Gets(ifmg => ifmg.SupplierPartnerId)
                     .Gets(ifmg => ifmg.CustomerPartnerId)
                     .Gets(ifmg => ifmg.GroupFabricTypes)

@@ -34,11 +34,7 @@ namespace Core.Business.Entities.ERP.Inspections
         public string Twisting_Input { get; set; }
         [Field]
         public decimal? Twisting_Value { get; set; }
-        /// <summary>
-        /// Unlike the other detail lookups, this one also filters by company, so rows outside the
-        /// current company are not returned.
-        /// </summary>
-        public class Query : DataSourceAuto<FabricInspectionTwistingDetail>.ForCompany
+        public class Query : DataSourceAuto<FabricInspectionTwistingDetail>
         {
             [Equal]
             public int IPOFabricMasterGroupInspectionRequestLOT_TwistingId { get; set; }
