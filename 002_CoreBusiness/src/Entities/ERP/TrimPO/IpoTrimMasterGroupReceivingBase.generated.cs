@@ -65,32 +65,31 @@ namespace Core.Business.Entities.ERP.TrimPO {
         public List<IpoTrimMasterGroupReceiving.InspectionState> MetaDetection_State {get;set;}
         protected override void OnBuilding ()
         {
-            // Every call repeats the same alias and entity type, so they reuse one left join to
-            // IpoTrimMasterGroup. Receiving rows with no group still come back, with these columns
-            // left empty.
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.IPOTrimItemCodeCombined, e=>e.IPOTrimItemCodeCombined);
+            // One left join to IpoTrimMasterGroup gives every group column. Receiving rows with no
+            // group still come back, with these columns left empty.
+            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.IPOTrimItemCodeCombined, e=>e.IPOTrimItemCodeCombined)
             // Value-type columns are cast to Object for the target selector. The same cast appears
             // below wherever the target is not a string.
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.CustomerPartnerId, e=>(System.Object)e.CustomerPartnerId);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.SupplierPartnerId, e=>(System.Object)e.SupplierPartnerId);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.IPOTrimMasterGroupCode, e=>e.IPOTrimMasterGroupCode);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.Pantone, e=>e.Pantone);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.ItemCode, e=>e.ItemCode);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.SizeId, e=>(System.Object)e.SizeId);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.DimensionOfTechnical, e=>e.DimensionOfTechnical);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.Logo, e=>(System.Object)e.Logo);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.TrimSupplierCode, e=>e.TrimSupplierCode);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.TrimSupplierName, e=>e.TrimSupplierName);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.DimensionOfTrim, e=>e.DimensionOfTrim);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.UnitId, e=>(System.Object)e.UnitId);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.PurRemark, e=>e.PurRemark);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.MerRemark, e=>e.MerRemark);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.TotalOrderQty, e=>(System.Object)e.TotalOrderQty);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.BuyQty, e=>(System.Object)e.BuyQty);
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.TrimInspectionMatrixId, e=>(System.Object)e.TrimInspectionMatrixId);
+                .Get(itmg=>itmg.CustomerPartnerId, e=>(System.Object)e.CustomerPartnerId)
+                .Get(itmg=>itmg.SupplierPartnerId, e=>(System.Object)e.SupplierPartnerId)
+                .Get(itmg=>itmg.IPOTrimMasterGroupCode, e=>e.IPOTrimMasterGroupCode)
+                .Get(itmg=>itmg.Pantone, e=>e.Pantone)
+                .Get(itmg=>itmg.ItemCode, e=>e.ItemCode)
+                .Get(itmg=>itmg.SizeId, e=>(System.Object)e.SizeId)
+                .Get(itmg=>itmg.DimensionOfTechnical, e=>e.DimensionOfTechnical)
+                .Get(itmg=>itmg.Logo, e=>(System.Object)e.Logo)
+                .Get(itmg=>itmg.TrimSupplierCode, e=>e.TrimSupplierCode)
+                .Get(itmg=>itmg.TrimSupplierName, e=>e.TrimSupplierName)
+                .Get(itmg=>itmg.DimensionOfTrim, e=>e.DimensionOfTrim)
+                .Get(itmg=>itmg.UnitId, e=>(System.Object)e.UnitId)
+                .Get(itmg=>itmg.PurRemark, e=>e.PurRemark)
+                .Get(itmg=>itmg.MerRemark, e=>e.MerRemark)
+                .Get(itmg=>itmg.TotalOrderQty, e=>(System.Object)e.TotalOrderQty)
+                .Get(itmg=>itmg.BuyQty, e=>(System.Object)e.BuyQty)
+                .Get(itmg=>itmg.TrimInspectionMatrixId, e=>(System.Object)e.TrimInspectionMatrixId)
             // Gets copies the listed inspection matrix columns by their own names, with no target
             // selector.
-            this.JoinLeft<IpoTrimMasterGroup>("itmg").Get(itmg=>itmg.TrimSupplierId, e=>(System.Object)e.TrimSupplierId).Gets(itmg=>itmg.Physical_AQLDetailId
+                .Get(itmg=>itmg.TrimSupplierId, e=>(System.Object)e.TrimSupplierId).Gets(itmg=>itmg.Physical_AQLDetailId
             , itmg=>itmg.Physical_SampleSizeDetailId
             , itmg=>itmg.Physical_Standard
             , itmg=>itmg.Metal_AQLDetailId
@@ -102,10 +101,10 @@ namespace Core.Business.Entities.ERP.TrimPO {
             , itmg=>itmg.WorkType);
             // IpoTrimMaster is joined from the group's IPOTrimMasterId, not from the receiving
             // row. With no group, the master columns are empty as well.
-            this.JoinLeft<IpoTrimMaster, IpoTrimMasterGroup>("itm", itmg=>itmg.IPOTrimMasterId).KeyE(itm=>itm.IPOTrimMasterId).Get(itm=>itm.IPOTrimMasterCode, e=>e.IPOTrimMasterCode);
-            this.JoinLeft<IpoTrimMaster, IpoTrimMasterGroup>("itm", itmg=>itmg.IPOTrimMasterId).KeyE(itm=>itm.IPOTrimMasterId).Get(itm=>itm.TypeOfTrimId, e=>(System.Object)e.TypeOfTrimId);
-            this.JoinLeft<IpoTrimMaster, IpoTrimMasterGroup>("itm", itmg=>itmg.IPOTrimMasterId).KeyE(itm=>itm.IPOTrimMasterId).Get(itm=>itm.KindOfTrimId, e=>(System.Object)e.KindOfTrimId);
-            this.JoinLeft<IpoTrimMaster, IpoTrimMasterGroup>("itm", itmg=>itmg.IPOTrimMasterId).KeyE(itm=>itm.IPOTrimMasterId).Get(itm=>itm.PurchaseOrderCreatedDate, e=>(System.Object)e.PurchaseOrderCreatedDate);
+            this.JoinLeft<IpoTrimMaster, IpoTrimMasterGroup>("itm", itmg=>itmg.IPOTrimMasterId).KeyE(itm=>itm.IPOTrimMasterId).Get(itm=>itm.IPOTrimMasterCode, e=>e.IPOTrimMasterCode)
+                .Get(itm=>itm.TypeOfTrimId, e=>(System.Object)e.TypeOfTrimId)
+                .Get(itm=>itm.KindOfTrimId, e=>(System.Object)e.KindOfTrimId)
+                .Get(itm=>itm.PurchaseOrderCreatedDate, e=>(System.Object)e.PurchaseOrderCreatedDate);
             // The supplier and customer names each need their own alias, ps and pc, because both
             // join the same Partner table.
             this.JoinLeft<Core.Business.Entities.CRM.Partner, IpoTrimMasterGroup>("ps", itmg=>itmg.SupplierPartnerId).Get(ps=>ps.Name, e=>e.SupplierPartnerName);
