@@ -59,7 +59,7 @@ namespace Core.Business.Entities.ERP.TrimPO
 
                 // Left joins keep a row whose standard has no inspection detail; Name then stays
                 // null.
-                this.JoinLeft<TrimInspectionDetail, TrimQualityAgreementStandardDetail>("dt", s => s.DetailId)
+                this.JoinLeft<TrimInspectionDetail, TrimQualityAgreementStandardDetail>("dt", qasd => qasd.DetailId)
                     .KeyE(s => s.TrimInspectionDetailId)
                     .Get(l => l.Name, e => e.Name, false);
 

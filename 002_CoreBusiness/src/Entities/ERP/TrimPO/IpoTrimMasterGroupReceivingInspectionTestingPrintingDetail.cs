@@ -57,7 +57,7 @@ namespace Core.Business.Entities.ERP.TrimPO
                 this.JoinLeft<TrimQualityAgreementStandardDetail>("qasd");
 
                 // Left join; Name stays null when the standard has no inspection detail.
-                this.JoinLeft<TrimInspectionDetail, TrimQualityAgreementStandardDetail>("dt", s => s.DetailId)
+                this.JoinLeft<TrimInspectionDetail, TrimQualityAgreementStandardDetail>("dt", qasd => qasd.DetailId)
                     .KeyE(s => s.TrimInspectionDetailId)
                     .Get(l => l.Name, e => e.Name, false);
 
