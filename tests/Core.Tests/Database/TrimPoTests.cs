@@ -297,6 +297,160 @@ namespace Core.Tests.Database
             Assert.Equal(4, new Receiving.ForUpdateLocation.DataSource { CompanyId = 715, CustomerPartnerId = names.Customer.PartnerId }.PrepairAndGet().Count);
         }
 
+        [Fact]
+        public void Trim_inspection_setup_and_a_receivings_results_are_read()
+        {
+            var names = new Names(716, "67");
+            var aql = Insert(new AQL { CompanyId = 716, Name = "AQL 2.5" });
+            var bare = Insert(new AQL { CompanyId = 716, Name = "AQL 4.0" });
+            var noName = Assert.Throws<Core.Exceptions.ValidatorException>(() => Insert(new AQL { CompanyId = 716 }));
+            Assert.Equal("Name", noName.PropertyName);
+            foreach (var (from, to, sample, fail) in new (int, int?, decimal, int)[] { (2, 8, 2m, 1), (9, 15, 3m, 1), (16, null, 5m, 2) })
+            {
+                Insert(new AQL.AQLDetail { AqlId = aql.AqlId, FromQty = from, ToQty = to, SampleSize = sample, FailGreaterThanOrEqual = fail });
+            }
+
+            Assert.Equal(3, new AQL.AQLDetail().GetDetails(aql.AqlId).Count);
+            Assert.Equal(3m, new AQL.AQLDetail.DataSourceAqlDetail { AqlId = aql.AqlId, TotalOrderQty = 12m }.PrepairAndGet().Single().SampleSize);
+            Assert.Equal(5m, new AQL.AQLDetail.DataSourceAqlDetail { AqlId = aql.AqlId, TotalOrderQty = 5000m }.PrepairAndGet().Single().SampleSize);
+            // An AQL is flagged while an active kind of trim has no sample size under it.
+            foreach (var kind in new KindOfTrim.DataSource { IsActivate = true }.PrepairAndGet())
+            {
+                Insert(new AQL.AQLSampleSize { AqlId = aql.AqlId, KindOfTrimId = kind.KindOfTrimId, IsAqlSample = true, SampleSize = 2m });
+            }
+
+            Assert.Equal(new bool?[] { true, null }, new AQL.DataSource { CompanyId = 716, Activated = true }.PrepairAndGet().Select(a => a.IsShowAlert));
+            Assert.Equal("Button 67", new AQL.AQLSampleSize.DataSourceSampleSize { AqlId = aql.AqlId, KindOfTrimId = names.Kind.KindOfTrimId }.PrepairAndGet().Single().KindOfTrimName);
+
+            TrimInspectionStation Station(StationType type, StationGroup group, Action<TrimInspectionStation> change = null)
+            {
+                var station = new TrimInspectionStation { CompanyId = 716, StationType = type, StationGroup = group };
+                change?.Invoke(station);
+                return Insert(station);
+            }
+
+            var physical = Station(StationType.PHYSICAL_INSPECTION, StationGroup.AQL, st => st.AqlSampleSizeId = aql.AqlId);
+            var metal = Station(StationType.METAL_DETECTION_INSPECTION, StationGroup.STANDARD, st => st.StandardPercent = 10m);
+            var testing = Station(StationType.TESTING_FOR_TRIM, StationGroup.SAMPLE_SIZE);
+            Assert.Equal("StationType", Assert.Throws<Core.Exceptions.ValidatorException>(() => Station(StationType.Unknown, StationGroup.AQL)).PropertyName);
+            Assert.Equal(new[] { "Testing for trims Sample Size ", "Metal detection inspection Standard ", "Physical inspection AQL AQL 2.5" },
+                new TrimInspectionStation.Query { CompanyId = 716 }.PrepairAndGet().Select(st => $"{st.StationTypeName} {st.StationGroupName} {st.AqlSampleSizeName}"));
+            Assert.Equal(metal.Key, new TrimInspectionStation.Query { CompanyId = 716, StationType = StationType.METAL_DETECTION_INSPECTION }.PrepairAndGet().Single().Key);
+
+            TrimInspectionCriteria Criterion(TrimInspectionType type, TrimInspectionStation station, bool active = true) => Insert(new TrimInspectionCriteria
+            {
+                CompanyId = 716, TrimInspectionType = type, InspectionStationId = station.InspectionStationId, Activated = active,
+            });
+            var color = Criterion(TrimInspectionType.Color, physical);
+            var measurement = Criterion(TrimInspectionType.Measurement, physical);
+            var metalCheck = Criterion(TrimInspectionType.MetalDetectionInspection, metal);
+            var printing = Criterion(TrimInspectionType.Printing, testing, false);
+            Assert.Equal(new[] { "Measurement Physical inspection", "Color Physical inspection" }, new TrimInspectionCriteria.Query { CompanyId = 716, Activated = true, StationType = StationType.PHYSICAL_INSPECTION }
+                .PrepairAndGet().Select(c => $"{c.TrimInspectionTypeName} {c.InspectionStationName}"));
+            Assert.Equal(new[] { printing.Key, color.Key }, new TrimInspectionCriteria.Query
+            {
+                CompanyId = 716, Types = new List<TrimInspectionType> { TrimInspectionType.Printing, TrimInspectionType.Color },
+            }.PrepairAndGet().Select(c => c.Key));
+
+            var shade = Insert(new TrimInspectionDetail { CompanyId = 716, TrimInspectionId = color.InspectionCriteriaId, Name = "Shade", Activated = true });
+            var detector = Insert(new TrimInspectionDetail { CompanyId = 716, TrimInspectionId = metalCheck.InspectionCriteriaId, Name = "Needle detector", Activated = true });
+            Assert.Equal("Shade Color", new TrimInspectionDetail.Query { CompanyId = 716, TrimInspectionType = TrimInspectionType.Color }.PrepairAndGet().Select(d => $"{d.Name} {d.TrimInspectionTypeName}").Single());
+
+            var matrix = Insert(new TrimInspectionMatrix { CompanyId = 716, Code = "MX67", KindOfTrimId = names.Kind.KindOfTrimId, TrimTypeApplyAll = true });
+            Insert(new TrimInspectionMatrix { CompanyId = 716, Code = "MX67b", KindOfTrimId = names.Kind.KindOfTrimId, TypeOfTrimId = names.Type.TypeOfTrimId });
+            foreach (var (criterion, check) in new[] { (color, true), (measurement, false), (metalCheck, true) })
+            {
+                Insert(new TrimInspectionMatrix.Detail { TrimInspectionMatrixId = matrix.TrimInspectionMatrixId, InspectionCriteriaId = criterion.InspectionCriteriaId, IsChecked = check });
+            }
+
+            // The checks of a matrix come from its details; a check without a detail stays unset.
+            Assert.Equal(new[] { "MX67b Snap 67    ", "MX67 ALL True False True " }, new TrimInspectionMatrix.DataSource { CompanyId = 716, KindOfTrimId = names.Kind.KindOfTrimId }
+                .PrepairAndGet().Select(m => $"{m.Code} {m.TypeOfTrimNameDisplay} {m.Color} {m.Measurement} {m.MetalDetectionInspection} {m.Staining}"));
+            Assert.Equal("MX67b", new TrimInspectionMatrix.DataSource { CompanyId = 716, NotEqualTrimInspectionMatrixId = matrix.TrimInspectionMatrixId }.PrepairAndGet().Single().Code);
+            Assert.Equal(new[] { "Metal Detection Inspection Metal detection inspection STANDARD", "Measurement Physical inspection AQL", "Color Physical inspection AQL" },
+                new TrimInspectionMatrix.Detail().GetDetails(matrix.TrimInspectionMatrixId).Select(d => $"{d.TrimInspectionTypeName} {d.InspectionStationName} {d.StationGroup}"));
+
+            // A receiving's results: physical and quality checks by criterion, metal detection and printing by the standard's detail.
+            var master = Master(716, "MT67", names, IpoTrimMasterStatus.PurchManagerApproved);
+            var group = Group(master, "G67", names);
+            var receiving = Insert(new Receiving { CompanyId = 716, IPOTrimMasterGroupId = group.IPOTrimMasterGroupId, IPOTrimMasterId = master.IPOTrimMasterId, RequestCode = "R67" });
+            var other = Insert(new Receiving { CompanyId = 716, IPOTrimMasterGroupId = group.IPOTrimMasterGroupId, IPOTrimMasterId = master.IPOTrimMasterId, RequestCode = "R67b" });
+            var id = receiving.IPOTrimMasterGroupReceivingId;
+            var grade = Insert(new GrayScale { CompanyId = 716, GrayScaleName = "4-5", DisplayOrder = 1 });
+            TrimQualityAgreementStandardDetail Standard(TrimInspectionCriteria criterion, TrimInspectionDetail detail) => Insert(new TrimQualityAgreementStandardDetail
+            {
+                CompanyId = 716, InspectionCriteriaId = criterion.InspectionCriteriaId, UnitOfMeasurementId = 1, DetailId = detail.TrimInspectionDetailId,
+            });
+            var shadeStandard = Standard(color, shade);
+            var detectorStandard = Standard(metalCheck, detector);
+
+            var colorCheck = Insert(new IpoTrimMasterGroupReceivingInspectionPhysicalDetail { IPOTrimMasterGroupReceivingId = id, TrimQualityAgreementStandardDetailId = shadeStandard.TrimQualityAgreementStandardDetailId, TrimInspectionType = TrimInspectionType.Color, Result = true });
+            Insert(new IpoTrimMasterGroupReceivingInspectionPhysicalDetail { IPOTrimMasterGroupReceivingId = id, TrimInspectionType = TrimInspectionType.Measurement, Result = false, FailQty = 3m, FailReason = "Too short" });
+            Insert(new IpoTrimMasterGroupReceivingInspectionPhysicalDetail { IPOTrimMasterGroupReceivingId = other.IPOTrimMasterGroupReceivingId, TrimInspectionType = TrimInspectionType.Color, Result = true });
+            Assert.Equal(new[] { "Measurement False 3", "Color True " }, new IpoTrimMasterGroupReceivingInspectionPhysicalDetail.DataSource { IPOTrimMasterGroupReceivingId = id }
+                .PrepairAndGet().Select(d => $"{d.TrimInspectionTypeName} {d.Result} {d.FailQty:0}"));
+            Insert(new IpoTrimMasterGroupReceivingInspectionPhysicalDetailGrayScale { IPOTrimMasterGroupReceivingId = id, IPOTrimMasterGroupReceivingInspectionPhysicalDetailId = colorCheck.Key, GrayScaleId = grade.GrayScaleId, CheckQty = 5m, Result = true });
+            Assert.Equal("4-5 5", new IpoTrimMasterGroupReceivingInspectionPhysicalDetailGrayScale().GetDetails(id).Select(g => $"{g.GrayScaleName} {g.CheckQty:0}").Single());
+
+            var tooLong = Assert.Throws<Core.Exceptions.ValidatorException>(() => Insert(new IpoTrimMasterGroupReceivingInspectionMetalDetectionDetail { IPOTrimMasterGroupReceivingId = id, FailReason = new string('x', 501) }));
+            Assert.Equal("FailReason", tooLong.PropertyName);
+            Insert(new IpoTrimMasterGroupReceivingInspectionMetalDetectionDetail { IPOTrimMasterGroupReceivingId = id, TrimQualityAgreementStandardDetailId = detectorStandard.TrimQualityAgreementStandardDetailId, Result = false, FailQty = 1m, FailReason = "Needle found" });
+            Assert.Equal("Needle detector False Needle found", new IpoTrimMasterGroupReceivingInspectionMetalDetectionDetail.DataSource { IPOTrimMasterGroupReceivingId = id }.PrepairAndGet()
+                .Select(d => $"{d.Name} {d.Result} {d.FailReason}").Single());
+
+            var print = Insert(new IpoTrimMasterGroupReceivingInspectionTestingPrintingDetail { IPOTrimMasterGroupReceivingId = id, TrimQualityAgreementStandardDetailId = shadeStandard.TrimQualityAgreementStandardDetailId, Result = true, IsCheckByGrayScale = true });
+            Assert.Equal("Shade True", new IpoTrimMasterGroupReceivingInspectionTestingPrintingDetail.DataSource { IPOTrimMasterGroupReceivingId = id }.PrepairAndGet().Select(d => $"{d.Name} {d.IsCheckByGrayScale}").Single());
+            Insert(new IpoTrimMasterGroupReceivingInspectionTestingPrintingDetailGrayScale { IPOTrimMasterGroupReceivingId = id, IPOTrimMasterGroupReceivingInspectionTestingPrintingDetailId = print.Key, GrayScaleId = grade.GrayScaleId, Result = true });
+            Assert.Equal("4-5", new IpoTrimMasterGroupReceivingInspectionTestingPrintingDetailGrayScale().GetDetails(id).Single().GrayScaleName);
+
+            var quality = Insert(new IpoTrimMasterGroupReceivingInspectionTestingQualityDetail { IPOTrimMasterGroupReceivingId = id, TrimInspectionType = TrimInspectionType.MaterialQuality, Result = true });
+            Assert.Equal("Material Quality", new IpoTrimMasterGroupReceivingInspectionTestingQualityDetail.DataSource { IPOTrimMasterGroupReceivingId = id }.PrepairAndGet().Single().TrimInspectionTypeName);
+            Insert(new IpoTrimMasterGroupReceivingInspectionTestingQualityDetailGrayScale { IPOTrimMasterGroupReceivingId = id, IPOTrimMasterGroupReceivingInspectionTestingQualityDetailId = quality.Key, GrayScaleId = grade.GrayScaleId, Note = "Even" });
+            Assert.Equal("4-5 Even", new IpoTrimMasterGroupReceivingInspectionTestingQualityDetailGrayScale().GetDetails(id).Select(g => $"{g.GrayScaleName} {g.Note}").Single());
+        }
+
+        [Fact]
+        public void Files_attached_to_trim_lines_are_found_by_line_group_and_detail()
+        {
+            var names = new Names(717, "68");
+            var master = Master(717, "MT68", names, IpoTrimMasterStatus.Draft);
+            var group = Group(master, "G68", names);
+            var bare = Group(master, "G68b", names);
+            var lines = new[] { "T68-1", "T68-2", "T68-3" }.Select(code => Insert(new IpoTrimItem { CompanyId = 717, IPOTrimItemCode = code, IPOTrimStatus = IpoTrimStatus.Combined })).ToList();
+            var details = lines.Take(2).Select(line => Insert(new IpoTrimMasterGroupDetail
+            {
+                CompanyId = 717, IPOTrimMasterId = master.IPOTrimMasterId, IPOTrimMasterGroupId = group.IPOTrimMasterGroupId, IPOTrimItemId = line.IPOTrimItemId, IPOTrimItemCode = line.IPOTrimItemCode,
+            })).ToList();
+            IpoTrimItemFileAttachment Attach(IpoTrimItem line, string file) => Insert(new IpoTrimItemFileAttachment { CompanyId = 717, IPOTrimItemId = line.IPOTrimItemId, FileName = file, FilePath = "/files/" + file });
+            var spec = Attach(lines[0], "spec.pdf");
+            var photo = Attach(lines[0], "photo.jpg");
+            var artwork = Attach(lines[1], "artwork.ai");
+            Attach(lines[2], "other.pdf");
+            // A file is stored by its path.
+            var noPath = Assert.Throws<Core.Exceptions.ValidatorException>(() => Insert(new IpoTrimItemFileAttachment { CompanyId = 717, IPOTrimItemId = lines[0].IPOTrimItemId, FileName = "empty.pdf" }));
+            Assert.Equal("FilePath", noPath.PropertyName);
+            foreach (var (file, detail) in new[] { (spec, details[0]), (photo, details[0]), (artwork, details[1]) })
+            {
+                Insert(new IpoTrimMasterGroupDetailFileAttachment
+                {
+                    IPOTrimItemFileAttachmentId = file.IPOTrimItemFileAttachmentId, IPOTrimMasterGroupDetailId = detail.IPOTrimMasterGroupDetailId, IPOTrimItemId = detail.IPOTrimItemId,
+                    IPOTrimMasterGroupId = group.IPOTrimMasterGroupId,
+                });
+            }
+
+            Assert.Equal(new[] { "T68-1 photo.jpg", "T68-1 spec.pdf" }, new IpoTrimItemFileAttachment.Query { IPOTrimItemId = lines[0].IPOTrimItemId }.PrepairAndGet().Select(f => $"{f.IPOTrimItemCode} {f.FileName}"));
+            Assert.Equal(new[] { "artwork.ai", "photo.jpg", "spec.pdf" }, new IpoTrimItemFileAttachment.Query { IPOTrimMasterGroupId = group.IPOTrimMasterGroupId }.PrepairAndGet().Select(f => f.FileName));
+            Assert.Equal("artwork.ai", new IpoTrimItemFileAttachment.Query { IPOTrimMasterGroupDetailId = details[1].IPOTrimMasterGroupDetailId }.PrepairAndGet().Single().FileName);
+            Assert.Equal(3, new IpoTrimItemFileAttachment.DataSource { IPOTrimItemIds = lines.Take(2).Select(l => l.IPOTrimItemId).ToList() }.PrepairAndGet().Count);
+            Assert.Equal(new[] { photo.IPOTrimItemFileAttachmentId, spec.IPOTrimItemFileAttachmentId }, new IpoTrimMasterGroupDetailFileAttachment.Query { IPOTrimMasterGroupDetailId = details[0].IPOTrimMasterGroupDetailId }
+                .PrepairAndGet().Select(f => f.IPOTrimItemFileAttachmentId));
+
+            // The group's flag follows its attachment rows.
+            IpoTrimMasterGroup.UpdateInfo.UpdateHasFileAttachmentOf(group.IPOTrimMasterGroupId).Exe();
+            IpoTrimMasterGroup.UpdateInfo.UpdateHasFileAttachmentOf(bare.IPOTrimMasterGroupId).Exe();
+            Assert.Equal(new[] { false, true }, new IpoTrimMasterGroup.Query { IPOTrimMasterId = master.IPOTrimMasterId }.PrepairAndGet().Select(g => g.Has_FileAttachment));
+        }
+
         private static List<IpoTrimItem> Lines(params IpoTrimItem[] lines)
         {
             return lines.Select(l => new IpoTrimItem { IPOTrimItemId = l.IPOTrimItemId }.GetOneByKey()).ToList();
