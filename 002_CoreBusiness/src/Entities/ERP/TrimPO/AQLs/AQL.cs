@@ -87,7 +87,7 @@ namespace Core.Business.Entities.ERP.TrimPO.AQLs
             }
         }
         [TableInfo(TableName = "[ERP.Trim.PO.AQL.Details]", Name = "AQLDetail")]
-        public class AQLDetail : MainDb.Entity<AQL>, IModel<int>, IEmpty, IModelForeign<int, AQLDetail>, IRange<int>
+        public class AQLDetail : MainDb.Entity<AQLDetail>, IModel<int>, IEmpty, IModelForeign<int, AQLDetail>, IRange<int>
         {
             [FieldIdentity]
             public int AqlDetailId { get; set; }
