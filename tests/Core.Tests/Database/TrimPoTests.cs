@@ -305,10 +305,8 @@ namespace Core.Tests.Database
             var bare = Insert(new AQL { CompanyId = 716, Name = "AQL 4.0" });
             var noName = Assert.Throws<Core.Exceptions.ValidatorException>(() => Insert(new AQL { CompanyId = 716 }));
             Assert.Equal("Name", noName.PropertyName);
-            foreach (var (from, to, sample, fail) in new (int, int?, decimal, int)[] { (2, 8, 2m, 1), (9, 15, 3m, 1), (16, null, 5m, 2) })
-            {
-                Insert(new AQL.AQLDetail { AqlId = aql.AqlId, FromQty = from, ToQty = to, SampleSize = sample, FailGreaterThanOrEqual = fail });
-            }
+            var ranges = new (int, int?, decimal, int)[] { (2, 8, 2m, 1), (9, 15, 3m, 1), (16, null, 5m, 2) }
+                .Select(r => Insert(new AQL.AQLDetail { AqlId = aql.AqlId, FromQty = r.Item1, ToQty = r.Item2, SampleSize = r.Item3, FailGreaterThanOrEqual = r.Item4 })).ToList();
 
             Assert.Equal(3, new AQL.AQLDetail().GetDetails(aql.AqlId).Count);
             Assert.Equal(3m, new AQL.AQLDetail.DataSourceAqlDetail { AqlId = aql.AqlId, TotalOrderQty = 12m }.PrepairAndGet().Single().SampleSize);
@@ -372,10 +370,13 @@ namespace Core.Tests.Database
 
             // A receiving's results: physical and quality checks by criterion, metal detection and printing by the standard's detail.
             var master = Master(716, "MT67", names, IpoTrimMasterStatus.PurchManagerApproved);
-            var group = Group(master, "G67", names);
+            var group = Group(master, "G67", names, g => g.Physical_AQLDetailId = ranges[1].AqlDetailId);
             var receiving = Insert(new Receiving { CompanyId = 716, IPOTrimMasterGroupId = group.IPOTrimMasterGroupId, IPOTrimMasterId = master.IPOTrimMasterId, RequestCode = "R67" });
             var other = Insert(new Receiving { CompanyId = 716, IPOTrimMasterGroupId = group.IPOTrimMasterGroupId, IPOTrimMasterId = master.IPOTrimMasterId, RequestCode = "R67b" });
             var id = receiving.IPOTrimMasterGroupReceivingId;
+            // The physical sample size the receiving's group chose.
+            var chosen = new Receiving.DataSource { CompanyId = 716, IPOTrimMasterGroupReceivingId = id }.PrepairAndGet().Single().Physical_AQLDetailId.Value;
+            Assert.Equal(3m, new AQL.AQLDetail { AqlDetailId = chosen }.GetOneByKey().SampleSize);
             var grade = Insert(new GrayScale { CompanyId = 716, GrayScaleName = "4-5", DisplayOrder = 1 });
             TrimQualityAgreementStandardDetail Standard(TrimInspectionCriteria criterion, TrimInspectionDetail detail) => Insert(new TrimQualityAgreementStandardDetail
             {
