@@ -93,7 +93,7 @@ namespace Core.Tests.Database
             var emptyLot = Receiving(po, "L59-2");
             var measures = new[]
             {
-                // roll, pass, weight, net, gross, major defects, major quantity, end meter, average defect
+                // roll (passed or not), weight, net, gross, major defects, major quantity, end meter, average defect
                 (Roll(po, checkedLot, "59-1", finalResult: true), 10m, 90m, 100m, 2, 1.5m, 150m, 0.5m),
                 (Roll(po, checkedLot, "59-2", finalResult: false), 12m, 45m, 50m, 1, 0.5m, 120m, 0.25m),
             };
@@ -237,6 +237,7 @@ namespace Core.Tests.Database
                 package.SaveAs(new FileInfo(template));
             }
 
+            var printDirectory = Environment.GetEnvironmentVariable("EXCEL_STUB_PRINT_DIR");
             Environment.SetEnvironmentVariable("EXCEL_STUB_PRINT_DIR", folder);
             foreach (var roll in data.Rolls)
             {
@@ -247,6 +248,8 @@ namespace Core.Tests.Database
                         placeholders.Select((_, i) => label.Workbook.Worksheets["Sheet1"].Cells[i + 1, 1].Text));
                 }
             }
+
+            Environment.SetEnvironmentVariable("EXCEL_STUB_PRINT_DIR", printDirectory);
 
             // The client's results: only the print result columns are written.
             new Testing.ForUpdatePrintResult { IPOFabricMasterGroupInspectionRequestAppearanceTestingId = waiting.Key, Printed = true }.Update();
