@@ -153,8 +153,8 @@ namespace Core.Tests.Database
 
             var position = Insert(new IpoFabricDefectPosition { CompanyId = 701, KindOfDefect = IpoKindOfDefect.Position, Name = "Edge" });
             var density = Insert(new IpoFabricDefectDensity { CompanyId = 701, KindOfDefect = IpoKindOfDefect.Density, Name = "Dense" });
-            var hole = Insert(new IpoFabricDefectDetail { CompanyId = 701, FabricDefectTypeId = 1, Code = "H1", Description = "Hole" });
-            var stain = Insert(new IpoFabricDefectDetail { CompanyId = 701, FabricDefectTypeId = 1, Code = "S1", Description = "Stain" });
+            var hole = Insert(new IpoFabricDefectDetail { CompanyId = 701, FabricDefectTypeId = 701, Code = "H1", Description = "Hole" });
+            var stain = Insert(new IpoFabricDefectDetail { CompanyId = 701, FabricDefectTypeId = 701, Code = "S1", Description = "Stain" });
             IpoFabricMasterGroupInspectionRequestAppearanceTestingDefect Defect(Testing roll, IpoFabricDefectDetail detail, int major, bool sample) => Insert(new IpoFabricMasterGroupInspectionRequestAppearanceTestingDefect
             {
                 CompanyId = 701, IPOFabricMasterGroupInspectionRequestAppearanceTestingId = roll.Key, IPOFabricMasterGroupInspectionRequestLOTId = lot.IPOFabricMasterGroupInspectionRequestLOTId,
