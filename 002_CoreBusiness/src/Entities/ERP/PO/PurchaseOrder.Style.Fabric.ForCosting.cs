@@ -38,6 +38,12 @@ namespace Core.Business.Entities.ERP.PO
                         public int StyleId { get; set; }
                         [Where.Equal("tch")]
                         public Status State { get; set; }
+                        protected override void OnBeforeBuilding()
+                        {
+                            // Overwrites any State the caller set, before the where is built, so
+                            // only ratings whose technical is Finished are costed.
+                            State = Status.Finished;
+                        }
                         protected override void OnBuilding()
                         {
                             JoinLeft<FabricType>().Get(f => f.Name, e => e.FabricTypeName);
@@ -56,10 +62,6 @@ namespace Core.Business.Entities.ERP.PO
                                 .Get(f => f.SentTechnicalDate, e => e.SentTechnicalDate);
                             JoinLeft<Configs.Fabric.FabricSupplierRequest>().Gets(f => f.FabricSupplierRequestCode);
                             JoinLeft<FabricNomination>().Get(f => f.Name, e => e.FabricNominationName);
-
-                            // Overwrites any State the caller set, so only ratings whose technical
-                            // is Finished are costed.
-                            State = Status.Finished;
                             // Only fabrics already sent to BOM take part in costing.
                             Sql.Wheres.Add("e.SentToBOM = 1");
                         }
