@@ -6,6 +6,7 @@ using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.PO;
 using Xunit;
 using ConfigFabric = Core.Business.Entities.ERP.Configs.Fabric;
+using ConfigTrim = Core.Business.Entities.ERP.Configs.Trim;
 using Status = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Status;
 using StyleFabric = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Fabric;
 using Technical = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Technical;
@@ -23,7 +24,12 @@ namespace Core.Tests.Database
             var unit = Insert(new Unit { CompanyId = company, Code = "YD", Name = "Yard", UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric });
             var fabric = Insert(new ConfigFabric { CompanyId = company, Code = "F500", UnitId = unit.UnitId, KindOfFabricId = 1, FabricStructureId = 1, FabricCompositionId = 1, FabricYarnId = 1, Weight = 180, WeaveParameterId = 1, FabricColorId = 1 });
             var mill = Insert(new Partner { CompanyId = company, Name = "Mill 500", Code = "M5", WastagePercent = 3 });
-            var quote = Insert(new ConfigFabric.FabricSupplier { CompanyId = company, FabricId = fabric.FabricId, PartnerId = mill.PartnerId, Name = "Twill 500", NationalityId = 1, CutWidth = 150, MOC = 300, Shrinkage = 2, PriceQuotedDate = new DateTime(2025, 1, 1), Surcharge = 12, SurchargeCurrencyId = 2, BankFeePrice = 4, BankFeeCurrencyId = 3 });
+            var quote = Quote(company, fabric.FabricId, mill.PartnerId, "Twill 500");
+            quote.Surcharge = 12;
+            quote.SurchargeCurrencyId = 2;
+            quote.BankFeePrice = 4;
+            quote.BankFeeCurrencyId = 3;
+            quote.Update();
             var type = Insert(new ConfigFabric.FabricType { CompanyId = company, Name = "Body" });
             var style = Insert(new PurchaseOrder.Style { CompanyId = company, SkuNo = "SKU-500" });
             var finished = Insert(new Technical { StyleId = style.StyleId, State = Status.Finished, SentMerDate = new DateTime(2025, 3, 4) });
@@ -53,6 +59,101 @@ namespace Core.Tests.Database
             Assert.Equal((1.5m, 3m, 12m, 2, 4m, 3), (s.RatingOfFabric, s.WastageOfSupplier.Value, s.Surcharge.Value, s.SurchargeCurrencyId, s.BankFeePrice.Value, s.BankFeeCurrencyId));
             Assert.Equal(new[] { (lining.StyleFabricId, 0.8m, "YD", "F500-M5"), (shell.StyleFabricId, 1.5m, "YD", "F500-M5") },
                 docket.Select(d => (d.StyleFabricId, d.RatingValue.Value, d.UnitCode, d.FabricCodeBySupplier)));
+        }
+
+        [Fact]
+        public void Fabric_list_report_filters_orders_and_totals_each_style_fabric()
+        {
+            const int company = 501;
+            var buyer = Insert(new Partner { CompanyId = company, Name = "Buyer 501", Code = "B1" });
+            var season = Insert(new Season { CompanyId = company, Code = "SS25", Name = "Summer" });
+            var navy = Insert(new Color { CompanyId = company, Code = "NV", Name = "Navy", ColorRGB = "#000080" });
+            PurchaseOrder.Style Order(string code, string cfc, POStatus state, DateTime created, decimal total, decimal? extra)
+            {
+                var po = Insert(new PurchaseOrder { CompanyId = company, Code = code, CFC = cfc, PartnerId = buyer.PartnerId, SeasonId = season.SeasonId, WorkType = WorkTypes.Bulk, State = state, CreatedDate = created, ReceiveDate = DateTime.Now.AddDays(30) });
+                return Insert(new PurchaseOrder.Style { CompanyId = company, PurchaseOrderId = po.PurchaseOrderId, SkuNo = code + "-S", Total = total, TotalExtra = extra, SeasonId = season.SeasonId, ColorId = navy.ColorId });
+            }
+
+            var a = Order("PO-A", "CUST_O'NEIL_01", POStatus.Approved, new DateTime(2025, 2, 10), 120, 6);
+            var b = Order("PO-B", "CUST_B_02", POStatus.Reject, new DateTime(2025, 2, 11), 50, null);
+            var quote = Quote(company, 1, buyer.PartnerId, "Jersey 501");
+            var shell = FabricLine(company, a, quote, "Shell", Status.Finished, 1.5m, true);
+            var trim = Insert(new StyleFabric { CompanyId = company, StyleId = a.StyleId, Name = "Rib", SentToBOM = true, FabricSupplierId = quote.FabricSupplierId });
+            FabricLine(company, a, quote, "Pocket", Status.Finished, 0.2m, false);
+            var other = FabricLine(company, b, quote, "Shell B", Status.Finished, 2m, true);
+
+            var open = new StyleFabric.ForReportFabricList.DataSource { CompanyId = company, PartnerId = buyer.PartnerId, ExcludeStatus = new List<POStatus> { POStatus.Reject }, FieldOrder = "StyleFabricId" };
+            var rows = open.PrepairAndGet();
+            var byCfc = new StyleFabric.ForReportFabricList.DataSource { CompanyId = company, PurchaseOrderExternal = " o'neil " }.PrepairAndGet();
+            var fromDay = new StyleFabric.ForReportFabricList.DataSource { CompanyId = company, FromDate = new DateTime(2025, 2, 11), ToDate = new DateTime(2025, 2, 11) }.PrepairAndGet();
+
+            Assert.Equal(new[] { shell.StyleFabricId, trim.StyleFabricId }, rows.Select(r => r.StyleFabricId));
+            Assert.Equal(2, open.Total);
+            Assert.Contains("po.State <> 64", open.SqlQuery);
+            var r0 = rows[0];
+            Assert.Equal(("PO-A", "PO-A-S", "SS25", "Navy", 126m, 189m), (r0.PurchaseOrderCode, r0.SkuNo, r0.SeasonCode, r0.StyleColor, r0.TotalFinal.Value, r0.TotalRating.Value));
+            Assert.Equal((126m, (decimal?)null), (rows[1].TotalFinal.Value, rows[1].TotalRating));
+            Assert.Equal(new[] { shell.StyleFabricId, trim.StyleFabricId }, byCfc.Select(r => r.StyleFabricId).OrderBy(i => i));
+            Assert.Equal((other.StyleFabricId, 50m, 100m), (Assert.Single(fromDay).StyleFabricId, fromDay[0].TotalFinal.Value, fromDay[0].TotalRating.Value));
+        }
+
+        [Fact]
+        public void Trim_BOM_and_costing_sheet_give_a_row_per_size_rated_by_the_technical()
+        {
+            const int company = 502;
+            var pcs = Insert(new Unit { CompanyId = company, Code = "PCS", Name = "Piece", UnitType = Unit.Type.Volume, NumberType = Unit.Number.Numeric });
+            var kind = Insert(new ConfigTrim.KindOfTrim { CompanyId = company, Name = "Button" });
+            var trim = Insert(new ConfigTrim { CompanyId = company, Code = "BT502", KindOfTrimId = kind.KindOfTrimId, TypeOfTrimId = 1, TrimCompositionId = 1, UnitId = pcs.UnitId, ColorId = 1 });
+            var group = Insert(new ConfigTrim.Group { CompanyId = company, Name = "Closures", DisplayOrder = "3" });
+            var mill = Insert(new Partner { CompanyId = company, Name = "Trim Mill", Code = "TM", WastagePercent = 2 });
+            var quote = Insert(new ConfigTrim.TrimSupplier { CompanyId = company, TrimId = trim.TrimId, PartnerId = mill.PartnerId, NationalityId = 1, PriceQuotedDate = new DateTime(2025, 1, 1), Name = "Horn button" });
+            var request = Insert(new ConfigTrim.TrimSupplierRequest { CompanyId = company, TrimId = trim.TrimId, TrimSupplierId = quote.TrimSupplierId, PartnerId = mill.PartnerId, NationalityId = 1, PriceQuotedDate = new DateTime(2025, 1, 1), Name = "Horn button 18L", TrimSupplierRequestCode = "TSR-502", MoldFeePrice = 40, MoldFeeCurrencyId = 2 });
+            SqlServerReplacement.Rows("UPDATE [ERP.Configs.Trims.Suppliers] SET LastApprovedRequestId = @p0 WHERE TrimSupplierId = @p1", request.TrimSupplierRequestId, quote.TrimSupplierId);
+            var style = Insert(new PurchaseOrder.Style { CompanyId = company, SkuNo = "SKU-502" });
+            var small = Insert(new Size { CompanyId = company, Code = "S", Name = "Small", SizeTypeId = 1, Stt = 1 });
+            var medium = Insert(new Size { CompanyId = company, Code = "M", Name = "Medium", SizeTypeId = 1, Stt = 2 });
+            Insert(new PurchaseOrder.Style.Size { StyleId = style.StyleId, SizeId = medium.SizeId, Quantity = 200 });
+            Insert(new PurchaseOrder.Style.Size { StyleId = style.StyleId, SizeId = small.SizeId, Quantity = 100, Extra = 5 });
+            PurchaseOrder.Style.Trim Line(string name, bool sentToBom, params (int size, decimal rating)[] details)
+            {
+                var rating = Insert(new TrimTechnicalRating { CompanyId = company, StyleId = style.StyleId });
+                foreach (var (size, value) in details)
+                {
+                    Insert(new TrimTechnicalRating.Detail { TrimTechnicalRatingId = rating.TrimTechnicalRatingId, SizeId = size, RatingValue = value, UnitId = pcs.UnitId });
+                }
+
+                return Insert(new PurchaseOrder.Style.Trim { CompanyId = company, StyleId = style.StyleId, Name = name, TrimId = trim.TrimId, TrimGroupId = group.TrimGroupId, PartnerId = mill.PartnerId, TrimSupplierId = quote.TrimSupplierId, TrimSupplierRequestId = request.TrimSupplierRequestId, SentToBOM = sentToBom, TrimTechnicalRatingId = rating.TrimTechnicalRatingId });
+            }
+
+            var button = Line("Button", true, (medium.SizeId, 0.3m), (small.SizeId, 0.25m));
+            var label = Line("Label", true, (0, 2m));
+            Line("Hangtag", false, (0, 1m));
+
+            var bom = new PurchaseOrder.Style.Trim.ForBOM().GetDetails(style.StyleId);
+            var sheet = new PurchaseOrder.Style.Trim.ForCostingSheet.DataSource { StyleId = style.StyleId, FieldOrder = "StyleTrimId" }.PrepairAndGet();
+
+            Assert.Equal(new[] { (button.StyleTrimId, "S"), (button.StyleTrimId, "M"), (label.StyleTrimId, null) }, bom.Select(b => (b.StyleTrimId, b.SizeCode)));
+            Assert.Equal(new decimal?[] { 105, 200, null }, bom.Select(b => b.TotalFinal));
+            Assert.Equal(new decimal?[] { 26.25m, 60m, 0m }, bom.Select(b => b.TotalRating));
+            var b0 = bom[0];
+            Assert.Equal(("BT502", "Button", "Closures", 3, "Horn button 18L", "BT502-TM", "PCS", "PCS"), (b0.TrimCode, b0.KindOfTrimName, b0.TrimGroupName, b0.TrimGroupDisplayOrder, b0.TrimNameOfSupplier, b0.TrimCodeBySupplier, b0.UnitCode, b0.UnitCodeByTechnical));
+            Assert.Equal(new[] { (button.StyleTrimId, "M", 60m), (button.StyleTrimId, "S", 25m), (label.StyleTrimId, "M", 400m), (label.StyleTrimId, "S", 200m) },
+                sheet.OrderBy(t => t.StyleTrimId).ThenBy(t => t.SizeCode).Select(t => (t.StyleTrimId, t.SizeCode, t.TotalRating.Value)));
+            Assert.All(sheet, t => Assert.Equal(("TSR-502", 40m, 2, 2m), (t.TrimSupplierRequestCode, t.MoldFeePrice.Value, t.MoldFeeCurrencyId, t.WastageOfSupplier.Value)));
+        }
+
+        /// <summary>A supplier's quote of a fabric, with the fields its validation requires.</summary>
+        private static ConfigFabric.FabricSupplier Quote(int company, int fabricId, int partnerId, string name)
+        {
+            return Insert(new ConfigFabric.FabricSupplier { CompanyId = company, FabricId = fabricId, PartnerId = partnerId, Name = name, NationalityId = 1, CutWidth = 150, MOC = 300, Shrinkage = 2, PriceQuotedDate = new DateTime(2025, 1, 1) });
+        }
+
+        /// <summary>A style fabric of a supplier's quote, with a rating of a technical in the given state.</summary>
+        private static StyleFabric FabricLine(int company, PurchaseOrder.Style style, ConfigFabric.FabricSupplier quote, string name, Status state, decimal rating, bool sentToBom)
+        {
+            var technical = Insert(new Technical { StyleId = style.StyleId, State = state });
+            var r = Insert(new Technical.Rating { CompanyId = company, StyleId = style.StyleId, StyleTechnicalId = technical.StyleTechnicalId, RatingValue = rating });
+            return Insert(new StyleFabric { CompanyId = company, StyleId = style.StyleId, PurchaseOrderId = style.PurchaseOrderId, Name = name, SentToBOM = sentToBom, StyleTechnicalRatingId = r.StyleTechnicalRatingId, FabricSupplierId = quote.FabricSupplierId });
         }
 
         private static T Insert<T>(T entity) where T : Core.DataBase.ADOProvider.ModelBase

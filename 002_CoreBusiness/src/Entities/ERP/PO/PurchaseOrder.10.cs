@@ -230,9 +230,10 @@ namespace Core.Business.Entities.ERP.PO
                             #region Size Trim
                             // This is an inner join, so a style without any size rows returns no
                             // costing lines at all. Otherwise every trim line is repeated once per
-                            // size of the style.
+                            // size of the style, with the quantity of that size.
                             Join<PurchaseOrder.Style.Size>("ss", e => e.StyleId)
-                                .KeyE(ss => ss.StyleId);
+                                .KeyE(ss => ss.StyleId)
+                                .Get(ss => ss.Quantity);
                             #endregion
                             #region Size
                             Join<Entities.ERP.Configs.Size, PurchaseOrder.Style.Size>("cs", ss => ss.SizeId)
