@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
+using Core.Business.Entities.ERP.Costings;
+using Core.Business.Entities.ERP.Treatments.Artworks;
+using Core.Business.Enums.ERP;
 using Core.Business.Entities.ERP.PO;
 using Xunit;
 using ConfigFabric = Core.Business.Entities.ERP.Configs.Fabric;
@@ -140,6 +143,116 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { (button.StyleTrimId, "M", 60m), (button.StyleTrimId, "S", 25m), (label.StyleTrimId, "M", 400m), (label.StyleTrimId, "S", 200m) },
                 sheet.OrderBy(t => t.StyleTrimId).ThenBy(t => t.SizeCode).Select(t => (t.StyleTrimId, t.SizeCode, t.TotalRating.Value)));
             Assert.All(sheet, t => Assert.Equal(("TSR-502", 40m, 2, 2m), (t.TrimSupplierRequestCode, t.MoldFeePrice.Value, t.MoldFeeCurrencyId, t.WastageOfSupplier.Value)));
+        }
+
+        [Fact]
+        public void Costing_sheet_lines_read_their_trims_treatments_and_the_other_sheets_of_a_trim()
+        {
+            const int company = 503;
+            var pcs = Insert(new Unit { CompanyId = company, Code = "PC", Name = "Piece", UnitType = Unit.Type.Volume, NumberType = Unit.Number.Numeric });
+            var trim = Insert(new ConfigTrim { CompanyId = company, Code = "ZP503", KindOfTrimId = 1, TypeOfTrimId = 1, TrimCompositionId = 1, UnitId = pcs.UnitId, ColorId = 1 });
+            var request = Insert(new ConfigTrim.TrimSupplierRequest { CompanyId = company, TrimId = trim.TrimId, PartnerId = 1, NationalityId = 1, PriceQuotedDate = new DateTime(2025, 1, 1), Name = "Zipper 20cm", TrimSupplierRequestCode = "TSR-503", Surcharge = 7, SurchargeCurrencyId = 2 });
+            var trimWaste = Insert(new Wastage { CompanyId = company, Type = ErpCommonEnum.WastageTypes.TRIMS, Name = "Trims 3%" });
+            var front = Insert(new ArtworkPosition { CompanyId = company, Code = "FR", Name = "Thân trước", NameEng = "Front", PomFeatureId = 1 });
+            var style = Insert(new PurchaseOrder.Style { CompanyId = company, SkuNo = "SKU-503" });
+            var approved = new DateTime(2025, 4, 1);
+            var first = Insert(new CostingSheet { StyleId = style.StyleId, Name = "First" });
+            var second = Insert(new CostingSheet { StyleId = style.StyleId, Name = "Second", Status = (CostingStatuses)4, FinanceApprovedDate = approved });
+            var line = Insert(new TrimCostingSheet { CostingSheetId = first.CostingSheetId, TrimId = trim.TrimId, StyleTrimId = 77, TrimSupplierRequestId = request.TrimSupplierRequestId, WastageId = trimWaste.WastageId, WastageOfSupplier = 3, WastagePercentage = 2, Surcharge = 1 });
+            Insert(new TrimCostingSheet { CostingSheetId = first.CostingSheetId, TrimId = -1, StyleTrimId = 78 });
+            var again = Insert(new TrimCostingSheet { CostingSheetId = second.CostingSheetId, TrimId = trim.TrimId, StyleTrimId = 77, BulkPriceToUSD = 0.4m });
+            TreatmentCosting Treatment(CostingSheet sheet, TreatmentSection section, decimal length) =>
+                Insert(new TreatmentCosting { CostingSheetId = sheet.CostingSheetId, Code = "AW-" + length, TreatmentSection = section, Length = length, Width = 4, ArtworkPositionId = front.ArtworkPositionId, WastageId = trimWaste.WastageId });
+            var print = Treatment(first, TreatmentSection.PRINT, 10);
+            Treatment(first, TreatmentSection.EMB, 6);
+            var printAgain = Treatment(second, TreatmentSection.PRINT, 12);
+
+            var lines = new TrimCostingSheet().GetDetails(first.CostingSheetId);
+            var others = new TrimCostingSheet.ForPOItem.Query { StyleTrimId = 77, CostingSheetId = first.CostingSheetId, Status = (CostingStatuses)4 }.PrepairAndGet();
+            var prints = new TreatmentCosting.DataSource { CostingSheetIds = new List<int> { first.CostingSheetId, second.CostingSheetId }, TreatmentSection = TreatmentSection.PRINT, FieldOrder = "TreatmentCostingSheetId" }.PrepairAndGet();
+
+            var l = Assert.Single(lines);
+            Assert.Equal((line.TrimCostingSheetId, "ZP503", "PC", "Zipper 20cm", "TSR-503", 7m, 2, "Trims 3%", 5m),
+                (l.TrimCostingSheetId, l.TrimCode, l.UnitCode, l.TrimNameOfSupplier, l.TrimSupplierRequestCode, l.Surcharge.Value, l.SurchargeCurrencyId.Value, l.WastageName, l.TotalOfWastagePercentage));
+            var o = Assert.Single(others);
+            Assert.Equal((again.TrimCostingSheetId, 0.4m, approved, (CostingStatuses)4), (o.TrimCostingSheetId, o.BulkPriceToUSD.Value, o.FinanceApprovedDate.Value, o.Status));
+            Assert.Equal(new[] { (print.TreatmentCostingSheetId, 40m), (printAgain.TreatmentCostingSheetId, 48m) }, prints.Select(t => (t.TreatmentCostingSheetId, t.Area.Value)));
+            Assert.All(prints, t => Assert.Equal(("Thân trước", "Front", "Trims 3%"), (t.CutPanelName, t.CutPanelNameEng, t.WastageName)));
+        }
+
+        [Fact]
+        public void Quotation_lists_each_costing_sheet_of_the_coloured_styles_with_its_priced_quantity_and_exchange_rates()
+        {
+            const int company = 504;
+            var buyer = Insert(new Partner { CompanyId = company, Name = "Buyer 504", Code = "B4" });
+            var red = Insert(new Color { CompanyId = company, Code = "RD", Name = "Red" });
+            var po = Insert(new PurchaseOrder { CompanyId = company, Code = "PO-504", CFC = "C504", PartnerId = buyer.PartnerId, SeasonId = 1, WorkType = WorkTypes.Sample, ReceiveDate = DateTime.Now.AddDays(30) });
+            var coloured = Insert(new PurchaseOrder.Style { CompanyId = company, PurchaseOrderId = po.PurchaseOrderId, SkuNo = "SKU-504", ColorId = red.ColorId, Total = 300 });
+            var plain = Insert(new PurchaseOrder.Style { CompanyId = company, PurchaseOrderId = po.PurchaseOrderId, SkuNo = "SKU-504B" });
+            var byOrder = Insert(new CostingSheet { StyleId = coloured.StyleId, Name = "By order", FOB = 5.5m });
+            var byStandard = Insert(new CostingSheet { StyleId = coloured.StyleId, Name = "By standard", ByStandardQty = true, StandardQty = 500, Status = (CostingStatuses)4 });
+            Insert(new CostingSheet { StyleId = plain.StyleId, Name = "No colour" });
+            foreach (var (sheet, currency, rate) in new[] { (byOrder, 2, 25000m), (byOrder, 3, 27000m), (byStandard, 2, 24000m) })
+            {
+                Insert(new CostingSheetExchangeRate { CompanyId = company, CostingSheetId = sheet.CostingSheetId, CurrencyId = currency, Rate = rate });
+            }
+
+            var all = new PurchaseOrder.Style.QuotationCosting.DataSourceQuotation { CompanyId = company, PurchaseOrderId = po.PurchaseOrderId, FieldOrder = "StyleId" };
+            var rows = all.PrepairAndGet();
+            var approved = new PurchaseOrder.Style.QuotationCosting.DataSourceQuotation { CompanyId = company, Status = (CostingStatuses)4 }.PrepairAndGet();
+            var picked = new PurchaseOrder.Style.QuotationCosting.DataSourceQuotation { CompanyId = company, CostingSheetIds = new List<int> { byOrder.CostingSheetId } }.PrepairAndGet();
+            var rates = new CostingSheetExchangeRate.DataSource { CompanyId = company, CostingSheetId = byOrder.CostingSheetId }.PrepairAndGet();
+            var zero = Assert.Throws<Core.Exceptions.ValidatorException>(() => new CostingSheetExchangeRate { CompanyId = company, CostingSheetId = byOrder.CostingSheetId, CurrencyId = 4, Rate = 0 }.Insert());
+
+            Assert.Equal(new[] { ("By order", 300m), ("By standard", 500m) }, rows.OrderBy(r => r.CostingSheetId).Select(r => (r.CostingName, r.Quantity.Value)));
+            Assert.Equal(2, all.Total);
+            Assert.All(rows, r => Assert.Equal(("PO-504", "Buyer 504", "RD", coloured.StyleId), (r.PurchaseOrderCode, r.CustomerName, r.ColorCode, r.StyleId)));
+            Assert.Equal(5.5m, rows.Single(r => r.CostingSheetId == byOrder.CostingSheetId).FOB);
+            Assert.Equal(byStandard.CostingSheetId, Assert.Single(approved).CostingSheetId);
+            Assert.Equal(byOrder.CostingSheetId, Assert.Single(picked).CostingSheetId);
+            Assert.Equal(new[] { 25000m, 27000m }, rates.Select(r => r.Rate).OrderBy(r => r));
+            Assert.Equal(nameof(CostingSheetExchangeRate.Rate), zero.PropertyName);
+            Assert.Equal(2, new CostingSheetExchangeRate().GetDetails(byOrder.CostingSheetId).Count);
+        }
+
+        [Fact]
+        public void Costing_configurations_and_wastages_are_listed_for_the_company_and_checked_on_insert()
+        {
+            const int company = 505;
+            CostingConfiguration Configuration(string name) => new CostingConfiguration { CompanyId = company, Name = name, CurrencyId = 2, CmpFactor = 1.2m, TestingPercent = 1, SgaFactor = 8, AllPartPositionId = 1, FabricTypeMainId = 1, FabricTypeRibId = 2, StandardQty = 1000 };
+            Insert(Configuration("Knit"));
+            Insert(Configuration("Woven"));
+            var nameless = Assert.Throws<Core.Exceptions.ValidatorException>(() => Configuration(null).Insert());
+            var noRib = Configuration("No rib");
+            noRib.FabricTypeRibId = 0;
+            var ribless = Assert.Throws<Core.Exceptions.ValidatorException>(() => noRib.Insert());
+            Wastage Waste(ErpCommonEnum.WastageTypes type, string name, bool aop) => Insert(new Wastage { CompanyId = company, Type = type, Name = name, WastagePercentage = 3, IsAOP = aop });
+            var fabricWaste = Waste(ErpCommonEnum.WastageTypes.FABRIC_TREATMENT, "Fabric", false);
+            var aopWaste = Waste(ErpCommonEnum.WastageTypes.FABRIC_TREATMENT, "AOP", true);
+            var trimWaste = Waste(ErpCommonEnum.WastageTypes.TRIMS, "Trims", false);
+            Waste(ErpCommonEnum.WastageTypes.TREATMENT_INHOUSE, "Inhouse", false);
+            var untyped = Assert.Throws<Core.Exceptions.ValidatorException>(() => new Wastage { CompanyId = company, Name = "No type" }.Insert());
+            foreach (var (from, to, rate) in new[] { (1, 100, 5m), (101, 500, 3m) })
+            {
+                Insert(new Wastage.Detail { WastageId = aopWaste.WastageId, FromNumber = from, ToNumber = to, WastageDefect = rate });
+            }
+
+            var configurations = new CostingConfiguration.DataSource { CompanyId = company, FieldOrder = "Name" }.PrepairAndGet();
+            var fabricOnes = new Wastage.DataSource { CompanyId = company, Type = ErpCommonEnum.WastageTypes.FABRIC_TREATMENT }.PrepairAndGet();
+            var listed = new Wastage.DataSource { CompanyId = company, Types = "3, x,2" };
+            var listedRows = listed.PrepairAndGet();
+            var none = new Wastage.DataSource { CompanyId = company, Types = "x" }.PrepairAndGet();
+            var details = new Wastage.Detail().GetDetails(aopWaste.WastageId);
+
+            Assert.Equal(new[] { "Knit", "Woven" }, configurations.Select(c => c.Name));
+            Assert.Equal((RequestType.Create, "Name", "FabricTypeRibId"), (configurations[0].RequestType, nameless.PropertyName, ribless.PropertyName));
+            Assert.Equal(new[] { fabricWaste.WastageId, aopWaste.WastageId }, fabricOnes.Select(w => w.WastageId).OrderBy(i => i));
+            Assert.Equal(new[] { fabricWaste.WastageId, aopWaste.WastageId, trimWaste.WastageId }, listedRows.Select(w => w.WastageId).OrderBy(i => i));
+            Assert.Contains("e.Type IN (3,2)", listed.SqlQuery);
+            Assert.Empty(none);
+            Assert.Equal("Type", untyped.PropertyName);
+            Assert.Equal((3m, (decimal?)null, "FABRIC TREATMENT"), (fabricOnes.Single(w => !w.IsAOP).WastageToDisplay.Value, fabricOnes.Single(w => w.IsAOP).WastageToDisplay, fabricOnes[0].TypeName));
+            Assert.Equal(new decimal?[] { 5m, 3m }, details.OrderBy(d => d.FromNumber).Select(d => d.WastageDefect));
         }
 
         /// <summary>A supplier's quote of a fabric, with the fields its validation requires.</summary>
