@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Core.Business.Entities.Acc;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ST.Configs;
+using Core.Business.Enums.ERP;
 using Core.DataBase.ADOProvider;
 using Core.Exceptions;
 using Xunit;
 using ConfigFabric = Core.Business.Entities.ERP.Configs.Fabric;
+using PriceRequestStatus = Core.Business.Enums.ERP.ErpCommonEnum.PriceRequestStatus;
 using ShippingTypes = Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail.ShippingTypes;
 
 namespace Core.Tests.Database
@@ -40,6 +43,158 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { ab.FabricSupplierRelationId, ca.FabricSupplierRelationId }, ofA.Select(r => r.FabricSupplierRelationId).OrderBy(i => i));
             Assert.Equal(new[] { "F550A", "F550C" }, fabrics.Select(f => f.Code));
             Assert.Equal(silk.FabricId, Assert.Single(ofSupplier).FabricId);
+        }
+
+        [Fact]
+        public void Fabric_quotes_list_their_price_tiers_with_currency_unit_and_country_names()
+        {
+            const int company = 551;
+            var (usd, eur) = (NewCurrency("US1", "Dollar"), NewCurrency("EU1", "Euro"));
+            var metre = Insert(new Unit { CompanyId = company, Code = "MT", Name = "Metre", UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric });
+            var vietnam = Insert(new Nationality { Code = "VN551", ContinentId = 1 });
+            Insert(new Nationality.Language { NationalityId = vietnam.NationalityId, LanguageId = 1, NationName = "Việt Nam", NationalityName = "Việt" });
+            var fabric = FabricOf(company, "F551");
+            var mill = Insert(new Partner { CompanyId = company, Name = "Mill 551", Code = "M51" });
+            var quote = Quote(company, fabric.FabricId, mill.PartnerId, "Poplin");
+            quote.NationalityId = vietnam.NationalityId;
+            quote.PriceExpiryDate = DateTime.Today.AddDays(-1);
+            quote.Update();
+            Quote(company, FabricOf(company, "F551B").FabricId, mill.PartnerId, "Other");
+            ConfigFabric.FabricSupplier.Detail Tier(decimal from, decimal to, decimal bulk, int bulkCurrency, ShippingTypes shipping) =>
+                new ConfigFabric.FabricSupplier.Detail { CompanyId = company, FabricSupplierId = quote.FabricSupplierId, MOQFrom = from, MOQTo = to, BulkPrice = bulk, BulkCurrencyId = bulkCurrency, UnitId = metre.UnitId, ShippingType = shipping };
+            var sea = Insert(Tier(0, 100, 5, usd.CurrencyId, ShippingTypes.SEA));
+            sea.SamplePrice = 8;
+            sea.SampleCurrencyId = eur.CurrencyId;
+            sea.Update();
+            var air = Insert(Tier(100, 1000, 4, usd.CurrencyId, ShippingTypes.AIR));
+            var noCurrency = Assert.Throws<ValidatorException>(() => Tier(1000, 2000, 3, 0, ShippingTypes.SEA).Insert());
+            var backwards = Assert.Throws<ValidatorException>(() => Tier(500, 400, 3, usd.CurrencyId, ShippingTypes.SEA).Insert());
+
+            var quotes = new ConfigFabric.FabricSupplier.Query { FabricId = fabric.FabricId }.PrepairAndGet();
+            var tiers = new ConfigFabric.FabricSupplier.Detail().GetDetails(quote.FabricSupplierId);
+            var byAir = new ConfigFabric.FabricSupplier.Detail.Query { FabricSupplierId = quote.FabricSupplierId, ShippingType = ShippingTypes.AIR }.PrepairAndGet();
+            var picker = new ConfigFabric.FabricSupplier.QuickItem.DataSource { CompanyId = company, FabricId = fabric.FabricId, LanguageId = 1 }.PrepairAndGet();
+            var info = Assert.Single(new ConfigFabric.FabricSupplier.FabricInfo.Query { FabricSupplierId = quote.FabricSupplierId }.PrepairAndGet());
+
+            Assert.Equal(("Poplin", "Mill 551", "M51"), (Assert.Single(quotes).Name, quotes[0].PartnerName, quotes[0].PartnerCode));
+            Assert.Equal(new[] { (sea.FabricSupplierDetailId, "US1", "EU1", "MT"), (air.FabricSupplierDetailId, "US1", null, "MT") },
+                tiers.OrderBy(t => t.FabricSupplierDetailId).Select(t => (t.FabricSupplierDetailId, t.BulkCurrencyCode, t.SampleCurrencyCode, t.UnitNameCode)));
+            Assert.Equal(new[] { "0.000000-100.000000", "100.000000-1000.000000" }, tiers.Select(t => t.Name).OrderBy(n => n));
+            Assert.Equal(air.FabricSupplierDetailId, Assert.Single(byAir).FabricSupplierDetailId);
+            Assert.Equal(("BulkCurrencyId", "MOQTo"), (noCurrency.PropertyName, backwards.PropertyName));
+            Assert.Equal(new[] { 4m, 5m }, picker.Select(p => p.BulkPrice.Value).OrderBy(p => p));
+            Assert.All(picker, p => Assert.Equal(("F551-M51", "Mill 551", "Việt Nam"), (p.FabricSupllierCode, p.SupplierName, p.NationName)));
+            Assert.Equal((metre.UnitId, 1, true), (info.UnitId, info.FabricColorId, info.Expired));
+        }
+
+        [Fact]
+        public void Fabric_price_requests_and_development_links_of_a_quote()
+        {
+            const int company = 552;
+            var usd = NewCurrency("US2", "Dollar");
+            var yard = Insert(new Unit { CompanyId = company, Code = "YD2", Name = "Yard", UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric });
+            var fabric = FabricOf(company, "F552");
+            var quote = Quote(company, fabric.FabricId, 1, "Drill");
+            var other = Quote(company, fabric.FabricId, 1, "Canvas");
+            ConfigFabric.FabricSupplierRequest Request(string code, PriceRequestStatus state) => Insert(new ConfigFabric.FabricSupplierRequest
+            {
+                CompanyId = company, FabricSupplierId = quote.FabricSupplierId, FabricId = fabric.FabricId, PartnerId = 1, Name = "Drill", NationalityId = 1,
+                CutWidth = 150, MOC = 300, Shrinkage = 2, PriceQuotedDate = new DateTime(2025, 2, 1), FabricSupplierRequestCode = code, State = state,
+            });
+            var approved = Request("FSR-552-1", PriceRequestStatus.Approved);
+            var waiting = Request("FSR-552-2", PriceRequestStatus.Waiting);
+            var nameless = Assert.Throws<ValidatorException>(() => Request(null, PriceRequestStatus.Waiting));
+            foreach (var (price, shipping) in new[] { (6m, ShippingTypes.SEA), (7m, ShippingTypes.DHL) })
+            {
+                Insert(new ConfigFabric.FabricSupplierRequestDetail { CompanyId = company, FabricSupplierId = quote.FabricSupplierId, FabricSupplierRequestId = waiting.FabricSupplierRequestId, MOQFrom = 0, MOQTo = 50, BulkPrice = price, BulkCurrencyId = usd.CurrencyId, UnitId = yard.UnitId, ShippingType = shipping });
+            }
+
+            SqlServerReplacement.Rows("UPDATE [ERP.Configs.Fabrics.Suppliers] SET LastApprovedRequestId = @p0, LastApprovedRequestCode = @p1 WHERE FabricSupplierId = @p2", approved.FabricSupplierRequestId, approved.FabricSupplierRequestCode, quote.FabricSupplierId);
+            foreach (var (state, total) in new[] { (PriceRequestStatus.Waiting, 1), (PriceRequestStatus.Approved, 1) })
+            {
+                Insert(new ConfigFabric.FabricSupplierRequest.Summary { CompanyId = company, State = state, Total = total });
+            }
+
+            foreach (var (supplier, development) in new[] { (quote, 11), (quote, 12), (other, 13) })
+            {
+                Insert(new ConfigFabric.FabricSupplierDevelopment { FabricSupplierId = supplier.FabricSupplierId, StyleFabricDevelopmentId = development });
+            }
+
+            var details = new ConfigFabric.FabricSupplierRequestDetail.DataSource { FabricSupplierRequestId = waiting.FabricSupplierRequestId }.PrepairAndGet();
+            var byDhl = new ConfigFabric.FabricSupplierRequestDetail.Query { FabricSupplierRequestId = waiting.FabricSupplierRequestId, ShippingType = ShippingTypes.DHL }.PrepairAndGet();
+            var last = new ConfigFabric.OnlyRequestId.Query { FabricSupplierIds = new List<int> { quote.FabricSupplierId, other.FabricSupplierId } }.PrepairAndGet();
+            var summaries = new ConfigFabric.FabricSupplierRequest.Summary.Query { CompanyId = company, FieldOrder = "State" }.PrepairAndGet();
+            new ConfigFabric.FabricSupplierDevelopment.Db().DeleteByFabricSupplierId(quote.FabricSupplierId);
+            var left = new ConfigFabric.FabricSupplierDevelopment.DataSource { FabricSupplierId = quote.FabricSupplierId }.PrepairAndGet();
+            var kept = new ConfigFabric.FabricSupplierDevelopment.DataSource { FabricSupplierId = other.FabricSupplierId }.PrepairAndGet();
+
+            Assert.Equal(new[] { 6m, 7m }, details.Select(d => d.BulkPrice.Value).OrderBy(p => p));
+            Assert.All(details, d => Assert.Equal(("US2", "Yard"), (d.BulkCurrencyCode, d.UnitNameCode)));
+            Assert.Equal(7m, Assert.Single(byDhl).BulkPrice);
+            Assert.Equal(new[] { (quote.FabricSupplierId, approved.FabricSupplierRequestId, "FSR-552-1"), (other.FabricSupplierId, 0, null) },
+                last.OrderBy(l => l.FabricSupplierId).Select(l => (l.FabricSupplierId, l.LastApprovedRequestId, l.LastApprovedRequestCode)));
+            Assert.Equal(new[] { ("Waiting", "#f39c12"), ("Approved", "#00a65a") }, summaries.Select(r => (r.StateName, r.BgColor)));
+            Assert.Equal(("Waiting", "FabricSupplierRequestCode"), (waiting.StateName, nameless.PropertyName));
+            Assert.Empty(left);
+            Assert.Equal(13, Assert.Single(kept).StyleFabricDevelopmentId);
+        }
+
+        [Fact]
+        public void Fabric_quote_export_gives_a_row_per_price_tier_with_the_fabric_names()
+        {
+            const int company = 553;
+            var kind = Insert(new KindOfFabric { CompanyId = company, Name = "Woven" });
+            var structure = Insert(new ConfigFabric.FabricStructure { CompanyId = company, Name = "Twill" });
+            var weave = Insert(new WeaveParameter { CompanyId = company, Name = "2/1" });
+            var yarn = Insert(new ConfigFabric.FabricYarn { CompanyId = company, Name = "Ring spun" });
+            var composition = Insert(new ConfigFabric.FabricComposition { CompanyId = company, Name = "CVC" });
+            var feel = Insert(new FabricHandFeel { CompanyId = company, Name = "Soft" });
+            var yard = Insert(new Unit { CompanyId = company, Code = "YD3", Name = "Yard", UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric });
+            var dyed = Insert(new ConfigFabric.FabricColor { CompanyId = company, Code = "DY", Name = "Dyed" });
+            var fabric = Insert(new ConfigFabric { CompanyId = company, Code = "F553", Name = "Chino", UnitId = yard.UnitId, KindOfFabricId = kind.KindOfFabricId, FabricStructureId = structure.FabricStructureId, FabricCompositionId = composition.FabricCompositionId, FabricYarnId = yarn.FabricYarnId, Weight = 220, WeaveParameterId = weave.WeaveParameterId, FabricColorId = dyed.FabricColorId, HandFeelId = feel.HandFeelId });
+            var japan = Insert(new Nationality { Code = "JP553", ContinentId = 1 });
+            Insert(new Nationality.Language { NationalityId = japan.NationalityId, LanguageId = 1, NationName = "Nhật Bản", NationalityName = "Nhật" });
+            var freight = Insert(new ConfigFabric.FabricOtherFeeType { CompanyId = company, Name = "Freight" });
+            var mill = Insert(new Partner { CompanyId = company, Name = "Mill 553", Code = "M53" });
+            ConfigFabric.FabricSupplier Priced(string name, int expiresInDays, params ShippingTypes[] tiers)
+            {
+                var quote = Quote(company, fabric.FabricId, mill.PartnerId, name);
+                quote.NationalityId = japan.NationalityId;
+                quote.OtherFeeTypeId = freight.OtherFeeTypeId;
+                quote.PriceExpiryDate = DateTime.Today.AddDays(expiresInDays);
+                quote.Update();
+                foreach (var (shipping, i) in tiers.Select((t, i) => (t, i)))
+                {
+                    Insert(new ConfigFabric.FabricSupplier.Detail { CompanyId = company, FabricSupplierId = quote.FabricSupplierId, MOQFrom = 100 * i, MOQTo = 100 * i + 100, BulkPrice = 3 + i, BulkCurrencyId = 2, UnitId = yard.UnitId, ShippingType = shipping });
+                }
+
+                return quote;
+            }
+
+            var soon = Priced("Chino soon", 10, ShippingTypes.SEA, ShippingTypes.AIR);
+            var later = Priced("Chino later", 60, ShippingTypes.SEA);
+            Priced("Chino unpriced", 10);
+
+            var all = new ConfigFabric.FabricSupplierExcel.DataSourceNew { CompanyId = company, FabricId = fabric.FabricId, UnitId = yard.UnitId, LanguageId = 1 }.PrepairAndGet();
+            var byAir = new ConfigFabric.FabricSupplierExcel.DataSourceNew { CompanyId = company, ShippingType = ShippingTypes.AIR }.PrepairAndGet();
+            var expiring = new ConfigFabric.FabricSupplierExcel.DataSourceNew { CompanyId = company, NumberOfExpiryDay = 30 };
+            var expiringRows = expiring.PrepairAndGet();
+            var related = new ConfigFabric.FabricSupplierExcel.DataSourceNew { FabricSupplierRelationIds = new List<int> { soon.FabricSupplierId, later.FabricSupplierId }, LanguageId = 1 }.GetEntitiesRelation();
+            var types = new ConfigFabric.FabricType.DataSource { CompanyId = company, FabricTypeIds = new List<int> { Insert(new ConfigFabric.FabricType { CompanyId = company, Name = "Main", GroupFabricTypeId = 7 }).FabricTypeId } }.PrepairAndGet();
+
+            Assert.Equal(new[] { ("Chino later", 3m, "SEA"), ("Chino soon", 3m, "SEA"), ("Chino soon", 4m, "AIR") }, all.Select(r => (r.Name, r.BulkPrice.Value, r.ShippingTypeName)).OrderBy(r => r));
+            Assert.All(all, r => Assert.Equal(("F553", "Mill 553", "Nhật Bản", "Freight", "Woven", "Twill", "2/1", "Ring spun", "CVC", "Soft", "Yard", "Dyed", 220),
+                (r.FabricCode, r.PartnerName, r.NationName, r.OtherFeeTypeName, r.KindOfFabricName, r.StructureName, r.WeaveParameterName, r.FabricYarnName, r.FabricCompositionName, r.HandFeelName, r.UnitName, r.ColorName, r.Weight)));
+            Assert.Equal(4m, Assert.Single(byAir).BulkPrice);
+            Assert.Equal(new[] { soon.FabricSupplierId, soon.FabricSupplierId }, expiringRows.Select(r => r.FabricSupplierId));
+            Assert.Contains($"e.PriceExpiryDate <= '{DateTime.Today.AddDays(30):yyyy-MM-dd} 00:00:00'", expiring.SqlQuery);
+            Assert.Equal(all.Select(r => (r.FabricSupplierId, r.BulkPrice, r.DetailUnitId, r.NationName, r.HandFeelName)).OrderBy(r => r), related.Select(r => (r.FabricSupplierId, r.BulkPrice, r.DetailUnitId, r.NationName, r.HandFeelName)).OrderBy(r => r));
+            Assert.Equal(("Main", 7), (Assert.Single(types).Name, types[0].GroupFabricTypeId));
+        }
+
+        private static Currency NewCurrency(string code, string name)
+        {
+            return Insert(new Currency { Code = code, Name = name });
         }
 
         private static ConfigFabric FabricOf(int company, string code)

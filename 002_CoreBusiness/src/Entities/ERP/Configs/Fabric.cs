@@ -991,10 +991,9 @@ namespace Core.Business.Entities.ERP.Configs
                     {
                         // Expiry filter: with NumberOfExpiryDay = 30 and today 1 March, only
                         // records whose price expires on or before 31 March are kept, including
-                        // ones already expired. Zero or negative disables the filter. The date is
-                        // interpolated as text, so its format follows the server culture.
+                        // ones already expired. Zero or negative disables the filter.
                         DateTime importExpiryDate = DateTime.Now.Date.AddDays(this.NumberOfExpiryDay);
-                        this.Where($"e.PriceExpiryDate <= '{importExpiryDate}'");
+                        this.Where($"e.PriceExpiryDate <= '{importExpiryDate:yyyy-MM-dd HH:mm:ss}'");
                     }
 
                 }
