@@ -10,6 +10,7 @@ using Core.DataBase.ADOProvider;
 using Core.Exceptions;
 using Xunit;
 using ConfigFabric = Core.Business.Entities.ERP.Configs.Fabric;
+using ConfigTrim = Core.Business.Entities.ERP.Configs.Trim;
 using PriceRequestStatus = Core.Business.Enums.ERP.ErpCommonEnum.PriceRequestStatus;
 using ShippingTypes = Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail.ShippingTypes;
 
@@ -190,6 +191,67 @@ namespace Core.Tests.Database
             Assert.Contains($"e.PriceExpiryDate <= '{DateTime.Today.AddDays(30):yyyy-MM-dd} 00:00:00'", expiring.SqlQuery);
             Assert.Equal(all.Select(r => (r.FabricSupplierId, r.BulkPrice, r.DetailUnitId, r.NationName, r.HandFeelName)).OrderBy(r => r), related.Select(r => (r.FabricSupplierId, r.BulkPrice, r.DetailUnitId, r.NationName, r.HandFeelName)).OrderBy(r => r));
             Assert.Equal(("Main", 7), (Assert.Single(types).Name, types[0].GroupFabricTypeId));
+        }
+
+        [Fact]
+        public void Trim_quotes_list_their_tiers_requests_and_kinds_and_drop_their_development_links()
+        {
+            const int company = 554;
+            var usd = NewCurrency("US4", "Dollar");
+            var pcs = Insert(new Unit { CompanyId = company, Code = "PC4", Name = "Piece", UnitType = Unit.Type.Volume, NumberType = Unit.Number.Numeric });
+            var vietnam = Insert(new Nationality { Code = "VN554", ContinentId = 1 });
+            Insert(new Nationality.Language { NationalityId = vietnam.NationalityId, LanguageId = 1, NationName = "Việt Nam", NationalityName = "Việt" });
+            var active = Insert(new ConfigTrim.KindOfTrim { CompanyId = company, Name = "Label", IsActivate = true });
+            Insert(new ConfigTrim.KindOfTrim { CompanyId = company, Name = "Old kind" });
+            var trim = Insert(new ConfigTrim { CompanyId = company, Code = "LB554", KindOfTrimId = active.KindOfTrimId, TypeOfTrimId = 1, TrimCompositionId = 1, UnitId = pcs.UnitId, ColorId = 1 });
+            var mill = Insert(new Partner { CompanyId = company, Name = "Label Mill", Code = "LM" });
+            ConfigTrim.TrimSupplier Offer(string name, DateTime? expiry) => Insert(new ConfigTrim.TrimSupplier { CompanyId = company, TrimId = trim.TrimId, PartnerId = mill.PartnerId, NationalityId = vietnam.NationalityId, PriceQuotedDate = new DateTime(2025, 1, 1), PriceExpiryDate = expiry, Name = name });
+            var woven = Offer("Woven label", DateTime.Today.AddDays(-2));
+            var printed = Offer("Printed label", null);
+            ConfigTrim.TrimSupplier.Detail Tier(decimal bulk, int currency, ShippingTypes shipping) =>
+                new ConfigTrim.TrimSupplier.Detail { CompanyId = company, TrimSupplierId = woven.TrimSupplierId, MOQFrom = bulk * 100, MOQTo = bulk * 1000, BulkPrice = bulk, BulkCurrencyId = currency, UnitId = pcs.UnitId, ShippingType = shipping };
+            var sea = Insert(Tier(0.1m, usd.CurrencyId, ShippingTypes.SEA));
+            var air = Insert(Tier(0.2m, usd.CurrencyId, ShippingTypes.AIR));
+            var noCurrency = Assert.Throws<ValidatorException>(() => Tier(0.3m, 0, ShippingTypes.SEA).Insert());
+            var request = Insert(new ConfigTrim.TrimSupplierRequest { CompanyId = company, TrimId = trim.TrimId, TrimSupplierId = woven.TrimSupplierId, PartnerId = mill.PartnerId, NationalityId = vietnam.NationalityId, PriceQuotedDate = new DateTime(2025, 2, 1), Name = "Woven label", TrimSupplierRequestCode = "TSR-554", State = PriceRequestStatus.Waiting });
+            Insert(new ConfigTrim.TrimSupplierRequest.Detail { CompanyId = company, TrimSupplierId = woven.TrimSupplierId, TrimSupplierRequestId = request.TrimSupplierRequestId, BulkPrice = 0.09m, BulkCurrencyId = usd.CurrencyId, UnitId = pcs.UnitId, ShippingType = ShippingTypes.DHL });
+            SqlServerReplacement.Rows("UPDATE [ERP.Configs.Trims.Suppliers] SET LastApprovedRequestId = @p0 WHERE TrimSupplierId = @p1", request.TrimSupplierRequestId, woven.TrimSupplierId);
+            Insert(new ConfigTrim.TrimSupplierRequest.Summary { CompanyId = company, State = PriceRequestStatus.Rejected, Total = 3 });
+            foreach (var (supplier, development) in new[] { (woven, 21), (printed, 22) })
+            {
+                Insert(new ConfigTrim.TrimSupplierDevelopment { TrimSupplierId = supplier.TrimSupplierId, StyleTrimDevelopmentId = development });
+            }
+
+            var offers = new ConfigTrim.TrimSupplier.DataSource { TrimId = trim.TrimId, FieldOrder = "TrimSupplierId" }.PrepairAndGet();
+            var tiers = new ConfigTrim.TrimSupplier.Detail.Datasource { TrimId = trim.TrimId }.PrepairAndGet();
+            var byAir = new ConfigTrim.TrimSupplier.Detail.Query { TrimSupplierId = woven.TrimSupplierId, ShippingType = ShippingTypes.AIR }.PrepairAndGet();
+            var picker = new ConfigTrim.TrimSupplier.QuickItem.DataSource { CompanyId = company, TrimId = trim.TrimId, LanguageId = 1, TrimSupplierDetailIds = new List<int> { air.TrimSupplierDetailId } }.PrepairAndGet();
+            var expired = new ConfigTrim.TrimSupplier.TrimInfo.Query { TrimSupplierId = woven.TrimSupplierId }.PrepairAndGet();
+            var last = new ConfigTrim.OnlyRequestId.Query { TrimSupplierIds = new List<int> { woven.TrimSupplierId } }.PrepairAndGet();
+            var requestTiers = new ConfigTrim.TrimSupplierRequest.Detail().GetDetails(request.TrimSupplierRequestId);
+            var summary = new ConfigTrim.TrimSupplierRequest.Summary.Query { CompanyId = company }.PrepairAndGet();
+            var kinds = new ConfigTrim.KindOfTrim.DataSource { CompanyId = company, IsActivate = true }.PrepairAndGet();
+            var allKinds = new ConfigTrim.KindOfTrim.DataSource { CompanyId = company }.PrepairAndGet();
+            var trims = new ConfigTrim.DataSource { CompanyId = company }.PrepairAndGet();
+            new ConfigTrim.TrimSupplierDevelopment.Db().DeleteByTrimSupplierId(woven.TrimSupplierId);
+            var left = new ConfigTrim.TrimSupplierDevelopment.DataSource { TrimSupplierId = woven.TrimSupplierId }.PrepairAndGet();
+            var kept = new ConfigTrim.TrimSupplierDevelopment.DataSource { TrimSupplierId = printed.TrimSupplierId }.PrepairAndGet();
+
+            Assert.Equal(new[] { "Woven label", "Printed label" }, offers.Select(o => o.Name));
+            Assert.Equal(new[] { (sea.TrimSupplierDetailId, "US4", "PC4"), (air.TrimSupplierDetailId, "US4", "PC4") },
+                tiers.OrderBy(t => t.TrimSupplierDetailId).Select(t => (t.TrimSupplierDetailId, t.BulkCurrencyCode, t.UnitNameCode)));
+            Assert.Equal(air.TrimSupplierDetailId, Assert.Single(byAir).TrimSupplierDetailId);
+            Assert.Equal("BulkCurrencyId", noCurrency.PropertyName);
+            var p = Assert.Single(picker);
+            Assert.Equal((0.2m, "LB554-LM", "Label Mill", "Việt Nam"), (p.BulkPrice.Value, p.TrimSupllierCode, p.SupplierName, p.NationName));
+            Assert.True(Assert.Single(expired).Expired);
+            Assert.Equal(request.TrimSupplierRequestId, Assert.Single(last).LastApprovedRequestId);
+            Assert.Equal((0.09m, "US4", "Piece", ShippingTypes.DHL), (Assert.Single(requestTiers).BulkPrice.Value, requestTiers[0].BulkCurrencyCode, requestTiers[0].UnitNameCode, requestTiers[0].ShippingType));
+            Assert.Equal(("Rejected", 3), (Assert.Single(summary).StateName, summary[0].Total));
+            Assert.Equal((active.KindOfTrimId, 2), (Assert.Single(kinds).KindOfTrimId, allKinds.Count));
+            Assert.Equal("LB554", Assert.Single(trims).Name);
+            Assert.Empty(left);
+            Assert.Equal(22, Assert.Single(kept).StyleTrimDevelopmentId);
         }
 
         private static Currency NewCurrency(string code, string name)

@@ -724,7 +724,7 @@ namespace Core.Business.Entities.ERP.Configs
                     public int TrimId { get; set; }
                     [Where.Equal]
                     public int PartnerId { get; set; }
-                    [Where.In(Field = "tsd.TrimSupplierDetailId")]
+                    [Where.In(Alias = "tsd", Field = "TrimSupplierDetailId")]
                     public List<int> TrimSupplierDetailIds { get; set; }
                     public int LanguageId { get; set; }
                 }
