@@ -254,6 +254,64 @@ namespace Core.Tests.Database
             Assert.Equal(22, Assert.Single(kept).StyleTrimDevelopmentId);
         }
 
+        [Fact]
+        public void Trim_quote_report_filters_pages_and_names_the_codes_of_each_price_tier()
+        {
+            const int company = 555;
+            var usd = NewCurrency("US5", "Dollar");
+            Unit NewUnit(string code) => Insert(new Unit { CompanyId = company, Code = code, Name = code, UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric });
+            var (pcs, cm) = (NewUnit("PC5"), NewUnit("CM5"));
+            var zip = Insert(new ConfigTrim.KindOfTrim { CompanyId = company, Name = "Zip" });
+            var metal = Insert(new ConfigTrim.TypeOfTrim { CompanyId = company, KindOfTrimId = zip.KindOfTrimId, Name = "Metal" });
+            var brass = Insert(new ConfigTrim.TrimComposition { CompanyId = company, Code = "BR", Name = "Brass" });
+            var gold = Insert(new Color { CompanyId = company, Code = "GD", Name = "Gold" });
+            var zipper = Insert(new ConfigTrim { CompanyId = company, Code = "ZP555", KindOfTrimId = zip.KindOfTrimId, TypeOfTrimId = metal.TypeOfTrimId, TrimCompositionId = brass.TrimCompositionId, UnitId = pcs.UnitId, LxWxHUnitId = cm.UnitId, ColorId = gold.ColorId, Length = 20 });
+            var button = Insert(new ConfigTrim { CompanyId = company, Code = "BT555", KindOfTrimId = Insert(new ConfigTrim.KindOfTrim { CompanyId = company, Name = "Button" }).KindOfTrimId, TypeOfTrimId = 1, TrimCompositionId = 1, UnitId = pcs.UnitId, ColorId = 1 });
+            var mill = Insert(new Partner { CompanyId = company, Name = "Zip Mill", Code = "ZM" });
+            var buyer = Insert(new Partner { CompanyId = company, Name = "Buyer 555", Code = "B5" });
+            ConfigTrim.TrimSupplier Offer(ConfigTrim trim, string name, int expiresInDays, bool allCustomers, params (ShippingTypes shipping, decimal bulk)[] tiers)
+            {
+                var offer = Insert(new ConfigTrim.TrimSupplier { CompanyId = company, TrimId = trim.TrimId, PartnerId = mill.PartnerId, NationalityId = 1, PriceQuotedDate = new DateTime(2025, 1, 1), PriceExpiryDate = DateTime.Today.AddDays(expiresInDays), Name = name, TrimCodeBySupplier = trim.Code + "-ZM", CustomerId = buyer.PartnerId, IsAllCustomer = allCustomers, MOC = 500, MOCUnitId = pcs.UnitId, OtherFeePrice = 15, OtherFeeCurrencyId = usd.CurrencyId });
+                foreach (var (shipping, bulk) in tiers)
+                {
+                    Insert(new ConfigTrim.TrimSupplier.Detail { CompanyId = company, TrimSupplierId = offer.TrimSupplierId, MOQFrom = 0, MOQTo = 1000, BulkPrice = bulk, BulkCurrencyId = usd.CurrencyId, UnitId = cm.UnitId, ShippingType = shipping });
+                }
+
+                return offer;
+            }
+
+            var metalZip = Offer(zipper, "Metal zip", 5, false, (ShippingTypes.SEA, 1m), (ShippingTypes.AIR, 2m));
+            var anyBuyer = Offer(zipper, "Zip for all", 90, true);
+            var horn = Offer(button, "Horn button", 90, false, (ShippingTypes.SEA, 0.5m));
+            ConfigTrim.TrimSupplierExcel.DataSource Report() => new ConfigTrim.TrimSupplierExcel.DataSource { CompanyId = company, LanguageId = 1 };
+
+            var all = Report();
+            var rows = all.PrepairAndGet();
+            var bySea = Report();
+            bySea.KindOfTrimId = zip.KindOfTrimId;
+            bySea.ShippingType = ShippingTypes.SEA;
+            var forAll = Report();
+            forAll.IsAllCustomer = true;
+            var expiring = Report();
+            expiring.NumberOfExpiryDay = 30;
+            var page = Report();
+            (page.KeySearch, page.Start, page.Length, page.FieldOrder, page.Dir) = ("zp555", 1, 2, "Name", "desc");
+            var unsorted = Report();
+            unsorted.FieldOrder = "Name; DROP TABLE x";
+
+            Assert.Equal(new[] { horn.TrimSupplierId, anyBuyer.TrimSupplierId, metalZip.TrimSupplierId, metalZip.TrimSupplierId }, rows.Select(r => r.TrimSupplierId));
+            Assert.Equal(4, all.Total);
+            var sea = rows[2];
+            Assert.Equal(("ZP555", "Zip", "Metal", "Brass", "Gold", "Zip Mill", "Buyer 555", 1m, ShippingTypes.SEA), (sea.TrimCode, sea.KindOfTrimName, sea.TypeOfTrimName, sea.TrimCompositionName, sea.ColorName, sea.PartnerName, sea.CustomerName, sea.BulkPrice.Value, sea.ShippingType));
+            Assert.Equal(("US5", "US5", "PC5", "CM5", "PC5", "CM5", 20m), (sea.BulkCurrencyCode, sea.OtherFeeCurrencyCode, sea.UnitCode, sea.DimensionUnitCode, sea.MOCUnitCode, sea.DetailUnitCode, sea.Length.Value));
+            Assert.Equal(metalZip.TrimSupplierId, Assert.Single(bySea.PrepairAndGet()).TrimSupplierId);
+            Assert.Equal(anyBuyer.TrimSupplierId, Assert.Single(forAll.PrepairAndGet()).TrimSupplierId);
+            Assert.Equal(new[] { 1m, 2m }, expiring.PrepairAndGet().Select(r => r.BulkPrice.Value).OrderBy(b => b));
+            Assert.Equal(new[] { "Metal zip", "Metal zip" }, page.PrepairAndGet().Select(r => r.Name));
+            Assert.Equal(3, page.Total);
+            Assert.Equal(rows.Select(r => r.TrimSupplierId), unsorted.PrepairAndGet().Select(r => r.TrimSupplierId));
+        }
+
         private static Currency NewCurrency(string code, string name)
         {
             return Insert(new Currency { Code = code, Name = name });
