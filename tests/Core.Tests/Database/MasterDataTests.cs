@@ -3,7 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Core.Business.Entities.Acc;
 using Core.Business.Entities.CRM;
+using Core.Business.Entities.ERP.Treatments;
+using Core.Business.Entities.ERP.CMP;
 using Core.Business.Entities.ERP.Configs;
+using Core.Business.Entities.ERP.POM;
+using Core.Business.Entities.ERP.Treatments.Artworks;
 using Core.Business.Entities.ST.Configs;
 using Core.Business.Enums.ERP;
 using Core.DataBase.ADOProvider;
@@ -310,6 +314,109 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { "Metal zip", "Metal zip" }, page.PrepairAndGet().Select(r => r.Name));
             Assert.Equal(3, page.Total);
             Assert.Equal(rows.Select(r => r.TrimSupplierId), unsorted.PrepairAndGet().Select(r => r.TrimSupplierId));
+        }
+
+        [Fact]
+        public void Sizes_units_conversions_and_surcharge_items_are_listed_for_the_company()
+        {
+            const int company = 556;
+            var letters = Insert(new SizeType { CompanyId = company, Code = "LT", Name = "Letters" });
+            var small = Insert(new Size { CompanyId = company, Code = "S", Name = "Small", SizeTypeId = letters.SizeTypeId, Stt = 1 });
+            Insert(new Size { CompanyId = company, Code = "28", Name = "28", SizeTypeId = Insert(new SizeType { CompanyId = company, Code = "NB", Name = "Numbers" }).SizeTypeId, Stt = 2 });
+            var unordered = Assert.Throws<ValidatorException>(() => new Size { CompanyId = company, Code = "M", Name = "Medium", SizeTypeId = letters.SizeTypeId }.Insert());
+            Unit NewUnit(string code) => Insert(new Unit { CompanyId = company, Code = code, Name = code + " unit", UnitType = Unit.Type.Weight, NumberType = Unit.Number.Numeric });
+            var (kg, g, lb) = (NewUnit("KG6"), NewUnit("G6"), NewUnit("LB6"));
+            var kgToG = Insert(new UnitConversion { CompanyId = company, FromUnitId = kg.UnitId, FromRate = 1, ToUnitId = g.UnitId, ToRate = 1000 });
+            var kgToLb = Insert(new UnitConversion { CompanyId = company, FromUnitId = kg.UnitId, FromRate = 1, ToUnitId = lb.UnitId, ToRate = 2.2046m });
+            foreach (var (name, type) in new[] { ("Decimal", UnitOfMeasurement.UnitTypes.Decimal), ("AQL 2.5", UnitOfMeasurement.UnitTypes.AQL), ("Grey scale", UnitOfMeasurement.UnitTypes.GrayScale) })
+            {
+                Insert(new UnitOfMeasurement { CompanyId = company, Name = name, UnitType = type });
+            }
+
+            var (glitter, foil) = (Insert(new SurchargeItem { CompanyId = company, SurchargeItemName = "Glitter" }), Insert(new SurchargeItem { CompanyId = company, SurchargeItemName = "Foil" }));
+            Insert(new TreatmentStrikeOffDetailArtWorkSurcharge { StyleTreatmentStrikeOffDetailArtWorkId = 5561, SurchargeItemId = glitter.SurchargeItemId, PriceSurcharge = 0.3m, Note = "Front" });
+            Insert(new TreatmentStrikeOffDetailArtWorkSurcharge { StyleTreatmentStrikeOffDetailArtWorkId = 5562, SurchargeItemId = foil.SurchargeItemId, PriceSurcharge = 0.5m });
+
+            var sizes = new Size.DataSource { CompanyId = company, SizeTypeId = letters.SizeTypeId }.PrepairAndGet();
+            var fromKg = new UnitConversion.DataSource { CompanyId = company, FromUnitId = kg.UnitId, FieldOrder = "UnitConversionId" }.PrepairAndGet();
+            var toLb = new UnitConversion.Query { CompanyId = company, ToUnitId = lb.UnitId }.PrepairAndGet();
+            var measures = new UnitOfMeasurement.Query { CompanyId = company, TypesIgnore = new List<UnitOfMeasurement.UnitTypes> { UnitOfMeasurement.UnitTypes.AQL, UnitOfMeasurement.UnitTypes.SampleSize }, FieldOrder = "Name" }.PrepairAndGet();
+            var notAql = new UnitOfMeasurement.Query { CompanyId = company, TypesIgnore = new List<UnitOfMeasurement.UnitTypes> { UnitOfMeasurement.UnitTypes.AQL } };
+            var notAqlRows = notAql.PrepairAndGet();
+            var surcharges = new SurchargeItem.DataSourceForViewSurcharge { CompanyId = company, StyleTreatmentStrikeOffDetailArtWorkId = 5561, FieldOrder = "SurchargeItemName" }.PrepairAndGet();
+
+            Assert.Equal((small.SizeId, "Letters"), (Assert.Single(sizes).SizeId, sizes[0].SizeTypeName));
+            Assert.Equal("Stt", unordered.PropertyName);
+            Assert.Equal(new[] { (kgToG.UnitConversionId, "KG6", "G6", 1000m), (kgToLb.UnitConversionId, "KG6", "LB6", 2.2046m) }, fromKg.Select(c => (c.UnitConversionId, c.FromUnitName, c.ToUnitName, c.ToRate.Value)));
+            Assert.Equal((kgToLb.UnitConversionId, (string)null), (Assert.Single(toLb).UnitConversionId, toLb[0].ToUnitName));
+            Assert.Equal(new[] { ("Decimal", "Decimal"), ("Grey scale", "GrayScale") }, measures.Select(m => (m.Name, m.UnitTypeName)));
+            Assert.Equal(2, notAqlRows.Count);
+            Assert.Contains("e.UnitType <> 4", notAql.SqlQuery);
+            Assert.Equal(new[] { ("Foil", (decimal?)null, (string)null), ("Glitter", 0.3m, "Front") }, surcharges.Select(i => (i.Name, i.PriceSurcharge, i.Note)));
+        }
+
+        [Fact]
+        public void Cut_panel_POM_and_CMP_templates_list_their_lines_with_the_names_they_point_to()
+        {
+            const int company = 557;
+            var (tops, bottoms) = (Insert(new StyleCategory { CompanyId = company, Code = "TP", Name = "Tops" }), Insert(new StyleCategory { CompanyId = company, Code = "BT", Name = "Bottoms" }));
+            var body = Insert(new Feature { CompanyId = company, Code = "BD", Name = "Body" });
+            var shirt = Insert(new GarmentKind { CompanyId = company, Code = "SH", Name = "Shirt" });
+            Feature.Detail Point(string code) => Insert(new Feature.Detail { CompanyId = company, PomFeatureId = body.PomFeatureId, GarmentKindId = shirt.GarmentKindId, Code = code, Description = code + " width", MeasureDescription = "Across" });
+            var (chest, waist) = (Point("CH"), Point("WA"));
+            var front = Insert(new ArtworkPosition { CompanyId = company, Code = "FR7", Name = "Thân trước", NameEng = "Front", PomFeatureId = body.PomFeatureId });
+            var cutPanels = Insert(new TemplateCutPanel { CompanyId = company, Name = "Shirt panels", StyleCategoryId = tops.StyleCategoryId });
+            Insert(new TemplateCutPanel.Detail { TemplateCutPanelId = cutPanels.TemplateCutPanelId, ArtworkPositionId = front.ArtworkPositionId, PanelQty = 2 });
+            var basic = Insert(new TemplateBasic { CompanyId = company, Name = "Shirt POM", StyleCategoryId = tops.StyleCategoryId });
+            Insert(new TemplateBasic { CompanyId = company, Name = "Pants POM", StyleCategoryId = bottoms.StyleCategoryId });
+            foreach (var (point, stt) in new[] { (waist.PomFeatureDetailId, 2), (chest.PomFeatureDetailId, 1), (-1, 3) })
+            {
+                Insert(new TemplateBasic.Detail { PomTemplateBasicId = basic.PomTemplateBasicId, PomFeatureDetailId = point, Stt = stt });
+            }
+
+            var buyer = Insert(new Partner { CompanyId = company, Name = "Buyer 557", Code = "B7" });
+            var season = Insert(new Season { CompanyId = company, Code = "FW25", Name = "Winter" });
+            var letters = Insert(new SizeType { CompanyId = company, Code = "LT7", Name = "Letters" });
+            var medium = Insert(new Size { CompanyId = company, Code = "M", Name = "Medium", SizeTypeId = letters.SizeTypeId, Stt = 2 });
+            var inch = Insert(new Unit { CompanyId = company, Code = "IN7", Name = "Inch", UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric });
+            TemplateBlock Block(string name, int blockRef) => Insert(new TemplateBlock { CompanyId = company, Name = name, PartnerId = buyer.PartnerId, SeasonId = season.SeasonId, SizeTypeId = letters.SizeTypeId, StandardSizeId = medium.SizeId, StandardUnitId = inch.UnitId, BlockRefId = blockRef });
+            var block = Block("Shirt block", 0);
+            var derived = Block("Slim block", block.PomTemplateBlockId);
+            var noSeason = Assert.Throws<ValidatorException>(() => new TemplateBlock { CompanyId = company, Name = "No season", PartnerId = buyer.PartnerId, SizeTypeId = letters.SizeTypeId, StandardSizeId = medium.SizeId, StandardUnitId = inch.UnitId }.Insert());
+            var chestLine = Insert(new TemplateBlock.Detail { PomTemplateBlockId = block.PomTemplateBlockId, PomFeatureDetailId = chest.PomFeatureDetailId, Tolerance = "0.5", Stt = 1, RandomId = 71 });
+            Insert(new TemplateBlock.Detail.Size { PomTemplateBlockId = block.PomTemplateBlockId, PomTemplateBlockDetailId = chestLine.PomTemplateBlockDetailId, SizeId = medium.SizeId, Value = 21.5m, ValueRoot = "21 1/2", DetailRandomId = 71 });
+            var machine = Insert(new Machine { CompanyId = company, Code = "SN", Name = "Single needle", MachineAreaId = 1 });
+            var sewing = Insert(new CmpFeature { CompanyId = company, Code = "SW", Name = "Sewing" });
+            var timing = Insert(new CmpOperationTiming { CompanyId = company, Code = "T1", Name = "Join shoulder", CmpOperationId = 1, CmpFeatureId = sewing.CmpFeatureId, MachineId = machine.MachineId, CmpProductGroupId = 1 });
+            var cmp = Insert(new CmpTemplate { CompanyId = company, Name = "Shirt CMP", StyleCategoryId = tops.StyleCategoryId });
+            var untyped = Assert.Throws<ValidatorException>(() => new CmpTemplate { CompanyId = company, Name = "No type" }.Insert());
+            foreach (var (stt, timed) in new[] { (2, 0), (1, timing.OperationTimingId) })
+            {
+                Insert(new CmpTemplate.Detail { CmpTemplateId = cmp.CmpTemplateId, CompanyId = company, Stt = stt, OperationTimingId = timed, MachineId = machine.MachineId, CmpFeatureId = sewing.CmpFeatureId, QtyOfTiming = 12 });
+            }
+
+            var panels = new TemplateCutPanel.Detail().GetDetails(cutPanels.TemplateCutPanelId);
+            var topTemplates = new TemplateBasic.DataSource { CompanyId = company, StyleCategoryId = tops.StyleCategoryId }.PrepairAndGet();
+            var points = new TemplateBasic.Detail().GetDetails(basic.PomTemplateBasicId);
+            var blocks = new TemplateBlock.DataSource { CompanyId = company, PartnerId = buyer.PartnerId, FieldOrder = "PomTemplateBlockId" }.PrepairAndGet();
+            var fromBlock = new TemplateBlock.DataSource { CompanyId = company, BlockRefId = block.PomTemplateBlockId }.PrepairAndGet();
+            var blockLines = new TemplateBlock.Detail().GetDetails(block.PomTemplateBlockId);
+            var blockSizes = new TemplateBlock.Detail.Size().GetDetails(block.PomTemplateBlockId);
+            var cmps = new CmpTemplate.DataSource { CompanyId = company, StyleCategoryId = tops.StyleCategoryId }.PrepairAndGet();
+            var operations = new CmpTemplate.Detail().GetDetails(cmp.CmpTemplateId);
+
+            var panel = Assert.Single(panels);
+            Assert.Equal((2, "FR7", "Thân trước", "Front", "Body"), (panel.PanelQty, panel.CutPanelCode, panel.Name, panel.NameEng, panel.PomFeatureName));
+            Assert.Equal(("Shirt POM", "Tops"), (Assert.Single(topTemplates).Name, topTemplates[0].StyleCategoryName));
+            Assert.Equal(new[] { ("CH", "CH width", "Body", "Shirt"), ("WA", "WA width", "Body", "Shirt") }, points.Select(d => (d.POMCode, d.Description, d.PomFeatureName, d.GarmentKindName)));
+            Assert.Equal(new[] { "Shirt block", "Slim block" }, blocks.Select(b => b.Name));
+            Assert.Equal(("Buyer 557", "Winter", "Letters", "Medium", "Inch"), (blocks[0].PartnerName, blocks[0].SeasonName, blocks[0].SizeTypeName, blocks[0].StandardSizeName, blocks[0].StandardUnitName));
+            Assert.Equal(derived.PomTemplateBlockId, Assert.Single(fromBlock).PomTemplateBlockId);
+            Assert.Equal(("SeasonId", "StyleCategoryId"), (noSeason.PropertyName, untyped.PropertyName));
+            Assert.Equal(("CH", "0.5", "Body"), (Assert.Single(blockLines).POMCode, blockLines[0].Tolerance, blockLines[0].PomFeatureName));
+            Assert.Equal(("21 1/2", 21.5m, 71), (Assert.Single(blockSizes).ValueRoot, blockSizes[0].Value.Value, blockSizes[0].DetailRandomId));
+            Assert.Equal(("Shirt CMP", "Tops"), (Assert.Single(cmps).Name, cmps[0].StyleCategoryName));
+            Assert.Equal(new[] { ("Join shoulder", "Single needle", "Sewing"), (null, "Single needle", "Sewing") }, operations.Select(o => (o.OperationTimingName, o.CmpMachineName, o.CmpFeatureName)));
         }
 
         private static Currency NewCurrency(string code, string name)
