@@ -16,6 +16,8 @@ namespace SqlServerStandIn
 
         private static readonly Regex UpdateAlias = new Regex(@"^\s*UPDATE\s+(\w+)\s+SET\s", RegexOptions.IgnoreCase);
 
+        private static readonly Regex BitText = new Regex(@"(\w+\.\w+ = )'(True|False)'(?=\s*(,|$))");
+
         public static string Rewrite(string sql)
         {
             if (string.IsNullOrWhiteSpace(sql))
@@ -31,7 +33,26 @@ namespace SqlServerStandIn
                 return $"CALL {Procedure(exec.Groups[1].Value)}({exec.Groups[2].Value})";
             }
 
-            return UpdateFrom(sql);
+            return UpdateFrom(BitTexts(sql));
+        }
+
+        /// <summary>
+        /// UPDATE e SET e.X = 'True', e.Y = 'False' FROM ...  =>  UPDATE e SET e.X = 1, e.Y = 0 FROM ...: the text of a
+        /// bool (Core.Business's SourceUpdate) that SQL Server converts to a bit and MariaDB reads as the number 0. A
+        /// text column set to the very text 'True' or 'False' this way would get 1 or 0.
+        /// </summary>
+        private static string BitTexts(string sql)
+        {
+            var update = UpdateAlias.Match(sql);
+            var from = update.Success ? Find(sql, update.Length, "FROM") : -1;
+            if (from < 0)
+            {
+                return sql;
+            }
+
+            var sets = BitText.Replace(sql.Substring(update.Length, from - update.Length).TrimEnd(),
+                m => m.Groups[1].Value + (m.Groups[2].Value == "True" ? "1" : "0"));
+            return sql.Substring(0, update.Length) + sets + " " + sql.Substring(from);
         }
 
         /// <summary>

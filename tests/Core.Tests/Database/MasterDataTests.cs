@@ -5,6 +5,8 @@ using Core.Business.Entities.Acc;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Treatments;
 using Core.Business.Entities.ERP.CMP;
+using Core.Business.Entities.ERP.Destinations;
+using Core.Business.Entities.ERP.PO;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.POM;
 using Core.Business.Entities.ERP.Treatments.Artworks;
@@ -417,6 +419,63 @@ namespace Core.Tests.Database
             Assert.Equal(("21 1/2", 21.5m, 71), (Assert.Single(blockSizes).ValueRoot, blockSizes[0].Value.Value, blockSizes[0].DetailRandomId));
             Assert.Equal(("Shirt CMP", "Tops"), (Assert.Single(cmps).Name, cmps[0].StyleCategoryName));
             Assert.Equal(new[] { ("Join shoulder", "Single needle", "Sewing"), (null, "Single needle", "Sewing") }, operations.Select(o => (o.OperationTimingName, o.CmpMachineName, o.CmpFeatureName)));
+        }
+
+        [Fact]
+        public void Packing_styles_list_their_style_and_shipment_and_are_sent_once_and_unlinked_from_a_shipment()
+        {
+            const int company = 558;
+            var buyer = Insert(new Partner { CompanyId = company, Name = "Buyer 558", Code = "B8" });
+            var po = Insert(new PurchaseOrder { CompanyId = company, Code = "PO-558", CFC = "C558", PartnerId = buyer.PartnerId, SeasonId = 1, WorkType = WorkTypes.Bulk, ReceiveDate = DateTime.Now.AddDays(30) });
+            var sample = Insert(new ProcessType { Name = "Fit sample" });
+            var shirts = Insert(new StyleCategory { CompanyId = company, Code = "SH8", Name = "Shirts" });
+            var letters = Insert(new SizeType { CompanyId = company, Code = "LT8", Name = "Letters", Color = "#ff0", NameCode = "LT8 - Letters" });
+            var navy = Insert(new Color { CompanyId = company, Code = "NV8", Name = "Navy", NameCode = "NV8 - Navy", ColorRGB = "#000080" });
+            var style = Insert(new PurchaseOrder.Style { CompanyId = company, PurchaseOrderId = po.PurchaseOrderId, SkuNo = "SKU-558", WorkType = WorkTypes.Bulk, TargetPrice = 7.5m, ProcessTypeId = sample.ProcessTypeId, StyleCategoryId = shirts.StyleCategoryId, SizeTypeId = letters.SizeTypeId, ColorId = navy.ColorId });
+            var france = Insert(new Nationality { Code = "FR558", ContinentId = 1 });
+            Insert(new Nationality.Language { NationalityId = france.NationalityId, LanguageId = 1, NationName = "Pháp", NationalityName = "Pháp" });
+            var shipment = Insert(new ShipmentInfor { CompanyId = company, PurchaseOrderId = po.PurchaseOrderId, NationalityId = france.NationalityId, Port = "Le Havre", Store = "ST-1", WarehouseName = "Paris DC" });
+            var air = Insert(new ShipmentInfor.Detail { ShipmentInforId = shipment.ShipmentInforId, ShipmentCode = "SH-558", ShippingType = ShippingTypes.AIR });
+            PackingStyle Packing(string name, int styleId, int parent, bool breakDown, bool shipped) => Insert(new PackingStyle
+            {
+                CompanyId = company, PurchaseOrderId = po.PurchaseOrderId, StyleId = styleId, StyleShipping = name, RandomId = name.Length, RandomIdParent = parent, BreakDownQty = breakDown,
+                ShipmentInforId = shipped ? shipment.ShipmentInforId : 0, ShipmentInforDetailId = shipped ? air.ShipmentInforDetailId : 0,
+            });
+            var main = Packing("Main", style.StyleId, 0, false, true);
+            var split = Packing("Split", style.StyleId, main.RandomId, true, false);
+            var orphan = Packing("Orphan style", -1, 0, false, true);
+            var medium = Insert(new Size { CompanyId = company, Code = "M8", Name = "Medium", SizeTypeId = letters.SizeTypeId, Stt = 1 });
+            Insert(new PackingStyle.Size { CompanyId = company, PackingStyleId = main.PackingStyleId, PurchaseOrderId = po.PurchaseOrderId, StyleId = style.StyleId, SizeId = medium.SizeId, Quantity = 120 });
+            Insert(new PackingStyle.Size { CompanyId = company, PackingStyleId = split.PackingStyleId, PurchaseOrderId = po.PurchaseOrderId, StyleId = style.StyleId, SizeId = medium.SizeId, Quantity = 30 });
+
+            var rows = new PackingStyle.DataSource { PurchaseOrderId = po.PurchaseOrderId, LanguageId = 1, FieldOrder = "PackingStyleId" }.PrepairAndGet();
+            var listed = new PackingStyle.DataSource.ForList { PurchaseOrderId = po.PurchaseOrderId, LanguageId = 1 }.PrepairAndGet();
+            var forChange = new PackingStyle.DataSource.ForChangeRequest { PurchaseOrderId = po.PurchaseOrderId, FieldOrder = "PackingStyleId" }.PrepairAndGet();
+            var sizes = new PackingStyle.Size.DataSource { PackingStyleId = main.PackingStyleId }.PrepairAndGet();
+            var orderSizes = new PackingStyle.Size().GetDetails(po.PurchaseOrderId);
+            var styleSizes = new PackingStyle.Size.DataSource.ForChangeRequest { StyleId = style.StyleId }.PrepairAndGet();
+            new PackingStyle.StoreSent { PurchaseOrderId = po.PurchaseOrderId }.Sent().Exe();
+            var sent = SqlServerReplacement.Rows("SELECT PackingStyleId, SentToPackingAndShipping, SentDate FROM [ERP.Destinations.PackingStyles] WHERE CompanyId = @p0 ORDER BY PackingStyleId", company);
+            SqlServerReplacement.Rows("UPDATE [ERP.Destinations.PackingStyles] SET SentDate = @p0 WHERE PackingStyleId = @p1", new DateTime(2025, 1, 2), main.PackingStyleId);
+            new PackingStyle.StoreSent { PurchaseOrderId = po.PurchaseOrderId }.Sent().Exe();
+            new PackingStyle.StoreRemoveShipmentInfor { ShipmentInforDetailId = air.ShipmentInforDetailId }.Remove().Exe();
+            var after = new PackingStyle.DataSource { PurchaseOrderId = po.PurchaseOrderId }.PrepairAndGet().Single(r => r.PackingStyleId == main.PackingStyleId);
+            var unlinked = SqlServerReplacement.Rows("SELECT COUNT(*) FROM [ERP.Destinations.PackingStyles] WHERE CompanyId = @p0 AND ShipmentInforId = 0 AND ShipmentInforDetailId = 0", company);
+
+            Assert.Equal(new[] { main.PackingStyleId, split.PackingStyleId }, rows.Select(r => r.PackingStyleId));
+            var r0 = rows[0];
+            Assert.Equal(("SKU-558", "Bulk", 7.5m, "Fit sample", "Shirts", "Letters", "LT8", "#ff0", "LT8 - Letters"), (r0.SkuNo, r0.WorkTypeName, r0.TargetPrice.Value, r0.ProcessTypeName, r0.StyleCategoryName, r0.SizeTypeName, r0.SizeTypeCode, r0.SizeTypeColor, r0.SizeTypeNameCode));
+            Assert.Equal(("Navy", "NV8", "NV8 - Navy", "#000080", "SH-558", "AIR", "Le Havre", "ST-1", "Paris DC", "Pháp"), (r0.ColorName, r0.ColorCode, r0.ColorNameCode, r0.ColorRGB, r0.ShipmentCode, r0.ShippingTypeName, r0.Port, r0.Store, r0.WarehouseName, r0.NationName));
+            Assert.Equal((string)null, rows[1].ShipmentCode);
+            Assert.Equal((main.PackingStyleId, "PO-558", "C558"), (Assert.Single(listed).PackingStyleId, listed[0].POCode, listed[0].POCFC));
+            Assert.Equal(new[] { main.PackingStyleId, orphan.PackingStyleId }, forChange.Select(r => r.PackingStyleId));
+            Assert.Equal(("Medium", "M8", 120m), (Assert.Single(sizes).SizeName, sizes[0].SizeCode, sizes[0].Quantity.Value));
+            Assert.Equal(new[] { 30m, 120m }, orderSizes.Select(z => z.Quantity.Value).OrderBy(q => q));
+            Assert.Equal(2, styleSizes.Count);
+            Assert.All(sent.Rows.Cast<System.Data.DataRow>(), row => Assert.Equal((true, DateTime.Today), (Convert.ToBoolean(row["SentToPackingAndShipping"]), ((DateTime)row["SentDate"]).Date)));
+            Assert.Equal(3, sent.Rows.Count);
+            Assert.Equal((true, new DateTime(2025, 1, 2), 0, 0), (after.SentToPackingAndShipping, after.SentDate.Value, after.ShipmentInforId, after.ShipmentInforDetailId));
+            Assert.Equal(3L, Convert.ToInt64(unlinked.Rows[0][0]));
         }
 
         private static Currency NewCurrency(string code, string name)
