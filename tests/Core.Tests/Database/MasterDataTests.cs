@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Business.Entities.Acc;
+using Core.Business.Entities.Acc.Enum;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Treatments;
+using Core.Business.Entities.ERP;
 using Core.Business.Entities.ERP.CMP;
 using Core.Business.Entities.ERP.Destinations;
 using Core.Business.Entities.ERP.PO;
@@ -476,6 +478,31 @@ namespace Core.Tests.Database
             Assert.Equal(3, sent.Rows.Count);
             Assert.Equal((true, new DateTime(2025, 1, 2), 0, 0), (after.SentToPackingAndShipping, after.SentDate.Value, after.ShipmentInforId, after.ShipmentInforDetailId));
             Assert.Equal(3L, Convert.ToInt64(unlinked.Rows[0][0]));
+        }
+
+        [Fact]
+        public void Timeline_gives_the_latest_entries_of_an_object_page_by_page_and_the_worker_queue_its_waiting_jobs()
+        {
+            const int company = 559;
+            Timeline Entry(int objectId, ObjectType type, string title) => Insert(new Timeline { CompanyId = company, ObjectId = objectId, ObjectType = type, Title = title, Date = new DateTime(2025, 5, 6, 14, 30, 0), UserId = 9 });
+            var created = Entry(42, ObjectType.IPO_Fabric, "Created");
+            var sent = Entry(42, ObjectType.IPO_Fabric, "Sent");
+            var approved = Entry(42, ObjectType.IPO_Fabric, "Approved");
+            Entry(42, ObjectType.IPO_Trim, "Other type");
+            Entry(43, ObjectType.IPO_Fabric, "Other object");
+            WorkerProcess Job(WorkerProcess.Type type, WorkerProcess.State state) => Insert(new WorkerProcess { CompanyId = company, ProcessType = type, ProcessState = state, JsonData = "{\"StyleId\":5}", Date = DateTime.Now });
+            var waiting = Job(WorkerProcess.Type.CostingSheet, WorkerProcess.State.Waiting);
+            Job(WorkerProcess.Type.CMP, WorkerProcess.State.Completed);
+            Job(WorkerProcess.Type.POM, WorkerProcess.State.Error);
+
+            var top = Timeline.Db.Get(company, 42, ObjectType.IPO_Fabric, 2, 0);
+            var next = Timeline.Db.Get(company, 42, ObjectType.IPO_Fabric, 2, top.Last().TimelineId);
+            var jobs = new WorkerProcess.DataSource { CompanyId = company }.PrepairAndGet();
+
+            Assert.Equal(new[] { approved.TimelineId, sent.TimelineId }, top.Select(t => t.TimelineId));
+            Assert.Equal(("Approved", "14:30", 9, ObjectType.IPO_Fabric), (top[0].Title, top[0].Time, top[0].UserId, top[0].ObjectType));
+            Assert.Equal(created.TimelineId, Assert.Single(next).TimelineId);
+            Assert.Equal((waiting.Id, WorkerProcess.Type.CostingSheet, "{\"StyleId\":5}"), (Assert.Single(jobs).Id, jobs[0].ProcessType, jobs[0].JsonData));
         }
 
         private static Currency NewCurrency(string code, string name)
