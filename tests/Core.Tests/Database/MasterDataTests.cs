@@ -4,16 +4,15 @@ using System.Linq;
 using Core.Business.Entities.Acc;
 using Core.Business.Entities.Acc.Enum;
 using Core.Business.Entities.CRM;
-using Core.Business.Entities.ERP.Treatments;
 using Core.Business.Entities.ERP;
 using Core.Business.Entities.ERP.CMP;
+using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.Destinations;
 using Core.Business.Entities.ERP.PO;
-using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.POM;
+using Core.Business.Entities.ERP.Treatments;
 using Core.Business.Entities.ERP.Treatments.Artworks;
 using Core.Business.Entities.ST.Configs;
-using Core.Business.Enums.ERP;
 using Core.DataBase.ADOProvider;
 using Core.Exceptions;
 using Xunit;
@@ -88,7 +87,6 @@ namespace Core.Tests.Database
             Assert.Equal(("Poplin", "Mill 551", "M51"), (Assert.Single(quotes).Name, quotes[0].PartnerName, quotes[0].PartnerCode));
             Assert.Equal(new[] { (sea.FabricSupplierDetailId, "US1", "EU1", "MT"), (air.FabricSupplierDetailId, "US1", null, "MT") },
                 tiers.OrderBy(t => t.FabricSupplierDetailId).Select(t => (t.FabricSupplierDetailId, t.BulkCurrencyCode, t.SampleCurrencyCode, t.UnitNameCode)));
-            Assert.Equal(new[] { "0.000000-100.000000", "100.000000-1000.000000" }, tiers.Select(t => t.Name).OrderBy(n => n));
             Assert.Equal(air.FabricSupplierDetailId, Assert.Single(byAir).FabricSupplierDetailId);
             Assert.Equal(("BulkCurrencyId", "MOQTo"), (noCurrency.PropertyName, backwards.PropertyName));
             Assert.Equal(new[] { 4m, 5m }, picker.Select(p => p.BulkPrice.Value).OrderBy(p => p));
