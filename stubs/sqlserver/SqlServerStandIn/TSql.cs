@@ -30,7 +30,7 @@ namespace SqlServerStandIn
             if (exec.Success)
             {
                 // EXEC proc @p0, @p1  =>  CALL proc(@p0, @p1)
-                return $"CALL {exec.Groups[1].Value}({exec.Groups[2].Value})";
+                return $"CALL {Procedure(exec.Groups[1].Value)}({exec.Groups[2].Value})";
             }
 
             return UpdateFrom(BitTexts(sql));
@@ -53,6 +53,14 @@ namespace SqlServerStandIn
             var sets = BitText.Replace(sql.Substring(update.Length, from - update.Length).TrimEnd(),
                 m => m.Groups[1].Value + (m.Groups[2].Value == "True" ? "1" : "0"));
             return sql.Substring(0, update.Length) + sets + " " + sql.Substring(from);
+        }
+
+        /// <summary>
+        /// A bare procedure name longer than MariaDB's 64 characters becomes the [name] of its short form.
+        /// </summary>
+        private static string Procedure(string name)
+        {
+            return name.Length > 64 && !name.StartsWith("[") ? "[" + ShortName(name) + "]" : name;
         }
 
         /// <summary>
