@@ -91,7 +91,7 @@ namespace Core.Tests.Database
             Assert.Equal(("BulkCurrencyId", "MOQTo"), (noCurrency.PropertyName, backwards.PropertyName));
             Assert.Equal(new[] { 4m, 5m }, picker.Select(p => p.BulkPrice.Value).OrderBy(p => p));
             Assert.All(picker, p => Assert.Equal(("F551-M51", "Mill 551", "Việt Nam"), (p.FabricSupllierCode, p.SupplierName, p.NationName)));
-            Assert.Equal((metre.UnitId, 1, true), (info.UnitId, info.FabricColorId, info.Expired));
+            Assert.Equal((fabric.UnitId, fabric.FabricColorId, true), (info.UnitId, info.FabricColorId, info.Expired));
         }
 
         [Fact]
