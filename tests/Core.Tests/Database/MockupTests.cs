@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Core.Exceptions;
 using Core.Business.Entities.CRM;
+using Core.Business.Enums.ERP;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.Mockups;
+using Core.Business.Entities.ERP.PO;
+using Core.Business.Entities.ERP.Treatments;
 using Core.Business.Entities.ERP.Treatments.Mockup;
 using Core.Business.Entities.ERP.Treatments.Mockups;
 using Xunit;
@@ -86,6 +90,94 @@ namespace Core.Tests.Database
             Assert.Equal(open, Offered(MockupSection.OrderQuantity, MockupSection.Fabric, MockupSection.Trim, MockupSection.POM, MockupSection.CMP));
         }
 
+        [Fact]
+        public void Fabrics_and_trims_of_a_mockup_detail_are_read_with_their_style_lines()
+        {
+            var unit = NewUnit("YD");
+            var withUnit = NewFabric("FB-1", unit.UnitId);
+            // A fabric whose unit is gone.
+            var noUnit = NewFabric("FB-2", 999999);
+            PurchaseOrder.Style.Fabric StyleFabric(string name, int fabricId)
+            {
+                var styleFabric = new PurchaseOrder.Style.Fabric { CompanyId = 800, Name = name, FabricId = fabricId };
+                styleFabric.Insert();
+                return styleFabric;
+            }
+
+            var sf1 = StyleFabric("Shell", withUnit.FabricId);
+            var sf2 = StyleFabric("Lining", withUnit.FabricId);
+            var sf3 = StyleFabric("Pocket", noUnit.FabricId);
+            var detail = new MockupDetail { MockupId = 0, MockupSection = MockupSection.Fabric };
+            detail.Insert();
+            var other = new MockupDetail { MockupId = 0, MockupSection = MockupSection.Fabric };
+            other.Insert();
+            foreach (var (detailId, styleFabric, net) in new[] { (detail, sf1, 10m), (detail, sf2, 4m), (detail, sf3, 2m), (other, sf1, 7m) }
+                .Select(t => (t.Item1.MockupDetailId, t.Item2.StyleFabricId, t.Item3)))
+            {
+                new MockupFabric { MockupDetailId = detailId, StyleFabricId = styleFabric, NetQty = net, GrossQty = net + 1 }.Insert();
+            }
+
+            Assert.Equal(new[] { 10m, 4m, 2m }, new MockupFabric().GetDetails(detail.MockupDetailId).OrderBy(f => f.MockupFabricId).Select(f => f.NetQty.Value));
+            Assert.Empty(new MockupFabric().GetDetails(0));
+
+            // The style lines of the detail with the mockup quantities; the pocket's fabric has no unit and drops out.
+            var lines = new MockupFabric.DataSourceDetail { MockupDetailId = detail.MockupDetailId, FieldOrder = "StyleFabricId" }.PrepairAndGet();
+            Assert.Equal(new[] { ("Shell", "FB-1", "YD", 10m, 11m), ("Lining", "FB-1", "YD", 4m, 5m) },
+                lines.Select(l => (l.Name, l.FabricCode, l.UnitCode, l.NetQty.Value, l.GrossQty.Value)));
+            // Ids given win over the detail.
+            Assert.Equal(new[] { 10m, 7m }, new MockupFabric.DataSourceDetail { MockupDetailId = detail.MockupDetailId, StyleFabricIds = new List<int> { sf1.StyleFabricId } }
+                .PrepairAndGet().Select(l => l.NetQty.Value).OrderByDescending(q => q));
+
+            var style = new PurchaseOrder.Style { CompanyId = 800, StyleNoInternal = "ST-800", StyleName = "Jacket" };
+            style.Insert();
+            var red = new Color { CompanyId = 800, Code = "RD", Name = "Red" };
+            red.Insert();
+            var button = new Trim { CompanyId = 800, Code = "TR-1", KindOfTrimId = 1, TypeOfTrimId = 1, TrimCompositionId = 1, UnitId = NewUnit("PCS").UnitId, ColorId = red.ColorId };
+            button.Insert();
+            var trimDetail = new MockupDetail { MockupId = 0, MockupSection = MockupSection.Trim };
+            trimDetail.Insert();
+            foreach (var (name, styleId, net) in new[] { ("Button", style.StyleId, 12m), ("Snap", style.StyleId, 6m), ("Lost style", 999999, 3m) })
+            {
+                var styleTrim = new PurchaseOrder.Style.Trim { StyleId = styleId, TrimId = button.TrimId, Name = name };
+                styleTrim.Insert();
+                new MockupTrim { MockupDetailId = trimDetail.MockupDetailId, StyleTrimId = styleTrim.StyleTrimId, NetQty = net }.Insert();
+            }
+
+            Assert.Equal(3, new MockupTrim().GetDetails(trimDetail.MockupDetailId).Count);
+            Assert.Empty(new MockupTrim().GetDetails(0));
+            // The trim of a style no longer there drops out of the inner join on the style.
+            var trims = new MockupTrim.DataSourceDetail { MockupDetailId = trimDetail.MockupDetailId, FieldOrder = "StyleTrimId" }.PrepairAndGet();
+            Assert.Equal(new[] { ("Button", "TR-1", "PCS", "Red", "ST-800", 12m), ("Snap", "TR-1", "PCS", "Red", "ST-800", 6m) },
+                trims.Select(t => (t.Name, t.TrimCode, t.UnitCode, t.ColorName, t.StyleNoInternal_Ref, t.NetQty.Value)));
+        }
+
+        [Fact]
+        public void Strike_off_artworks_of_a_mockup_detail_carry_the_treatment_artwork_they_name()
+        {
+            var screen = NewTreatmentType("SCR", "Screen print", TreatmentSection.PRINT);
+            var cm = NewUnit("CM");
+            TreatmentStrikeOffDetailArtWork Artwork(string code)
+            {
+                var artwork = new TreatmentStrikeOffDetailArtWork { CompanyId = 800, Code = code, TreatmentTypeId = screen.TreatmentTypeId, Length = 12, Width = 8 };
+                artwork.Insert();
+                return artwork;
+            }
+
+            var front = Artwork("AW-FRONT");
+            var back = Artwork("AW-BACK");
+            var detail = new MockupStrikeOffDetail { Remark = "Front and back" };
+            detail.Insert();
+            var detailId = detail.MockupStrikeOffDetailId;
+            new MockupStrikeOffDetailArtwork { MockupStrikeOffDetailId = detailId, StyleTreatmentStrikeOffDetailArtWorkId = front.StyleTreatmentStrikeOffDetailArtWorkId, PrintUnitId = cm.UnitId, ArtworkPrintType = TreatmentStrikeOff.PrintType.BySize }.Insert();
+            new MockupStrikeOffDetailArtwork { MockupStrikeOffDetailId = detailId, StyleTreatmentStrikeOffDetailArtWorkId = back.StyleTreatmentStrikeOffDetailArtWorkId }.Insert();
+            // An artwork of the mockup whose treatment artwork is gone is not read.
+            new MockupStrikeOffDetailArtwork { MockupStrikeOffDetailId = detailId, StyleTreatmentStrikeOffDetailArtWorkId = 999999 }.Insert();
+
+            var artworks = new MockupStrikeOffDetailArtwork().GetDetails(detailId).OrderBy(a => a.MockupStrikeOffDetailArtworkId).ToList();
+            Assert.Equal(new[] { ("AW-FRONT", "SCR", "Screen print", "CM", "Breakdown by Size", 12m), ("AW-BACK", "SCR", "Screen print", (string)null, "Same for All Size", 12m) },
+                artworks.Select(a => (a.Code, a.TreatmentTypeCode, a.TreatmentTypeName, a.PrintUnitCode, a.ArtworkPrintTypeName, a.Length.Value)));
+        }
+
         private static MockupSection[] Offered(params MockupSection[] details)
         {
             var mockup = NewMockup(800, 1, 1, "Sections");
@@ -95,6 +187,31 @@ namespace Core.Tests.Database
             }
 
             return MockupSectionExtension.GetForMockup(mockup.MockupId).ToArray();
+        }
+
+        private static TreatmentType NewTreatmentType(string code, string name, TreatmentSection section)
+        {
+            var type = new TreatmentType { CompanyId = 800, Code = code, Name = name, TreatmentSection = section };
+            type.Insert();
+            return type;
+        }
+
+        private static Unit NewUnit(string code)
+        {
+            var unit = new Unit { CompanyId = 800, Code = code, Name = code, UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric };
+            unit.Insert();
+            return unit;
+        }
+
+        private static Fabric NewFabric(string code, int unitId)
+        {
+            var fabric = new Fabric
+            {
+                CompanyId = 800, Code = code, Name = code, UnitId = unitId, Weight = 120,
+                KindOfFabricId = 1, FabricStructureId = 1, FabricCompositionId = 1, FabricYarnId = 1, WeaveParameterId = 1, FabricColorId = 1,
+            };
+            fabric.Insert();
+            return fabric;
         }
 
         private static Mockup NewMockup(int company, int kindId, int typeId, string name)
