@@ -178,6 +178,195 @@ namespace Core.Tests.Database
                 artworks.Select(a => (a.Code, a.TreatmentTypeCode, a.TreatmentTypeName, a.PrintUnitCode, a.ArtworkPrintTypeName, a.Length.Value)));
         }
 
+        [Fact]
+        public void Strike_offs_list_their_details_and_the_history_of_their_latest_details()
+        {
+            var t = NewTreatments();
+
+            Assert.Equal(new[] { t.Print.StyleTreatmentStrikeOffId },
+                new TreatmentStrikeOff.DataSource { StyleId = t.Style.StyleId, TreatmentRequestType = TreatmentStrikeOff.TreatmentRequestTypes.StrikeOff }
+                    .PrepairAndGet().Select(so => so.StyleTreatmentStrikeOffId));
+
+            // Every detail of the print strike-off, with the style fabric's and supplier's names.
+            var details = new TreatmentStrikeOff.Detail.DataSource { StyleTreatmentStrikeOffId = t.Print.StyleTreatmentStrikeOffId, FieldOrder = "StyleTreatmentStrikeOffDetailId" }.PrepairAndGet();
+            Assert.Equal(new[] { "PRT-1", "PRT-2" }, details.Select(d => d.RequestCode));
+            var latest = details[1];
+            Assert.Equal(("Jersey", "Body", "LD-1", "FB-9-S800", "Fabric of S800", "RE-MAKE", "Develop Accepted"),
+                (latest.FabricTypeName, latest.StyleFabricName, latest.PantoneOfSupplier, latest.FabricCodeBySupplier, latest.FabricNameOfSupplier, latest.RequestKind, latest.StateName));
+            Assert.Equal(("", "NEW"), (details[0].FabricCodeBySupplier, details[0].RequestKind));
+            var dyewash = new TreatmentStrikeOff.Detail.DataSource { StyleId = t.Style.StyleId, TreatmentSection = TreatmentSection.DYEWASH }.PrepairAndGet().Single();
+            Assert.Equal(("Enzyme wash", "Light"), (dyewash.DyewashKindName, dyewash.DyewashKindLevel));
+
+            // The history holds the latest detail of each strike-off only.
+            var history = new TreatmentStrikeOff.Detail.History.DataSource { StyleId = t.Style.StyleId, FieldOrder = "StyleTreatmentStrikeOffDetailId" }.PrepairAndGet();
+            Assert.Equal(new[] { "PRT-2", "DW-1", "SUM-1" }, history.Select(h => h.RequestCode));
+            Assert.Equal(("merch800", "ST-800", "PO-800", WorkTypes.Bulk, "Front"),
+                (history[0].SentTo_PRT_ByUserName, history[0].StyleNoInternal, history[0].PurchaseOrderCode, history[0].WorkType, history[0].CutPanelName));
+            Assert.Equal(new[] { "PRT-2", "DW-1" },
+                new TreatmentStrikeOff.Detail.History.DataSource { StyleId = t.Style.StyleId, ExcludeWhenAddToTreatmentSummary = true, FieldOrder = "StyleTreatmentStrikeOffDetailId" }
+                    .PrepairAndGet().Select(h => h.RequestCode));
+
+            // The request type of a detail is read from its strike-off.
+            Assert.Equal(new[] { t.DyewashDetail.StyleTreatmentStrikeOffDetailId },
+                new TreatmentStrikeOff.Detail.ForProcess.DataSource { StyleId = t.Style.StyleId, TreatmentRequestType = TreatmentStrikeOff.TreatmentRequestTypes.Mockup }
+                    .PrepairAndGet().Select(d => d.StyleTreatmentStrikeOffDetailId));
+
+            // A reference file without its path is refused.
+            Assert.Throws<ValidatorException>(() => new TreatmentStrikeOff.Detail.ArtworkReference { CompanyId = 800, StyleTreatmentStrikeOffDetailId = latest.StyleTreatmentStrikeOffDetailId, FileName = "front.ai" }.Insert());
+        }
+
+        [Fact]
+        public void Latest_details_sent_to_the_BOM_are_read_for_the_BOM_the_cutting_and_the_fabric_PO()
+        {
+            var t = NewTreatments();
+            var sent = NewSummary(t, t.Print, true, 3);
+            NewSummary(t, t.Dyewash, false, 4);
+            var sizeCm = NewUnit("CM2");
+            foreach (var detail in new[] { t.OldPrintDetail, t.PrintDetail })
+            {
+                new TreatmentStrikeOff.Detail.Size { StyleTreatmentStrikeOffDetailId = detail.StyleTreatmentStrikeOffDetailId, SizeId = 1, Length = 10, Width = detail.StyleTreatmentStrikeOffDetailId }.Insert();
+                new TreatmentStrikeOff.Detail.PrintPosition { StyleTreatmentStrikeOffDetailId = detail.StyleTreatmentStrikeOffDetailId, PrintPositionDescription = "2 cm below collar", UnitId = sizeCm.UnitId }.Insert();
+            }
+
+            var bom = new TreatmentStrikeOff.Detail.QueryForBOM { CompanyId = 800, StyleId = t.Style.StyleId, SentToBOM = true }.PrepairAndGet();
+            Assert.Equal(new[] { ("PRT-2", 3, WorkTypes.Bulk) }, bom.Select(d => (d.RequestCode, d.SttSummary, d.WorkType)));
+            // Not sent: the dye/wash mockup, with its kind.
+            var notSent = new TreatmentStrikeOff.Detail.QueryForCutting { CompanyId = 800, StyleId = t.Style.StyleId, SentToBOM = false }.PrepairAndGet().Single();
+            Assert.Equal(("DW-1", "Enzyme wash", "Light"), (notSent.RequestCode, notSent.DyewashKindName, notSent.DyewashKindLevel));
+
+            // Sizes, print positions and artworks of the latest detail sent; an older detail's are not read.
+            var latestId = t.PrintDetail.StyleTreatmentStrikeOffDetailId;
+            Assert.Equal(new[] { (decimal)latestId }, new TreatmentStrikeOff.Detail.Size.QueryForBOM { StyleId = t.Style.StyleId, SentToBOM = true }.PrepairAndGet().Select(z => z.Width.Value));
+            Assert.Equal(new[] { ("2 cm below collar", "CM2") },
+                new TreatmentStrikeOff.Detail.PrintPosition.QueryForBOM { StyleId = t.Style.StyleId, SentToBOM = true }.PrepairAndGet().Select(p => (p.PrintPositionDescription, p.UnitCode)));
+            Assert.Equal(new[] { ("AW-1", "Screen print"), ("AW-2", "Foil") },
+                new TreatmentStrikeOffDetailArtWork.QueryForBOM { StyleId = t.Style.StyleId, SentToBOM = true, FieldOrder = "Code" }.PrepairAndGet().Select(a => (a.Code, a.TreatmentTypeName)));
+
+            // For cutting the details are named; only the latest of a strike-off is read.
+            var both = new List<int> { t.OldPrintDetail.StyleTreatmentStrikeOffDetailId, latestId };
+            Assert.Equal(new[] { latestId }, new TreatmentStrikeOff.Detail.Size.QueryForCutting { StyleTreatmentStrikeOffDetailIds = both }.PrepairAndGet().Select(z => z.StyleTreatmentStrikeOffDetailId));
+            Assert.Equal(new[] { "CM2" }, new TreatmentStrikeOff.Detail.PrintPosition.QueryForCutting { StyleTreatmentStrikeOffDetailIds = both }.PrepairAndGet().Select(p => p.UnitCode));
+            Assert.Equal(new[] { "Foil", "Screen print" },
+                new TreatmentStrikeOffDetailArtWork.QueryForCutting { StyleTreatmentStrikeOffDetailIds = both }.PrepairAndGet().Select(a => a.TreatmentTypeName).OrderBy(n => n));
+
+            // The fabric PO line takes the treatment types of its style fabric's latest details sent to the BOM; the dye/wash is not sent.
+            var forPo = new TreatmentStrikeOff.Detail.ForPoFabricItem.Query { StyleFabricId = t.StyleFabric.StyleFabricId, SentToBOM = true }.PrepairAndGet();
+            Assert.Equal(new[] { ("Foil", true), ("Screen print", true) }, forPo.Select(i => (i.TreatmentTypeName, i.BlanketTest)).OrderBy(i => i.Item1));
+            NewSummary(t, t.Dyewash, true, 5);
+            var withDyewash = new TreatmentStrikeOff.Detail.ForPoFabricItem.Query { StyleFabricId = t.StyleFabric.StyleFabricId, SentToBOM = true }.PrepairAndGet();
+            Assert.Equal(("Enzyme wash", TreatmentSection.DYEWASH, 0), withDyewash.Where(i => i.DyewashKindId > 0).Select(i => (i.DyewashKindName, i.TreatmentSection, i.TreatmentTypeId)).Single());
+        }
+
+        private sealed class Treatments
+        {
+            public PurchaseOrder.Style Style;
+            public PurchaseOrder.Style.Fabric StyleFabric;
+            public TreatmentType Screen;
+            public TreatmentType Foil;
+            public TreatmentType Enzyme;
+            public TreatmentStrikeOff Print;
+            public TreatmentStrikeOff.Detail OldPrintDetail;
+            public TreatmentStrikeOff.Detail PrintDetail;
+            public TreatmentStrikeOff Dyewash;
+            public TreatmentStrikeOff.Detail DyewashDetail;
+            public TreatmentStrikeOff Summary;
+        }
+
+        /// <summary>
+        /// A style with three strike-offs: a print strike-off (an older and a latest detail, the latest with two artworks), a dye/wash
+        /// mockup and a print for the treatment summary.
+        /// </summary>
+        private static Treatments NewTreatments()
+        {
+            var t = new Treatments();
+            var customer = new Partner { CompanyId = 800, Code = "C800", Name = "Customer 800" };
+            customer.Insert();
+            var order = new PurchaseOrder { CompanyId = 800, Code = "PO-800", CFC = "EXT-800", PartnerId = customer.PartnerId, SeasonId = 1, WorkType = WorkTypes.Bulk, ReceiveDate = DateTime.Today.AddDays(30) };
+            order.Insert();
+            t.Style = new PurchaseOrder.Style { CompanyId = 800, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-800", StyleName = "Jacket" };
+            t.Style.Insert();
+            var supplier = new Partner { CompanyId = 800, Code = "S800", Name = "Supplier 800" };
+            supplier.Insert();
+            var fabric = NewFabric("FB-9", NewUnit("M").UnitId);
+            var fabricSupplier = new Fabric.FabricSupplier
+            {
+                CompanyId = 800, FabricId = fabric.FabricId, PartnerId = supplier.PartnerId, Name = "Fabric of S800", NationalityId = 1, CutWidth = 150, MOC = 100,
+                PriceQuotedDate = DateTime.Today, Shrinkage = 3, LeadTimeWithGreigeAvailable = 10, LeadTimeNoGreige = 20,
+            };
+            fabricSupplier.Insert();
+            var jersey = new Fabric.FabricType { CompanyId = 800, Code = "JS", Name = "Jersey" };
+            jersey.Insert();
+            t.StyleFabric = new PurchaseOrder.Style.Fabric
+            {
+                CompanyId = 800, StyleId = t.Style.StyleId, Name = "Body", FabricId = fabric.FabricId, PantoneOfSupplier = "LD-1", ApprovedRating = true,
+            };
+            t.StyleFabric.Insert();
+            var front = new Core.Business.Entities.ERP.Treatments.Artworks.ArtworkPosition { CompanyId = 800, Code = "FR", Name = "Front", NameEng = "Front", PomFeatureId = 1 };
+            front.Insert();
+            var merch = new Core.Business.Entities.User { CompanyId = 800, UserName = "merch800", FullName = "Merch 800" };
+            merch.Insert();
+            t.Screen = NewTreatmentType("SCR", "Screen print", TreatmentSection.PRINT);
+            t.Foil = NewTreatmentType("FOIL", "Foil", TreatmentSection.PRINT);
+            t.Enzyme = NewTreatmentType("ENZ", "Enzyme wash", TreatmentSection.DYEWASH);
+            t.Enzyme.LevelOfEffect = "Light";
+            t.Enzyme.Update("LevelOfEffect");
+
+            TreatmentStrikeOff StrikeOff(TreatmentSection section, TreatmentStrikeOff.TreatmentRequestTypes type)
+            {
+                var strikeOff = new TreatmentStrikeOff { StyleId = t.Style.StyleId, PurchaseOrderId = order.PurchaseOrderId, TreatmentSection = section, TreatmentRequestType = type };
+                strikeOff.Insert();
+                return strikeOff;
+            }
+
+            TreatmentStrikeOff.Detail Detail(TreatmentStrikeOff strikeOff, string code, Action<TreatmentStrikeOff.Detail> set = null)
+            {
+                var detail = new TreatmentStrikeOff.Detail
+                {
+                    CompanyId = 800, StyleTreatmentStrikeOffId = strikeOff.StyleTreatmentStrikeOffId, StyleId = t.Style.StyleId, PurchaseOrderId = order.PurchaseOrderId,
+                    RequestCode = code, TreatmentSection = strikeOff.TreatmentSection, TreatmentRequestType = strikeOff.TreatmentRequestType,
+                };
+                set?.Invoke(detail);
+                detail.Insert();
+                strikeOff.LastStyleTreatmentStrikeOffDetailId = detail.StyleTreatmentStrikeOffDetailId;
+                strikeOff.Update("LastStyleTreatmentStrikeOffDetailId");
+                return detail;
+            }
+
+            t.Print = StrikeOff(TreatmentSection.PRINT, TreatmentStrikeOff.TreatmentRequestTypes.StrikeOff);
+            t.OldPrintDetail = Detail(t.Print, "PRT-1", d => d.State = TreatmentStrikeOff.Status.DevelopRejected);
+            t.PrintDetail = Detail(t.Print, "PRT-2", d =>
+            {
+                d.State = TreatmentStrikeOff.Status.DevelopAccepted;
+                d.IsRemake = true;
+                d.FabricTypeId = jersey.FabricTypeId;
+                d.PartnerId = supplier.PartnerId;
+                d.FabricSupplierId = fabricSupplier.FabricSupplierId;
+                d.StyleFabricId = t.StyleFabric.StyleFabricId;
+                d.ArtworkPositionId = front.ArtworkPositionId;
+                d.SentTo_PRT_ByUserId = merch.UserId;
+                d.BlanketTest = true;
+            });
+            foreach (var (code, type) in new[] { ("AW-1", t.Screen), ("AW-2", t.Foil) })
+            {
+                new TreatmentStrikeOffDetailArtWork
+                {
+                    CompanyId = 800, StyleTreatmentStrikeOffDetailId = t.PrintDetail.StyleTreatmentStrikeOffDetailId, Code = code, TreatmentTypeId = type.TreatmentTypeId,
+                    TreatmentSection = TreatmentSection.PRINT, Length = 10, Width = 5, NumberOfColor = 2,
+                }.Insert();
+            }
+
+            t.Dyewash = StrikeOff(TreatmentSection.DYEWASH, TreatmentStrikeOff.TreatmentRequestTypes.Mockup);
+            t.DyewashDetail = Detail(t.Dyewash, "DW-1", d =>
+            {
+                d.DyewashKindId = t.Enzyme.TreatmentTypeId;
+                d.DyewashUACode = "UA-DW";
+                d.StyleFabricId = t.StyleFabric.StyleFabricId;
+            });
+            t.Summary = StrikeOff(TreatmentSection.PRINT, TreatmentStrikeOff.TreatmentRequestTypes.TreatmentSummary);
+            Detail(t.Summary, "SUM-1");
+            return t;
+        }
+
         private static MockupSection[] Offered(params MockupSection[] details)
         {
             var mockup = NewMockup(800, 1, 1, "Sections");
@@ -187,6 +376,13 @@ namespace Core.Tests.Database
             }
 
             return MockupSectionExtension.GetForMockup(mockup.MockupId).ToArray();
+        }
+
+        private static MockupTreatment.Summary NewSummary(Treatments t, TreatmentStrikeOff strikeOff, bool sentToBom, int stt)
+        {
+            var summary = new MockupTreatment.Summary { CompanyId = 800, StyleId = t.Style.StyleId, StyleTreatmentStrikeOffId = strikeOff.StyleTreatmentStrikeOffId, SentToBOM = sentToBom, Stt = stt };
+            summary.Insert();
+            return summary;
         }
 
         private static TreatmentType NewTreatmentType(string code, string name, TreatmentSection section)
