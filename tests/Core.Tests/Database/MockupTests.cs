@@ -239,22 +239,80 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { (decimal)latestId }, new TreatmentStrikeOff.Detail.Size.QueryForBOM { StyleId = t.Style.StyleId, SentToBOM = true }.PrepairAndGet().Select(z => z.Width.Value));
             Assert.Equal(new[] { ("2 cm below collar", "CM2") },
                 new TreatmentStrikeOff.Detail.PrintPosition.QueryForBOM { StyleId = t.Style.StyleId, SentToBOM = true }.PrepairAndGet().Select(p => (p.PrintPositionDescription, p.UnitCode)));
-            Assert.Equal(new[] { ("AW-1", "Screen print"), ("AW-2", "Foil") },
+            Assert.Equal(new[] { ("AW-1", "Screen 800"), ("AW-2", "Foil") },
                 new TreatmentStrikeOffDetailArtWork.QueryForBOM { StyleId = t.Style.StyleId, SentToBOM = true, FieldOrder = "Code" }.PrepairAndGet().Select(a => (a.Code, a.TreatmentTypeName)));
 
             // For cutting the details are named; only the latest of a strike-off is read.
             var both = new List<int> { t.OldPrintDetail.StyleTreatmentStrikeOffDetailId, latestId };
             Assert.Equal(new[] { latestId }, new TreatmentStrikeOff.Detail.Size.QueryForCutting { StyleTreatmentStrikeOffDetailIds = both }.PrepairAndGet().Select(z => z.StyleTreatmentStrikeOffDetailId));
             Assert.Equal(new[] { "CM2" }, new TreatmentStrikeOff.Detail.PrintPosition.QueryForCutting { StyleTreatmentStrikeOffDetailIds = both }.PrepairAndGet().Select(p => p.UnitCode));
-            Assert.Equal(new[] { "Foil", "Screen print" },
+            Assert.Equal(new[] { "Foil", "Screen 800" },
                 new TreatmentStrikeOffDetailArtWork.QueryForCutting { StyleTreatmentStrikeOffDetailIds = both }.PrepairAndGet().Select(a => a.TreatmentTypeName).OrderBy(n => n));
 
             // The fabric PO line takes the treatment types of its style fabric's latest details sent to the BOM; the dye/wash is not sent.
             var forPo = new TreatmentStrikeOff.Detail.ForPoFabricItem.Query { StyleFabricId = t.StyleFabric.StyleFabricId, SentToBOM = true }.PrepairAndGet();
-            Assert.Equal(new[] { ("Foil", true), ("Screen print", true) }, forPo.Select(i => (i.TreatmentTypeName, i.BlanketTest)).OrderBy(i => i.Item1));
+            Assert.Equal(new[] { ("Foil", true), ("Screen 800", true) }, forPo.Select(i => (i.TreatmentTypeName, i.BlanketTest)).OrderBy(i => i.Item1));
             NewSummary(t, t.Dyewash, true, 5);
             var withDyewash = new TreatmentStrikeOff.Detail.ForPoFabricItem.Query { StyleFabricId = t.StyleFabric.StyleFabricId, SentToBOM = true }.PrepairAndGet();
             Assert.Equal(("Enzyme wash", TreatmentSection.DYEWASH, 0), withDyewash.Where(i => i.DyewashKindId > 0).Select(i => (i.DyewashKindName, i.TreatmentSection, i.TreatmentTypeId)).Single());
+        }
+
+        [Fact]
+        public void Mockup_treatments_and_summaries_read_the_latest_detail_of_their_strike_off()
+        {
+            var t = NewTreatments();
+            var mockup = NewMockup(800, 1, 1, "Mockup T");
+            foreach (var (strikeOff, mockupId) in new[] { (t.Print, mockup.MockupId), (t.Dyewash, mockup.MockupId), (t.Summary, 0) })
+            {
+                new MockupTreatment { CompanyId = 800, StyleId = t.Style.StyleId, MockupId = mockupId, StyleTreatmentStrikeOffId = strikeOff.StyleTreatmentStrikeOffId }.Insert();
+            }
+
+            var print = new MockupTreatment.DataSource { CompanyId = 800, StyleId = t.Style.StyleId, MockupId = mockup.MockupId, TreatmentSection = TreatmentSection.PRINT }.PrepairAndGet().Single();
+            Assert.Equal(("PRT-2", "Develop Accepted", "Front", "Jersey", t.StyleFabric.StyleFabricId, true),
+                (print.TreatmentRequestCode, print.StateName, print.CutPanelName, print.FabricTypeName, print.StyleFabricId, print.BlanketTest));
+            // The request code of the latest detail is searched.
+            Assert.Equal(TreatmentSection.DYEWASH,
+                new MockupTreatment.DataSource { CompanyId = 800, StyleId = t.Style.StyleId, KeySearch = "DW-" }.PrepairAndGet().Single().TreatmentSection);
+
+            var sent = NewSummary(t, t.Print, true, 1);
+            var dyewash = NewSummary(t, t.Dyewash, false, 2);
+            var styles = new List<int> { t.Style.StyleId };
+            Assert.Equal(new[] { (sent.MockupTreatmentSummaryId, true) },
+                new MockupTreatment.Summary.DataSource { CompanyId = 800, StyleIds = styles, SentToBOM = true }.PrepairAndGet().Select(m => (m.MockupTreatmentSummaryId, m.ApprovedRating)));
+            // One row an artwork of a print; one a dye/wash, named by its kind.
+            Assert.Equal(new[] { "Foil", "Screen 800" },
+                new MockupTreatment.Summary.Detail.DataSource { CompanyId = 800, StyleIds = styles }.PrepairAndGet().Select(d => d.TreatmentTypeName).OrderBy(n => n));
+            Assert.Equal(new[] { "Enzyme wash" }, new MockupTreatment.Summary.Detail.DataSourceDyewash { CompanyId = 800, StyleIds = styles }.PrepairAndGet().Select(d => d.TreatmentTypeName));
+            Assert.Empty(new MockupTreatment.Summary.Detail.DataSourceDyewash { CompanyId = 800, StyleIds = styles, SentToBOM = true }.PrepairAndGet());
+
+            Assert.Equal((t.PrintDetail.StyleTreatmentStrikeOffDetailId, t.StyleFabric.StyleFabricId, TreatmentSection.PRINT),
+                new MockupTreatment.Summary.ForPOFabric.DataSource { MockupTreatmentSummaryId = sent.MockupTreatmentSummaryId }.PrepairAndGet()
+                    .Select(f => (f.LastStyleTreatmentStrikeOffDetailId, f.StyleFabricId, f.TreatmentSection)).Single());
+            Assert.Equal(new[] { (TreatmentSection.PRINT, TreatmentStrikeOff.Status.DevelopAccepted), (TreatmentSection.DYEWASH, TreatmentStrikeOff.Status.None) },
+                new MockupTreatment.Summary.ForProcess.Query { StyleId = t.Style.StyleId, FieldOrder = "MockupTreatmentSummaryId", Dir = "asc" }.PrepairAndGet().Select(p => (p.TreatmentSection, p.State)));
+            Assert.Equal(new[] { dyewash.MockupTreatmentSummaryId },
+                new MockupTreatment.Summary.Query { StyleTreatmentStrikeOffId = t.Dyewash.StyleTreatmentStrikeOffId, SentToBOM = false }.PrepairAndGet().Select(m => m.MockupTreatmentSummaryId));
+        }
+
+        [Fact]
+        public void Costing_rows_are_one_an_artwork_of_a_print_and_one_a_dye_wash()
+        {
+            var t = NewTreatments();
+            NewSummary(t, t.Print, true, 1);
+            NewSummary(t, t.Dyewash, true, 2);
+            var group = new Core.Business.Entities.ERP.Treatments.PrintOutsourceGroup.EmbellishmentGroup { CompanyId = 800, Code = "G800", Name = "Group 800", RequireInputSurcharge = true };
+            group.Insert();
+            t.Screen.PrintOutsourceGroupId = group.PrintOutsourceGroupId;
+            t.Screen.Update("PrintOutsourceGroupId");
+            new Core.Business.Entities.ERP.Costings.Wastage { CompanyId = 800, Type = ErpCommonEnum.WastageTypes.TREATMENT_INHOUSE, Name = "Screen 800", WastagePercentage = 5 }.Insert();
+
+            var rows = new MockupTreatment.Costing.DataSource { StyleId = t.Style.StyleId, SentToBOM = true, FieldOrder = "MockupTreatmentSummaryId" }.PrepairAndGet().OrderBy(c => c.Code).ToList();
+            Assert.Equal(new[] { ("AW-1", "Screen 800", "Front", true, 5m, "Screen 800"), ("AW-2", "Foil", "Front", false, 0m, null) },
+                rows.Select(c => (c.Code, c.TreatmentTypeName, c.CutPanelName, c.RequireInputSurcharge ?? false, c.WastagePercent ?? 0, c.WastageName)));
+            Assert.All(rows, c => Assert.Equal(TreatmentSection.PRINT, c.TreatmentSection));
+
+            var dyewash = new MockupTreatment.Costing.DataSourceDyeWash { StyleId = t.Style.StyleId }.PrepairAndGet().Single();
+            Assert.Equal(("UA-DW", "Enzyme wash", t.Enzyme.TreatmentTypeId, TreatmentSection.DYEWASH), (dyewash.PrtUACode, dyewash.TreatmentTypeName, dyewash.TreatmentTypeId, dyewash.TreatmentSection));
         }
 
         private sealed class Treatments
@@ -305,7 +363,7 @@ namespace Core.Tests.Database
             front.Insert();
             var merch = new Core.Business.Entities.User { CompanyId = 800, UserName = "merch800", FullName = "Merch 800" };
             merch.Insert();
-            t.Screen = NewTreatmentType("SCR", "Screen print", TreatmentSection.PRINT);
+            t.Screen = NewTreatmentType("SCR", "Screen 800", TreatmentSection.PRINT);
             t.Foil = NewTreatmentType("FOIL", "Foil", TreatmentSection.PRINT);
             t.Enzyme = NewTreatmentType("ENZ", "Enzyme wash", TreatmentSection.DYEWASH);
             t.Enzyme.LevelOfEffect = "Light";
