@@ -315,6 +315,49 @@ namespace Core.Tests.Database
             Assert.Equal(("UA-DW", "Enzyme wash", t.Enzyme.TreatmentTypeId, TreatmentSection.DYEWASH), (dyewash.PrtUACode, dyewash.TreatmentTypeName, dyewash.TreatmentTypeId, dyewash.TreatmentSection));
         }
 
+        [Fact]
+        public void An_artwork_is_found_again_by_its_customer_position_type_and_measures()
+        {
+            var customer = new Partner { CompanyId = 800, Code = "C871", Name = "Customer 71" };
+            customer.Insert();
+            var group = new Core.Business.Entities.ERP.Treatments.PrintOutsourceGroup.EmbellishmentGroup { CompanyId = 800, Code = "G871", Name = "Group 71", RequireInputSurcharge = true };
+            group.Insert();
+            var screen = NewTreatmentType("SCR71", "Screen 71", TreatmentSection.PRINT);
+            screen.PrintOutsourceGroupId = group.PrintOutsourceGroupId;
+            screen.Update("PrintOutsourceGroupId");
+            TreatmentStrikeOffDetailArtWork Artwork(string code, decimal width, int partnerId = 0, int reuse = 0)
+            {
+                var artwork = new TreatmentStrikeOffDetailArtWork
+                {
+                    CompanyId = 800, Code = code, PartnerId = partnerId == 0 ? customer.PartnerId : partnerId, ArtworkPositionId = 71, TreatmentSection = TreatmentSection.PRINT,
+                    TreatmentTypeId = screen.TreatmentTypeId, Length = 10.5m, Width = width, Height = 0, NumberOfColor = 2, StyleTreatmentStrikeOffDetailArtWorkIdReuse = reuse,
+                };
+                artwork.Insert();
+                return artwork;
+            }
+
+            var first = Artwork("AW-71A", 5);
+            Artwork("AW-71B", 5, reuse: first.StyleTreatmentStrikeOffDetailArtWorkId);
+            Artwork("AW-71C", 6);
+            Artwork("AW-71D", 5, partnerId: customer.PartnerId + 100000);
+            var second = Artwork("AW-71E", 5);
+
+            TreatmentStrikeOffDetailArtWork.DataSource.SearchExists Search(int ownId) => new TreatmentStrikeOffDetailArtWork.DataSource.SearchExists
+            {
+                PartnerId = customer.PartnerId, ArtworkPositionId = 71, TreatmentSection = TreatmentSection.PRINT, TreatmentTypeId = screen.TreatmentTypeId,
+                AW_Length = 10.5m, AW_Width = 5, AW_Height = 0, NumberOfColor = 2, StyleTreatmentStrikeOffDetailArtWorkId = ownId, FieldOrder = "Code",
+            };
+
+            // Reuse copies, other measures and other customers are not offered.
+            var found = Search(0).PrepairAndGet();
+            Assert.Equal(new[] { ("AW-71A", "Screen 71", "SCR71", true), ("AW-71E", "Screen 71", "SCR71", true) },
+                found.Select(a => (a.Code, a.TreatmentTypeName, a.TreatmentTypeCode, a.RequireInputSurcharge)));
+            // The artwork being edited does not find itself.
+            Assert.Equal(new[] { second.StyleTreatmentStrikeOffDetailArtWorkId }, Search(first.StyleTreatmentStrikeOffDetailArtWorkId).PrepairAndGet().Select(a => a.StyleTreatmentStrikeOffDetailArtWorkId));
+            // An artwork code over 50 characters is refused.
+            Assert.Throws<ValidatorException>(() => Artwork(new string('A', 51), 5));
+        }
+
         private sealed class Treatments
         {
             public PurchaseOrder.Style Style;

@@ -124,6 +124,7 @@ namespace Core.Business.Entities.ERP.Treatments
 
                 protected override void OnBuilding()
                 {
+                    base.OnBuilding();
                     // The decimals are written straight into the SQL text with the current
                     // culture's formatting, so a culture with a comma decimal separator would
                     // produce a different clause.
