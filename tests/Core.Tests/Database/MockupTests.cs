@@ -8,6 +8,7 @@ using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.Mockups;
 using Core.Business.Entities.ERP.PO;
 using Core.Business.Entities.ERP.Treatments;
+using Core.Business.Entities.ERP.Treatments.Printings;
 using Core.Business.Entities.ERP.Treatments.Mockup;
 using Core.Business.Entities.ERP.Treatments.Mockups;
 using Xunit;
@@ -356,6 +357,138 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { second.StyleTreatmentStrikeOffDetailArtWorkId }, Search(first.StyleTreatmentStrikeOffDetailArtWorkId).PrepairAndGet().Select(a => a.StyleTreatmentStrikeOffDetailArtWorkId));
             // An artwork code over 50 characters is refused.
             Assert.Throws<ValidatorException>(() => Artwork(new string('A', 51), 5));
+        }
+
+        [Fact]
+        public void Printing_prices_are_listed_a_row_a_tier_by_quantity_colours_and_expiry()
+        {
+            var prices = NewPrices();
+
+            PrintingPriceInhouse.DataSource Source() => new PrintingPriceInhouse.DataSource { CompanyId = 800, TreatmentTypeId = prices.Type.TreatmentTypeId, FieldOrder = "PrintingPriceId" };
+            var all = Source().PrepairAndGet().OrderBy(p => p.PrintingPriceDetailId).ToList();
+            // In-house prices only, by default: a row a tier, named.
+            Assert.Equal(new[] { ("UA-1", 1, 100, 1.5m, "XL72", "Tee 72"), ("UA-1", 101, 500, 1.2m, "XL72", "Tee 72"), ("UA-1", 1, 100, 0.8m, "XL72", "Tee 72"), ("UA-2", 1, 100, 2m, null, null) },
+                all.Select(p => (p.Code, p.FromQty.Value, p.ToQty.Value, p.Price.Value, p.SizeCode, p.StyleCategoryName)));
+            Assert.All(all, p => Assert.Equal("Screen 72", p.TreatmentTypeName));
+            Assert.Equal(new[] { "2", "2", "0", "1" }, all.Select(p => p.NumberOfColorName));
+
+            // Tiers inside the quantities asked.
+            Assert.Equal(new[] { 1.5m, 0.8m, 2m }, Filtered(s => { s.FromQty = 1; s.ToQty = 100; }));
+            // Colours: 0 is no filter, unless the colour condition is asked, when it is the "0 colours" tier.
+            Assert.Equal(new[] { 1.5m, 1.2m }, Filtered(s => s.NumberOfColor = 2));
+            Assert.Equal(new[] { 0.8m }, Filtered(s => s.HasNumberOfColorCondition = true));
+            // A quick adjustment leaves out prices with a request in progress.
+            Assert.Equal(new[] { 1.5m, 1.2m, 0.8m }, Filtered(s => s.AdjustQuickPrice = true));
+            // Prices that expire by the date given.
+            Assert.Equal(new[] { 1.5m, 1.2m, 0.8m }, Filtered(s => s.ExpirationDate = new DateTime(2025, 7, 1)));
+            // The other kinds of price by their own type.
+            Assert.Equal(new[] { "UA-3" }, new PrintingPriceOuthouse.DataSource { CompanyId = 800, TreatmentTypeId = prices.Type.TreatmentTypeId, PrintingPriceType = ErpCommonEnum.PrintingPriceTypes.PrintOuthouse }
+                .PrepairAndGet().Select(p => p.Code));
+
+            // A price without its kind of print is refused.
+            Assert.Throws<ValidatorException>(() => new PrintingPriceInhouse { CompanyId = 800, Code = "UA-X", PrintOutsourceGroupId = 1 }.Insert());
+
+            decimal[] Filtered(Action<PrintingPriceInhouse.DataSource> set)
+            {
+                var source = Source();
+                set(source);
+                return source.PrepairAndGet().OrderBy(p => p.PrintingPriceDetailId).Select(p => p.Price.Value).ToArray();
+            }
+        }
+
+        [Fact]
+        public void Price_requests_are_listed_by_the_tiers_that_cover_the_quantities_and_counted_by_state()
+        {
+            var prices = NewPrices();
+            PrintingPriceRequest.InHouse Request(PrintingPriceInhouse price, string code, params (int from, int? to)[] tiers)
+            {
+                var request = new PrintingPriceRequest.InHouse
+                {
+                    CompanyId = 800, PrintingPriceId = price.PrintingPriceId, PrintingPriceRequestCode = code, Code = price.Code, TreatmentTypeId = prices.Type.TreatmentTypeId,
+                    PrintOutsourceGroupId = 1, PrintingPriceType = ErpCommonEnum.PrintingPriceTypes.PrintInhouse, State = ErpCommonEnum.PriceRequestStatus.Waiting,
+                };
+                request.Insert();
+                foreach (var (from, to) in tiers)
+                {
+                    new PrintingPriceRequestDetail { PrintingPriceRequestId = request.PrintingPriceRequestId, FromQty = from, ToQty = to, NumberOfColor = ErpCommonEnum.NumberOfColorEnum.Two, Price = from }.Insert();
+                }
+
+                return request;
+            }
+
+            Request(prices.Approved, "RQ-1", (100, null), (100, 200));
+            Request(prices.InProgress, "RQ-2", (50, 1000));
+
+            PrintingPriceRequest.InHouse.DataSource Source() => new PrintingPriceRequest.InHouse.DataSource { CompanyId = 800, TreatmentTypeId = prices.Type.TreatmentTypeId, FromQty = 150, ToQty = 300 };
+            // An open-ended tier covers any quantity from its start; 100–200 does not reach 300.
+            Assert.Equal(new[] { ("RQ-1", 100, (int?)null), ("RQ-2", 50, 1000) },
+                Source().PrepairAndGet().Select(r => (r.PrintingPriceRequestCode, r.FromQty.Value, r.ToQty)).OrderBy(r => r.Item1));
+            var approvedOnly = Source();
+            approvedOnly.OnlyHasLastApprovedRequestId = true;
+            Assert.Equal(new[] { "RQ-1" }, approvedOnly.PrepairAndGet().Select(r => r.PrintingPriceRequestCode));
+            Assert.Empty(new PrintingPriceRequest.OutHouse.DataSource { CompanyId = 800, TreatmentTypeId = prices.Type.TreatmentTypeId }.PrepairAndGet());
+
+            foreach (var (state, total) in new[] { (ErpCommonEnum.PriceRequestStatus.Waiting, 2), (ErpCommonEnum.PriceRequestStatus.Approved, 7) })
+            {
+                new PrintingPriceRequest.Summary { CompanyId = 800, PrintingPriceType = ErpCommonEnum.PrintingPriceTypes.PrintInhouse, State = state, Total = total }.Insert();
+            }
+
+            new PrintingPriceRequest.Summary { CompanyId = 800, PrintingPriceType = ErpCommonEnum.PrintingPriceTypes.Dyewash, State = ErpCommonEnum.PriceRequestStatus.Waiting, Total = 1 }.Insert();
+            Assert.Equal(new[] { ("Waiting", "#f39c12", 2), ("Approved", "#00a65a", 7) },
+                new PrintingPriceRequest.Summary.Query { CompanyId = 800, PrintingPriceType = ErpCommonEnum.PrintingPriceTypes.PrintInhouse, FieldOrder = "State" }
+                    .PrepairAndGet().Select(r => (r.StateName, r.BgColor, r.Total)));
+
+            // A request without its number is refused.
+            Assert.Throws<ValidatorException>(() => Request(prices.Approved, ""));
+        }
+
+        private sealed class Prices
+        {
+            public TreatmentType Type;
+            public PrintingPriceInhouse Approved;
+            public PrintingPriceInhouse InProgress;
+        }
+
+        /// <summary>
+        /// In-house prices of a kind of print: UA-1 (approved, expiring 2025-06-30) with three tiers, UA-2 (a request in
+        /// progress) with one, and an outsourced price UA-3.
+        /// </summary>
+        private static Prices NewPrices()
+        {
+            var prices = new Prices { Type = NewTreatmentType("SCR72", "Screen 72", TreatmentSection.PRINT) };
+            var size = new Size { CompanyId = 800, Code = "XL72", Name = "XL 72", SizeTypeId = 1, Stt = 1 };
+            size.Insert();
+            var area = new SizeArea { CompanyId = 800, SizeId = size.SizeId, Area = "10x10", FromQty = 1, ToQty = 100 };
+            area.Insert();
+            var tee = new StyleCategory { CompanyId = 800, Code = "TEE72", Name = "Tee 72" };
+            tee.Insert();
+            T Price<T>(string code, DateTime expiry, ErpCommonEnum.PrintingPriceTypes type, int processing, int approved, params (int from, int to, ErpCommonEnum.NumberOfColorEnum colors, decimal price, bool named)[] tiers)
+                where T : PrintingPrice<T>, new()
+            {
+                var price = new T
+                {
+                    CompanyId = 800, Code = code, TreatmentTypeId = prices.Type.TreatmentTypeId, PrintOutsourceGroupId = 1, PrintingPriceType = type, PriceExpiryDate = expiry,
+                    ProcessingRequestId = processing, LastApprovedRequestId = approved,
+                };
+                price.Insert();
+                foreach (var tier in tiers)
+                {
+                    new PrintingPriceDetail
+                    {
+                        PrintingPriceId = price.PrintingPriceId, FromQty = tier.from, ToQty = tier.to, NumberOfColor = tier.colors, Price = tier.price,
+                        SizeAreaId = tier.named ? area.SizeAreaId : 0, StyleCategoryId = tier.named ? tee.StyleCategoryId : 0,
+                    }.Insert();
+                }
+
+                return price;
+            }
+
+            prices.Approved = Price<PrintingPriceInhouse>("UA-1", new DateTime(2025, 6, 30), ErpCommonEnum.PrintingPriceTypes.PrintInhouse, 0, 1,
+                (1, 100, ErpCommonEnum.NumberOfColorEnum.Two, 1.5m, true), (101, 500, ErpCommonEnum.NumberOfColorEnum.Two, 1.2m, true), (1, 100, ErpCommonEnum.NumberOfColorEnum.Zero, 0.8m, true));
+            prices.InProgress = Price<PrintingPriceInhouse>("UA-2", new DateTime(2025, 12, 31), ErpCommonEnum.PrintingPriceTypes.PrintInhouse, 5, 0,
+                (1, 100, ErpCommonEnum.NumberOfColorEnum.One, 2m, false));
+            Price<PrintingPriceOuthouse>("UA-3", new DateTime(2025, 12, 31), ErpCommonEnum.PrintingPriceTypes.PrintOuthouse, 0, 0, (1, 100, ErpCommonEnum.NumberOfColorEnum.One, 3m, false));
+            return prices;
         }
 
         private sealed class Treatments

@@ -116,7 +116,7 @@ namespace Core.Business.Entities.ERP.Treatments.Printings
                 if (AdjustQuickPrice)               this.Where($"(e.ProcessingRequestId = 0 OR e.ProcessingRequestId IS NULL)");
                 if (ExpirationDate.IsNotNull())
                 {
-                    Where($"PriceExpiryDate <= '{ExpirationDate}'");
+                    Where($"PriceExpiryDate <= '{ExpirationDate:yyyy-MM-dd HH:mm:ss}'");
                 }
 
                 // Without the flag, a NumberOfColor of 0 means no colour filter at all. With the
