@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Business.Entities.CRM;
+using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.CuttingDockets;
 using Core.Business.Entities.ERP.PO;
 using Core.Exceptions;
@@ -66,6 +67,59 @@ namespace Core.Tests.Database
 
             (CuttingDocketStatus, int)[] Counts(WorkTypes workType, int user) =>
                 CuttingDocket.ForState.Get(873, workType, user).Select(c => (c.State, c.Total)).ToArray();
+        }
+
+        [Fact]
+        public void Fabrics_of_a_docket_carry_the_names_of_their_style_fabrics()
+        {
+            var supplier = new Partner { CompanyId = 800, Code = "S873", Name = "Supplier 873" };
+            supplier.Insert();
+            var fabric = MockupTests.NewFabric("FB-73", MockupTests.NewUnit("KG").UnitId);
+            var fabricSupplier = MockupTests.NewFabricSupplier(fabric.FabricId, supplier.PartnerId, "Twill of S873");
+            var twill = new Fabric.FabricType { CompanyId = 800, Code = "TW", Name = "Twill 2x1" };
+            twill.Insert();
+            var nominated = new Fabric.FabricNomination { CompanyId = 800, Code = "N73", Name = "Nominated 73" };
+            nominated.Insert();
+            var styleFabric = new PurchaseOrder.Style.Fabric
+            {
+                CompanyId = 800, Name = "Shell", FabricTypeId = twill.FabricTypeId, PartnerId = supplier.PartnerId, FabricId = fabric.FabricId, FabricSupplierId = fabricSupplier.FabricSupplierId,
+                CutWidth = 145, ShadeBandName = "SB-1", ColorExt = "Black", HasSubstitute = true,
+            };
+            styleFabric.Insert();
+            var docket = NewDocket();
+            var other = NewDocket();
+            foreach (var (docketId, styleFabricId, net) in new[] { (docket, styleFabric.StyleFabricId, 120m), (docket, 999999, 30m), (other, styleFabric.StyleFabricId, 50m) })
+            {
+                new CuttingDocket.Fabric { CompanyId = 800, CuttingDocketId = docketId, StyleFabricId = styleFabricId, FabricNominationId = nominated.FabricNominationId, NET = net, CutWidth = 140 }.Insert();
+            }
+
+            // A style fabric no longer there leaves its names empty.
+            var fabrics = new CuttingDocket.Fabric().GetDetails(docket).OrderByDescending(f => f.NET).ToList();
+            Assert.Equal(new[] { 120m, 30m }, fabrics.Select(f => f.NET.Value));
+            var shell = fabrics[0];
+            Assert.Equal(("Twill 2x1", "Twill x", "FB-73-S873", "Twill of S873", "KG", "Nominated 73", 145m, "SB-1", "Black", true),
+                (shell.FabricTypeName, shell.FabricTypeNameNonDigit, shell.FabricCodeBySupplier, shell.FabricNameOfSupplier, shell.UnitCode, shell.FabricNominationName, shell.CutWidth.Value,
+                    shell.ShadeBandName, shell.ColorExt, shell.HasSubstitute));
+            Assert.Equal(("", null, "Nominated 73"), (fabrics[1].FabricCodeBySupplier, fabrics[1].FabricTypeName, fabrics[1].FabricNominationName));
+
+            // The fabric card names the fabric by its supplier's code and name.
+            Assert.Equal(new[] { "FB-73-S873Twill of S873", "" },
+                new CuttingDocket.Fabric.FabricCard().GetDetails(docket).OrderBy(f => f.CuttingDocketFabricId).Select(f => f.FabricCardName));
+
+            // The lots of the docket's fabrics.
+            foreach (var (lot, net) in new[] { ("LOT-1", 70m), ("LOT-2", 50m) })
+            {
+                new CuttingDocket.Fabric.Detail { CompanyId = 800, CuttingDocketId = docket, CuttingDocketFabricId = fabrics[0].CuttingDocketFabricId, Lot = lot, NET = net }.Insert();
+            }
+
+            Assert.Equal(new[] { "LOT-1", "LOT-2" }, new CuttingDocket.Fabric.Detail.DataSource { CompanyId = 800, CuttingDocketId = docket, FieldOrder = "Lot" }.PrepairAndGet().Select(d => d.Lot));
+        }
+
+        private static int NewDocket()
+        {
+            var docket = new CuttingDocket { CompanyId = 800, Code = "CD-800", ContactTo = "Cutting room" };
+            docket.Insert();
+            return docket.CuttingDocketId;
         }
 
         private static PurchaseOrder NewOrder(int company, WorkTypes workType)

@@ -522,12 +522,7 @@ namespace Core.Tests.Database
             var supplier = new Partner { CompanyId = 800, Code = "S800", Name = "Supplier 800" };
             supplier.Insert();
             var fabric = NewFabric("FB-9", NewUnit("M").UnitId);
-            var fabricSupplier = new Fabric.FabricSupplier
-            {
-                CompanyId = 800, FabricId = fabric.FabricId, PartnerId = supplier.PartnerId, Name = "Fabric of S800", NationalityId = 1, CutWidth = 150, MOC = 100,
-                PriceQuotedDate = DateTime.Today, Shrinkage = 3, LeadTimeWithGreigeAvailable = 10, LeadTimeNoGreige = 20,
-            };
-            fabricSupplier.Insert();
+            var fabricSupplier = NewFabricSupplier(fabric.FabricId, supplier.PartnerId, "Fabric of S800");
             var jersey = new Fabric.FabricType { CompanyId = 800, Code = "JS", Name = "Jersey" };
             jersey.Insert();
             t.StyleFabric = new PurchaseOrder.Style.Fabric
@@ -619,21 +614,32 @@ namespace Core.Tests.Database
             return summary;
         }
 
-        private static TreatmentType NewTreatmentType(string code, string name, TreatmentSection section)
+        internal static TreatmentType NewTreatmentType(string code, string name, TreatmentSection section)
         {
             var type = new TreatmentType { CompanyId = 800, Code = code, Name = name, TreatmentSection = section };
             type.Insert();
             return type;
         }
 
-        private static Unit NewUnit(string code)
+        internal static Fabric.FabricSupplier NewFabricSupplier(int fabricId, int partnerId, string name)
+        {
+            var fabricSupplier = new Fabric.FabricSupplier
+            {
+                CompanyId = 800, FabricId = fabricId, PartnerId = partnerId, Name = name, NationalityId = 1, CutWidth = 150, MOC = 100,
+                PriceQuotedDate = DateTime.Today, Shrinkage = 3, LeadTimeWithGreigeAvailable = 10, LeadTimeNoGreige = 20,
+            };
+            fabricSupplier.Insert();
+            return fabricSupplier;
+        }
+
+        internal static Unit NewUnit(string code)
         {
             var unit = new Unit { CompanyId = 800, Code = code, Name = code, UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric };
             unit.Insert();
             return unit;
         }
 
-        private static Fabric NewFabric(string code, int unitId)
+        internal static Fabric NewFabric(string code, int unitId)
         {
             var fabric = new Fabric
             {

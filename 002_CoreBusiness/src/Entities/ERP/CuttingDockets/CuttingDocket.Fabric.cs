@@ -35,15 +35,15 @@ namespace Core.Business.Entities.ERP.CuttingDockets
                         // The "psf" alias is the style-fabric row. The joins that follow take
                         // their keys from it, so it must be added first.
                         JoinLeft<PO.PurchaseOrder.Style.Fabric>("psf");
-                        JoinLeft<Configs.Fabric.FabricType, PO.PurchaseOrder.Style.Fabric>(f => f.FabricTypeId)
+                        JoinLeft<Configs.Fabric.FabricType, PO.PurchaseOrder.Style.Fabric>(psf => psf.FabricTypeId)
                             .Get(f => f.Name, e => e.FabricTypeName, false);
-                        JoinLeft<CRM.Partner, PO.PurchaseOrder.Style.Fabric>(f => f.PartnerId)
+                        JoinLeft<CRM.Partner, PO.PurchaseOrder.Style.Fabric>(psf => psf.PartnerId)
                             .Get(f => f.Code, e => e.PartnerCode, false);
                         // The "fb" alias is also used by the unit join in the full Fabric data
                         // source, which resolves UnitId through it.
-                        JoinLeft<Configs.Fabric, PO.PurchaseOrder.Style.Fabric>("fb", f => f.FabricId)
+                        JoinLeft<Configs.Fabric, PO.PurchaseOrder.Style.Fabric>("fb", psf => psf.FabricId)
                             .Get(f => f.Code, e => e.FabricCode, false);
-                        JoinLeft<Configs.Fabric.FabricSupplier, PO.PurchaseOrder.Style.Fabric>(f => f.FabricSupplierId)
+                        JoinLeft<Configs.Fabric.FabricSupplier, PO.PurchaseOrder.Style.Fabric>(psf => psf.FabricSupplierId)
                             .Get(f => f.Name, e => e.FabricNameOfSupplier, false);
                     }
                 }
@@ -140,17 +140,17 @@ namespace Core.Business.Entities.ERP.CuttingDockets
                             f => f.ShadeBandName,
                             f => f.CutWidth,
                             f => f.ColorExt);
-                    JoinLeft<Configs.Fabric.FabricType, PO.PurchaseOrder.Style.Fabric>(f => f.FabricTypeId)
+                    JoinLeft<Configs.Fabric.FabricType, PO.PurchaseOrder.Style.Fabric>(psf => psf.FabricTypeId)
                         .Get(f => f.Name, e => e.FabricTypeName, false);
-                    JoinLeft<CRM.Partner, PO.PurchaseOrder.Style.Fabric>(f => f.PartnerId)
+                    JoinLeft<CRM.Partner, PO.PurchaseOrder.Style.Fabric>(psf => psf.PartnerId)
                         .Get(f => f.Code, e => e.PartnerCode, false);
-                    JoinLeft<Configs.Fabric, PO.PurchaseOrder.Style.Fabric>("fb", f => f.FabricId)
+                    JoinLeft<Configs.Fabric, PO.PurchaseOrder.Style.Fabric>("fb", psf => psf.FabricId)
                         .Get(f => f.Code, e => e.FabricCode, false);
                     // Joins through the fabric master ("fb"), not through the style fabric, to
                     // read the unit code.
                     JoinLeft<Configs.Unit, Configs.Fabric>(fb => fb.UnitId)
                         .Get(u => u.Code, e => e.UnitCode, false);
-                    JoinLeft<Configs.Fabric.FabricSupplier, PO.PurchaseOrder.Style.Fabric>(f => f.FabricSupplierId)
+                    JoinLeft<Configs.Fabric.FabricSupplier, PO.PurchaseOrder.Style.Fabric>(psf => psf.FabricSupplierId)
                         .Get(f => f.Name, e => e.FabricNameOfSupplier, false);
                     // Joined on the default key, which is the FabricNominationId column of this
                     // row.
