@@ -115,6 +115,144 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { "LOT-1", "LOT-2" }, new CuttingDocket.Fabric.Detail.DataSource { CompanyId = 800, CuttingDocketId = docket, FieldOrder = "Lot" }.PrepairAndGet().Select(d => d.Lot));
         }
 
+        [Fact]
+        public void Trims_of_a_docket_carry_their_trim_supplier_and_style_size()
+        {
+            var supplier = new Partner { CompanyId = 800, Code = "T873", Name = "Trim supplier 873" };
+            supplier.Insert();
+            var kind = new Trim.KindOfTrim { CompanyId = 800, Code = "BTN", Name = "Button", BreakPrint = true };
+            kind.Insert();
+            var type = new Trim.TypeOfTrim { CompanyId = 800, KindOfTrimId = kind.KindOfTrimId, Code = "4H", Name = "4 holes" };
+            type.Insert();
+            var composition = new Trim.TrimComposition { CompanyId = 800, Code = "PL", Name = "Plastic" };
+            composition.Insert();
+            var group = new Trim.Group { CompanyId = 800, Code = "G73", Name = "Closures 73", DisplayOrder = "3" };
+            group.Insert();
+            var trim = new Trim
+            {
+                CompanyId = 800, Code = "TR-73", KindOfTrimId = kind.KindOfTrimId, TypeOfTrimId = type.TypeOfTrimId, TrimCompositionId = composition.TrimCompositionId,
+                UnitId = MockupTests.NewUnit("GR").UnitId, ColorId = 1, PartnerId = supplier.PartnerId, PhotoFirst = "btn.png",
+            };
+            trim.Insert();
+            var style = new PurchaseOrder.Style { CompanyId = 800, StyleNoInternal = "ST-873T" };
+            style.Insert();
+            var large = new Size { CompanyId = 800, Code = "L73", Name = "Large 73", SizeTypeId = 1, Stt = 1 };
+            large.Insert();
+            new PurchaseOrder.Style.Size { StyleId = style.StyleId, SizeId = large.SizeId }.Insert();
+            var docket = NewDocket();
+            foreach (var (sizeId, trimId, dimension) in new[] { (large.SizeId, trim.TrimId, "18L"), (0, trim.TrimId, "20L"), (large.SizeId, 999999, "lost") })
+            {
+                new CuttingDocket.Trim
+                {
+                    CuttingDocketId = docket, StyleId = style.StyleId, TrimId = trimId, SizeId = sizeId, PartnerId = supplier.PartnerId, TrimGroupId = group.TrimGroupId, Dimension = dimension, Net = 100,
+                }.Insert();
+            }
+
+            // A trim whose master is gone drops out of the inner join; a trim without a size has no size code.
+            var trims = new CuttingDocket.Trim().GetDetails(docket).OrderBy(t => t.Dimension).ToList();
+            Assert.Equal(new[] { ("18L", "L73"), ("20L", null) }, trims.Select(t => (t.Dimension, t.SizeCode)));
+            Assert.All(trims, t => Assert.Equal(("TR-73-T873", "Trim supplier 873", "Button", true, "4 holes", "Plastic", "GR", "Closures 73", 3, "btn.png"),
+                (t.TrimCodeBySupplier, t.PartnerName, t.KindOfTrimName, t.BreakPrint, t.TypeOfTrimName, t.TrimCompositionName, t.UnitCode, t.TrimGroupName, t.TrimGroupDisplayOrder, t.PhotoFirst)));
+
+            // The trim card names the trim by its supplier's code, type, composition and dimension.
+            Assert.Equal(new[] { "TR-73-T8734 holesPlastic18L", "TR-73-T8734 holesPlastic20L" },
+                new CuttingDocket.Trim.TrimCard().GetDetails(docket).Select(t => t.TrimCardName).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void Treatments_packing_and_sizes_of_a_docket_are_read_by_the_docket()
+        {
+            var docket = NewDocket();
+            var other = NewDocket();
+            var cm = MockupTests.NewUnit("CM73");
+            foreach (var (docketId, merch) in new[] { (docket, "Front"), (docket, "Back"), (other, "Sleeve") })
+            {
+                new CuttingDocket.Treatment { CuttingDocketId = docketId, ArtworkPositionMerch = merch, StyleTreatmentStrikeOffDetailId = 1 }.Insert();
+                new CuttingDocket.Treatment.PrintPosition { CuttingDocketId = docketId, PrintPositionDescription = merch + " centre", UnitId = cm.UnitId }.Insert();
+            }
+
+            Assert.Equal(new[] { "Back", "Front" }, new CuttingDocket.Treatment().GetDetails(docket).Select(t => t.ArtworkPositionMerch).OrderBy(m => m));
+            Assert.Equal(new[] { ("Back centre", "CM73"), ("Front centre", "CM73") },
+                new CuttingDocket.Treatment.PrintPosition().GetDetails(docket).Select(p => (p.PrintPositionDescription, p.UnitCode)).OrderBy(p => p.Item1));
+
+            // Packing by country, named in the language asked; a country without that language keeps no name.
+            var vietnam = new Core.Business.Entities.ST.Configs.Nationality.Language { LanguageId = 2, NationalityId = 8731, NationName = "Việt Nam", NationalityName = "Vietnamese" };
+            vietnam.Insert();
+            new Core.Business.Entities.ST.Configs.Nationality.Language { LanguageId = 1, NationalityId = 8731, NationName = "Vietnam", NationalityName = "Vietnamese" }.Insert();
+            foreach (var (nationality, total) in new[] { ("8731", 300m), ("8732", 200m) })
+            {
+                var packing = new CuttingDocket.PackingStyle { CompanyId = 800, CuttingDocketId = docket, NationalityId = nationality, Total = total };
+                packing.Insert();
+                new CuttingDocket.PackingStyle.Size { CuttingDocketId = docket, CuttingDocketPackingStyleId = packing.CuttingDocketPackingStyleId, SizeId = 1, Quantity = total / 2 }.Insert();
+            }
+
+            Assert.Equal(new[] { ("8731", "Vietnam"), ("8732", null) },
+                new CuttingDocket.PackingStyle.DataSource { CuttingDocketId = docket, LanguageId = 1, FieldOrder = "NationalityId" }.PrepairAndGet().Select(p => (p.NationalityId, p.NationName)));
+            Assert.Equal(new[] { 100m, 150m }, new CuttingDocket.PackingStyle.Size().GetDetails(docket).Select(z => z.Quantity.Value).OrderBy(q => q));
+
+            // A size's total is its quantity and extra; none at all is no total.
+            foreach (var (quantity, extra) in new[] { (100m, (decimal?)5m), (0m, null) })
+            {
+                new CuttingDocket.StyleSize { CuttingDocketId = docket, SizeId = 1, Quantity = quantity, Extra = extra }.Insert();
+            }
+
+            Assert.Equal(new decimal?[] { 105m, null }, new CuttingDocket.StyleSize().GetDetails(docket).OrderBy(z => z.CuttingDocketSizeId).Select(z => z.Total));
+        }
+
+        [Fact]
+        public void Notes_markers_and_panels_of_a_docket_are_read_by_the_docket()
+        {
+            var docket = NewDocket();
+            var category = new CuttingDocketNoteCategory { CompanyId = 800, Code = "QC", Name = "Quality 873" };
+            category.Insert();
+            // A category is read back by its key.
+            Assert.Equal("Quality 873", new CuttingDocketNoteCategory { NoteCategoryId = category.NoteCategoryId }.GetOneByKey().Name);
+            Assert.Throws<ValidatorException>(() => new CuttingDocketNoteCategory { CompanyId = 800, Code = "NN" }.Insert());
+            foreach (var (categoryId, text) in new[] { (category.NoteCategoryId, "Check shading"), (999999, "Keep bundles by size") })
+            {
+                new CuttingDocketNote { CuttingDocketId = docket, NoteCategoryId = categoryId, Description = text }.Insert();
+            }
+
+            Assert.Equal(new[] { ("Check shading", "Quality 873"), ("Keep bundles by size", null) },
+                new CuttingDocketNote().GetDetails(docket).Select(n => (n.Description, n.NoteCategoryName)).OrderBy(n => n.Item1));
+
+            foreach (var (technical, file) in new[] { (8731, "marker-a.plt"), (8732, "marker-b.plt"), (8733, "marker-c.plt") })
+            {
+                new CuttingDocketMarker { CuttingDocketId = docket, StyleTechnicalId = technical, FileName = file, FilePath = "/markers/" + file }.Insert();
+            }
+
+            Assert.Equal(3, new CuttingDocketMarker().GetDetails(docket).Count);
+            Assert.Equal(new[] { "marker-a.plt", "marker-c.plt" },
+                new CuttingDocketMarker.GetByListStyleTechnicalId { CuttingDocketId = docket, StyleTechnicalId = new List<int> { 8731, 8733 } }.PrepairAndGet().Select(m => m.FileName).OrderBy(f => f));
+
+            var supplier = new Partner { CompanyId = 800, Code = "P873", Name = "Panel supplier 873" };
+            supplier.Insert();
+            var fabricSupplier = MockupTests.NewFabricSupplier(MockupTests.NewFabric("FB-P73", 1).FabricId, supplier.PartnerId, "Rib of P873");
+            var rib = new Fabric.FabricType { CompanyId = 800, Code = "RB", Name = "Rib 73" };
+            rib.Insert();
+            var styleFabric = new PurchaseOrder.Style.Fabric { CompanyId = 800, Name = "Collar", FabricTypeId = rib.FabricTypeId, FabricSupplierId = fabricSupplier.FabricSupplierId, PartnerId = supplier.PartnerId };
+            styleFabric.Insert();
+            var collar = NewPosition("CL73", "Cổ", "Collar");
+            var cuff = NewPosition("CF73", "Cửa tay", "Cuff");
+            foreach (var (position, qty) in new[] { (collar, 2m), (cuff, 4m), (999999, 1m) })
+            {
+                new CuttingDocketPanel { CuttingDocketId = docket, ArtworkPositionId = position, StyleTechnicalId = 8731, StyleFabricId = styleFabric.StyleFabricId, PanelQty = qty }.Insert();
+            }
+
+            Assert.Equal(3, new CuttingDocketPanel().GetDetails(docket).Count);
+            // For the technical sheets, the panels with their cut panel (one without is dropped), less the panel not taken.
+            var panels = new CuttingDocketPanel.GetByListStyleTechnicalId { CuttingDocketId = docket, StyleTechnicalId = new List<int> { 8731 }, NotTakenCutPanelId = cuff }.PrepairAndGet();
+            Assert.Equal(new[] { ("CL73", "Cổ", "Collar", "Rib 73", "Rib of P873", 2m) },
+                panels.Select(p => (p.CutPanelCode, p.Name, p.NameEng, p.FabricTypeName, p.FabricNameOfSupplier, p.PanelQty.Value)));
+        }
+
+        private static int NewPosition(string code, string name, string nameEng)
+        {
+            var position = new Core.Business.Entities.ERP.Treatments.Artworks.ArtworkPosition { CompanyId = 800, Code = code, Name = name, NameEng = nameEng, PomFeatureId = 1 };
+            position.Insert();
+            return position.ArtworkPositionId;
+        }
+
         private static int NewDocket()
         {
             var docket = new CuttingDocket { CompanyId = 800, Code = "CD-800", ContactTo = "Cutting room" };

@@ -81,7 +81,7 @@ namespace Core.Business.Entities.ERP.CuttingDockets
     /// Lookup of note categories. Name is required and is the text notes show as NoteCategoryName.
     /// </summary>
     [TableInfo(TableName = "[ERP.CuttingDocket.NoteCategories]", Name = "Note Category")]
-    public class CuttingDocketNoteCategory : EntityAuthor<CuttingDocket>, IModel<int>, ICompanyValidate, IVersion
+    public class CuttingDocketNoteCategory : EntityAuthor<CuttingDocketNoteCategory>, IModel<int>, ICompanyValidate, IVersion
     {
         [FieldIdentity]
         [DataValueField0]
