@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Core.Business.Entities.Acc.Enum;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.CuttingDockets;
 using Core.Business.Entities.ERP.PO;
+using Core.Business.Entities.ERP.WH;
+using Core.Business.Entities.ERP.WH.Locations;
+using Core.Business.Entities.ERP.WH.Pallets;
 using Core.Exceptions;
 using Core.Utility;
 using Xunit;
@@ -244,6 +248,79 @@ namespace Core.Tests.Database
             var panels = new CuttingDocketPanel.GetByListStyleTechnicalId { CuttingDocketId = docket, StyleTechnicalId = new List<int> { 8731 }, NotTakenCutPanelId = cuff }.PrepairAndGet();
             Assert.Equal(new[] { ("CL73", "Cổ", "Collar", "Rib 73", "Rib of P873", 2m) },
                 panels.Select(p => (p.CutPanelCode, p.Name, p.NameEng, p.FabricTypeName, p.FabricNameOfSupplier, p.PanelQty.Value)));
+        }
+
+        [Fact]
+        public void Warehouse_locations_and_their_pallets_are_listed_for_the_company()
+        {
+            // Company 874 is this test's own: the lists take every location and pallet of a company.
+            var warehouse = NewWarehouse(874, "WH-874");
+            WarehouseLocation Location(string bin, int shelf, string rack = "R1")
+            {
+                var location = new WarehouseLocation { CompanyId = 874, WarehouseId = warehouse, BinCode = bin, BinNumber = 1, Shelf = shelf, Rack = rack };
+                location.Insert();
+                return location;
+            }
+
+            var first = Location("A-01", 2);
+            var second = Location("A-02", 3);
+            Assert.Equal(new[] { "A-01", "A-02" }, new WarehouseLocation.DataSource { CompanyId = 874, FieldOrder = "BinCode" }.PrepairAndGet().Select(l => l.BinCode));
+            Assert.Equal(new[] { "A-02" }, new WarehouseLocation.DataSource { CompanyId = 874, WarehouseLocationId = second.WarehouseLocationId }.PrepairAndGet().Select(l => l.BinCode));
+            // A shelf past 1000 or a location without its rack is refused.
+            Assert.Throws<ValidatorException>(() => Location("A-03", 1001));
+            Assert.Throws<ValidatorException>(() => Location("A-04", 1, rack: null));
+
+            foreach (var (name, location) in new[] { ("P-1", first), ("P-2", first), ("P-3", second) })
+            {
+                new Pallet { CompanyId = 874, PalletName = name, WarehouseLocationId = location.WarehouseLocationId, IsEmpty = true }.Insert();
+            }
+
+            Assert.Equal(new[] { "P-1", "P-2" },
+                new Pallet.DataSource { CompanyId = 874, WarehouseLocationId = first.WarehouseLocationId, FieldOrder = "PalletName" }.PrepairAndGet().Select(p => p.PalletName));
+            Assert.Throws<ValidatorException>(() => new Pallet { CompanyId = 874, WarehouseLocationId = first.WarehouseLocationId }.Insert());
+        }
+
+        [Fact]
+        public void Stock_documents_are_listed_by_their_object_warehouse_and_dates()
+        {
+            var main = NewWarehouse(800, "WH-MAIN");
+            var spare = NewWarehouse(800, "WH-SPARE");
+            var keeper = new Core.Business.Entities.User { CompanyId = 800, UserName = "keeper874", FullName = "Store keeper" };
+            keeper.Insert();
+            var imported = new ImportItem { CompanyId = 800, WarehouseId = main, ImportCode = "IM-1", ImportedDate = new DateTime(2025, 4, 1), ObjectId = 8741, ObjectType = ObjectType.IPO_Fabric };
+            imported.Insert();
+            new ImportItem { CompanyId = 800, WarehouseId = main, ImportCode = "IM-2", ImportedDate = new DateTime(2025, 4, 2), ObjectId = 8742, ObjectType = ObjectType.IPO_Fabric }.Insert();
+            Assert.Equal(new[] { "IM-1" }, new ImportItem.DataSource { CompanyId = 800, ObjectId = 8741, ObjectType = ObjectType.IPO_Fabric }.PrepairAndGet().Select(i => i.ImportCode));
+            Assert.Throws<ValidatorException>(() => new ImportItem { CompanyId = 800, WarehouseId = main, ImportCode = "IM-3" }.Insert());
+            foreach (var (unit, quantity) in new[] { (1, 10m), (2, 20m) })
+            {
+                new ImportItemDetail { CompanyId = 800, ImportItemId = imported.ImportItemId, UnitId = unit, Quantity = quantity, ObjectDetaiId = 8741, ObjectDetailType = ObjectType.UA_RollItem }.Insert();
+            }
+
+            Assert.Equal(new[] { 20m }, new ImportItemDetail.DataSource { CompanyId = 800, ImportItemId = imported.ImportItemId, UnitId = 2 }.PrepairAndGet().Select(d => d.Quantity));
+
+            ExportItem Export(string code, int warehouse, DateTime date)
+            {
+                var export = new ExportItem { CompanyId = 800, ExportCode = code, WarehouseId = warehouse, ExportedDate = date, ExportedByUserId = keeper.UserId, ObjectId = 8743, ObjectType = ObjectType.IPO_Fabric };
+                export.Insert();
+                new ExportItemDetail { CompanyId = 800, ExportItemId = export.ExportItemId, Quantity = 5, ObjectDetaiId = 8743, ObjectDetailType = ObjectType.UA_RollItem }.Insert();
+                return export;
+            }
+
+            Export("EX-1", main, new DateTime(2025, 4, 10));
+            Export("EX-2", main, new DateTime(2025, 5, 20));
+            Export("EX-3", spare, new DateTime(2025, 4, 15));
+            var exports = new ExportItem.DataSource { CompanyId = 800, WarehouseId = main, ExportedByUserId = keeper.UserId, FromDate = new DateTime(2025, 4, 1), ToDate = new DateTime(2025, 4, 30) }.PrepairAndGet();
+            Assert.Equal(new[] { ("EX-1", "WH-MAIN", "Store keeper") }, exports.Select(e => (e.ExportCode, e.WarehouseName, e.ExportedByUserName)));
+            // The details exported from a warehouse.
+            Assert.Equal(2, new ExportItemDetail.DataSource { CompanyId = 800, ObjectDetaiId = 8743, ObjectDetailType = ObjectType.UA_RollItem, WarehouseId = main }.PrepairAndGet().Count);
+        }
+
+        private static int NewWarehouse(int company, string code)
+        {
+            var warehouse = new Warehouse { CompanyId = company, WarehouseCode = code, WarehouseName = code };
+            warehouse.Insert();
+            return warehouse.WarehouseId;
         }
 
         private static int NewPosition(string code, string name, string nameEng)

@@ -42,7 +42,8 @@ namespace Core.Business.Entities.ERP.WH
         }
 
         /// <summary>
-        /// Each property adds an equality filter on the column of the same name.
+        /// Each property adds an equality filter on the column of the same name; the warehouse is the one of the
+        /// export item the detail belongs to.
         /// </summary>
         public class DataSource : DataSourceAuto<ExportItemDetail>.ForCompany
         {
@@ -50,8 +51,13 @@ namespace Core.Business.Entities.ERP.WH
             public int ObjectDetaiId { get; set; }
             [Where.Equal]
             public ObjectType ObjectDetailType { get; set; }
-            [Where.Equal]
+            [Where.Equal(Alias = "ei")]
             public int WarehouseId { get; set; }
+
+            protected override void OnBuilding()
+            {
+                JoinLeft<ExportItem>("ei");
+            }
         }
     }
 }
