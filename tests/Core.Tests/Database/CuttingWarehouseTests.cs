@@ -316,6 +316,95 @@ namespace Core.Tests.Database
             Assert.Equal(2, new ExportItemDetail.DataSource { CompanyId = 800, ObjectDetaiId = 8743, ObjectDetailType = ObjectType.UA_RollItem, WarehouseId = main }.PrepairAndGet().Count);
         }
 
+        [Fact]
+        public void Fabric_supplier_documents_list_their_lines_with_the_supplier_fabric()
+        {
+            var supplier = new Partner { CompanyId = 800, Code = "S874", Name = "Supplier 874" };
+            supplier.Insert();
+            var fabricSupplier = MockupTests.NewFabricSupplier(MockupTests.NewFabric("FB-74", 1).FabricId, supplier.PartnerId, "Poplin of S874");
+            fabricSupplier.FabricSupplierCode = "FS-74";
+            fabricSupplier.Update("FabricSupplierCode");
+            var warehouse = NewWarehouse(800, "WH-FS");
+
+            var import = new ImportItemFabricSupplier { CompanyId = 800, WarehouseId = warehouse, ImportCode = "IMF-1", ImportedDate = new DateTime(2025, 6, 1) };
+            import.Insert();
+            Assert.Equal("IMF-1", new ImportItemFabricSupplier { ImportItemFabricSupplierId = import.ImportItemFabricSupplierId }.GetOneByKey().ImportCode);
+            Assert.Throws<ValidatorException>(() => new ImportItemFabricSupplier { CompanyId = 800, WarehouseId = warehouse, ImportCode = "IMF-2" }.Insert());
+            var lines = new[] { ("LD-1", 1, 0), ("LD-2", 2, fabricSupplier.FabricSupplierId) }.Select(l =>
+            {
+                var line = new ImportItemFabricSupplierDetail
+                {
+                    CompanyId = 800, ImportItemFabricSupplierId = import.ImportItemFabricSupplierId, FabricSupplierId = l.Item3 == 0 ? 999999 : l.Item3, LDCode = l.Item1, UnitId1 = 1, Quantity1 = l.Item2,
+                };
+                line.Insert();
+                return line;
+            }).ToList();
+
+            // A line whose supplier fabric is gone keeps no code and name.
+            Assert.Equal(new[] { ("LD-1", null, null), ("LD-2", "FS-74", "Poplin of S874") },
+                new ImportItemFabricSupplierDetail().GetDetails(import.ImportItemFabricSupplierId).OrderBy(l => l.LDCode).Select(l => (l.LDCode, l.FabricSupplierCode, l.Name)));
+            // The other lines of the document, for a check against the one being edited.
+            Assert.Equal(new[] { "LD-2" }, new ImportItemFabricSupplierDetail.DataSource
+            {
+                ImportItemFabricSupplierId = import.ImportItemFabricSupplierId, UnitId1 = 1, ImportItemFabricSupplierDetailId = lines[0].ImportItemFabricSupplierDetailId,
+            }.PrepairAndGet().Select(l => l.LDCode));
+
+            var export = new ExportItemFabricSupplier { CompanyId = 800, WarehouseId = warehouse, ExportCode = "EXF-1", ExportedDate = new DateTime(2025, 6, 5) };
+            export.Insert();
+            Assert.Equal("EXF-1", new ExportItemFabricSupplier { ExportItemFabricSupplierId = export.ExportItemFabricSupplierId }.GetOneByKey().ExportCode);
+            foreach (var quantity in new decimal?[] { 2.5m, null })
+            {
+                new ExportItemFabricSupplierDetail { CompanyId = 800, ExportItemFabricSupplierId = export.ExportItemFabricSupplierId, FabricSupplierId = fabricSupplier.FabricSupplierId, LDCode = "LD-2", Quantity1 = quantity }.Insert();
+            }
+
+            var exported = new ExportItemFabricSupplierDetail().GetDetails(export.ExportItemFabricSupplierId).OrderBy(l => l.ExportItemFabricSupplierDetailId).ToList();
+            Assert.Equal(new[] { ("FS-74", "Poplin of S874", false), ("FS-74", "Poplin of S874", true) }, exported.Select(l => (l.FabricSupplierCode, l.Name, l.IsEmpty)));
+        }
+
+        [Fact]
+        public void Rolls_and_trims_in_stock_find_the_item_of_their_kind()
+        {
+            // Company 875 is this test's own.
+            ItemRoll Roll(string rollNo)
+            {
+                var roll = new ItemRoll { CompanyId = 875, FabricSupplierId = 8751, LDCode = "LD-75", LDOption = "A", RollNo = rollNo };
+                roll.Insert();
+                return roll;
+            }
+
+            int Item(int objectId, ObjectType type)
+            {
+                var item = new Item { CompanyId = 875, ItemName = "Item " + objectId, ObjectId = objectId, ObjectType = type };
+                item.Insert();
+                return item.ItemId;
+            }
+
+            var first = Roll("R-1");
+            var second = Roll("R-2");
+            var firstItem = Item(first.ItemRollId, ObjectType.UA_RollItem);
+            // An item of another kind with the second roll's number is not the roll's.
+            Item(second.ItemRollId, ObjectType.UA_TrimItem);
+            Assert.Equal(new[] { ("R-1", firstItem), ("R-2", 0) },
+                new ItemRoll.DataSource { CompanyId = 875, FabricSupplierId = 8751, LDCode = "LD-75", LDOption = "A", FieldOrder = "RollNo" }.PrepairAndGet().Select(r => (r.RollNo, r.ItemId)));
+            Assert.Equal(new[] { "R-2" }, new ItemRoll.DataSource { CompanyId = 875, RollNo = "R-2" }.PrepairAndGet().Select(r => r.RollNo));
+
+            ItemTrim Trim(bool logo, decimal dimension)
+            {
+                var trim = new ItemTrim { CompanyId = 875, TrimSupplierId = 8752, Pantone = "19-4052", SizeId = 3, Logo = logo, DimensionUnitIdOfTechnical = 1, DimensionValueOfTechnical = dimension };
+                trim.Insert();
+                return trim;
+            }
+
+            var withLogo = Trim(true, 2.5m);
+            Trim(false, 2.5m);
+            Trim(true, 3m);
+            var trimItem = Item(withLogo.ItemTrimId, ObjectType.UA_TrimItem);
+            Item(withLogo.ItemTrimId, ObjectType.UA_RollItem);
+            Assert.Equal(new[] { (withLogo.ItemTrimId, trimItem) },
+                new ItemTrim.DataSource { CompanyId = 875, TrimSupplierId = 8752, Pantone = "19-4052", SizeId = 3, Logo = true, DimensionUnitIdOfTechnical = 1, DimensionValueOfTechnical = 2.5m }
+                    .PrepairAndGet().Select(t => (t.ItemTrimId, t.ItemId)));
+        }
+
         private static int NewWarehouse(int company, string code)
         {
             var warehouse = new Warehouse { CompanyId = company, WarehouseCode = code, WarehouseName = code };
