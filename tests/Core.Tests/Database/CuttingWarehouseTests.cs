@@ -12,6 +12,7 @@ using Core.Business.Entities.ERP.WH.Pallets;
 using Core.Exceptions;
 using Core.Utility;
 using Xunit;
+using QALab = Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QALabs;
 
 namespace Core.Tests.Database
 {
@@ -403,6 +404,57 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { (withLogo.ItemTrimId, trimItem) },
                 new ItemTrim.DataSource { CompanyId = 875, TrimSupplierId = 8752, Pantone = "19-4052", SizeId = 3, Logo = true, DimensionUnitIdOfTechnical = 1, DimensionValueOfTechnical = 2.5m }
                     .PrepairAndGet().Select(t => (t.ItemTrimId, t.ItemId)));
+        }
+
+        [Fact]
+        public void Color_shade_standards_and_their_grades_are_listed_with_their_gray_scales()
+        {
+            // Company 876 is this test's own: the list takes every standard of a company.
+            QALab.ColorShadeStandard Standard(string code, bool activated)
+            {
+                var standard = new QALab.ColorShadeStandard { CompanyId = 876, StandardCode = code, StandardName = "Standard " + code, Activated = activated };
+                standard.Insert();
+                return standard;
+            }
+
+            var first = Standard("CS-1", true);
+            Standard("CS-2", false);
+            Standard("CS-3", true);
+            Assert.Equal(new[] { "CS-1", "CS-3" }, new QALab.ColorShadeStandard.DataSource { CompanyId = 876, Activated = true, FieldOrder = "StandardCode" }.PrepairAndGet().Select(c => c.StandardCode));
+            // The other standards than the one given.
+            Assert.Equal(new[] { "CS-2", "CS-3" },
+                new QALab.ColorShadeStandard.DataSource { CompanyId = 876, ColorShadeStandardId = first.ColorShadeStandardId, FieldOrder = "StandardCode" }.PrepairAndGet().Select(c => c.StandardCode));
+            Assert.Throws<ValidatorException>(() => new QALab.ColorShadeStandard { CompanyId = 876, StandardCode = "CS-4" }.Insert());
+
+            int Scale(string name, int order, bool activated)
+            {
+                var scale = new QALab.GrayScale { CompanyId = 876, GrayScaleName = name, DisplayOrder = order, Activated = activated };
+                scale.Insert();
+                return scale.GrayScaleId;
+            }
+
+            int Agreement(string code, bool activated)
+            {
+                var agreement = new QualityAgreement { CompanyId = 876, QualityAgreementCode = code, QualityAgreementName = code, Activated = activated };
+                agreement.Insert();
+                return agreement.QualityAgreementId;
+            }
+
+            var good = Scale("4-5", 2, true);
+            var retired = Scale("3", 1, false);
+            var current = Agreement("QA-76", true);
+            var old = Agreement("QA-75", false);
+            foreach (var (scale, agreement, passed) in new[] { (good, current, (bool?)true), (retired, current, null), (good, old, false) })
+            {
+                new QALab.ColorShadeStandardDetail { ColorShadeStandardId = first.ColorShadeStandardId, GrayScaleId = scale, QualityAgreementId = agreement, Passed = passed }.Insert();
+            }
+
+            Assert.Equal(new[] { ("3", 1, (bool?)null), ("4-5", 2, true), ("4-5", 2, false) },
+                new QALab.ColorShadeStandardDetail().GetDetails(first.ColorShadeStandardId).OrderBy(d => d.ColorShadeStandardDetailId).Select(d => (d.GrayScaleName, d.DisplayOrder, d.Passed))
+                    .OrderBy(d => d.Item2));
+            // With the active gray scales and quality agreements only.
+            Assert.Equal(new[] { ("4-5", (bool?)true) },
+                new QALab.ColorShadeStandardDetail.Datasource { ColorShadeStandardId = first.ColorShadeStandardId, ActivatedForJoin = true }.PrepairAndGet().Select(d => (d.GrayScaleName, d.Passed)));
         }
 
         private static int NewWarehouse(int company, string code)
