@@ -478,7 +478,7 @@ namespace Core.Tests.Database
             return docket.CuttingDocketId;
         }
 
-        private static PurchaseOrder NewOrder(int company, WorkTypes workType)
+        internal static PurchaseOrder NewOrder(int company, WorkTypes workType)
         {
             var customer = new Partner { CompanyId = company, Code = "C" + company, Name = "Customer " + company };
             customer.Insert();

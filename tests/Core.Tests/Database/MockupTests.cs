@@ -513,10 +513,7 @@ namespace Core.Tests.Database
         private static Treatments NewTreatments()
         {
             var t = new Treatments();
-            var customer = new Partner { CompanyId = 800, Code = "C800", Name = "Customer 800" };
-            customer.Insert();
-            var order = new PurchaseOrder { CompanyId = 800, Code = "PO-800", CFC = "EXT-800", PartnerId = customer.PartnerId, SeasonId = 1, WorkType = WorkTypes.Bulk, ReceiveDate = DateTime.Today.AddDays(30) };
-            order.Insert();
+            var order = CuttingWarehouseTests.NewOrder(800, WorkTypes.Bulk);
             t.Style = new PurchaseOrder.Style { CompanyId = 800, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-800", StyleName = "Jacket" };
             t.Style.Insert();
             var supplier = new Partner { CompanyId = 800, Code = "S800", Name = "Supplier 800" };
