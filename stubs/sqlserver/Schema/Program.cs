@@ -1,6 +1,6 @@
 // Part of the SQL Server stand-in: prints the CREATE TABLE statements of the ERP database, read from Core.Business's
 // own mappings: the [TableInfo] table names, the [Field] columns, keys and identities, column types from the
-// properties' types. Every model class of a table adds its columns; the first class that names keys gives them.
+// properties' types. Every model class of a table adds its columns.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,41 +26,24 @@ namespace SqlServerStandIn.Schema
                 types = e.Types.Where(t => t != null).ToArray();
             }
 
-            var tables = new SortedDictionary<string, List<FieldAttribute>>(StringComparer.OrdinalIgnoreCase);
-            foreach (var type in types.Where(t => typeof(ModelBase).IsAssignableFrom(t) && !t.ContainsGenericParameters).OrderBy(t => t.FullName))
-            {
-                var mapping = TSqlBuilderCache.Inst[type];
-                var name = mapping.TableInfo.TableName;
-                if (string.IsNullOrWhiteSpace(name) || mapping.Fields.Count == 0)
-                {
-                    continue;
-                }
-
-                name = name.StartsWith("[") ? name : "[" + name + "]";
-                if (!tables.TryGetValue(name, out var fields))
-                {
-                    tables[name] = fields = new List<FieldAttribute>();
-                }
-
-                var hasKeys = fields.Any(f => f.IsKey);
-                foreach (var field in mapping.Fields.Where(f => !fields.Any(g => string.Equals(g.FieldName, f.FieldName, StringComparison.OrdinalIgnoreCase))))
-                {
-                    fields.Add(field);
-                }
-
-                if (!hasKeys)
-                {
-                    fields.RemoveAll(f => f.IsKey && !mapping.FieldPKs.Contains(f));
-                    fields.AddRange(mapping.FieldPKs.Where(k => !fields.Contains(k)));
-                }
-            }
+            var tables = types.Where(t => typeof(ModelBase).IsAssignableFrom(t) && !t.ContainsGenericParameters).OrderBy(t => t.FullName)
+                .Select(t => TSqlBuilderCache.Inst[t])
+                .Where(m => !string.IsNullOrWhiteSpace(m.TableInfo.TableName) && m.Fields.Count > 0)
+                .GroupBy(m => m.TableInfo.TableName.StartsWith("[") ? m.TableInfo.TableName : "[" + m.TableInfo.TableName + "]", StringComparer.OrdinalIgnoreCase)
+                .OrderBy(g => g.Key, StringComparer.OrdinalIgnoreCase);
 
             Console.WriteLine("SET sql_mode = 'MSSQL';");
             foreach (var table in tables)
             {
-                var keys = table.Value.Where(f => f.IsKey).ToList();
-                var columns = table.Value.Select(f => $"[{f.FieldName}] {ColumnType(f.Property.PropertyType, f.IsKey)}"
-                    + (f.IsKey ? " NOT NULL" : " NULL") + (f.IsKey && f.IsIdentity && keys.Count == 1 ? " AUTO_INCREMENT" : string.Empty)).ToList();
+                // The keys are those that most of the table's classes name (the first such class's on a tie).
+                var keys = table.Where(m => m.FieldPKs.Count > 0)
+                    .GroupBy(m => string.Join(",", m.FieldPKs.Select(k => k.FieldName.ToLowerInvariant())))
+                    .OrderByDescending(g => g.Count()).Select(g => g.First().FieldPKs).FirstOrDefault() ?? new List<FieldAttribute>();
+                var fields = table.SelectMany(m => m.Fields).GroupBy(f => f.FieldName, StringComparer.OrdinalIgnoreCase)
+                    .Select(g => keys.FirstOrDefault(k => string.Equals(k.FieldName, g.Key, StringComparison.OrdinalIgnoreCase)) ?? g.First());
+                var columns = fields.Select(f => keys.Any(k => ReferenceEquals(k, f))
+                    ? $"[{f.FieldName}] {ColumnType(f.Property.PropertyType, true)} NOT NULL" + (f.IsIdentity && keys.Count == 1 ? " AUTO_INCREMENT" : string.Empty)
+                    : $"[{f.FieldName}] {ColumnType(f.Property.PropertyType, false)} NULL").ToList();
                 if (keys.Count > 0)
                 {
                     columns.Add("PRIMARY KEY (" + string.Join(", ", keys.Select(k => $"[{k.FieldName}]")) + ")");
