@@ -100,7 +100,7 @@ namespace Core.DataBase.ADOProvider
             var sets = fields.Length == 0
                 ? mapping.Fields.Where(f => !f.IsKey && !f.IsIdentity && !mapping.FieldDenyUpdates.Contains(f)
                     && (!(f is FieldUpdateByConditionAttribute byCondition) || byCondition.Condition(this))).ToList()
-                : fields.Select(mapping.GetField).Where(f => !f.IsKey).Distinct().ToList();
+                : fields.Distinct(StringComparer.OrdinalIgnoreCase).Select(mapping.GetField).Where(f => !f.IsKey).ToList();
             if (sets.Count == 0)
             {
                 return 0;
