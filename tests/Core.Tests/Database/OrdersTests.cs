@@ -28,6 +28,20 @@ namespace Core.Tests.Database
             return order;
         }
 
+        private static int Color(string code)
+        {
+            var color = new Color { CompanyId = 420, Code = code, Name = "Color " + code, NameCode = code + " - Color " + code };
+            color.Insert();
+            return color.ColorId;
+        }
+
+        private static int ProcessType(string name)
+        {
+            var processType = new ProcessType { Name = name };
+            processType.Insert();
+            return processType.ProcessTypeId;
+        }
+
         private static POStatus StateAfter(PurchaseOrder.FlowAction action)
         {
             return Singleton<EnumHelper<PurchaseOrder.FlowAction, PurchaseOrder.FlowActionAttribute>>.Inst.GetAttribute(action).ChangeToState;
@@ -122,6 +136,125 @@ namespace Core.Tests.Database
             Assert.Equal("Accepted", approved.StateName);
             Assert.Equal(9, approved.ApprovedUserId);
             Assert.Equal(DateTime.Today, approved.ApprovedDate);
+        }
+        [Fact]
+        public void A_change_request_lists_its_styles_beside_their_old_values_and_its_sizes()
+        {
+            int red = Color("RED"), blue = Color("BLU"), sample = ProcessType("Sample"), proto = ProcessType("Proto");
+            var drop = new Drop { CompanyId = 420, Code = "D-420" };
+            drop.Insert();
+            var order = Order(420, "PO-420");
+            var style = new PurchaseOrder.Style { CompanyId = 420, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-1", ColorId = red, DropId = drop.DropId };
+            style.Insert();
+            var request = new PurchaseOrder.RequestChange { CompanyId = 420, PurchaseOrderId = order.PurchaseOrderId, Code = "RC-420", State = POStatus.Draft };
+            request.Insert();
+            var changed = new PurchaseOrder.RequestChange.Style
+            {
+                PurchaseOrderRequestChangeId = request.PurchaseOrderRequestChangeId, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, CompanyId = 420,
+                SkuNo = "SKU-1", SkuNoOld = "SKU-1", ColorId = blue, ColorIdOld = red, ProcessTypeId = proto, ProcessTypeIdOld = sample, Total = 120, TotalOld = 100,
+            };
+            changed.Insert();
+            new PurchaseOrder.RequestChange.Style { PurchaseOrderRequestChangeId = request.PurchaseOrderRequestChangeId, PurchaseOrderId = order.PurchaseOrderId, CompanyId = 420, SkuNo = "SKU-NEW", ColorId = red }.Insert();
+            foreach (var (sizeId, quantity, old) in new (int, decimal?, decimal?)[] { (1, 0m, 5m), (2, 10m, null) })
+            {
+                new PurchaseOrder.RequestChange.Style.Size
+                {
+                    PurchaseOrderRequestChangeId = request.PurchaseOrderRequestChangeId, PurchaseOrderRequestChangeStyleId = changed.PurchaseOrderRequestChangeStyleId,
+                    PurchaseOrderId = order.PurchaseOrderId, StyleId = style.StyleId, SizeId = sizeId, Quantity = quantity, QuantityOld = old,
+                }.Insert();
+            }
+
+            var styles = new PurchaseOrder.RequestChange.Style().GetDetails(request.PurchaseOrderRequestChangeId);
+
+            Assert.Equal(new[] { "SKU-NEW", "SKU-1" }, styles.Select(s => s.SkuNo));
+            var edited = styles[1];
+            Assert.Equal(("Color BLU", "BLU", "Color RED", "RED"), (edited.ColorName, edited.ColorCode, edited.ColorNameOld, edited.ColorCodeOld));
+            Assert.Equal(("Proto", "Sample"), (edited.ProcessTypeName, edited.ProcessTypeNameOld));
+            Assert.Equal("D-420", edited.DropCode);
+            Assert.Equal((120m, 100m), (edited.Total, edited.TotalOld));
+            Assert.Null(styles[0].DropCode);
+            Assert.Null(styles[0].ColorNameOld);
+
+            var sizes = new PurchaseOrder.RequestChange.Style.Size().GetDetails(request.PurchaseOrderRequestChangeId);
+            Assert.Equal(new[] { 2, 1 }, sizes.Select(s => s.SizeId));
+            Assert.All(sizes, s => Assert.Equal(changed.PurchaseOrderRequestChangeStyleId, s.PurchaseOrderRequestChangeStyleId));
+            // A size cut from 5 to 0 is still a change; one with neither quantity is not.
+            Assert.False(sizes[1].IsEmpty);
+            Assert.True(new PurchaseOrder.RequestChange.Style.Size { SizeId = 3, Quantity = 0 }.IsEmpty);
+
+            var orphan = new PurchaseOrder.RequestChange { CompanyId = 420, PurchaseOrderId = 999999, Code = "RC-ORPHAN" };
+            orphan.Insert();
+            var noti = new PurchaseOrder.RequestChange.DataSourceForNoti { CompanyId = 420, PurchaseOrderRequestChangeId = request.PurchaseOrderRequestChangeId }.PrepairAndGet();
+            Assert.Equal(("RC-420", "CFC-PO-420"), (noti.Single().Code, noti.Single().CFC));
+            Assert.Null(new PurchaseOrder.RequestChange.DataSourceForNoti { CompanyId = 420, PurchaseOrderRequestChangeId = orphan.PurchaseOrderRequestChangeId }.PrepairAndGet().Single().CFC);
+        }
+
+        [Fact]
+        public void A_change_request_needs_its_order_and_is_rejected_with_a_note_only_by_the_flow()
+        {
+            var missingOrder = Assert.Throws<ValidatorException>(() => new PurchaseOrder.RequestChange { CompanyId = 421, Code = "RC-421" }.Insert());
+            Assert.Equal("PurchaseOrderId ValidatorDenyValue0", missingOrder.PropertyName + " " + missingOrder.Rule);
+            var longCode = Assert.Throws<ValidatorException>(() => new PurchaseOrder.RequestChange { CompanyId = 421, PurchaseOrderId = 1, Code = new string('R', 51) }.Insert());
+            Assert.Equal("Code ValidatorLength", longCode.PropertyName + " " + longCode.Rule);
+
+            var request = new PurchaseOrder.RequestChange { CompanyId = 421, PurchaseOrderId = Order(421, "PO-421").PurchaseOrderId, Code = "RC-421", State = POStatus.Waiting };
+            request.Insert();
+            var reject = Singleton<EnumHelper<PurchaseOrder.RequestChange.FlowAction, PurchaseOrder.RequestChange.FlowActionAttribute>>.Inst
+                .GetAttribute(PurchaseOrder.RequestChange.FlowAction.Rejected);
+            Assert.True(reject.ShowNote);
+
+            request.State = reject.ChangeToState;
+            request.RejectedReason = "Wrong sizes";
+            request.Update();
+            Func<object[]> stored = () => SqlServerReplacement.Rows("SELECT State, RejectedReason FROM [ERP.PurchaseOrders.RequestChanges] WHERE PurchaseOrderRequestChangeId = @p0",
+                request.PurchaseOrderRequestChangeId).Rows[0].ItemArray;
+            Assert.Equal(new object[] { (int)POStatus.Reject, DBNull.Value }, stored());
+
+            request.Update(nameof(request.State), nameof(request.RejectedReason));
+            Assert.Equal(new object[] { (int)POStatus.Reject, "Wrong sizes" }, stored());
+        }
+
+        [Fact]
+        public void Sending_an_order_to_shipping_stamps_that_order_only()
+        {
+            var sent = Order(430, "PO-430-A");
+            var other = Order(430, "PO-430-B");
+
+            var store = new PurchaseOrder.StoreSent { PurchaseOrderId = sent.PurchaseOrderId };
+            store.Sent().Exe();
+            // With no order given the filter is "= 0", which stamps nothing.
+            new PurchaseOrder.StoreSent().Sent().Exe();
+
+            Assert.Contains($"e.PurchaseOrderId = {sent.PurchaseOrderId}", store.SqlQuery);
+            var rows = SqlServerReplacement.Rows("SELECT PurchaseOrderId, SentShippingDate FROM [ERP.PurchaseOrders] WHERE CompanyId = @p0 ORDER BY PurchaseOrderId", 430).Rows;
+            Assert.Equal(sent.PurchaseOrderId, rows[0][0]);
+            Assert.InRange((DateTime)rows[0][1], DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+            Assert.Equal(other.PurchaseOrderId, rows[1][0]);
+            Assert.Equal(DBNull.Value, rows[1][1]);
+        }
+
+        [Fact]
+        public void Techpacks_are_listed_by_order_with_the_order_code()
+        {
+            var first = Order(431, "PO-431-A");
+            var second = Order(431, "PO-431-B");
+            foreach (var (order, file) in new[] { (first.PurchaseOrderId, "a1.pdf"), (first.PurchaseOrderId, "a2.pdf"), (second.PurchaseOrderId, "b1.pdf"), (999999, "lost.pdf") })
+            {
+                new PurchaseOrder.Techpack { CompanyId = 431, PurchaseOrderId = order, FileName = file, FilePath = "/techpacks/" + file }.Insert();
+            }
+
+            var ofFirst = new PurchaseOrder.Techpack.DataSource { CompanyId = 431, PurchaseOrderId = first.PurchaseOrderId, FieldOrder = "FileName" }.PrepairAndGet();
+            Assert.Equal(new[] { "a1.pdf", "a2.pdf" }, ofFirst.Select(t => t.FileName));
+            Assert.All(ofFirst, t => Assert.Equal("PO-431-A", t.PurchaseOrderCode));
+
+            var all = new PurchaseOrder.Techpack.DataSource { CompanyId = 431, FieldOrder = "FileName" };
+            Assert.Equal(new[] { "PO-431-A", "PO-431-A", "PO-431-B", null }, all.PrepairAndGet().Select(t => t.PurchaseOrderCode));
+            var both = new PurchaseOrder.Techpack.DataSource { CompanyId = 431, PurchaseOrderIds = new List<int> { first.PurchaseOrderId, second.PurchaseOrderId } };
+            Assert.Equal(3, both.PrepairAndGet().Count);
+            Assert.Equal(3, both.Total);
+
+            var noFile = Assert.Throws<ValidatorException>(() => new PurchaseOrder.Techpack { CompanyId = 431, PurchaseOrderId = first.PurchaseOrderId, FileName = "x.pdf" }.Insert());
+            Assert.Equal("FilePath ValidatorRequire", noFile.PropertyName + " " + noFile.Rule);
         }
     }
 }

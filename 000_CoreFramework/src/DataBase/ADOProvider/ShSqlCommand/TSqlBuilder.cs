@@ -28,7 +28,13 @@ namespace Core.DataBase.ADOProvider.ShSqlCommand
                 .Select(g => g.OrderByDescending(p => Depth(p.DeclaringType)).First())
                 .Select(p =>
                 {
-                    var attributes = p.GetCustomAttributes<FieldAttribute>(true).ToList();
+                    // An override that carries Field attributes of its own maps the column by those alone.
+                    var attributes = p.GetCustomAttributes<FieldAttribute>(false).ToList();
+                    if (attributes.Count == 0)
+                    {
+                        attributes = p.GetCustomAttributes<FieldAttribute>(true).ToList();
+                    }
+
                     if (attributes.Count == 0)
                     {
                         return null;
