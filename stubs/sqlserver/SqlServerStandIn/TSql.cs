@@ -28,10 +28,18 @@ namespace SqlServerStandIn
             if (exec.Success)
             {
                 // EXEC proc @p0, @p1  =>  CALL proc(@p0, @p1)
-                return $"CALL {exec.Groups[1].Value}({exec.Groups[2].Value})";
+                return $"CALL {Procedure(exec.Groups[1].Value)}({exec.Groups[2].Value})";
             }
 
             return UpdateFrom(sql);
+        }
+
+        /// <summary>
+        /// A bare procedure name longer than MariaDB's 64 characters becomes the [name] of its short form.
+        /// </summary>
+        private static string Procedure(string name)
+        {
+            return name.Length > 64 && !name.StartsWith("[") ? "[" + ShortName(name) + "]" : name;
         }
 
         /// <summary>

@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Core.Business.Entities;
+using Core.Business.Entities.CRM;
+using Core.Business.Entities.ERP.Configs;
+using Core.Business.Entities.ERP.PO;
+using Core.DataBase.ADOProvider;
+using Xunit;
+using ConfigSize = Core.Business.Entities.ERP.Configs.Size;
+using Status = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Status;
+using Style = Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
+
+namespace Core.Tests.Database
+{
+    /// <summary>Jobs 44–47: styles, their fabrics, technical work and trims, through MainDb against the SQL Server replacement.</summary>
+    [Collection("Database")]
+    public class StylesTests
+    {
+        private static T Saved<T>(T entity) where T : ModelBase
+        {
+            entity.Insert();
+            return entity;
+        }
+
+        private static PurchaseOrder Order(int company, string code, POStatus state = POStatus.Draft, DateTime? created = null)
+        {
+            return Saved(new PurchaseOrder
+            {
+                CompanyId = company, Code = code, CFC = "CFC-" + code, PartnerId = 1, SeasonId = 1, WorkType = WorkTypes.Bulk, State = state,
+                ReceiveDate = DateTime.Today.AddMonths(2), CreatedDate = created,
+            });
+        }
+
+        [Fact]
+        public void Styles_are_listed_with_their_order_season_drop_and_lookups()
+        {
+            var color = Saved(new Color { CompanyId = 440, Code = "NVY", Name = "Navy", NameCode = "NVY - Navy", ColorRGB = "#000080" });
+            var sizeType = Saved(new SizeType { CompanyId = 440, Code = "ALPHA", Name = "Alpha", NameCode = "ALPHA - Alpha" });
+            var category = Saved(new StyleCategory { CompanyId = 440, Code = "JKT", Name = "Jacket" });
+            var process = Saved(new ProcessType { Name = "Proto" });
+            var drop = Saved(new Drop { CompanyId = 440, Code = "D1" });
+            var season = Saved(new Season { CompanyId = 440, Code = "SS25", Name = "Spring 25" });
+            var partner = Saved(new Partner { CompanyId = 440, Code = "NK", Name = "Nike" });
+            var first = Order(440, "PO-440-A");
+            var second = Order(440, "PO-440-B");
+            var dressed = Saved(new Style
+            {
+                CompanyId = 440, PurchaseOrderId = first.PurchaseOrderId, SkuNo = "SKU-1", ColorId = color.ColorId, SizeTypeId = sizeType.SizeTypeId,
+                StyleCategoryId = category.StyleCategoryId, ProcessTypeId = process.ProcessTypeId, DropId = drop.DropId, SeasonId = season.SeasonId,
+                PartnerId = partner.PartnerId, CreatedDate = new DateTime(2024, 5, 1),
+            });
+            var plain = Saved(new Style { CompanyId = 440, PurchaseOrderId = first.PurchaseOrderId, SkuNo = "SKU-2", CreatedDate = new DateTime(2025, 1, 1) });
+            Saved(new Style { CompanyId = 440, PurchaseOrderId = second.PurchaseOrderId, SkuNo = "SKU-3", PartnerId = partner.PartnerId });
+
+            var ofFirst = new Style.DataSource { CompanyId = 440, PurchaseOrderId = first.PurchaseOrderId, FieldOrder = "SkuNo" }.PrepairAndGet();
+
+            Assert.Equal(new[] { "SKU-1", "SKU-2" }, ofFirst.Select(s => s.SkuNo));
+            var s1 = ofFirst[0];
+            Assert.Equal(new[] { "Navy", "NVY", "#000080", "NVY - Navy", "Alpha", "ALPHA - Alpha", "Jacket", "Proto", "D1", "PO-440-A", "SS25" },
+                new[] { s1.ColorName, s1.ColorCode, s1.ColorRGB, s1.ColorNameCode, s1.SizeTypeName, s1.SizeTypeNameCode, s1.StyleCategoryName, s1.ProcessTypeName, s1.DropCode, s1.POCode, s1.SeasonCode });
+            Assert.Null(s1.PartnerName);
+            Assert.Equal(new string[] { null, null, "PO-440-A" }, new[] { ofFirst[1].ColorName, ofFirst[1].DropCode, ofFirst[1].POCode });
+
+            var others = new Style.DataSource { CompanyId = 440, ExcludeStyleId = plain.StyleId, FieldOrder = "SkuNo" }.PrepairAndGet();
+            Assert.Equal(new[] { "SKU-1", "SKU-3" }, others.Select(s => s.SkuNo));
+            Assert.Equal("Nike", others[0].PartnerName);
+
+            Assert.Equal(new[] { dressed.StyleId }, new Style.DataSource { CompanyId = 440, Year = 2024 }.PrepairAndGet().Select(s => s.StyleId));
+            var searched = new Style.DataSource { CompanyId = 440, KeySearch = "PO-440-B" };
+            Assert.Equal(new[] { "SKU-3" }, searched.PrepairAndGet().Select(s => s.SkuNo));
+            Assert.Equal(1, searched.Total);
+        }
+
+        [Fact]
+        public void The_mcr_report_lists_styles_of_existing_orders_by_the_order_filters()
+        {
+            var partner = Saved(new Partner { CompanyId = 441, Code = "AD", Name = "Adidas" });
+            var march = Order(441, "PO-441-MAR", POStatus.Approved, new DateTime(2025, 3, 10));
+            var april = Order(441, "PO-441-APR", POStatus.Draft, new DateTime(2025, 4, 10));
+            var rejected = Order(441, "PO-441-REJ", POStatus.Reject, new DateTime(2025, 3, 20));
+            Saved(new Style { CompanyId = 441, PurchaseOrderId = march.PurchaseOrderId, SkuNo = "MAR", PartnerId = partner.PartnerId, WorkType = WorkTypes.Bulk });
+            Saved(new Style { CompanyId = 441, PurchaseOrderId = april.PurchaseOrderId, SkuNo = "APR", PartnerId = partner.PartnerId, WorkType = WorkTypes.Sample });
+            Saved(new Style { CompanyId = 441, PurchaseOrderId = rejected.PurchaseOrderId, SkuNo = "REJ", WorkType = WorkTypes.Bulk });
+            Saved(new Style { CompanyId = 441, PurchaseOrderId = 999999, SkuNo = "NO-ORDER", WorkType = WorkTypes.Bulk });
+            var oneil = Order(441, "PO-441-ON", POStatus.Approved, new DateTime(2025, 5, 1));
+            oneil.CFC = "O'NEIL_BULK";
+            oneil.Update();
+            Saved(new Style { CompanyId = 441, PurchaseOrderId = oneil.PurchaseOrderId, SkuNo = "ON", WorkType = WorkTypes.Bulk });
+
+            Func<Style.McrReportDataSource, IEnumerable<string>> skus = report =>
+            {
+                report.CompanyId = 441;
+                report.FieldOrder = "SkuNo";
+                return report.PrepairAndGet().Select(s => s.SkuNo);
+            };
+
+            Assert.Equal(new[] { "APR", "MAR", "ON", "REJ" }, skus(new Style.McrReportDataSource()));
+            Assert.Equal(new[] { "MAR", "REJ" }, skus(new Style.McrReportDataSource { FromDate = new DateTime(2025, 3, 1), ToDate = new DateTime(2025, 3, 31) }));
+            Assert.Equal(new[] { "MAR", "ON" }, skus(new Style.McrReportDataSource { ExcludeStatus = new List<POStatus> { POStatus.Reject, POStatus.Draft } }));
+            Assert.Equal(new[] { "APR" }, skus(new Style.McrReportDataSource { WorkType = WorkTypes.Sample }));
+            Assert.Equal(new[] { "ON" }, skus(new Style.McrReportDataSource { PurchaseOrderExternal = " o'neil " }));
+            Assert.Equal(new[] { "APR", "MAR" }, skus(new Style.McrReportDataSource { PartnerId = partner.PartnerId }));
+            var one = new Style.McrReportDataSource { CompanyId = 441, PurchaseOrderIdInternal = march.PurchaseOrderId }.PrepairAndGet().Single();
+            Assert.Equal(("MAR", "Adidas"), (one.SkuNo, one.PartnerName));
+        }
+
+        [Fact]
+        public void Sizes_of_an_order_or_a_style_come_in_the_configured_size_order_with_their_totals()
+        {
+            var small = Saved(new ConfigSize { CompanyId = 442, Code = "S", Name = "Small", SizeTypeId = 1, Stt = 2 });
+            var medium = Saved(new ConfigSize { CompanyId = 442, Code = "M", Name = "Medium", SizeTypeId = 1, Stt = 1 });
+            var order = Order(442, "PO-442");
+            var first = Saved(new Style { CompanyId = 442, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-1" });
+            var second = Saved(new Style { CompanyId = 442, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-2" });
+            Saved(new Style.Size { PurchaseOrderId = order.PurchaseOrderId, StyleId = first.StyleId, SizeId = small.SizeId, Quantity = 10, Extra = 2 });
+            Saved(new Style.Size { PurchaseOrderId = order.PurchaseOrderId, StyleId = first.StyleId, SizeId = medium.SizeId });
+            Saved(new Style.Size { PurchaseOrderId = order.PurchaseOrderId, StyleId = second.StyleId, SizeId = medium.SizeId, Extra = 5 });
+
+            var ofOrder = new Style.Size().GetDetails(order.PurchaseOrderId);
+
+            Assert.Equal(new[] { "M", "M", "S" }, ofOrder.Select(s => s.SizeCode));
+            Assert.Equal("Small", ofOrder[2].SizeName);
+            Assert.Equal(new decimal?[] { null, 5m, 12m }, ofOrder.OrderBy(s => s.Total ?? 0).Select(s => s.Total));
+
+            var ofFirst = new Style.Size.ForStyle().GetDetails(first.StyleId);
+            Assert.Equal(new[] { (1, "M"), (2, "S") }, ofFirst.Select(s => (s.OrderIndexSize, s.SizeCode)));
+            Assert.Equal(3, new Style.Size.ForStyle.DataSource { StyleIds = new List<int> { first.StyleId, second.StyleId } }.PrepairAndGet().Count);
+        }
+
+        [Fact]
+        public void Styles_and_boards_online_leave_out_uninspected_rows_until_the_order_is_inspected_again()
+        {
+            var partner = Saved(new Partner { CompanyId = 443, Code = "PU", Name = "Puma" });
+            var season = Saved(new Season { CompanyId = 443, Code = "AW25", Name = "Autumn 25" });
+            var approver = Saved(new User { CompanyId = 443, UserName = "ann", FullName = "Ann Approver" });
+            var order = Order(443, "PO-443");
+            Func<string, bool, Style.Online> online = (sku, unInspect) => Saved(new Style.Online
+            {
+                CompanyId = 443, PurchaseOrderId = order.PurchaseOrderId, SkuNo = sku, PartnerId = sku == "NO-PARTNER" ? 0 : partner.PartnerId, SeasonId = season.SeasonId,
+                ApprovedUserId = approver.UserId, WorkType = WorkTypes.Bulk, UnInspect = unInspect,
+            });
+            var inspected = online("INSPECTED", false);
+            var uninspected = online("UNINSPECTED", true);
+            online("NO-PARTNER", false);
+            foreach (var style in new[] { inspected, uninspected })
+            {
+                Saved(new Style.BoardOnline { StyleId = style.StyleId, CompanyId = 443, PurchaseOrderId = order.PurchaseOrderId, UnInspect = style.UnInspect });
+            }
+
+            Func<Style.Online.DataSource, IEnumerable<string>> skus = source =>
+            {
+                source.CompanyId = 443;
+                source.FieldOrder = "SkuNo";
+                return source.PrepairAndGet().Select(s => s.SkuNo);
+            };
+            Func<Style.BoardOnline.DataSource, IEnumerable<int>> boards = source =>
+            {
+                source.CompanyId = 443;
+                source.FieldOrder = "StyleId";
+                return source.PrepairAndGet().Select(b => b.StyleId);
+            };
+
+            Assert.Equal(new[] { "INSPECTED" }, skus(new Style.Online.DataSource()));
+            Assert.Equal(new[] { "INSPECTED", "UNINSPECTED" }, skus(new Style.Online.DataSource { PurchaseOrderId = order.PurchaseOrderId }));
+            var shown = new Style.Online.DataSource { CompanyId = 443, StyleIds = new List<int> { inspected.StyleId } }.PrepairAndGet().Single();
+            Assert.Equal(("Puma", "Autumn 25", "Ann Approver", "Bulk"), (shown.PartnerName, shown.SeasonName, shown.ApprovedFullName, shown.WorkTypeName));
+            Assert.Equal(new[] { inspected.StyleId }, boards(new Style.BoardOnline.DataSource { OrderIds = new List<int> { order.PurchaseOrderId } }));
+            Assert.Equal(new[] { uninspected.StyleId }, boards(new Style.BoardOnline.DataSource { StyleId = uninspected.StyleId }));
+
+            var db = new Style.Online.Db();
+            db.UpdateUnInspectByPurchaseOrderId(order.PurchaseOrderId, true);
+            Assert.Empty(skus(new Style.Online.DataSource()));
+            Assert.Equal(new[] { inspected.StyleId }, boards(new Style.BoardOnline.DataSource()));
+
+            db.UpdateUnInspectAndReceivedDateOfBoardByPurchaseOrderId(order.PurchaseOrderId, false);
+            Assert.Equal(new[] { "INSPECTED", "UNINSPECTED" }, skus(new Style.Online.DataSource()));
+            var received = new Style.BoardOnline.DataSource { CompanyId = 443 }.PrepairAndGet();
+            Assert.Equal(new[] { inspected.StyleId, uninspected.StyleId }, received.Select(b => b.StyleId).OrderBy(id => id));
+            Assert.All(received, b => Assert.InRange(b.ReceivedDate.Value, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1)));
+        }
+
+        [Fact]
+        public void Styles_for_reference_show_the_fabrics_whose_latest_lab_dip_is_finished()
+        {
+            var partner = Saved(new Partner { CompanyId = 444, Code = "UA", Name = "Under Armour" });
+            var fabricType = Saved(new Fabric.FabricType { CompanyId = 444, Name = "Shell" });
+            var shadeband = Saved(new Shadeband { Name = "Option B" });
+            var order = Order(444, "PO-444");
+            var first = Saved(new Style { CompanyId = 444, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-1", PartnerId = partner.PartnerId });
+            var second = Saved(new Style { CompanyId = 444, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-2", PartnerId = partner.PartnerId });
+            Func<Style, string, Style.Fabric> fabric = (style, pantone) => Saved(new Style.Fabric
+            {
+                CompanyId = 444, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, Name = "Fabric " + pantone, Pantone = pantone, FabricTypeId = fabricType.FabricTypeId,
+            });
+            var redone = fabric(first, "P-1");
+            var finished = fabric(first, "P-2");
+            var other = fabric(second, "P-3");
+            Func<Style.Fabric, Status, Style.CustomerState, int, string, int> labDip = (f, state, customer, month, code) =>
+            {
+                var dip = Saved(new Style.Fabric.LabdipForBoard
+                {
+                    CompanyId = 444, StyleFabricId = f.StyleFabricId, StyleId = f.StyleId, PurchaseOrderId = order.PurchaseOrderId, State = state, CustomerStatus = customer,
+                });
+                SqlServerReplacement.Rows("UPDATE [ERP.PurchaseOrders.Styles.Fabrics.LabDips] SET PantoneOfSupplier = @p1, SentPurDate = @p2 WHERE StyleFabricLabDipId = @p0",
+                    dip.StyleFabricLabDipId, code, new DateTime(2025, month, 1));
+                return dip.StyleFabricLabDipId;
+            };
+            labDip(redone, Status.Finished, Style.CustomerState.None, 1, "LD-1A");
+            labDip(redone, Status.Waiting, Style.CustomerState.None, 2, "LD-1B");
+            var shown = labDip(finished, Status.Finished, Style.CustomerState.None, 2, "LD-2");
+            labDip(finished, Status.Waiting, Style.CustomerState.Approve, 3, "LD-2X");
+            labDip(other, Status.Finished, Style.CustomerState.None, 1, "LD-3");
+            new Style.LabDip { StyleFabricLabDipId = shown, ShadebandId = shadeband.ShadebandId }.Update();
+
+            var rows = new Style.ForReference.Query { CompanyId = 444, FieldOrder = "SkuNo" }.PrepairAndGet();
+
+            Assert.Equal(new[] { finished.StyleFabricId, other.StyleFabricId }, rows.Select(r => r.StyleFabricId));
+            var row = rows[0];
+            Assert.Equal(new object[] { "SKU-1", "PO-444", "Under Armour", "P-2", "Shell", "LD-2", "Option B", shown, Status.Finished, "Finished" },
+                new object[] { row.SkuNo, row.POCode, row.PartnerName, row.Pantone, row.FabricTypeName, row.PantoneOfSupplier, row.ShadeBandName, row.StyleFabricLabDipId, row.PurStatus, row.PurStatusName });
+            Assert.Equal(new[] { "SKU-2" }, new Style.ForReference.Query { CompanyId = 444, StyleId = second.StyleId }.PrepairAndGet().Select(r => r.SkuNo));
+            Assert.Equal(2, new Style.ForReference.Query { CompanyId = 444, PurchaseOrderId = order.PurchaseOrderId, FabricTypeId = fabricType.FabricTypeId, PurStatus = Status.Finished }.PrepairAndGet().Count);
+        }
+    }
+}
