@@ -5,6 +5,7 @@ using Core.Business.Entities;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.PO;
+using Core.Business.Enums.ERP;
 using Core.DataBase.ADOProvider;
 using Xunit;
 using ConfigSize = Core.Business.Entities.ERP.Configs.Size;
@@ -29,6 +30,30 @@ namespace Core.Tests.Database
             {
                 CompanyId = company, Code = code, CFC = "CFC-" + code, PartnerId = 1, SeasonId = 1, WorkType = WorkTypes.Bulk, State = state,
                 ReceiveDate = DateTime.Today.AddMonths(2), CreatedDate = created,
+            });
+        }
+
+        private static Fabric ConfigFabric(int company, string code)
+        {
+            return Saved(new Fabric
+            {
+                CompanyId = company, Code = code, Name = "Fabric " + code, KindOfFabricId = 1, FabricStructureId = 1, FabricCompositionId = 1, FabricYarnId = 1, Weight = 180,
+                UnitId = 1, WeaveParameterId = 1, FabricColorId = 1,
+            });
+        }
+
+        /// <summary>A supplier's fabric whose last approved request gives the name and cut width the style rows show.</summary>
+        private static Fabric.FabricSupplier Supplied(int company, Fabric fabric, Partner partner, string code, decimal cutWidth)
+        {
+            var request = Saved(new Fabric.FabricSupplierRequest
+            {
+                CompanyId = company, FabricSupplierRequestCode = "REQ-" + code, Name = "Approved " + code, FabricId = fabric.FabricId, PartnerId = partner.PartnerId,
+                NationalityId = 1, CutWidth = cutWidth, MOC = 100, PriceQuotedDate = DateTime.Today, Shrinkage = 3,
+            });
+            return Saved(new Fabric.FabricSupplier
+            {
+                CompanyId = company, FabricSupplierCode = code, Name = "Supplier row " + code, FabricId = fabric.FabricId, PartnerId = partner.PartnerId, NationalityId = 1,
+                CutWidth = 1, MOC = 100, PriceQuotedDate = DateTime.Today, Shrinkage = 5, LastApprovedRequestId = request.FabricSupplierRequestId,
             });
         }
 
@@ -221,6 +246,56 @@ namespace Core.Tests.Database
                 new object[] { row.SkuNo, row.POCode, row.PartnerName, row.Pantone, row.FabricTypeName, row.PantoneOfSupplier, row.ShadeBandName, row.StyleFabricLabDipId, row.PurStatus, row.PurStatusName });
             Assert.Equal(new[] { "SKU-2" }, new Style.ForReference.Query { CompanyId = 444, StyleId = second.StyleId }.PrepairAndGet().Select(r => r.SkuNo));
             Assert.Equal(2, new Style.ForReference.Query { CompanyId = 444, PurchaseOrderId = order.PurchaseOrderId, FabricTypeId = fabricType.FabricTypeId, PurStatus = Status.Finished }.PrepairAndGet().Count);
+        }
+        [Fact]
+        public void Fabrics_of_a_style_are_listed_with_their_supplier_and_filters_and_request_counts_by_kind()
+        {
+            var fabricType = Saved(new Fabric.FabricType { CompanyId = 450, Name = "Shell" });
+            var partner = Saved(new Partner { CompanyId = 450, Code = "SUP", Name = "Supplier A" });
+            var nomination = Saved(new Fabric.FabricNomination { CompanyId = 450, Name = "Nominated" });
+            var fabric = ConfigFabric(450, "FAB-01");
+            var supplied = Supplied(450, fabric, partner, "FS-1", 148);
+            var order = Order(450, "PO-450");
+            var reference = Saved(new Style { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "REF-1" });
+            var style = Saved(new Style { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-1" });
+            var shell = Saved(new Style.Fabric
+            {
+                CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleId = style.StyleId, Name = "Shell twill", FabricTypeId = fabricType.FabricTypeId, FabricId = fabric.FabricId,
+                PartnerId = partner.PartnerId, FabricSupplierId = supplied.FabricSupplierId, FabricNominationId = nomination.FabricNominationId, Ref_StyleId = reference.StyleId,
+                SentToBOM = true, ApprovedLabDip = true, StyleTechnicalRatingId = 7,
+            });
+            var lining = Saved(new Style.Fabric { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleId = style.StyleId, Name = "Lining", HasSubstitute = true, AllowResentRating = true });
+            Saved(new Style.Fabric { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleId = reference.StyleId, Name = "Other", FabricTypeId = fabricType.FabricTypeId });
+
+            Assert.Equal(3, new Style.Fabric().GetDetails(order.PurchaseOrderId).Count);
+            Assert.Equal(new[] { shell.StyleFabricId }, new Style.Fabric.DataSource { StyleId = style.StyleId, FabricTypeId = fabricType.FabricTypeId }.PrepairAndGet().Select(f => f.StyleFabricId));
+
+            var listed = new Style.Fabric.ForStyle().GetDetails(style.StyleId).OrderBy(f => f.StyleFabricId).ToList();
+            Assert.Equal(new[] { "Shell twill", "Lining" }, listed.Select(f => f.Name));
+            var first = listed[0];
+            Assert.Equal(new[] { "Shell", "FAB-01", "Supplier A", "SUP", "Supplier row FS-1", "Nominated", "REF-1", "FAB-01-SUP" },
+                new[] { first.FabricTypeName, first.FabricCode, first.PartnerName, first.PartnerCode, first.FabricNameOfSupplier, first.FabricNominationName, first.StyleNoInternal_Ref, first.FabricCodeBySupplier });
+            Assert.Equal(string.Empty, listed[1].FabricCodeBySupplier);
+            Assert.True(first.ChangeSentToBOM);
+            // A fabric has a rating when one was made and it may not be sent again, as a trim has.
+            Assert.Equal(new[] { true, false }, listed.Select(f => f.HasRating));
+
+            Func<Style.Fabric.ForStyle.DataSource, IEnumerable<string>> names = source =>
+            {
+                source.StyleId = style.StyleId;
+                return source.PrepairAndGet().Select(f => f.Name);
+            };
+            Assert.Equal(new[] { "Shell twill" }, names(new Style.Fabric.ForStyle.DataSource { SentToBOM = true }));
+            Assert.Equal(new[] { "Lining" }, names(new Style.Fabric.ForStyle.DataSource { HasSubstitute = true }));
+            Assert.Equal(new[] { "Lining" }, names(new Style.Fabric.ForStyle.DataSource { ApprovedLabDip = false }));
+
+            foreach (var (kind, state, total) in new[] { (KindOfRequest.SW, Status.Waiting, 3), (KindOfRequest.SW, Status.Finished, 2), (KindOfRequest.DE, Status.Waiting, 1) })
+            {
+                Saved(new Style.Fabric.Summary { CompanyId = 450, RequestKind = kind, State = state, Total = total });
+            }
+
+            var swatches = new Style.Fabric.Summary.Query { CompanyId = 450, RequestKind = KindOfRequest.SW, FieldOrder = "Total" }.PrepairAndGet();
+            Assert.Equal(new[] { ("Finished", "#00a65a", 2), ("Waiting", "#f39c12", 3) }, swatches.Select(x => (x.StateName, x.BgColor, x.Total)));
         }
     }
 }

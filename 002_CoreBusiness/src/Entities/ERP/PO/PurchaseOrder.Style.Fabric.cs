@@ -195,9 +195,9 @@ namespace Core.Business.Entities.ERP.PO
                 [FieldDenyUpdate]
                 public int StyleTechnicalRatingId { get; set; }
                 /// <summary>
-                /// Mirrors AllowResentRating and has no storage of its own.
+                /// A rating counts when one exists and it may not be sent again, as on a trim; no storage of its own.
                 /// </summary>
-                public bool HasRating { get { return this.AllowResentRating; } }
+                public bool HasRating { get { return this.StyleTechnicalRatingId > 0 && !this.AllowResentRating; } }
                 [Field]
                 public int Version { get; set; }
                 [Field]
