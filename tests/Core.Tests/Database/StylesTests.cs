@@ -297,5 +297,83 @@ namespace Core.Tests.Database
             var swatches = new Style.Fabric.Summary.Query { CompanyId = 450, RequestKind = KindOfRequest.SW, FieldOrder = "Total" }.PrepairAndGet();
             Assert.Equal(new[] { ("Finished", "#00a65a", 2), ("Waiting", "#f39c12", 3) }, swatches.Select(x => (x.StateName, x.BgColor, x.Total)));
         }
+        [Fact]
+        public void Swatch_and_development_requests_of_a_fabric_are_listed_and_seen_on_the_board()
+        {
+            var fabricType = Saved(new Fabric.FabricType { CompanyId = 451, Name = "Lining" });
+            var partner = Saved(new Partner { CompanyId = 451, Code = "MILL", Name = "Mill" });
+            var fabric = ConfigFabric(451, "FAB-02");
+            var chosen = Supplied(451, fabric, partner, "FS-2", 152);
+            var recommended = Supplied(451, fabric, partner, "FS-REC", 140);
+            var sender = Saved(new User { CompanyId = 451, UserName = "mer", FullName = "Mia Merch" });
+            var order = Saved(new PurchaseOrder
+            {
+                CompanyId = 451, Code = "PO-451", CFC = "CFC-451", PartnerId = partner.PartnerId, SeasonId = 1, WorkType = WorkTypes.Sample, ReceiveDate = DateTime.Today.AddMonths(1),
+            });
+            var style = Saved(new Style { CompanyId = 451, PurchaseOrderId = order.PurchaseOrderId, StyleName = "Parka", StyleNoInternal = "ST-451" });
+            Func<Style.Fabric.RequestTypes, Style.Fabric> styleFabric = type => Saved(new Style.Fabric
+            {
+                CompanyId = 451, PurchaseOrderId = order.PurchaseOrderId, StyleId = style.StyleId, Name = type.ToString(), FabricTypeId = fabricType.FabricTypeId, RequestType = type,
+            });
+            var developed = styleFabric(Style.Fabric.RequestTypes.Development);
+            var swatched = styleFabric(Style.Fabric.RequestTypes.Swatch);
+            foreach (var (code, state) in new[] { ("SW-1", Status.Waiting), ("SW-2", Status.Rejected), ("SW-3", Status.Finished) })
+            {
+                Saved(new Style.Fabric.Swatch
+                {
+                    CompanyId = 451, StyleFabricId = swatched.StyleFabricId, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = code, State = state,
+                    FabricId = fabric.FabricId, PartnerId = partner.PartnerId, FabricSupplierId = chosen.FabricSupplierId, RecommendFabricSupplierId = recommended.FabricSupplierId,
+                });
+            }
+
+            foreach (var (fabricId, code, state) in new[] { (developed.StyleFabricId, "DEV-1", Status.Waiting), (developed.StyleFabricId, "DEV-2", Status.Rejected), (swatched.StyleFabricId, "DEV-3", Status.Waiting) })
+            {
+                Saved(new Style.Fabric.Development
+                {
+                    CompanyId = 451, StyleFabricId = fabricId, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = code, State = state, FabricTypeId = fabricType.FabricTypeId,
+                    FabricId = fabric.FabricId, SentToPurByUserId = sender.UserId, RecommendFabricSupplierId = recommended.FabricSupplierId,
+                    RejectedDate = state == Status.Rejected ? DateTime.Today : (DateTime?)null,
+                });
+            }
+
+            Assert.Equal(new[] { "SW-1", "SW-3" }, new Style.Fabric.Swatch.Query { StyleFabricId = swatched.StyleFabricId, NotState = Status.Rejected }.PrepairAndGet().Select(w => w.RequestCode).OrderBy(c => c));
+            var swatch = new Style.Fabric.Swatch.ForStyle().GetDetails(style.StyleId).OrderBy(w => w.RequestCode).First();
+            Assert.Equal(new[] { "FAB-02", "Mill", "Supplier row FS-2", "FAB-02-MILL", "FS-REC", "Waiting" },
+                new[] { swatch.FabricCode, swatch.PartnerName, swatch.FabricNameOfSupplier, swatch.FabricCodeBySupplier, swatch.FabricSupplierCode, swatch.StateName });
+            Assert.Equal(152m, decimal.Parse(swatch.CutWidth, System.Globalization.CultureInfo.InvariantCulture));
+
+            // The development list holds development requests only, of the fabrics asked for development.
+            var developments = new Style.Fabric.Development.DataSource { CompanyId = 451, FieldOrder = "RequestCode" }.PrepairAndGet();
+            Assert.Equal(new[] { "DEV-1", "DEV-2" }, developments.Select(d => d.RequestCode));
+            var dev = developments[0];
+            Assert.Equal(new object[] { "Lining", "FAB-02", "Parka", "ST-451", "PO-451", "Mia Merch", "Mill", "Waiting" },
+                new object[] { dev.FabricTypeName, dev.FabricCode, dev.StyleName, dev.StyleNoInternal, dev.PurchaseOrderCode, dev.SentToPurByUserName, dev.POPartnerName, dev.StateName });
+            Assert.Equal(new[] { "DEV-2" }, new Style.Fabric.Development.DataSource { CompanyId = 451, State = Status.Rejected }.PrepairAndGet().Select(d => d.RequestCode));
+            Assert.Equal(new[] { "DEV-1" }, new Style.Fabric.Development.Query { StyleFabricId = developed.StyleFabricId, NotState = Status.Rejected }.PrepairAndGet().Select(d => d.RequestCode));
+            Assert.Equal(3, new Style.Fabric.Development.ForProcess.DataSource { StyleId = style.StyleId }.PrepairAndGet().Count);
+            var forStyle = new Style.Fabric.Development.ForStyle().GetDetails(style.StyleId);
+            Assert.Equal(3, forStyle.Count);
+            Assert.All(forStyle, d => Assert.Equal(("Lining", "FS-REC"), (d.FabricTypeName, d.FabricSupplierCode)));
+
+            var swatchBoard = new Style.Fabric.SwatchForBoard.DataSource { StyleId = style.StyleId }.PrepairAndGet();
+            Assert.Equal(new List<Status> { Status.Waiting, Status.Rejected, Status.Finished }, swatchBoard.OrderBy(b => b.StyleFabricSwatchId).Select(b => b.State).ToList());
+            var developmentBoard = new Style.Fabric.DevelopmentForBoard.DataSource { StyleId = style.StyleId }.PrepairAndGet();
+            Assert.Equal(new DateTime?[] { null, DateTime.Today, null }, developmentBoard.OrderBy(b => b.StyleFabricDevelopmentId).Select(b => b.RejectedDate));
+            Saved(new Style.Fabric.LabdipForBoard { CompanyId = 451, StyleFabricId = developed.StyleFabricId, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, State = Status.Waiting });
+            var labdip = new Style.Fabric.LabdipForBoard.DataSource { StyleId = style.StyleId }.PrepairAndGet().Single();
+
+            // The customer's approval is written on a board row; the state only while it is still Waiting.
+            labdip.CustomerStatus = Style.CustomerState.Approve;
+            labdip.CustomerApprovedDate = DateTime.Today;
+            Assert.Equal(1, labdip.Update());
+            var board = swatchBoard.First(b => b.State == Status.Finished);
+            board.CustomerStatus = Style.CustomerState.Reject;
+            board.State = Status.Rejected;
+            board.Update();
+            var stored = SqlServerReplacement.Rows("SELECT State, CustomerStatus FROM [ERP.PurchaseOrders.Styles.Fabrics.Swatchs] WHERE StyleFabricSwatchId = @p0", board.StyleFabricSwatchId).Rows[0];
+            Assert.Equal(((int)Status.Finished, (int)Style.CustomerState.Reject), (Convert.ToInt32(stored[0]), Convert.ToInt32(stored[1])));
+            var approved = new Style.Fabric.LabdipForBoard.DataSource { StyleId = style.StyleId }.PrepairAndGet().Single();
+            Assert.Equal((Style.CustomerState.Approve, DateTime.Today), (approved.CustomerStatus, approved.CustomerApprovedDate));
+        }
     }
 }

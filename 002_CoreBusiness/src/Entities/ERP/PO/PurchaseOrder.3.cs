@@ -322,7 +322,7 @@ namespace Core.Business.Entities.ERP.PO
                     /// properties stay unfilled.
                     /// </summary>
                     [Join(Table = "[ERP.Configs.FabricTypes]", JoinType = JoinType.Left, KeyJoin = "FabricTypeId", FieldSelect = "Name FabricTypeName")]
-                    [Join(Table = "[ERP.Configs.Fabrics]", JoinType = JoinType.Left, KeyJoin = "PurFabricId", FieldSelect = "Code PurFabricCode")]
+                    [Join(Table = "[ERP.Configs.Fabrics]", JoinType = JoinType.Left, KeyJoin = "FabricId", FieldSelect = "Code FabricCode")]
                     [Join(Table = "[ERP.PurchaseOrders.Styles]", JoinType = JoinType.Left, KeyJoin = "StyleId", FieldSelect = "StyleName, StyleNoInternal")]
                     [Join(Table = "[ERP.PurchaseOrders]", JoinType = JoinType.Left, KeyJoin = "PurchaseOrderId", Alias = "po", FieldSelect = "Code PurchaseOrderCode, HasTechpackFile")]
                     [Join(Table = "[Users]", JoinType = JoinType.Left, KeyJoin = "SentToPurByUserId", KeyJoinRight = "UserId", FieldSelect = "FullName SentToPurByUserName")]
@@ -346,7 +346,8 @@ namespace Core.Business.Entities.ERP.PO
                         protected override void OnBuilding()
                         {
                             //Task 2458: Add RequestType condition for DataSource Method
-                            Sql.Wheres.Add(string.Format("sf.RequestType = {0}", RequestTypes.Development));
+                            Join<Fabric>("sf");
+                            Sql.Wheres.Add(string.Format("sf.RequestType = {0}", (byte)RequestTypes.Development));
                             //Task#2467 Show POPartnerName
                             Sql.Joins.Add("LEFT JOIN [CRM.Partners] pp ON pp.PartnerId = po.PartnerId");
                             // Fills POPartnerName from the partners join added in the line above.

@@ -91,9 +91,8 @@ namespace Core.Business.Entities.ERP.PO
                         public override bool Condition(ModelBase t)
                         {
                             // Updates to fields marked with this attribute are allowed only while
-                            // the swatch is in the Waiting state. The cast assumes the model is a
-                            // Fabric.Swatch.
-                            return (t as Fabric.Swatch).State == Style.Status.Waiting;
+                            // the swatch (or the board row of BaseForBoard) is in the Waiting state.
+                            return (Style.Status)t.GetType().GetProperty(nameof(State)).GetValue(t) == Style.Status.Waiting;
                         }
                     }
 
