@@ -1,16 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using Core.Business.Entities;
 using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.PO;
+using Core.Business.Entities.ERP.Treatments.Artworks;
 using Core.Business.Enums.ERP;
 using Core.DataBase.ADOProvider;
 using Xunit;
 using ConfigSize = Core.Business.Entities.ERP.Configs.Size;
 using Status = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Status;
 using Style = Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
+using Technical = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Technical;
 
 namespace Core.Tests.Database
 {
@@ -374,6 +377,84 @@ namespace Core.Tests.Database
             Assert.Equal(((int)Status.Finished, (int)Style.CustomerState.Reject), (Convert.ToInt32(stored[0]), Convert.ToInt32(stored[1])));
             var approved = new Style.Fabric.LabdipForBoard.DataSource { StyleId = style.StyleId }.PrepairAndGet().Single();
             Assert.Equal((Style.CustomerState.Approve, DateTime.Today), (approved.CustomerStatus, approved.CustomerApprovedDate));
+        }
+        [Fact]
+        public void Technical_requests_of_a_style_are_listed_with_their_ratings_and_moved_on_by_their_state()
+        {
+            var shell = Saved(new Fabric.FabricType { CompanyId = 460, Name = "Shell" });
+            var partner = Saved(new Partner { CompanyId = 460, Code = "WV", Name = "Weaver" });
+            var fabric = ConfigFabric(460, "FAB-46");
+            var supplied = Supplied(460, fabric, partner, "FS-46", 150);
+            var sender = Saved(new User { CompanyId = 460, UserName = "sam" });
+            var merch = Saved(new User { CompanyId = 460, UserName = "meg" });
+            var position = Saved(new ArtworkPosition { CompanyId = 460, Code = "FRT", Name = "Thân trước", NameEng = "Front", PomFeatureId = 1 });
+            var order = Order(460, "PO-460");
+            var style = Saved(new Style { CompanyId = 460, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-460" });
+            var other = Saved(new Style { CompanyId = 460, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-461" });
+            Func<Style, string, Style.Fabric> styleFabric = (s, name) => Saved(new Style.Fabric
+            {
+                CompanyId = 460, PurchaseOrderId = order.PurchaseOrderId, StyleId = s.StyleId, Name = name, Pantone = "P-" + name, FabricTypeId = shell.FabricTypeId,
+            });
+            var rated = styleFabric(style, "Rated");
+            var unrated = styleFabric(style, "Unrated");
+            Func<Style, Style.Fabric, string, Status, Technical> technical = (s, f, code, state) => Saved(new Technical
+            {
+                CompanyId = 460, StyleId = s.StyleId, PurchaseOrderId = order.PurchaseOrderId, StyleFabricId = f.StyleFabricId, RequestCode = code, State = state,
+                SentToTechnicalByUserId = sender.UserId, SentToMerByUserId = merch.UserId,
+            });
+            var waiting = technical(style, rated, "TR-1", Status.Waiting);
+            var accepted = technical(style, unrated, "TR-2", Status.Accepted);
+            technical(other, styleFabric(other, "Other"), "TR-3", Status.Finished);
+            var rating = Saved(new Technical.Rating
+            {
+                CompanyId = 460, StyleTechnicalId = waiting.StyleTechnicalId, StyleFabricId = rated.StyleFabricId, StyleId = style.StyleId, FabricTypeId = shell.FabricTypeId,
+                FabricId = fabric.FabricId, FabricSupplierId = supplied.FabricSupplierId, PartnerId = partner.PartnerId, RatingValue = 1.25m,
+            });
+            rated.StyleTechnicalRatingId = rating.StyleTechnicalRatingId;
+            rated.Update(nameof(Style.Fabric.StyleTechnicalRatingId));
+            Saved(new Technical.Panel { CompanyId = 460, StyleTechnicalId = waiting.StyleTechnicalId, ArtworkPositionId = position.ArtworkPositionId });
+            Saved(new Technical.Panel { CompanyId = 460, StyleTechnicalId = waiting.StyleTechnicalId });
+
+            Func<Technical.Query, IEnumerable<string>> codes = query =>
+            {
+                query.CompanyId = 460;
+                return query.PrepairAndGet().Select(t => t.RequestCode).OrderBy(c => c);
+            };
+            Assert.Equal(new[] { "TR-1", "TR-2" }, codes(new Technical.Query { StyleId = style.StyleId, Statuses = new List<Status> { Status.Waiting, Status.Accepted, Status.Rejected } }));
+            Assert.Equal(new[] { "TR-1" }, codes(new Technical.Query { StyleFabricId = rated.StyleFabricId }));
+            Assert.Equal(new[] { "TR-3" }, codes(new Technical.Query { Statuses = new List<Status> { Status.Finished } }));
+
+            var listed = new Technical.ForStyle.DataSource { StyleId = style.StyleId, FieldOrder = "RequestCode" }.PrepairAndGet();
+            Assert.Equal(new[] { "TR-1", "TR-2" }, listed.Select(t => t.RequestCode));
+            Assert.Equal(new object[] { "sam", "meg", rating.StyleTechnicalRatingId, "Shell", "Supplier row FS-46", true, "Waiting" },
+                new object[] { listed[0].SentToTechnicalByUserName, listed[0].SentToMerByUserName, listed[0].StyleTechnicalRatingId, listed[0].FabricTypeName, listed[0].FabricNameOfSupplier, listed[0].IsActive, listed[0].StateName });
+            Assert.Equal((0, null, false), (listed[1].StyleTechnicalRatingId, listed[1].FabricTypeName, listed[1].IsActive));
+
+            var positions = new Technical.ForArtworkPosition.DataSource { StyleId = style.StyleId, FabricTypeId = shell.FabricTypeId }.PrepairAndGet();
+            Assert.Equal(new[] { (position.ArtworkPositionId, waiting.StyleTechnicalId, shell.FabricTypeId) }, positions.Select(p => (p.ArtworkPositionId, p.StyleTechnicalId, p.FabricTypeId)));
+            Assert.Empty(new Technical.ForArtworkPosition.DataSource { StyleId = style.StyleId, HasSubstitute = true }.PrepairAndGet());
+
+            var ratings = new Technical.Rating.DataSource { CompanyId = 460, StyleTechnicalId = waiting.StyleTechnicalId }.PrepairAndGet();
+            var r = ratings.Single();
+            Assert.Equal(new object[] { "Weaver", "WV", "Shell", "FAB-46", "FAB-46-WV", 5m, "Approved FS-46", 150m, "P-Rated", "Rated", 1.25m },
+                new object[] { r.PartnerName, r.PartnerCode, r.FabricTypeName, r.FabricCode, r.FabricCodeBySupplier, r.Shrinkage, r.FabricNameOfSupplier, r.CutWidth, r.Pantone, r.FabricNameExternal, r.RatingValue });
+            var forStyle = new RatingForStyle.DataSource { StyleId = style.StyleId }.PrepairAndGet().Single();
+            Assert.Equal(new object[] { "TR-1", "Weaver", "Approved FS-46", 150m, "Rated" }, new object[] { forStyle.RequestCode, forStyle.PartnerName, forStyle.FabricNameOfSupplier, forStyle.CutWidth, forStyle.FabricNameExternal });
+            Assert.Empty(new RatingForStyle.DataSource { StyleId = other.StyleId }.PrepairAndGet());
+
+            // A state is written back only while it is Waiting; the sent date always.
+            var process = new Technical.ForProcess.Query { StyleId = style.StyleId }.PrepairAndGet().OrderBy(t => t.StyleTechnicalId).ToList();
+            process[0].SentMerDate = DateTime.Today;
+            process[1].State = Status.Finished;
+            process.ForEach(t => t.Update());
+            Func<DataRowCollection> stored = () => SqlServerReplacement.Rows("SELECT State, SentMerDate, Remark FROM [ERP.PurchaseOrders.Styles.Technicals] WHERE StyleId = @p0 ORDER BY StyleTechnicalId", style.StyleId).Rows;
+            Assert.Equal(new object[] { (int)Status.Waiting, DateTime.Today, DBNull.Value }, stored()[0].ItemArray);
+            Assert.Equal(new object[] { (int)Status.Accepted, DBNull.Value, DBNull.Value }, stored()[1].ItemArray);
+            var row = listed[1];
+            row.State = Status.Waiting;
+            row.Remark = "Back to waiting";
+            row.Update();
+            Assert.Equal(new object[] { (int)Status.Waiting, DBNull.Value, "Back to waiting" }, stored()[1].ItemArray);
         }
     }
 }

@@ -337,9 +337,9 @@ namespace Core.Business.Entities.ERP.PO
                 {
                     public override bool Condition(ModelBase t)
                     {
-                        // The status field may be updated only while the request is still Waiting;
-                        // the cast assumes the condition is used only on Technical rows.
-                        return (t as Technical).State == Status.Waiting;
+                        // The status field may be updated only while the request is still Waiting; the
+                        // State read is that of the model it is on (Technical, ForProcess or ForStyle).
+                        return (Status)t.GetType().GetProperty(nameof(State)).GetValue(t) == Status.Waiting;
                     }
                 }
                 public class FieldStyleTechnicalRandomAttribute : FieldUpdateByConditionAttribute
