@@ -4,8 +4,10 @@ using System.Data;
 using System.Linq;
 using Core.Business.Entities;
 using Core.Business.Entities.CRM;
+using Core.Business.Entities.ERP.CMP;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.PO;
+using Core.Business.Entities.ERP.POM;
 using Core.Business.Entities.ERP.Treatments.Artworks;
 using Core.Business.Enums.ERP;
 using Core.DataBase.ADOProvider;
@@ -455,6 +457,94 @@ namespace Core.Tests.Database
             row.Remark = "Back to waiting";
             row.Update();
             Assert.Equal(new object[] { (int)Status.Waiting, DBNull.Value, "Back to waiting" }, stored()[1].ItemArray);
+        }
+        [Fact]
+        public void Markers_and_panels_of_technical_requests_are_listed_by_request_and_by_style()
+        {
+            var feature = Saved(new Feature { CompanyId = 461, Code = "BODY", Name = "Body" });
+            Func<string, string, ArtworkPosition> position = (code, name) => Saved(new ArtworkPosition { CompanyId = 461, Code = code, Name = name, NameEng = name + " (en)", PomFeatureId = feature.PomFeatureId });
+            var front = position("FRT", "Front");
+            var back = position("BCK", "Back");
+            var order = Order(461, "PO-461");
+            var style = Saved(new Style { CompanyId = 461, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-461" });
+            var first = Saved(new Technical { CompanyId = 461, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "TR-M1" });
+            var second = Saved(new Technical { CompanyId = 461, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "TR-M2" });
+            Saved(new Technical.Marker { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, FilePath = "/markers/a.plt", FileName = "a.plt", DisplayOrder = 1 });
+            Saved(new Technical.Marker { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, Description = "No file yet" });
+            Saved(new Technical.Marker { CompanyId = 461, StyleTechnicalId = second.StyleTechnicalId, FilePath = "/markers/c.plt", FileName = "c.plt" });
+            Saved(new Technical.Panel { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, ArtworkPositionId = front.ArtworkPositionId, PanelQty = 2 });
+            Saved(new Technical.Panel { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, ArtworkPositionId = back.ArtworkPositionId, PanelQty = 1 });
+            Saved(new Technical.Panel { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, PanelRemark = "No position" });
+
+            var markers = new Technical.Marker().GetDetails(first.StyleTechnicalId).OrderBy(m => m.TechnicalMarkerId).ToList();
+            Assert.Equal(new[] { "a.plt", null }, markers.Select(m => m.FileName));
+            // A marker without a file is empty, whatever else it holds.
+            Assert.Equal(new[] { false, true }, markers.Select(m => m.IsEmpty));
+            var ofStyle = new MarkerForStyle.DataSource { StyleId = style.StyleId }.PrepairAndGet();
+            Assert.Equal(new[] { "TR-M1", "TR-M1", "TR-M2" }, ofStyle.Select(m => m.RequestCode).OrderBy(c => c));
+            Assert.Equal(new[] { "c.plt" }, new MarkerForStyle.DataSource { StyleTechnicalId = second.StyleTechnicalId }.PrepairAndGet().Select(m => m.FileName));
+            Assert.Equal(2, new MarkerForStyle.GetByListStyleTechnicalId { StyleId = style.StyleId, StyleTechnicalId = new List<int> { first.StyleTechnicalId } }.PrepairAndGet().Count);
+
+            // Panels without an artwork position are not listed.
+            var panels = new Technical.Panel().GetDetails(first.StyleTechnicalId).OrderBy(p => p.CutPanelCode).ToList();
+            Assert.Equal(new[] { ("BCK", "Back", "Back (en)"), ("FRT", "Front", "Front (en)") }, panels.Select(p => (p.CutPanelCode, p.Name, p.NameEng)));
+            var forStyle = new PanelForStyle.DataSource { StyleId = style.StyleId, NotTakenCutPanelId = front.ArtworkPositionId }.PrepairAndGet().Single();
+            Assert.Equal(("BCK", "TR-M1", 1m), (forStyle.CutPanelCode, forStyle.RequestCode, forStyle.PanelQty));
+            var byList = new PanelForStyle.GetByListStyleTechnicalId { StyleTechnicalId = new List<int> { first.StyleTechnicalId, second.StyleTechnicalId } }.PrepairAndGet();
+            Assert.Equal(new[] { "Body", "Body" }, byList.Select(p => p.PomFeatureName));
+        }
+
+        [Fact]
+        public void Pom_and_cmp_sheets_of_a_style_are_listed_with_their_lines_in_entry_order()
+        {
+            var sizeType = Saved(new SizeType { CompanyId = 462, Code = "NUM", Name = "Numeric" });
+            var small = Saved(new ConfigSize { CompanyId = 462, Code = "S", Name = "Small", SizeTypeId = sizeType.SizeTypeId, Stt = 2 });
+            var medium = Saved(new ConfigSize { CompanyId = 462, Code = "M", Name = "Medium", SizeTypeId = sizeType.SizeTypeId, Stt = 1 });
+            var feature = Saved(new Feature { CompanyId = 462, Code = "SLV", Name = "Sleeve" });
+            var kind = Saved(new GarmentKind { CompanyId = 462, Code = "TOP", Name = "Tops" });
+            var point = Saved(new Feature.Detail { CompanyId = 462, PomFeatureId = feature.PomFeatureId, GarmentKindId = kind.GarmentKindId, Code = "A1", Description = "Sleeve length", MeasureDescription = "Shoulder to cuff" });
+            var order = Order(462, "PO-462");
+            var style = Saved(new Style { CompanyId = 462, PurchaseOrderId = order.PurchaseOrderId, SizeTypeId = sizeType.SizeTypeId });
+            var sent = Saved(new Technical.POM { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "POM-1", SentToBOM = true, State = Status.Accepted });
+            Saved(new Technical.POM { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "POM-2", State = Status.Waiting });
+            var second = Saved(new Technical.POM.Detail { StyleTechnicalPomId = sent.StyleTechnicalPomId, PomFeatureDetailId = point.PomFeatureDetailId, Stt = 2, Tolerance = "0.5" });
+            var firstLine = Saved(new Technical.POM.Detail { StyleTechnicalPomId = sent.StyleTechnicalPomId, PomFeatureDetailId = point.PomFeatureDetailId, Stt = 1, Tolerance = "1" });
+            Saved(new Technical.POM.Detail { StyleTechnicalPomId = sent.StyleTechnicalPomId, PomFeatureDetailId = 999999, Stt = 3 });
+            foreach (var (detail, size, value) in new[] { (firstLine, small, "60"), (firstLine, medium, "58"), (second, medium, "20") })
+            {
+                Saved(new Technical.POM.Detail.Size { StyleTechnicalPomId = sent.StyleTechnicalPomId, StyleTechnicalPomDetailId = detail.StyleTechnicalPomDetailId, SizeId = size.SizeId, ValueRoot = value });
+            }
+
+            Assert.Equal(new[] { "POM-1", "POM-2" }, new Technical.POM().GetDetails(style.StyleId).Select(p => p.RequestCode).OrderBy(c => c));
+            var toBom = new Technical.POM.DataSource { StyleId = style.StyleId, SentToBOM = true }.PrepairAndGet().Single();
+            Assert.Equal(("POM-1", sizeType.SizeTypeId, "Accepted"), (toBom.RequestCode, toBom.SizeTypeId, toBom.StateName));
+            Assert.Equal(new[] { "POM-2" }, new Technical.POM.DataSource { StyleId = style.StyleId, SentToBOM = false }.PrepairAndGet().Select(p => p.RequestCode));
+
+            // Lines whose measuring point is missing are left out.
+            var lines = new Technical.POM.Detail().GetDetails(sent.StyleTechnicalPomId);
+            Assert.Equal(new[] { "1", "0.5" }, lines.Select(l => l.Tolerance));
+            Assert.Equal(("A1", "Sleeve length", "SLV", "Sleeve", "TOP", "Tops"), (lines[0].POMCode, lines[0].Description, lines[0].PomFeatureCode, lines[0].PomFeatureName, lines[0].GarmentKindCode, lines[0].GarmentKindName));
+            Assert.Equal(3, new Technical.POM.Detail.Size().GetDetails(sent.StyleTechnicalPomId).Count);
+            var forDocket = new Technical.POM.Detail.Size.DataSourceForCuttingDocket { StyleTechnicalPomId = sent.StyleTechnicalPomId }.PrepairAndGet();
+            Assert.Equal(new[] { ("20", 1), ("58", 1), ("60", 2) }, forDocket.OrderBy(z => z.SttSize).ThenBy(z => z.StyleTechnicalPomDetailId).Select(z => (z.ValueRoot, z.SttSize)));
+
+            var machine = Saved(new Machine { CompanyId = 462, Code = "SN", Name = "Single needle", MachineAreaId = 1 });
+            var cmpFeature = Saved(new CmpFeature { CompanyId = 462, Code = "HEM", Name = "Hem" });
+            var timing = Saved(new CmpOperationTiming { CompanyId = 462, Code = "T1", Name = "Hem sleeve", CmpOperationId = 1, CmpFeatureId = cmpFeature.CmpFeatureId, MachineId = machine.MachineId, CmpProductGroupId = 1 });
+            var cmp = Saved(new Technical.CMP { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "CMP-1", State = Status.Waiting, TotalCMP = 12.5m });
+            Saved(new Technical.CMP { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "CMP-2", State = Status.Finished, SentToBOM = true });
+            Saved(new Technical.CMP.Detail { StyleTechnicalCmpId = cmp.StyleTechnicalCmpId, Stt = 2, Remark = "Only a remark" });
+            Saved(new Technical.CMP.Detail { StyleTechnicalCmpId = cmp.StyleTechnicalCmpId, Stt = 1, MachineId = machine.MachineId, CmpFeatureId = cmpFeature.CmpFeatureId, OperationTimingId = timing.OperationTimingId, QtyOfTiming = 0.4m });
+
+            Assert.Equal(new[] { "CMP-1" }, new Technical.CMP.ForStyle.DataSource { StyleId = style.StyleId, SentToBOM = false }.PrepairAndGet().Select(c => c.RequestCode));
+            var sheets = new Technical.CMP.ForStyle.DataSource { StyleId = style.StyleId }.PrepairAndGet();
+            Assert.Equal(2, sheets.Count);
+            Assert.Equal(12.5m, sheets.Single(c => c.RequestCode == "CMP-1").TotalCMP);
+            var cmpLines = new Technical.CMP.Detail().GetDetails(cmp.StyleTechnicalCmpId);
+            Assert.Equal(new[] { ("Single needle", "Hem", "Hem sleeve"), (null, null, null) }, cmpLines.Select(l => (l.CmpMachineName, l.CmpFeatureName, l.OperationTimingName)));
+            // A line with only a remark counts as empty.
+            Assert.Equal(new[] { false, true }, cmpLines.Select(l => l.IsEmpty));
+            Assert.Equal(new List<Status> { Status.Finished, Status.Waiting }, new Technical.CMP.ForProcess.DataSource { StyleId = style.StyleId }.PrepairAndGet().Select(c => c.State).ToList());
         }
     }
 }

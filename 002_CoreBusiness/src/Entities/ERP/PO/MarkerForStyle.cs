@@ -25,6 +25,10 @@ namespace Core.Business.Entities.ERP.PO
         [FieldDenyUpdate]
         public int OriginalId { get; set; }
         /// <summary>
+        /// Filled from the joined technical sheet (no Field attribute, not a column of this table).
+        /// </summary>
+        public string RequestCode { get; set; }
+        /// <summary>
         /// Mirrors TechnicalMarkerId as the IModel key and is left out of JSON, so the id is
         /// serialized only once.
         /// </summary>
