@@ -62,6 +62,56 @@ namespace Core.Tests.Database
             });
         }
 
+        /// <summary>A style's trims and the master data they point at.</summary>
+        private sealed class Trims
+        {
+            public Partner Partner;
+            public Unit Unit;
+            public Trim Trim;
+            public Trim.TrimSupplier Supplier;
+            public PurchaseOrder Order;
+            public Style Style;
+            public Style.Trim Zip;
+            public Style.Trim Label;
+
+            public Trims(int company)
+            {
+                Partner = Saved(new Partner { CompanyId = company, Code = "ZIPCO", Name = "Zipper Co" });
+                var group = Saved(new Trim.Group { CompanyId = company, Name = "Zips" });
+                var nomination = Saved(new Trim.Nomination { CompanyId = company, Name = "By buyer" });
+                var composition = Saved(new Trim.TrimComposition { CompanyId = company, Code = "MET", Name = "Metal" });
+                var kind = Saved(new Trim.KindOfTrim { CompanyId = company, Name = "Closure", IsTrimList = true });
+                var type = Saved(new Trim.TypeOfTrim { CompanyId = company, KindOfTrimId = kind.KindOfTrimId, Name = "Zip" });
+                Unit = Saved(new Unit { CompanyId = company, Code = "PCS", Name = "Pieces", UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric });
+                var fabricType = Saved(new Fabric.FabricType { CompanyId = company, Name = "Body" });
+                Trim = Saved(new Trim
+                {
+                    CompanyId = company, Code = "TR-" + company, KindOfTrimId = kind.KindOfTrimId, TypeOfTrimId = type.TypeOfTrimId, TrimCompositionId = composition.TrimCompositionId,
+                    UnitId = Unit.UnitId, ColorId = 1, Dimension = "5 mm", Length = 20,
+                });
+                var request = Saved(new Trim.TrimSupplierRequest
+                {
+                    CompanyId = company, TrimSupplierRequestCode = "TSR-" + company, Name = "Approved zip", TrimId = Trim.TrimId, PartnerId = Partner.PartnerId, NationalityId = 1,
+                    PriceQuotedDate = DateTime.Today,
+                });
+                Supplier = Saved(new Trim.TrimSupplier
+                {
+                    CompanyId = company, Name = "Supplier row", TrimCodeBySupplier = "ZIPCO-" + company, TrimId = Trim.TrimId, PartnerId = Partner.PartnerId, NationalityId = 1,
+                    PriceQuotedDate = DateTime.Today, LastApprovedRequestId = request.TrimSupplierRequestId,
+                });
+                Order = Order(company, "PO-" + company);
+                var reference = Saved(new Style { CompanyId = company, PurchaseOrderId = Order.PurchaseOrderId, StyleNoInternal = "REF-" + company });
+                Style = Saved(new Style { CompanyId = company, PurchaseOrderId = Order.PurchaseOrderId, StyleNoInternal = "ST-" + company, StyleName = "Parka", SkuNo = "SKU-" + company });
+                Zip = Saved(new Style.Trim
+                {
+                    CompanyId = company, StyleId = Style.StyleId, PurchaseOrderId = Order.PurchaseOrderId, Name = "Zip ext", ColorExt = "Black", DimensionExt = "No. 5", Dimension = "5 mm",
+                    TrimGroupId = group.TrimGroupId, NominationId = nomination.TrimNominationId, TrimId = Trim.TrimId, TrimSupplierId = Supplier.TrimSupplierId, PartnerId = Partner.PartnerId,
+                    StyleReferenceId = reference.StyleId, FabricTypeId = fabricType.FabricTypeId, TrimTechnicalRatingId = 5, SentToBOM = true, ItemCode = "IC-1",
+                });
+                Label = Saved(new Style.Trim { CompanyId = company, StyleId = Style.StyleId, PurchaseOrderId = Order.PurchaseOrderId, Name = "Label", AllowResentRating = true });
+            }
+        }
+
         [Fact]
         public void Styles_are_listed_with_their_order_season_drop_and_lookups()
         {
@@ -545,6 +595,29 @@ namespace Core.Tests.Database
             // A line with only a remark counts as empty.
             Assert.Equal(new[] { false, true }, cmpLines.Select(l => l.IsEmpty));
             Assert.Equal(new List<Status> { Status.Finished, Status.Waiting }, new Technical.CMP.ForProcess.DataSource { StyleId = style.StyleId }.PrepairAndGet().Select(c => c.State).ToList());
+        }
+        [Fact]
+        public void Trims_of_a_style_are_listed_with_their_supplier_and_master_data()
+        {
+            var t = new Trims(470);
+
+            var trims = new Style.Trim().GetDetails(t.Style.StyleId).OrderBy(x => x.StyleTrimId).ToList();
+            Assert.Equal(new[] { "Zip ext", "Label" }, trims.Select(x => x.Name));
+            var zip = trims[0];
+            Assert.Equal(new[] { "Approved zip", "TR-470", "Zips", "By buyer", "ZIPCO", "Zipper Co", "REF-470", "Metal", "Closure", "Zip", "TR-470-ZIPCO" },
+                new[] { zip.TrimNameOfSupplier, zip.TrimCode, zip.TrimGroupName, zip.NominationName, zip.PartnerCode, zip.PartnerName, zip.StyleNoInternal_Ref,
+                    zip.TrimCompositionName, zip.KindOfTrimName, zip.TypeOfTrimName, zip.TrimCodeBySupplier });
+            Assert.Equal(string.Empty, trims[1].TrimCodeBySupplier);
+            // A trim has a rating when one was made and it may not be sent again.
+            Assert.Equal(new[] { true, false }, trims.Select(x => x.HasRating));
+            Assert.Equal(new[] { "Zip ext" }, new Style.Trim.DataSource { PurchaseOrderId = t.Order.PurchaseOrderId, StyleTrimId = t.Zip.StyleTrimId }.PrepairAndGet().Select(x => x.Name));
+
+            var forStyle = new Style.Trim.ForStyle().GetDetails(t.Style.StyleId).OrderBy(x => x.StyleTrimId).ToList();
+            Assert.Equal(new[] { "Approved zip", "TR-470", "PCS", "Body", "Metal", "Closure", "Zip", "REF-470" },
+                new[] { forStyle[0].TrimNameOfSupplier, forStyle[0].TrimCode, forStyle[0].TrimUnitCode, forStyle[0].FabricTypeName, forStyle[0].TrimCompositionName,
+                    forStyle[0].KindOfTrimName, forStyle[0].TypeOfTrimName, forStyle[0].StyleNoInternal_Ref });
+            Assert.True(forStyle[0].ChangeSentToBOM);
+            Assert.Null(forStyle[1].TrimUnitCode);
         }
     }
 }

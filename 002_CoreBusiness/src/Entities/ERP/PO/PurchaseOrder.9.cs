@@ -591,7 +591,7 @@ namespace Core.Business.Entities.ERP.PO
 							// below, which is linked through the supplier's LastApprovedRequestId.
 							this.JoinLeft<Configs.Trim.TrimSupplier>("ts");
 							//Do khi đồng bộ trước sau nên phải lấy dự liệu yêu cầu tạo phụ liệu
-							this.JoinLeft<Configs.Trim.TrimSupplierRequest, Configs.Trim.TrimSupplier>("tsr", e => e.LastApprovedRequestId)
+							this.JoinLeft<Configs.Trim.TrimSupplierRequest, Configs.Trim.TrimSupplier>("tsr", ts => ts.LastApprovedRequestId)
 								.Get(tsr => tsr.Name, e => e.TrimNameOfSupplier, false);
 
 
@@ -705,7 +705,7 @@ namespace Core.Business.Entities.ERP.PO
 						// not joined, so FabricTypeName and TrimUnitCode stay unset here.
 						this.JoinLeft<Configs.Trim.TrimSupplier>("ts");
 						//Do khi đồng bộ trước sau nên phải lấy dự liệu yêu cầu tạo phụ liệu
-						this.JoinLeft<Configs.Trim.TrimSupplierRequest, Configs.Trim.TrimSupplier>("tsr", e => e.LastApprovedRequestId)
+						this.JoinLeft<Configs.Trim.TrimSupplierRequest, Configs.Trim.TrimSupplier>("tsr", ts => ts.LastApprovedRequestId)
 							.Get(tsr => tsr.Name, e => e.TrimNameOfSupplier, false);
 
 						this.JoinLeft<Configs.Trim>("tr").Get(tr => tr.Code, e => e.TrimCode, false);
