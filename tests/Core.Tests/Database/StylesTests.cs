@@ -619,5 +619,73 @@ namespace Core.Tests.Database
             Assert.True(forStyle[0].ChangeSentToBOM);
             Assert.Null(forStyle[1].TrimUnitCode);
         }
+        [Fact]
+        public void Swatch_development_and_lab_dip_requests_of_a_trim_are_listed_and_moved_on()
+        {
+            var t = new Trims(471);
+            Func<Status, string, Style.Trim.Swatch> swatch = (state, code) => Saved(new Style.Trim.Swatch
+            {
+                CompanyId = 471, StyleTrimId = t.Zip.StyleTrimId, StyleId = t.Style.StyleId, PurchaseOrderId = t.Order.PurchaseOrderId, RequestCode = code, State = state,
+                TrimId = t.Trim.TrimId, PartnerId = t.Partner.PartnerId, TrimSupplierId = t.Supplier.TrimSupplierId, RecommendationTrimSupplierId = t.Supplier.TrimSupplierId,
+            });
+            swatch(Status.Waiting, "TSW-1");
+            swatch(Status.Rejected, "TSW-2");
+            Func<Status, string, Style.Trim.Development> development = (state, code) => Saved(new Style.Trim.Development
+            {
+                CompanyId = 471, StyleTrimId = t.Zip.StyleTrimId, StyleId = t.Style.StyleId, PurchaseOrderId = t.Order.PurchaseOrderId, RequestCode = code, State = state,
+                RecommendationTrimSupplierId = t.Supplier.TrimSupplierId,
+            });
+            development(Status.Waiting, "TDV-1");
+            development(Status.Rejected, "TDV-2");
+            Func<Style.QAStatus, Status, string, Style.Trim.LabDip> labDip = (state, purState, code) => Saved(new Style.Trim.LabDip
+            {
+                CompanyId = 471, StyleTrimId = t.Zip.StyleTrimId, StyleId = t.Style.StyleId, PurchaseOrderId = t.Order.PurchaseOrderId, RequestCode = code, State = state, PurState = purState,
+            });
+            labDip(Style.QAStatus.Waiting, Status.Waiting, "TLD-1");
+            labDip(Style.QAStatus.Fail, Status.Finished, "TLD-2");
+
+            Assert.Equal(new[] { "TSW-1" }, new Style.Trim.Swatch.Query { StyleTrimId = t.Zip.StyleTrimId, NotState = Status.Rejected }.PrepairAndGet().Select(x => x.RequestCode));
+            var swatches = new Style.Trim.Swatch.ForStyle().GetDetails(t.Style.StyleId).OrderBy(x => x.RequestCode).ToList();
+            Assert.Equal(new[] { "TR-471", "Zipper Co", "Approved zip", "ZIPCO-471", "5 mm", "Metal", "Closure", "Zip", "TR-471-ZIPCO", "Waiting" },
+                new[] { swatches[0].TrimCode, swatches[0].PartnerName, swatches[0].TrimNameOfSupplier, swatches[0].RecommendationTrimOfSupplier, swatches[0].Dimension,
+                    swatches[0].TrimCompositionName, swatches[0].KindOfTrimName, swatches[0].TypeOfTrimName, swatches[0].TrimCodeBySupplier, swatches[0].StateName });
+
+            var developments = new Style.Trim.Development.DataSource { CompanyId = 471, StyleTrimId = t.Zip.StyleTrimId, FieldOrder = "RequestCode" }.PrepairAndGet();
+            Assert.Equal(new[] { ("TDV-1", "Zip ext", "Black", "No. 5"), ("TDV-2", "Zip ext", "Black", "No. 5") }, developments.Select(d => (d.RequestCode, d.TrimNameExternal, d.ColorExt, d.DimensionExt)));
+            Assert.Equal(new[] { "TDV-1" }, new Style.Trim.Development.Query { StyleTrimId = t.Zip.StyleTrimId, NotState = Status.Rejected }.PrepairAndGet().Select(d => d.RequestCode));
+            var developmentsOfStyle = new Style.Trim.Development.ForStyle().GetDetails(t.Style.StyleId);
+            Assert.Equal(new[] { ("Zip ext", "ZIPCO-471"), ("Zip ext", "ZIPCO-471") }, developmentsOfStyle.Select(d => (d.Name, d.RecommendationTrimOfSupplier)));
+
+            var labDips = new Style.Trim.LabDip.Query { StyleTrimId = t.Zip.StyleTrimId }.PrepairAndGet().OrderBy(x => x.RequestCode).ToList();
+            // A lab dip still waiting shows no QA or purchasing state.
+            Assert.Equal(new[] { (string.Empty, string.Empty), ("Failed", "Finished") }, labDips.Select(x => (x.StateName, x.PurStateName)));
+
+            // The processing views write a state back only while it is Waiting, and their other columns always.
+            foreach (var process in new Style.Trim.Swatch.ForProcess.Query { StyleId = t.Style.StyleId }.PrepairAndGet())
+            {
+                process.CustomerStatus = Style.CustomerState.Approve;
+                process.State = process.State == Status.Waiting ? Status.Waiting : Status.Finished;
+                process.Update();
+            }
+
+            foreach (var process in new Style.Trim.Development.ForProcess.Query { StyleId = t.Style.StyleId }.PrepairAndGet())
+            {
+                process.PurSentMerDate = DateTime.Today;
+                process.State = Status.Accepted;
+                process.Update();
+            }
+
+            foreach (var process in new Style.Trim.LabDip.ForProcess.Query { StyleId = t.Style.StyleId }.PrepairAndGet())
+            {
+                process.SentMerDate = DateTime.Today;
+                process.Update();
+            }
+
+            Func<string, IEnumerable<string>> stored = table => SqlServerReplacement.Rows($"SELECT RequestCode, State, CustomerStatus, {(table == "LabDips" ? "SentMerDate" : "PurSentMerDate")} FROM [ERP.PurchaseOrders.Styles.Trims.{table}] WHERE StyleId = @p0 ORDER BY RequestCode", t.Style.StyleId)
+                .Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray.Select(v => v is DateTime ? "today" : Convert.ToString(v))));
+            Assert.Equal(new[] { "TSW-1|2|2|", "TSW-2|32|2|" }, stored("Swatch"));
+            Assert.Equal(new[] { "TDV-1|2|0|today", "TDV-2|32|0|today" }, stored("Development"));
+            Assert.Equal(new[] { "TLD-1|2|0|today", "TLD-2|32|0|today" }, stored("LabDips"));
+        }
     }
 }

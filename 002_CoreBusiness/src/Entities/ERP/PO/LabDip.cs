@@ -309,10 +309,8 @@ namespace Core.Business.Entities.ERP.PO
                     {
                         public override bool Condition(ModelBase t)
                         {
-                            // A direct cast would throw on the wrong type; the 'as' cast gives
-                            // null instead, so any entity other than LabDip or a subclass fails
-                            // with a NullReferenceException.
-                            return (t as LabDip).State == QAStatus.Waiting;
+                            // State is read from the model it is on (LabDip or ForProcess).
+                            return (QAStatus)t.GetType().GetProperty(nameof(State)).GetValue(t) == QAStatus.Waiting;
                         }
                     }
 

@@ -307,11 +307,10 @@ namespace Core.Business.Entities.ERP.PO
                         /// <summary>
                         /// Only a Development record whose State is still Waiting gets its status
                         /// column written on update; once it has moved to any other state, saving
-                        /// the entity leaves the stored status untouched. The cast assumes the
-                        /// attribute is only placed on Development members, so any other model type
-                        /// would throw a null reference here.
+                        /// the entity leaves the stored status untouched. State is read from the
+                        /// model it is on (Development or ForProcess).
                         /// </summary>
-                        public override bool Condition(ModelBase t) => (t as Development).State == Style.Status.Waiting;
+                        public override bool Condition(ModelBase t) => (Style.Status)t.GetType().GetProperty(nameof(State)).GetValue(t) == Style.Status.Waiting;
                     }
                     public class FieldStyleTrimRandomAttribute : FieldUpdateByConditionAttribute
                     {

@@ -171,11 +171,10 @@ namespace Core.Business.Entities.ERP.PO
                     {
                         public override bool Condition(ModelBase t)
                         {
-                            // The status column is written only while the stored swatch is still
+                            // The status column is written only while the swatch is still
                             // Waiting. Once it has moved past Waiting, a save leaves State
-                            // untouched. The "as" cast returns null for anything that is not a
-                            // Swatch, so this condition must only ever be given Swatch instances.
-                            return (t as Swatch).State == Style.Status.Waiting;
+                            // untouched. State is read from the model it is on (Swatch or ForProcess).
+                            return (Style.Status)t.GetType().GetProperty(nameof(State)).GetValue(t) == Style.Status.Waiting;
                         }
                     }
 
