@@ -687,5 +687,48 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { "TDV-1|2|0|today", "TDV-2|32|0|today" }, stored("Development"));
             Assert.Equal(new[] { "TLD-1|2|0|today", "TLD-2|32|0|today" }, stored("LabDips"));
         }
+        [Fact]
+        public void Trim_ratings_of_a_request_come_one_row_a_size_with_their_units_and_trim_data()
+        {
+            var t = new Trims(472);
+            var small = Saved(new ConfigSize { CompanyId = 472, Code = "S", Name = "Small", SizeTypeId = 1, Stt = 1 });
+            var medium = Saved(new ConfigSize { CompanyId = 472, Code = "M", Name = "Medium", SizeTypeId = 1, Stt = 2 });
+            var request = Saved(new TrimTechnical { RequestCode = "TT-472", StyleId = t.Style.StyleId });
+            Func<Style.Trim, TrimTechnical, TrimTechnicalRating> rating = (trim, onRequest) => Saved(new TrimTechnicalRating
+            {
+                CompanyId = 472, TrimTechnicalId = onRequest.TrimTechnicalId, StyleTrimId = trim.StyleTrimId, StyleId = onRequest.StyleId, PurchaseOrderId = t.Order.PurchaseOrderId,
+                TrimGroupId = trim.TrimGroupId, TrimId = trim.TrimId, TrimSupplierId = trim.TrimSupplierId, PartnerId = trim.PartnerId,
+            });
+            var zip = rating(t.Zip, request);
+            rating(t.Label, request);
+            foreach (var (size, value) in new[] { (small, 1.5m), (medium, 2m) })
+            {
+                Saved(new TrimTechnicalRating.Detail
+                {
+                    TrimTechnicalId = request.TrimTechnicalId, TrimTechnicalRatingId = zip.TrimTechnicalRatingId, SizeId = size.SizeId, RatingValue = value, UnitId = t.Unit.UnitId,
+                    RemarkByTechnical = "Checked " + size.Code,
+                });
+            }
+
+            var otherStyle = Saved(new Style { CompanyId = 472, PurchaseOrderId = t.Order.PurchaseOrderId, StyleNoInternal = "ST-OTHER" });
+            rating(t.Zip, Saved(new TrimTechnical { RequestCode = "TT-OTHER", StyleId = otherStyle.StyleId }));
+
+            var rows = new TrimTechnicalRating.DataSource { CompanyId = 472, TrimTechnicalId = request.TrimTechnicalId }.PrepairAndGet()
+                .OrderBy(r => r.TrimTechnicalRatingId).ThenBy(r => r.OrderIndexSize).ToList();
+            Assert.Equal(new (string, decimal?, string)[] { ("S", 1.5m, "PCS"), ("M", 2m, "PCS"), (null, null, null) }, rows.Select(r => (r.SizeCode, r.RatingValue, r.UnitCode)));
+            var r1 = rows[0];
+            Assert.Equal(new object[] { "TR-472", "5 mm", 20m, "Approved zip", "PCS", "Zip ext", "Black", "By buyer", "Zips", "Closure", false, "Zip", "Metal", "Zipper Co", "TR-472-ZIPCO", "Checked S" },
+                new object[] { r1.TrimCode, r1.Dimension, r1.Length, r1.TrimNameOfSupplier, r1.TrimUnitCode, r1.Name, r1.ColorExt, r1.NominationName, r1.TrimGroupName, r1.KindOfTrimName,
+                    r1.IsComsumption, r1.TypeOfTrimName, r1.TrimCompositionName, r1.PartnerName, r1.TrimCodeBySupplier, r1.RemarkByTechnical });
+            Assert.Equal(3, new TrimTechnicalRating().GetDetails(request.TrimTechnicalId).Count);
+            // The supplier's name can be searched.
+            var searched = new TrimTechnicalRating.DataSource { CompanyId = 472, TrimTechnicalId = request.TrimTechnicalId, KeySearch = "Zipper" }.PrepairAndGet();
+            Assert.Equal(new[] { zip.TrimTechnicalRatingId, zip.TrimTechnicalRatingId }, searched.Select(r => r.TrimTechnicalRatingId));
+            Assert.Equal(new[] { "PCS", "PCS" }, new TrimTechnicalRating.Detail.DataSource { TrimTechnicalRatingId = zip.TrimTechnicalRatingId }.PrepairAndGet().Select(d => d.UnitCode));
+
+            var forStyle = new TrimTechnicalRatingForStyle.DataSource { StyleId = t.Style.StyleId }.PrepairAndGet().OrderBy(r => r.TrimTechnicalRatingId).ThenBy(r => r.OrderIndexSize).ToList();
+            Assert.Equal(new[] { ("TT-472", "S", "Zip ext"), ("TT-472", "M", "Zip ext"), ("TT-472", null, "Label") }, forStyle.Select(r => (r.RequestCode, r.SizeCode, r.Name)));
+            Assert.Equal(new[] { "TR-472", "Closure", "PCS", "PCS", "TR-472-ZIPCO" }, new[] { forStyle[0].TrimCode, forStyle[0].KindOfTrimName, forStyle[0].UnitCode, forStyle[0].TrimUnitCode, forStyle[0].TrimCodeBySupplier });
+        }
     }
 }

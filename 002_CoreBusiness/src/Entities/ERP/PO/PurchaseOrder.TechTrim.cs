@@ -32,6 +32,12 @@ namespace Core.Business.Entities.ERP.PO
         /// </summary>
         public string TrimCodeBySupplier => TrimCode.IsNotNull() && PartnerCode.IsNotNull() ? TrimCode + "-" + PartnerCode : string.Empty;
 
+        /// <summary>
+        /// Filled from the joined trim technical request "tn", as on RatingForStyle.
+        /// </summary>
+        [PropertyInfo(Name = "Request#")]
+        public string RequestCode { get; set; }
+
         [Field(Name = "Trim External")]
         public int StyleTrimId { get; set; }
 
