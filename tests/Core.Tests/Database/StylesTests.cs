@@ -730,5 +730,55 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { ("TT-472", "S", "Zip ext"), ("TT-472", "M", "Zip ext"), ("TT-472", null, "Label") }, forStyle.Select(r => (r.RequestCode, r.SizeCode, r.Name)));
             Assert.Equal(new[] { "TR-472", "Closure", "PCS", "PCS", "TR-472-ZIPCO" }, new[] { forStyle[0].TrimCode, forStyle[0].KindOfTrimName, forStyle[0].UnitCode, forStyle[0].TrimUnitCode, forStyle[0].TrimCodeBySupplier });
         }
+        [Fact]
+        public void The_trim_list_report_gives_a_row_per_size_and_rating_of_trims_sent_to_bom_and_formats_them()
+        {
+            var t = new Trims(473);
+            var season = Saved(new Season { CompanyId = 473, Code = "SS26", Name = "Spring 26" });
+            var black = Saved(new Color { CompanyId = 473, Code = "BLK", Name = "Black" });
+            var merch = Saved(new User { CompanyId = 473, UserName = "mer473" });
+            var small = Saved(new ConfigSize { CompanyId = 473, Code = "S", Name = "Small", SizeTypeId = 1, Stt = 1 });
+            var medium = Saved(new ConfigSize { CompanyId = 473, Code = "M", Name = "Medium", SizeTypeId = 1, Stt = 2 });
+            t.Order.JobNumber = "JOB-473";
+            t.Order.ApprovedUserId = merch.UserId;
+            t.Order.Update(nameof(PurchaseOrder.JobNumber), nameof(PurchaseOrder.ApprovedUserId));
+            t.Style.SeasonId = season.SeasonId;
+            t.Style.ColorId = black.ColorId;
+            t.Style.WorkType = WorkTypes.Bulk;
+            t.Style.Update(nameof(Style.SeasonId), nameof(Style.ColorId), nameof(Style.WorkType));
+            Saved(new Style.Size { PurchaseOrderId = t.Order.PurchaseOrderId, StyleId = t.Style.StyleId, SizeId = small.SizeId, Quantity = 100, Extra = 5 });
+            Saved(new Style.Size { PurchaseOrderId = t.Order.PurchaseOrderId, StyleId = t.Style.StyleId, SizeId = medium.SizeId, Quantity = 50 });
+            var request = Saved(new TrimTechnical { RequestCode = "TT-473", StyleId = t.Style.StyleId });
+            var rating = Saved(new TrimTechnicalRating { CompanyId = 473, TrimTechnicalId = request.TrimTechnicalId, StyleTrimId = t.Zip.StyleTrimId, StyleId = t.Style.StyleId });
+            foreach (var (size, value) in new[] { (small, 1m), (medium, 1.2m) })
+            {
+                Saved(new TrimTechnicalRating.Detail { TrimTechnicalId = request.TrimTechnicalId, TrimTechnicalRatingId = rating.TrimTechnicalRatingId, SizeId = size.SizeId, RatingValue = value });
+            }
+
+            t.Zip.TrimTechnicalRatingId = rating.TrimTechnicalRatingId;
+            t.Zip.Update(nameof(Style.Trim.TrimTechnicalRatingId));
+            var rejected = Order(473, "PO-473-REJ", POStatus.Reject);
+            var rejectedStyle = Saved(new Style { CompanyId = 473, PurchaseOrderId = rejected.PurchaseOrderId, SeasonId = season.SeasonId });
+            Saved(new Style.Size { PurchaseOrderId = rejected.PurchaseOrderId, StyleId = rejectedStyle.StyleId, SizeId = small.SizeId, Quantity = 10 });
+            Saved(new Style.Trim { CompanyId = 473, StyleId = rejectedStyle.StyleId, PurchaseOrderId = rejected.PurchaseOrderId, Name = "Zip", TrimId = t.Trim.TrimId, SentToBOM = true });
+
+            Assert.Equal(5, new ReportTrimList.Item.DataSource { CompanyId = 473 }.PrepairAndGet().Count);
+            var items = new ReportTrimList.Item.DataSource { CompanyId = 473, SeasonId = season.SeasonId, WorkType = WorkTypes.Bulk, ExcludeStatus = new List<POStatus> { POStatus.Reject } }.PrepairAndGet();
+
+            // The label is not sent to BOM; the zip gives each size once per rating detail.
+            Assert.Equal(new[] { ("S", 1m), ("S", 1.2m), ("M", 1m), ("M", 1.2m) },
+                items.OrderBy(i => i.SizeId).ThenBy(i => i.RatingValue).Select(i => (i.SizeCode, i.RatingValue.Value)));
+            var item = items.First(i => i.SizeId == small.SizeId);
+            Assert.Equal(new object[] { t.Zip.StyleTrimId, "TR-473", "Closure", "Zip", true, "IC-1", "SKU-473", "SS26", "BLK", "JOB-473", "mer473", 100m, 5m },
+                new object[] { item.StyleTrimId, item.TrimCode, item.KindOfTrimName, item.TypeOfTrimName, item.IsTrimList, item.ItemCode, item.SkuNo, item.SeasonCode, item.StyleColor,
+                    item.JobNumber, item.MerUserName, item.SizeQuantity, item.SizeExtra });
+            Assert.Equal(items.Count, new ReportTrimList.Item.DataSource { CompanyId = 473, PurchaseOrderIdInternal = t.Order.PurchaseOrderId, PurchaseOrderExternal = "CFC-PO-473" }.PrepairAndGet().Count);
+
+            var data = ReportTrimList.Data.Format(items);
+            Assert.Equal(new[] { small.SizeId, medium.SizeId }, data.Styles.Single().Sizes.Select(z => z.SizeId).OrderBy(id => id));
+            Assert.Equal(("SS26", "JOB-473", "mer473"), (data.Season, data.JobNumber, data.MerUserName));
+            var supplier = data.TrimSuppliers.Single();
+            Assert.Equal((t.Supplier.TrimSupplierId, 1.2m, "IC-1"), (supplier.Item.TrimSupplierId, supplier.Rating.RatingValue.Value, supplier.Colors[black.ColorId].ItemCode));
+        }
     }
 }
