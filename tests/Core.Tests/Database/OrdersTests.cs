@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core.Business.Entities.CRM;
 using Core.Business.Entities.ERP.Configs;
 using Core.Business.Entities.ERP.PO;
 using Core.Business.Enums.ERP;
@@ -17,12 +16,11 @@ namespace Core.Tests.Database
     {
         private static readonly DateTime Later = DateTime.Today.AddMonths(2);
 
-        private static PurchaseOrder Order(int company, string code, WorkTypes workType = WorkTypes.Bulk, int partnerId = 1)
+        private static PurchaseOrder Order(int company, string code)
         {
             var order = new PurchaseOrder
             {
-                CompanyId = company, Code = code, CFC = "CFC-" + code, PartnerId = partnerId, SeasonId = 1, WorkType = workType,
-                State = POStatus.Draft, ReceiveDate = Later,
+                CompanyId = company, Code = code, CFC = "CFC-" + code, PartnerId = 1, SeasonId = 1, WorkType = WorkTypes.Bulk, State = POStatus.Draft, ReceiveDate = Later,
             };
             order.Insert();
             return order;
@@ -137,6 +135,7 @@ namespace Core.Tests.Database
             Assert.Equal(9, approved.ApprovedUserId);
             Assert.Equal(DateTime.Today, approved.ApprovedDate);
         }
+
         [Fact]
         public void A_change_request_lists_its_styles_beside_their_old_values_and_its_sizes()
         {

@@ -302,6 +302,7 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { "SKU-2" }, new Style.ForReference.Query { CompanyId = 444, StyleId = second.StyleId }.PrepairAndGet().Select(r => r.SkuNo));
             Assert.Equal(2, new Style.ForReference.Query { CompanyId = 444, PurchaseOrderId = order.PurchaseOrderId, FabricTypeId = fabricType.FabricTypeId, PurStatus = Status.Finished }.PrepairAndGet().Count);
         }
+
         [Fact]
         public void Fabrics_of_a_style_are_listed_with_their_supplier_and_filters_and_request_counts_by_kind()
         {
@@ -352,6 +353,7 @@ namespace Core.Tests.Database
             var swatches = new Style.Fabric.Summary.Query { CompanyId = 450, RequestKind = KindOfRequest.SW, FieldOrder = "Total" }.PrepairAndGet();
             Assert.Equal(new[] { ("Finished", "#00a65a", 2), ("Waiting", "#f39c12", 3) }, swatches.Select(x => (x.StateName, x.BgColor, x.Total)));
         }
+
         [Fact]
         public void Swatch_and_development_requests_of_a_fabric_are_listed_and_seen_on_the_board()
         {
@@ -430,6 +432,7 @@ namespace Core.Tests.Database
             var approved = new Style.Fabric.LabdipForBoard.DataSource { StyleId = style.StyleId }.PrepairAndGet().Single();
             Assert.Equal((Style.CustomerState.Approve, DateTime.Today), (approved.CustomerStatus, approved.CustomerApprovedDate));
         }
+
         [Fact]
         public void Technical_requests_of_a_style_are_listed_with_their_ratings_and_moved_on_by_their_state()
         {
@@ -508,6 +511,7 @@ namespace Core.Tests.Database
             row.Update();
             Assert.Equal(new object[] { (int)Status.Waiting, DBNull.Value, "Back to waiting" }, stored()[1].ItemArray);
         }
+
         [Fact]
         public void Markers_and_panels_of_technical_requests_are_listed_by_request_and_by_style()
         {
@@ -596,6 +600,7 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { false, true }, cmpLines.Select(l => l.IsEmpty));
             Assert.Equal(new List<Status> { Status.Finished, Status.Waiting }, new Technical.CMP.ForProcess.DataSource { StyleId = style.StyleId }.PrepairAndGet().Select(c => c.State).ToList());
         }
+
         [Fact]
         public void Trims_of_a_style_are_listed_with_their_supplier_and_master_data()
         {
@@ -619,6 +624,7 @@ namespace Core.Tests.Database
             Assert.True(forStyle[0].ChangeSentToBOM);
             Assert.Null(forStyle[1].TrimUnitCode);
         }
+
         [Fact]
         public void Swatch_development_and_lab_dip_requests_of_a_trim_are_listed_and_moved_on()
         {
@@ -687,6 +693,7 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { "TDV-1|2|0|today", "TDV-2|32|0|today" }, stored("Development"));
             Assert.Equal(new[] { "TLD-1|2|0|today", "TLD-2|32|0|today" }, stored("LabDips"));
         }
+
         [Fact]
         public void Trim_ratings_of_a_request_come_one_row_a_size_with_their_units_and_trim_data()
         {
@@ -730,6 +737,7 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { ("TT-472", "S", "Zip ext"), ("TT-472", "M", "Zip ext"), ("TT-472", null, "Label") }, forStyle.Select(r => (r.RequestCode, r.SizeCode, r.Name)));
             Assert.Equal(new[] { "TR-472", "Closure", "PCS", "PCS", "TR-472-ZIPCO" }, new[] { forStyle[0].TrimCode, forStyle[0].KindOfTrimName, forStyle[0].UnitCode, forStyle[0].TrimUnitCode, forStyle[0].TrimCodeBySupplier });
         }
+
         [Fact]
         public void The_trim_list_report_gives_a_row_per_size_and_rating_of_trims_sent_to_bom_and_formats_them()
         {
