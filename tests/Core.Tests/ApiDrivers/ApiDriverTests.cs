@@ -106,13 +106,14 @@ namespace Core.Tests.ApiDrivers
         [Fact]
         public void Token_RoundTrips_AndABadTokenIsEmpty()
         {
-            var decrypted = Token.Decrypt(new Token { UserId = 15, CompanyId = 4 }.Encrypt());
-            Assert.Equal(15, decrypted.UserId);
-            Assert.Equal(4, decrypted.CompanyId);
-
-            var bad = Token.Decrypt("not-a-token");
-            Assert.Equal(0, bad.UserId);
-            Assert.Equal(0, bad.CompanyId);
+            // HttpUtility under Mono turns the domain's configuration into a web site's: in a domain of its own.
+            var ids = Core.Tests.Business.OwnDomain.Run(() =>
+            {
+                var decrypted = Token.Decrypt(new Token { UserId = 15, CompanyId = 4 }.Encrypt());
+                var bad = Token.Decrypt("not-a-token");
+                return new[] { decrypted.UserId, decrypted.CompanyId, bad.UserId, bad.CompanyId };
+            });
+            Assert.Equal(new[] { 15, 4, 0, 0 }, ids);
         }
 
         [Fact]
