@@ -3,6 +3,7 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using Core.Business;
+using Core.DataBase.ADOProvider;
 using Xunit;
 
 namespace Core.Tests
@@ -26,6 +27,15 @@ namespace Core.Tests
         public void Dispose()
         {
             Run("stop.sh", "--dir", Folder);
+        }
+
+        /// <summary>
+        /// The entity, added as a new row by its own Insert (which sets its identity).
+        /// </summary>
+        public static T Insert<T>(T entity) where T : ModelBase
+        {
+            entity.Insert();
+            return entity;
         }
 
         /// <summary>

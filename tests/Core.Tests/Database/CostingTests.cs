@@ -13,6 +13,7 @@ using ConfigTrim = Core.Business.Entities.ERP.Configs.Trim;
 using Status = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Status;
 using StyleFabric = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Fabric;
 using Technical = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Technical;
+using static Core.Tests.SqlServerReplacement;
 
 namespace Core.Tests.Database
 {
@@ -267,12 +268,6 @@ namespace Core.Tests.Database
             var technical = Insert(new Technical { StyleId = style.StyleId, State = state });
             var r = Insert(new Technical.Rating { CompanyId = company, StyleId = style.StyleId, StyleTechnicalId = technical.StyleTechnicalId, RatingValue = rating });
             return Insert(new StyleFabric { CompanyId = company, StyleId = style.StyleId, PurchaseOrderId = style.PurchaseOrderId, Name = name, SentToBOM = sentToBom, StyleTechnicalRatingId = r.StyleTechnicalRatingId, FabricSupplierId = quote.FabricSupplierId });
-        }
-
-        private static T Insert<T>(T entity) where T : Core.DataBase.ADOProvider.ModelBase
-        {
-            entity.Insert();
-            return entity;
         }
     }
 }

@@ -15,6 +15,7 @@ using OfficeOpenXml;
 using Xunit;
 using Lot = Core.Business.Entities.ERP.Inspections.FabricInspectionLot.ForFabricInspectionReport;
 using Testing = Core.Business.Entities.ERP.IPO.IpoFabricMasterGroupInspectionRequestAppearanceTesting;
+using static Core.Tests.SqlServerReplacement;
 
 namespace Core.Tests.Database
 {
@@ -72,12 +73,6 @@ namespace Core.Tests.Database
             });
             new Testing.ForSendQA { IPOFabricMasterGroupInspectionRequestAppearanceTestingId = roll.Key, RollNo = rollNo }.Update("RollNo");
             return roll;
-        }
-
-        private static T Insert<T>(T entity) where T : Core.DataBase.ADOProvider.ModelBase
-        {
-            entity.Insert();
-            return entity;
         }
 
         private static WarehouseLocation Location(int company, string bin)

@@ -20,6 +20,7 @@ using ConfigFabric = Core.Business.Entities.ERP.Configs.Fabric;
 using ConfigTrim = Core.Business.Entities.ERP.Configs.Trim;
 using PriceRequestStatus = Core.Business.Enums.ERP.ErpCommonEnum.PriceRequestStatus;
 using ShippingTypes = Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail.ShippingTypes;
+using static Core.Tests.SqlServerReplacement;
 
 namespace Core.Tests.Database
 {
@@ -517,12 +518,6 @@ namespace Core.Tests.Database
         private static ConfigFabric.FabricSupplier Quote(int company, int fabricId, int partnerId, string name)
         {
             return Insert(new ConfigFabric.FabricSupplier { CompanyId = company, FabricId = fabricId, PartnerId = partnerId, Name = name, NationalityId = 1, CutWidth = 150, MOC = 300, Shrinkage = 2, PriceQuotedDate = new DateTime(2025, 1, 1) });
-        }
-
-        private static T Insert<T>(T entity) where T : ModelBase
-        {
-            entity.Insert();
-            return entity;
         }
     }
 }

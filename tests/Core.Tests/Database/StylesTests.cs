@@ -16,6 +16,7 @@ using ConfigSize = Core.Business.Entities.ERP.Configs.Size;
 using Status = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Status;
 using Style = Core.Business.Entities.ERP.PO.PurchaseOrder.Style;
 using Technical = Core.Business.Entities.ERP.PO.PurchaseOrder.Style.Technical;
+using static Core.Tests.SqlServerReplacement;
 
 namespace Core.Tests.Database
 {
@@ -23,15 +24,9 @@ namespace Core.Tests.Database
     [Collection("Database")]
     public class StylesTests
     {
-        private static T Saved<T>(T entity) where T : ModelBase
-        {
-            entity.Insert();
-            return entity;
-        }
-
         private static PurchaseOrder Order(int company, string code, POStatus state = POStatus.Draft, DateTime? created = null)
         {
-            return Saved(new PurchaseOrder
+            return Insert(new PurchaseOrder
             {
                 CompanyId = company, Code = code, CFC = "CFC-" + code, PartnerId = 1, SeasonId = 1, WorkType = WorkTypes.Bulk, State = state,
                 ReceiveDate = DateTime.Today.AddMonths(2), CreatedDate = created,
@@ -40,7 +35,7 @@ namespace Core.Tests.Database
 
         private static Fabric ConfigFabric(int company, string code)
         {
-            return Saved(new Fabric
+            return Insert(new Fabric
             {
                 CompanyId = company, Code = code, Name = "Fabric " + code, KindOfFabricId = 1, FabricStructureId = 1, FabricCompositionId = 1, FabricYarnId = 1, Weight = 180,
                 UnitId = 1, WeaveParameterId = 1, FabricColorId = 1,
@@ -50,12 +45,12 @@ namespace Core.Tests.Database
         /// <summary>A supplier's fabric whose last approved request gives the name and cut width the style rows show.</summary>
         private static Fabric.FabricSupplier Supplied(int company, Fabric fabric, Partner partner, string code, decimal cutWidth)
         {
-            var request = Saved(new Fabric.FabricSupplierRequest
+            var request = Insert(new Fabric.FabricSupplierRequest
             {
                 CompanyId = company, FabricSupplierRequestCode = "REQ-" + code, Name = "Approved " + code, FabricId = fabric.FabricId, PartnerId = partner.PartnerId,
                 NationalityId = 1, CutWidth = cutWidth, MOC = 100, PriceQuotedDate = DateTime.Today, Shrinkage = 3,
             });
-            return Saved(new Fabric.FabricSupplier
+            return Insert(new Fabric.FabricSupplier
             {
                 CompanyId = company, FabricSupplierCode = code, Name = "Supplier row " + code, FabricId = fabric.FabricId, PartnerId = partner.PartnerId, NationalityId = 1,
                 CutWidth = 1, MOC = 100, PriceQuotedDate = DateTime.Today, Shrinkage = 5, LastApprovedRequestId = request.FabricSupplierRequestId,
@@ -76,62 +71,62 @@ namespace Core.Tests.Database
 
             public Trims(int company)
             {
-                Partner = Saved(new Partner { CompanyId = company, Code = "ZIPCO", Name = "Zipper Co" });
-                var group = Saved(new Trim.Group { CompanyId = company, Name = "Zips" });
-                var nomination = Saved(new Trim.Nomination { CompanyId = company, Name = "By buyer" });
-                var composition = Saved(new Trim.TrimComposition { CompanyId = company, Code = "MET", Name = "Metal" });
-                var kind = Saved(new Trim.KindOfTrim { CompanyId = company, Name = "Closure", IsTrimList = true });
-                var type = Saved(new Trim.TypeOfTrim { CompanyId = company, KindOfTrimId = kind.KindOfTrimId, Name = "Zip" });
-                Unit = Saved(new Unit { CompanyId = company, Code = "PCS", Name = "Pieces", UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric });
-                var fabricType = Saved(new Fabric.FabricType { CompanyId = company, Name = "Body" });
-                Trim = Saved(new Trim
+                Partner = Insert(new Partner { CompanyId = company, Code = "ZIPCO", Name = "Zipper Co" });
+                var group = Insert(new Trim.Group { CompanyId = company, Name = "Zips" });
+                var nomination = Insert(new Trim.Nomination { CompanyId = company, Name = "By buyer" });
+                var composition = Insert(new Trim.TrimComposition { CompanyId = company, Code = "MET", Name = "Metal" });
+                var kind = Insert(new Trim.KindOfTrim { CompanyId = company, Name = "Closure", IsTrimList = true });
+                var type = Insert(new Trim.TypeOfTrim { CompanyId = company, KindOfTrimId = kind.KindOfTrimId, Name = "Zip" });
+                Unit = Insert(new Unit { CompanyId = company, Code = "PCS", Name = "Pieces", UnitType = Unit.Type.Length, NumberType = Unit.Number.Numeric });
+                var fabricType = Insert(new Fabric.FabricType { CompanyId = company, Name = "Body" });
+                Trim = Insert(new Trim
                 {
                     CompanyId = company, Code = "TR-" + company, KindOfTrimId = kind.KindOfTrimId, TypeOfTrimId = type.TypeOfTrimId, TrimCompositionId = composition.TrimCompositionId,
                     UnitId = Unit.UnitId, ColorId = 1, Dimension = "5 mm", Length = 20,
                 });
-                var request = Saved(new Trim.TrimSupplierRequest
+                var request = Insert(new Trim.TrimSupplierRequest
                 {
                     CompanyId = company, TrimSupplierRequestCode = "TSR-" + company, Name = "Approved zip", TrimId = Trim.TrimId, PartnerId = Partner.PartnerId, NationalityId = 1,
                     PriceQuotedDate = DateTime.Today,
                 });
-                Supplier = Saved(new Trim.TrimSupplier
+                Supplier = Insert(new Trim.TrimSupplier
                 {
                     CompanyId = company, Name = "Supplier row", TrimCodeBySupplier = "ZIPCO-" + company, TrimId = Trim.TrimId, PartnerId = Partner.PartnerId, NationalityId = 1,
                     PriceQuotedDate = DateTime.Today, LastApprovedRequestId = request.TrimSupplierRequestId,
                 });
                 Order = Order(company, "PO-" + company);
-                var reference = Saved(new Style { CompanyId = company, PurchaseOrderId = Order.PurchaseOrderId, StyleNoInternal = "REF-" + company });
-                Style = Saved(new Style { CompanyId = company, PurchaseOrderId = Order.PurchaseOrderId, StyleNoInternal = "ST-" + company, StyleName = "Parka", SkuNo = "SKU-" + company });
-                Zip = Saved(new Style.Trim
+                var reference = Insert(new Style { CompanyId = company, PurchaseOrderId = Order.PurchaseOrderId, StyleNoInternal = "REF-" + company });
+                Style = Insert(new Style { CompanyId = company, PurchaseOrderId = Order.PurchaseOrderId, StyleNoInternal = "ST-" + company, StyleName = "Parka", SkuNo = "SKU-" + company });
+                Zip = Insert(new Style.Trim
                 {
                     CompanyId = company, StyleId = Style.StyleId, PurchaseOrderId = Order.PurchaseOrderId, Name = "Zip ext", ColorExt = "Black", DimensionExt = "No. 5", Dimension = "5 mm",
                     TrimGroupId = group.TrimGroupId, NominationId = nomination.TrimNominationId, TrimId = Trim.TrimId, TrimSupplierId = Supplier.TrimSupplierId, PartnerId = Partner.PartnerId,
                     StyleReferenceId = reference.StyleId, FabricTypeId = fabricType.FabricTypeId, TrimTechnicalRatingId = 5, SentToBOM = true, ItemCode = "IC-1",
                 });
-                Label = Saved(new Style.Trim { CompanyId = company, StyleId = Style.StyleId, PurchaseOrderId = Order.PurchaseOrderId, Name = "Label", AllowResentRating = true });
+                Label = Insert(new Style.Trim { CompanyId = company, StyleId = Style.StyleId, PurchaseOrderId = Order.PurchaseOrderId, Name = "Label", AllowResentRating = true });
             }
         }
 
         [Fact]
         public void Styles_are_listed_with_their_order_season_drop_and_lookups()
         {
-            var color = Saved(new Color { CompanyId = 440, Code = "NVY", Name = "Navy", NameCode = "NVY - Navy", ColorRGB = "#000080" });
-            var sizeType = Saved(new SizeType { CompanyId = 440, Code = "ALPHA", Name = "Alpha", NameCode = "ALPHA - Alpha" });
-            var category = Saved(new StyleCategory { CompanyId = 440, Code = "JKT", Name = "Jacket" });
-            var process = Saved(new ProcessType { Name = "Proto" });
-            var drop = Saved(new Drop { CompanyId = 440, Code = "D1" });
-            var season = Saved(new Season { CompanyId = 440, Code = "SS25", Name = "Spring 25" });
-            var partner = Saved(new Partner { CompanyId = 440, Code = "NK", Name = "Nike" });
+            var color = Insert(new Color { CompanyId = 440, Code = "NVY", Name = "Navy", NameCode = "NVY - Navy", ColorRGB = "#000080" });
+            var sizeType = Insert(new SizeType { CompanyId = 440, Code = "ALPHA", Name = "Alpha", NameCode = "ALPHA - Alpha" });
+            var category = Insert(new StyleCategory { CompanyId = 440, Code = "JKT", Name = "Jacket" });
+            var process = Insert(new ProcessType { Name = "Proto" });
+            var drop = Insert(new Drop { CompanyId = 440, Code = "D1" });
+            var season = Insert(new Season { CompanyId = 440, Code = "SS25", Name = "Spring 25" });
+            var partner = Insert(new Partner { CompanyId = 440, Code = "NK", Name = "Nike" });
             var first = Order(440, "PO-440-A");
             var second = Order(440, "PO-440-B");
-            var dressed = Saved(new Style
+            var dressed = Insert(new Style
             {
                 CompanyId = 440, PurchaseOrderId = first.PurchaseOrderId, SkuNo = "SKU-1", ColorId = color.ColorId, SizeTypeId = sizeType.SizeTypeId,
                 StyleCategoryId = category.StyleCategoryId, ProcessTypeId = process.ProcessTypeId, DropId = drop.DropId, SeasonId = season.SeasonId,
                 PartnerId = partner.PartnerId, CreatedDate = new DateTime(2024, 5, 1),
             });
-            var plain = Saved(new Style { CompanyId = 440, PurchaseOrderId = first.PurchaseOrderId, SkuNo = "SKU-2", CreatedDate = new DateTime(2025, 1, 1) });
-            Saved(new Style { CompanyId = 440, PurchaseOrderId = second.PurchaseOrderId, SkuNo = "SKU-3", PartnerId = partner.PartnerId });
+            var plain = Insert(new Style { CompanyId = 440, PurchaseOrderId = first.PurchaseOrderId, SkuNo = "SKU-2", CreatedDate = new DateTime(2025, 1, 1) });
+            Insert(new Style { CompanyId = 440, PurchaseOrderId = second.PurchaseOrderId, SkuNo = "SKU-3", PartnerId = partner.PartnerId });
 
             var ofFirst = new Style.DataSource { CompanyId = 440, PurchaseOrderId = first.PurchaseOrderId, FieldOrder = "SkuNo" }.PrepairAndGet();
 
@@ -155,18 +150,18 @@ namespace Core.Tests.Database
         [Fact]
         public void The_mcr_report_lists_styles_of_existing_orders_by_the_order_filters()
         {
-            var partner = Saved(new Partner { CompanyId = 441, Code = "AD", Name = "Adidas" });
+            var partner = Insert(new Partner { CompanyId = 441, Code = "AD", Name = "Adidas" });
             var march = Order(441, "PO-441-MAR", POStatus.Approved, new DateTime(2025, 3, 10));
             var april = Order(441, "PO-441-APR", POStatus.Draft, new DateTime(2025, 4, 10));
             var rejected = Order(441, "PO-441-REJ", POStatus.Reject, new DateTime(2025, 3, 20));
-            Saved(new Style { CompanyId = 441, PurchaseOrderId = march.PurchaseOrderId, SkuNo = "MAR", PartnerId = partner.PartnerId, WorkType = WorkTypes.Bulk });
-            Saved(new Style { CompanyId = 441, PurchaseOrderId = april.PurchaseOrderId, SkuNo = "APR", PartnerId = partner.PartnerId, WorkType = WorkTypes.Sample });
-            Saved(new Style { CompanyId = 441, PurchaseOrderId = rejected.PurchaseOrderId, SkuNo = "REJ", WorkType = WorkTypes.Bulk });
-            Saved(new Style { CompanyId = 441, PurchaseOrderId = 999999, SkuNo = "NO-ORDER", WorkType = WorkTypes.Bulk });
+            Insert(new Style { CompanyId = 441, PurchaseOrderId = march.PurchaseOrderId, SkuNo = "MAR", PartnerId = partner.PartnerId, WorkType = WorkTypes.Bulk });
+            Insert(new Style { CompanyId = 441, PurchaseOrderId = april.PurchaseOrderId, SkuNo = "APR", PartnerId = partner.PartnerId, WorkType = WorkTypes.Sample });
+            Insert(new Style { CompanyId = 441, PurchaseOrderId = rejected.PurchaseOrderId, SkuNo = "REJ", WorkType = WorkTypes.Bulk });
+            Insert(new Style { CompanyId = 441, PurchaseOrderId = 999999, SkuNo = "NO-ORDER", WorkType = WorkTypes.Bulk });
             var oneil = Order(441, "PO-441-ON", POStatus.Approved, new DateTime(2025, 5, 1));
             oneil.CFC = "O'NEIL_BULK";
             oneil.Update();
-            Saved(new Style { CompanyId = 441, PurchaseOrderId = oneil.PurchaseOrderId, SkuNo = "ON", WorkType = WorkTypes.Bulk });
+            Insert(new Style { CompanyId = 441, PurchaseOrderId = oneil.PurchaseOrderId, SkuNo = "ON", WorkType = WorkTypes.Bulk });
 
             Func<Style.McrReportDataSource, IEnumerable<string>> skus = report =>
             {
@@ -188,14 +183,14 @@ namespace Core.Tests.Database
         [Fact]
         public void Sizes_of_an_order_or_a_style_come_in_the_configured_size_order_with_their_totals()
         {
-            var small = Saved(new ConfigSize { CompanyId = 442, Code = "S", Name = "Small", SizeTypeId = 1, Stt = 2 });
-            var medium = Saved(new ConfigSize { CompanyId = 442, Code = "M", Name = "Medium", SizeTypeId = 1, Stt = 1 });
+            var small = Insert(new ConfigSize { CompanyId = 442, Code = "S", Name = "Small", SizeTypeId = 1, Stt = 2 });
+            var medium = Insert(new ConfigSize { CompanyId = 442, Code = "M", Name = "Medium", SizeTypeId = 1, Stt = 1 });
             var order = Order(442, "PO-442");
-            var first = Saved(new Style { CompanyId = 442, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-1" });
-            var second = Saved(new Style { CompanyId = 442, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-2" });
-            Saved(new Style.Size { PurchaseOrderId = order.PurchaseOrderId, StyleId = first.StyleId, SizeId = small.SizeId, Quantity = 10, Extra = 2 });
-            Saved(new Style.Size { PurchaseOrderId = order.PurchaseOrderId, StyleId = first.StyleId, SizeId = medium.SizeId });
-            Saved(new Style.Size { PurchaseOrderId = order.PurchaseOrderId, StyleId = second.StyleId, SizeId = medium.SizeId, Extra = 5 });
+            var first = Insert(new Style { CompanyId = 442, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-1" });
+            var second = Insert(new Style { CompanyId = 442, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-2" });
+            Insert(new Style.Size { PurchaseOrderId = order.PurchaseOrderId, StyleId = first.StyleId, SizeId = small.SizeId, Quantity = 10, Extra = 2 });
+            Insert(new Style.Size { PurchaseOrderId = order.PurchaseOrderId, StyleId = first.StyleId, SizeId = medium.SizeId });
+            Insert(new Style.Size { PurchaseOrderId = order.PurchaseOrderId, StyleId = second.StyleId, SizeId = medium.SizeId, Extra = 5 });
 
             var ofOrder = new Style.Size().GetDetails(order.PurchaseOrderId);
 
@@ -211,11 +206,11 @@ namespace Core.Tests.Database
         [Fact]
         public void Styles_and_boards_online_leave_out_uninspected_rows_until_the_order_is_inspected_again()
         {
-            var partner = Saved(new Partner { CompanyId = 443, Code = "PU", Name = "Puma" });
-            var season = Saved(new Season { CompanyId = 443, Code = "AW25", Name = "Autumn 25" });
-            var approver = Saved(new User { CompanyId = 443, UserName = "ann", FullName = "Ann Approver" });
+            var partner = Insert(new Partner { CompanyId = 443, Code = "PU", Name = "Puma" });
+            var season = Insert(new Season { CompanyId = 443, Code = "AW25", Name = "Autumn 25" });
+            var approver = Insert(new User { CompanyId = 443, UserName = "ann", FullName = "Ann Approver" });
             var order = Order(443, "PO-443");
-            Func<string, bool, Style.Online> online = (sku, unInspect) => Saved(new Style.Online
+            Func<string, bool, Style.Online> online = (sku, unInspect) => Insert(new Style.Online
             {
                 CompanyId = 443, PurchaseOrderId = order.PurchaseOrderId, SkuNo = sku, PartnerId = sku == "NO-PARTNER" ? 0 : partner.PartnerId, SeasonId = season.SeasonId,
                 ApprovedUserId = approver.UserId, WorkType = WorkTypes.Bulk, UnInspect = unInspect,
@@ -225,7 +220,7 @@ namespace Core.Tests.Database
             online("NO-PARTNER", false);
             foreach (var style in new[] { inspected, uninspected })
             {
-                Saved(new Style.BoardOnline { StyleId = style.StyleId, CompanyId = 443, PurchaseOrderId = order.PurchaseOrderId, UnInspect = style.UnInspect });
+                Insert(new Style.BoardOnline { StyleId = style.StyleId, CompanyId = 443, PurchaseOrderId = order.PurchaseOrderId, UnInspect = style.UnInspect });
             }
 
             Func<Style.Online.DataSource, IEnumerable<string>> skus = source =>
@@ -263,13 +258,13 @@ namespace Core.Tests.Database
         [Fact]
         public void Styles_for_reference_show_the_fabrics_whose_latest_lab_dip_is_finished()
         {
-            var partner = Saved(new Partner { CompanyId = 444, Code = "UA", Name = "Under Armour" });
-            var fabricType = Saved(new Fabric.FabricType { CompanyId = 444, Name = "Shell" });
-            var shadeband = Saved(new Shadeband { Name = "Option B" });
+            var partner = Insert(new Partner { CompanyId = 444, Code = "UA", Name = "Under Armour" });
+            var fabricType = Insert(new Fabric.FabricType { CompanyId = 444, Name = "Shell" });
+            var shadeband = Insert(new Shadeband { Name = "Option B" });
             var order = Order(444, "PO-444");
-            var first = Saved(new Style { CompanyId = 444, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-1", PartnerId = partner.PartnerId });
-            var second = Saved(new Style { CompanyId = 444, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-2", PartnerId = partner.PartnerId });
-            Func<Style, string, Style.Fabric> fabric = (style, pantone) => Saved(new Style.Fabric
+            var first = Insert(new Style { CompanyId = 444, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-1", PartnerId = partner.PartnerId });
+            var second = Insert(new Style { CompanyId = 444, PurchaseOrderId = order.PurchaseOrderId, SkuNo = "SKU-2", PartnerId = partner.PartnerId });
+            Func<Style, string, Style.Fabric> fabric = (style, pantone) => Insert(new Style.Fabric
             {
                 CompanyId = 444, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, Name = "Fabric " + pantone, Pantone = pantone, FabricTypeId = fabricType.FabricTypeId,
             });
@@ -278,7 +273,7 @@ namespace Core.Tests.Database
             var other = fabric(second, "P-3");
             Func<Style.Fabric, Status, Style.CustomerState, int, string, int> labDip = (f, state, customer, month, code) =>
             {
-                var dip = Saved(new Style.Fabric.LabdipForBoard
+                var dip = Insert(new Style.Fabric.LabdipForBoard
                 {
                     CompanyId = 444, StyleFabricId = f.StyleFabricId, StyleId = f.StyleId, PurchaseOrderId = order.PurchaseOrderId, State = state, CustomerStatus = customer,
                 });
@@ -306,22 +301,22 @@ namespace Core.Tests.Database
         [Fact]
         public void Fabrics_of_a_style_are_listed_with_their_supplier_and_filters_and_request_counts_by_kind()
         {
-            var fabricType = Saved(new Fabric.FabricType { CompanyId = 450, Name = "Shell" });
-            var partner = Saved(new Partner { CompanyId = 450, Code = "SUP", Name = "Supplier A" });
-            var nomination = Saved(new Fabric.FabricNomination { CompanyId = 450, Name = "Nominated" });
+            var fabricType = Insert(new Fabric.FabricType { CompanyId = 450, Name = "Shell" });
+            var partner = Insert(new Partner { CompanyId = 450, Code = "SUP", Name = "Supplier A" });
+            var nomination = Insert(new Fabric.FabricNomination { CompanyId = 450, Name = "Nominated" });
             var fabric = ConfigFabric(450, "FAB-01");
             var supplied = Supplied(450, fabric, partner, "FS-1", 148);
             var order = Order(450, "PO-450");
-            var reference = Saved(new Style { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "REF-1" });
-            var style = Saved(new Style { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-1" });
-            var shell = Saved(new Style.Fabric
+            var reference = Insert(new Style { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "REF-1" });
+            var style = Insert(new Style { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-1" });
+            var shell = Insert(new Style.Fabric
             {
                 CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleId = style.StyleId, Name = "Shell twill", FabricTypeId = fabricType.FabricTypeId, FabricId = fabric.FabricId,
                 PartnerId = partner.PartnerId, FabricSupplierId = supplied.FabricSupplierId, FabricNominationId = nomination.FabricNominationId, Ref_StyleId = reference.StyleId,
                 SentToBOM = true, ApprovedLabDip = true, StyleTechnicalRatingId = 7,
             });
-            var lining = Saved(new Style.Fabric { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleId = style.StyleId, Name = "Lining", HasSubstitute = true, AllowResentRating = true });
-            Saved(new Style.Fabric { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleId = reference.StyleId, Name = "Other", FabricTypeId = fabricType.FabricTypeId });
+            var lining = Insert(new Style.Fabric { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleId = style.StyleId, Name = "Lining", HasSubstitute = true, AllowResentRating = true });
+            Insert(new Style.Fabric { CompanyId = 450, PurchaseOrderId = order.PurchaseOrderId, StyleId = reference.StyleId, Name = "Other", FabricTypeId = fabricType.FabricTypeId });
 
             Assert.Equal(3, new Style.Fabric().GetDetails(order.PurchaseOrderId).Count);
             Assert.Equal(new[] { shell.StyleFabricId }, new Style.Fabric.DataSource { StyleId = style.StyleId, FabricTypeId = fabricType.FabricTypeId }.PrepairAndGet().Select(f => f.StyleFabricId));
@@ -347,7 +342,7 @@ namespace Core.Tests.Database
 
             foreach (var (kind, state, total) in new[] { (KindOfRequest.SW, Status.Waiting, 3), (KindOfRequest.SW, Status.Finished, 2), (KindOfRequest.DE, Status.Waiting, 1) })
             {
-                Saved(new Style.Fabric.Summary { CompanyId = 450, RequestKind = kind, State = state, Total = total });
+                Insert(new Style.Fabric.Summary { CompanyId = 450, RequestKind = kind, State = state, Total = total });
             }
 
             var swatches = new Style.Fabric.Summary.Query { CompanyId = 450, RequestKind = KindOfRequest.SW, FieldOrder = "Total" }.PrepairAndGet();
@@ -357,18 +352,18 @@ namespace Core.Tests.Database
         [Fact]
         public void Swatch_and_development_requests_of_a_fabric_are_listed_and_seen_on_the_board()
         {
-            var fabricType = Saved(new Fabric.FabricType { CompanyId = 451, Name = "Lining" });
-            var partner = Saved(new Partner { CompanyId = 451, Code = "MILL", Name = "Mill" });
+            var fabricType = Insert(new Fabric.FabricType { CompanyId = 451, Name = "Lining" });
+            var partner = Insert(new Partner { CompanyId = 451, Code = "MILL", Name = "Mill" });
             var fabric = ConfigFabric(451, "FAB-02");
             var chosen = Supplied(451, fabric, partner, "FS-2", 152);
             var recommended = Supplied(451, fabric, partner, "FS-REC", 140);
-            var sender = Saved(new User { CompanyId = 451, UserName = "mer", FullName = "Mia Merch" });
-            var order = Saved(new PurchaseOrder
+            var sender = Insert(new User { CompanyId = 451, UserName = "mer", FullName = "Mia Merch" });
+            var order = Insert(new PurchaseOrder
             {
                 CompanyId = 451, Code = "PO-451", CFC = "CFC-451", PartnerId = partner.PartnerId, SeasonId = 1, WorkType = WorkTypes.Sample, ReceiveDate = DateTime.Today.AddMonths(1),
             });
-            var style = Saved(new Style { CompanyId = 451, PurchaseOrderId = order.PurchaseOrderId, StyleName = "Parka", StyleNoInternal = "ST-451" });
-            Func<Style.Fabric.RequestTypes, Style.Fabric> styleFabric = type => Saved(new Style.Fabric
+            var style = Insert(new Style { CompanyId = 451, PurchaseOrderId = order.PurchaseOrderId, StyleName = "Parka", StyleNoInternal = "ST-451" });
+            Func<Style.Fabric.RequestTypes, Style.Fabric> styleFabric = type => Insert(new Style.Fabric
             {
                 CompanyId = 451, PurchaseOrderId = order.PurchaseOrderId, StyleId = style.StyleId, Name = type.ToString(), FabricTypeId = fabricType.FabricTypeId, RequestType = type,
             });
@@ -376,7 +371,7 @@ namespace Core.Tests.Database
             var swatched = styleFabric(Style.Fabric.RequestTypes.Swatch);
             foreach (var (code, state) in new[] { ("SW-1", Status.Waiting), ("SW-2", Status.Rejected), ("SW-3", Status.Finished) })
             {
-                Saved(new Style.Fabric.Swatch
+                Insert(new Style.Fabric.Swatch
                 {
                     CompanyId = 451, StyleFabricId = swatched.StyleFabricId, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = code, State = state,
                     FabricId = fabric.FabricId, PartnerId = partner.PartnerId, FabricSupplierId = chosen.FabricSupplierId, RecommendFabricSupplierId = recommended.FabricSupplierId,
@@ -385,7 +380,7 @@ namespace Core.Tests.Database
 
             foreach (var (fabricId, code, state) in new[] { (developed.StyleFabricId, "DEV-1", Status.Waiting), (developed.StyleFabricId, "DEV-2", Status.Rejected), (swatched.StyleFabricId, "DEV-3", Status.Waiting) })
             {
-                Saved(new Style.Fabric.Development
+                Insert(new Style.Fabric.Development
                 {
                     CompanyId = 451, StyleFabricId = fabricId, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = code, State = state, FabricTypeId = fabricType.FabricTypeId,
                     FabricId = fabric.FabricId, SentToPurByUserId = sender.UserId, RecommendFabricSupplierId = recommended.FabricSupplierId,
@@ -416,7 +411,7 @@ namespace Core.Tests.Database
             Assert.Equal(new List<Status> { Status.Waiting, Status.Rejected, Status.Finished }, swatchBoard.OrderBy(b => b.StyleFabricSwatchId).Select(b => b.State).ToList());
             var developmentBoard = new Style.Fabric.DevelopmentForBoard.DataSource { StyleId = style.StyleId }.PrepairAndGet();
             Assert.Equal(new DateTime?[] { null, DateTime.Today, null }, developmentBoard.OrderBy(b => b.StyleFabricDevelopmentId).Select(b => b.RejectedDate));
-            Saved(new Style.Fabric.LabdipForBoard { CompanyId = 451, StyleFabricId = developed.StyleFabricId, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, State = Status.Waiting });
+            Insert(new Style.Fabric.LabdipForBoard { CompanyId = 451, StyleFabricId = developed.StyleFabricId, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, State = Status.Waiting });
             var labdip = new Style.Fabric.LabdipForBoard.DataSource { StyleId = style.StyleId }.PrepairAndGet().Single();
 
             // The customer's approval is written on a board row; the state only while it is still Waiting.
@@ -436,23 +431,23 @@ namespace Core.Tests.Database
         [Fact]
         public void Technical_requests_of_a_style_are_listed_with_their_ratings_and_moved_on_by_their_state()
         {
-            var shell = Saved(new Fabric.FabricType { CompanyId = 460, Name = "Shell" });
-            var partner = Saved(new Partner { CompanyId = 460, Code = "WV", Name = "Weaver" });
+            var shell = Insert(new Fabric.FabricType { CompanyId = 460, Name = "Shell" });
+            var partner = Insert(new Partner { CompanyId = 460, Code = "WV", Name = "Weaver" });
             var fabric = ConfigFabric(460, "FAB-46");
             var supplied = Supplied(460, fabric, partner, "FS-46", 150);
-            var sender = Saved(new User { CompanyId = 460, UserName = "sam" });
-            var merch = Saved(new User { CompanyId = 460, UserName = "meg" });
-            var position = Saved(new ArtworkPosition { CompanyId = 460, Code = "FRT", Name = "Thân trước", NameEng = "Front", PomFeatureId = 1 });
+            var sender = Insert(new User { CompanyId = 460, UserName = "sam" });
+            var merch = Insert(new User { CompanyId = 460, UserName = "meg" });
+            var position = Insert(new ArtworkPosition { CompanyId = 460, Code = "FRT", Name = "Thân trước", NameEng = "Front", PomFeatureId = 1 });
             var order = Order(460, "PO-460");
-            var style = Saved(new Style { CompanyId = 460, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-460" });
-            var other = Saved(new Style { CompanyId = 460, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-461" });
-            Func<Style, string, Style.Fabric> styleFabric = (s, name) => Saved(new Style.Fabric
+            var style = Insert(new Style { CompanyId = 460, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-460" });
+            var other = Insert(new Style { CompanyId = 460, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-461" });
+            Func<Style, string, Style.Fabric> styleFabric = (s, name) => Insert(new Style.Fabric
             {
                 CompanyId = 460, PurchaseOrderId = order.PurchaseOrderId, StyleId = s.StyleId, Name = name, Pantone = "P-" + name, FabricTypeId = shell.FabricTypeId,
             });
             var rated = styleFabric(style, "Rated");
             var unrated = styleFabric(style, "Unrated");
-            Func<Style, Style.Fabric, string, Status, Technical> technical = (s, f, code, state) => Saved(new Technical
+            Func<Style, Style.Fabric, string, Status, Technical> technical = (s, f, code, state) => Insert(new Technical
             {
                 CompanyId = 460, StyleId = s.StyleId, PurchaseOrderId = order.PurchaseOrderId, StyleFabricId = f.StyleFabricId, RequestCode = code, State = state,
                 SentToTechnicalByUserId = sender.UserId, SentToMerByUserId = merch.UserId,
@@ -460,15 +455,15 @@ namespace Core.Tests.Database
             var waiting = technical(style, rated, "TR-1", Status.Waiting);
             var accepted = technical(style, unrated, "TR-2", Status.Accepted);
             technical(other, styleFabric(other, "Other"), "TR-3", Status.Finished);
-            var rating = Saved(new Technical.Rating
+            var rating = Insert(new Technical.Rating
             {
                 CompanyId = 460, StyleTechnicalId = waiting.StyleTechnicalId, StyleFabricId = rated.StyleFabricId, StyleId = style.StyleId, FabricTypeId = shell.FabricTypeId,
                 FabricId = fabric.FabricId, FabricSupplierId = supplied.FabricSupplierId, PartnerId = partner.PartnerId, RatingValue = 1.25m,
             });
             rated.StyleTechnicalRatingId = rating.StyleTechnicalRatingId;
             rated.Update(nameof(Style.Fabric.StyleTechnicalRatingId));
-            Saved(new Technical.Panel { CompanyId = 460, StyleTechnicalId = waiting.StyleTechnicalId, ArtworkPositionId = position.ArtworkPositionId });
-            Saved(new Technical.Panel { CompanyId = 460, StyleTechnicalId = waiting.StyleTechnicalId });
+            Insert(new Technical.Panel { CompanyId = 460, StyleTechnicalId = waiting.StyleTechnicalId, ArtworkPositionId = position.ArtworkPositionId });
+            Insert(new Technical.Panel { CompanyId = 460, StyleTechnicalId = waiting.StyleTechnicalId });
 
             Func<Technical.Query, IEnumerable<string>> codes = query =>
             {
@@ -515,20 +510,20 @@ namespace Core.Tests.Database
         [Fact]
         public void Markers_and_panels_of_technical_requests_are_listed_by_request_and_by_style()
         {
-            var feature = Saved(new Feature { CompanyId = 461, Code = "BODY", Name = "Body" });
-            Func<string, string, ArtworkPosition> position = (code, name) => Saved(new ArtworkPosition { CompanyId = 461, Code = code, Name = name, NameEng = name + " (en)", PomFeatureId = feature.PomFeatureId });
+            var feature = Insert(new Feature { CompanyId = 461, Code = "BODY", Name = "Body" });
+            Func<string, string, ArtworkPosition> position = (code, name) => Insert(new ArtworkPosition { CompanyId = 461, Code = code, Name = name, NameEng = name + " (en)", PomFeatureId = feature.PomFeatureId });
             var front = position("FRT", "Front");
             var back = position("BCK", "Back");
             var order = Order(461, "PO-461");
-            var style = Saved(new Style { CompanyId = 461, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-461" });
-            var first = Saved(new Technical { CompanyId = 461, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "TR-M1" });
-            var second = Saved(new Technical { CompanyId = 461, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "TR-M2" });
-            Saved(new Technical.Marker { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, FilePath = "/markers/a.plt", FileName = "a.plt", DisplayOrder = 1 });
-            Saved(new Technical.Marker { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, Description = "No file yet" });
-            Saved(new Technical.Marker { CompanyId = 461, StyleTechnicalId = second.StyleTechnicalId, FilePath = "/markers/c.plt", FileName = "c.plt" });
-            Saved(new Technical.Panel { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, ArtworkPositionId = front.ArtworkPositionId, PanelQty = 2 });
-            Saved(new Technical.Panel { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, ArtworkPositionId = back.ArtworkPositionId, PanelQty = 1 });
-            Saved(new Technical.Panel { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, PanelRemark = "No position" });
+            var style = Insert(new Style { CompanyId = 461, PurchaseOrderId = order.PurchaseOrderId, StyleNoInternal = "ST-461" });
+            var first = Insert(new Technical { CompanyId = 461, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "TR-M1" });
+            var second = Insert(new Technical { CompanyId = 461, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "TR-M2" });
+            Insert(new Technical.Marker { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, FilePath = "/markers/a.plt", FileName = "a.plt", DisplayOrder = 1 });
+            Insert(new Technical.Marker { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, Description = "No file yet" });
+            Insert(new Technical.Marker { CompanyId = 461, StyleTechnicalId = second.StyleTechnicalId, FilePath = "/markers/c.plt", FileName = "c.plt" });
+            Insert(new Technical.Panel { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, ArtworkPositionId = front.ArtworkPositionId, PanelQty = 2 });
+            Insert(new Technical.Panel { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, ArtworkPositionId = back.ArtworkPositionId, PanelQty = 1 });
+            Insert(new Technical.Panel { CompanyId = 461, StyleTechnicalId = first.StyleTechnicalId, PanelRemark = "No position" });
 
             var markers = new Technical.Marker().GetDetails(first.StyleTechnicalId).OrderBy(m => m.TechnicalMarkerId).ToList();
             Assert.Equal(new[] { "a.plt", null }, markers.Select(m => m.FileName));
@@ -551,22 +546,22 @@ namespace Core.Tests.Database
         [Fact]
         public void Pom_and_cmp_sheets_of_a_style_are_listed_with_their_lines_in_entry_order()
         {
-            var sizeType = Saved(new SizeType { CompanyId = 462, Code = "NUM", Name = "Numeric" });
-            var small = Saved(new ConfigSize { CompanyId = 462, Code = "S", Name = "Small", SizeTypeId = sizeType.SizeTypeId, Stt = 2 });
-            var medium = Saved(new ConfigSize { CompanyId = 462, Code = "M", Name = "Medium", SizeTypeId = sizeType.SizeTypeId, Stt = 1 });
-            var feature = Saved(new Feature { CompanyId = 462, Code = "SLV", Name = "Sleeve" });
-            var kind = Saved(new GarmentKind { CompanyId = 462, Code = "TOP", Name = "Tops" });
-            var point = Saved(new Feature.Detail { CompanyId = 462, PomFeatureId = feature.PomFeatureId, GarmentKindId = kind.GarmentKindId, Code = "A1", Description = "Sleeve length", MeasureDescription = "Shoulder to cuff" });
+            var sizeType = Insert(new SizeType { CompanyId = 462, Code = "NUM", Name = "Numeric" });
+            var small = Insert(new ConfigSize { CompanyId = 462, Code = "S", Name = "Small", SizeTypeId = sizeType.SizeTypeId, Stt = 2 });
+            var medium = Insert(new ConfigSize { CompanyId = 462, Code = "M", Name = "Medium", SizeTypeId = sizeType.SizeTypeId, Stt = 1 });
+            var feature = Insert(new Feature { CompanyId = 462, Code = "SLV", Name = "Sleeve" });
+            var kind = Insert(new GarmentKind { CompanyId = 462, Code = "TOP", Name = "Tops" });
+            var point = Insert(new Feature.Detail { CompanyId = 462, PomFeatureId = feature.PomFeatureId, GarmentKindId = kind.GarmentKindId, Code = "A1", Description = "Sleeve length", MeasureDescription = "Shoulder to cuff" });
             var order = Order(462, "PO-462");
-            var style = Saved(new Style { CompanyId = 462, PurchaseOrderId = order.PurchaseOrderId, SizeTypeId = sizeType.SizeTypeId });
-            var sent = Saved(new Technical.POM { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "POM-1", SentToBOM = true, State = Status.Accepted });
-            Saved(new Technical.POM { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "POM-2", State = Status.Waiting });
-            var second = Saved(new Technical.POM.Detail { StyleTechnicalPomId = sent.StyleTechnicalPomId, PomFeatureDetailId = point.PomFeatureDetailId, Stt = 2, Tolerance = "0.5" });
-            var firstLine = Saved(new Technical.POM.Detail { StyleTechnicalPomId = sent.StyleTechnicalPomId, PomFeatureDetailId = point.PomFeatureDetailId, Stt = 1, Tolerance = "1" });
-            Saved(new Technical.POM.Detail { StyleTechnicalPomId = sent.StyleTechnicalPomId, PomFeatureDetailId = 999999, Stt = 3 });
+            var style = Insert(new Style { CompanyId = 462, PurchaseOrderId = order.PurchaseOrderId, SizeTypeId = sizeType.SizeTypeId });
+            var sent = Insert(new Technical.POM { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "POM-1", SentToBOM = true, State = Status.Accepted });
+            Insert(new Technical.POM { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "POM-2", State = Status.Waiting });
+            var second = Insert(new Technical.POM.Detail { StyleTechnicalPomId = sent.StyleTechnicalPomId, PomFeatureDetailId = point.PomFeatureDetailId, Stt = 2, Tolerance = "0.5" });
+            var firstLine = Insert(new Technical.POM.Detail { StyleTechnicalPomId = sent.StyleTechnicalPomId, PomFeatureDetailId = point.PomFeatureDetailId, Stt = 1, Tolerance = "1" });
+            Insert(new Technical.POM.Detail { StyleTechnicalPomId = sent.StyleTechnicalPomId, PomFeatureDetailId = 999999, Stt = 3 });
             foreach (var (detail, size, value) in new[] { (firstLine, small, "60"), (firstLine, medium, "58"), (second, medium, "20") })
             {
-                Saved(new Technical.POM.Detail.Size { StyleTechnicalPomId = sent.StyleTechnicalPomId, StyleTechnicalPomDetailId = detail.StyleTechnicalPomDetailId, SizeId = size.SizeId, ValueRoot = value });
+                Insert(new Technical.POM.Detail.Size { StyleTechnicalPomId = sent.StyleTechnicalPomId, StyleTechnicalPomDetailId = detail.StyleTechnicalPomDetailId, SizeId = size.SizeId, ValueRoot = value });
             }
 
             Assert.Equal(new[] { "POM-1", "POM-2" }, new Technical.POM().GetDetails(style.StyleId).Select(p => p.RequestCode).OrderBy(c => c));
@@ -582,13 +577,13 @@ namespace Core.Tests.Database
             var forDocket = new Technical.POM.Detail.Size.DataSourceForCuttingDocket { StyleTechnicalPomId = sent.StyleTechnicalPomId }.PrepairAndGet();
             Assert.Equal(new[] { ("20", 1), ("58", 1), ("60", 2) }, forDocket.OrderBy(z => z.SttSize).ThenBy(z => z.StyleTechnicalPomDetailId).Select(z => (z.ValueRoot, z.SttSize)));
 
-            var machine = Saved(new Machine { CompanyId = 462, Code = "SN", Name = "Single needle", MachineAreaId = 1 });
-            var cmpFeature = Saved(new CmpFeature { CompanyId = 462, Code = "HEM", Name = "Hem" });
-            var timing = Saved(new CmpOperationTiming { CompanyId = 462, Code = "T1", Name = "Hem sleeve", CmpOperationId = 1, CmpFeatureId = cmpFeature.CmpFeatureId, MachineId = machine.MachineId, CmpProductGroupId = 1 });
-            var cmp = Saved(new Technical.CMP { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "CMP-1", State = Status.Waiting, TotalCMP = 12.5m });
-            Saved(new Technical.CMP { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "CMP-2", State = Status.Finished, SentToBOM = true });
-            Saved(new Technical.CMP.Detail { StyleTechnicalCmpId = cmp.StyleTechnicalCmpId, Stt = 2, Remark = "Only a remark" });
-            Saved(new Technical.CMP.Detail { StyleTechnicalCmpId = cmp.StyleTechnicalCmpId, Stt = 1, MachineId = machine.MachineId, CmpFeatureId = cmpFeature.CmpFeatureId, OperationTimingId = timing.OperationTimingId, QtyOfTiming = 0.4m });
+            var machine = Insert(new Machine { CompanyId = 462, Code = "SN", Name = "Single needle", MachineAreaId = 1 });
+            var cmpFeature = Insert(new CmpFeature { CompanyId = 462, Code = "HEM", Name = "Hem" });
+            var timing = Insert(new CmpOperationTiming { CompanyId = 462, Code = "T1", Name = "Hem sleeve", CmpOperationId = 1, CmpFeatureId = cmpFeature.CmpFeatureId, MachineId = machine.MachineId, CmpProductGroupId = 1 });
+            var cmp = Insert(new Technical.CMP { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "CMP-1", State = Status.Waiting, TotalCMP = 12.5m });
+            Insert(new Technical.CMP { CompanyId = 462, StyleId = style.StyleId, PurchaseOrderId = order.PurchaseOrderId, RequestCode = "CMP-2", State = Status.Finished, SentToBOM = true });
+            Insert(new Technical.CMP.Detail { StyleTechnicalCmpId = cmp.StyleTechnicalCmpId, Stt = 2, Remark = "Only a remark" });
+            Insert(new Technical.CMP.Detail { StyleTechnicalCmpId = cmp.StyleTechnicalCmpId, Stt = 1, MachineId = machine.MachineId, CmpFeatureId = cmpFeature.CmpFeatureId, OperationTimingId = timing.OperationTimingId, QtyOfTiming = 0.4m });
 
             Assert.Equal(new[] { "CMP-1" }, new Technical.CMP.ForStyle.DataSource { StyleId = style.StyleId, SentToBOM = false }.PrepairAndGet().Select(c => c.RequestCode));
             var sheets = new Technical.CMP.ForStyle.DataSource { StyleId = style.StyleId }.PrepairAndGet();
@@ -629,21 +624,21 @@ namespace Core.Tests.Database
         public void Swatch_development_and_lab_dip_requests_of_a_trim_are_listed_and_moved_on()
         {
             var t = new Trims(471);
-            Func<Status, string, Style.Trim.Swatch> swatch = (state, code) => Saved(new Style.Trim.Swatch
+            Func<Status, string, Style.Trim.Swatch> swatch = (state, code) => Insert(new Style.Trim.Swatch
             {
                 CompanyId = 471, StyleTrimId = t.Zip.StyleTrimId, StyleId = t.Style.StyleId, PurchaseOrderId = t.Order.PurchaseOrderId, RequestCode = code, State = state,
                 TrimId = t.Trim.TrimId, PartnerId = t.Partner.PartnerId, TrimSupplierId = t.Supplier.TrimSupplierId, RecommendationTrimSupplierId = t.Supplier.TrimSupplierId,
             });
             swatch(Status.Waiting, "TSW-1");
             swatch(Status.Rejected, "TSW-2");
-            Func<Status, string, Style.Trim.Development> development = (state, code) => Saved(new Style.Trim.Development
+            Func<Status, string, Style.Trim.Development> development = (state, code) => Insert(new Style.Trim.Development
             {
                 CompanyId = 471, StyleTrimId = t.Zip.StyleTrimId, StyleId = t.Style.StyleId, PurchaseOrderId = t.Order.PurchaseOrderId, RequestCode = code, State = state,
                 RecommendationTrimSupplierId = t.Supplier.TrimSupplierId,
             });
             development(Status.Waiting, "TDV-1");
             development(Status.Rejected, "TDV-2");
-            Func<Style.QAStatus, Status, string, Style.Trim.LabDip> labDip = (state, purState, code) => Saved(new Style.Trim.LabDip
+            Func<Style.QAStatus, Status, string, Style.Trim.LabDip> labDip = (state, purState, code) => Insert(new Style.Trim.LabDip
             {
                 CompanyId = 471, StyleTrimId = t.Zip.StyleTrimId, StyleId = t.Style.StyleId, PurchaseOrderId = t.Order.PurchaseOrderId, RequestCode = code, State = state, PurState = purState,
             });
@@ -698,10 +693,10 @@ namespace Core.Tests.Database
         public void Trim_ratings_of_a_request_come_one_row_a_size_with_their_units_and_trim_data()
         {
             var t = new Trims(472);
-            var small = Saved(new ConfigSize { CompanyId = 472, Code = "S", Name = "Small", SizeTypeId = 1, Stt = 1 });
-            var medium = Saved(new ConfigSize { CompanyId = 472, Code = "M", Name = "Medium", SizeTypeId = 1, Stt = 2 });
-            var request = Saved(new TrimTechnical { RequestCode = "TT-472", StyleId = t.Style.StyleId });
-            Func<Style.Trim, TrimTechnical, TrimTechnicalRating> rating = (trim, onRequest) => Saved(new TrimTechnicalRating
+            var small = Insert(new ConfigSize { CompanyId = 472, Code = "S", Name = "Small", SizeTypeId = 1, Stt = 1 });
+            var medium = Insert(new ConfigSize { CompanyId = 472, Code = "M", Name = "Medium", SizeTypeId = 1, Stt = 2 });
+            var request = Insert(new TrimTechnical { RequestCode = "TT-472", StyleId = t.Style.StyleId });
+            Func<Style.Trim, TrimTechnical, TrimTechnicalRating> rating = (trim, onRequest) => Insert(new TrimTechnicalRating
             {
                 CompanyId = 472, TrimTechnicalId = onRequest.TrimTechnicalId, StyleTrimId = trim.StyleTrimId, StyleId = onRequest.StyleId, PurchaseOrderId = t.Order.PurchaseOrderId,
                 TrimGroupId = trim.TrimGroupId, TrimId = trim.TrimId, TrimSupplierId = trim.TrimSupplierId, PartnerId = trim.PartnerId,
@@ -710,15 +705,15 @@ namespace Core.Tests.Database
             rating(t.Label, request);
             foreach (var (size, value) in new[] { (small, 1.5m), (medium, 2m) })
             {
-                Saved(new TrimTechnicalRating.Detail
+                Insert(new TrimTechnicalRating.Detail
                 {
                     TrimTechnicalId = request.TrimTechnicalId, TrimTechnicalRatingId = zip.TrimTechnicalRatingId, SizeId = size.SizeId, RatingValue = value, UnitId = t.Unit.UnitId,
                     RemarkByTechnical = "Checked " + size.Code,
                 });
             }
 
-            var otherStyle = Saved(new Style { CompanyId = 472, PurchaseOrderId = t.Order.PurchaseOrderId, StyleNoInternal = "ST-OTHER" });
-            rating(t.Zip, Saved(new TrimTechnical { RequestCode = "TT-OTHER", StyleId = otherStyle.StyleId }));
+            var otherStyle = Insert(new Style { CompanyId = 472, PurchaseOrderId = t.Order.PurchaseOrderId, StyleNoInternal = "ST-OTHER" });
+            rating(t.Zip, Insert(new TrimTechnical { RequestCode = "TT-OTHER", StyleId = otherStyle.StyleId }));
 
             var rows = new TrimTechnicalRating.DataSource { CompanyId = 472, TrimTechnicalId = request.TrimTechnicalId }.PrepairAndGet()
                 .OrderBy(r => r.TrimTechnicalRatingId).ThenBy(r => r.OrderIndexSize).ToList();
@@ -742,11 +737,11 @@ namespace Core.Tests.Database
         public void The_trim_list_report_gives_a_row_per_size_and_rating_of_trims_sent_to_bom_and_formats_them()
         {
             var t = new Trims(473);
-            var season = Saved(new Season { CompanyId = 473, Code = "SS26", Name = "Spring 26" });
-            var black = Saved(new Color { CompanyId = 473, Code = "BLK", Name = "Black" });
-            var merch = Saved(new User { CompanyId = 473, UserName = "mer473" });
-            var small = Saved(new ConfigSize { CompanyId = 473, Code = "S", Name = "Small", SizeTypeId = 1, Stt = 1 });
-            var medium = Saved(new ConfigSize { CompanyId = 473, Code = "M", Name = "Medium", SizeTypeId = 1, Stt = 2 });
+            var season = Insert(new Season { CompanyId = 473, Code = "SS26", Name = "Spring 26" });
+            var black = Insert(new Color { CompanyId = 473, Code = "BLK", Name = "Black" });
+            var merch = Insert(new User { CompanyId = 473, UserName = "mer473" });
+            var small = Insert(new ConfigSize { CompanyId = 473, Code = "S", Name = "Small", SizeTypeId = 1, Stt = 1 });
+            var medium = Insert(new ConfigSize { CompanyId = 473, Code = "M", Name = "Medium", SizeTypeId = 1, Stt = 2 });
             t.Order.JobNumber = "JOB-473";
             t.Order.ApprovedUserId = merch.UserId;
             t.Order.Update(nameof(PurchaseOrder.JobNumber), nameof(PurchaseOrder.ApprovedUserId));
@@ -754,21 +749,21 @@ namespace Core.Tests.Database
             t.Style.ColorId = black.ColorId;
             t.Style.WorkType = WorkTypes.Bulk;
             t.Style.Update(nameof(Style.SeasonId), nameof(Style.ColorId), nameof(Style.WorkType));
-            Saved(new Style.Size { PurchaseOrderId = t.Order.PurchaseOrderId, StyleId = t.Style.StyleId, SizeId = small.SizeId, Quantity = 100, Extra = 5 });
-            Saved(new Style.Size { PurchaseOrderId = t.Order.PurchaseOrderId, StyleId = t.Style.StyleId, SizeId = medium.SizeId, Quantity = 50 });
-            var request = Saved(new TrimTechnical { RequestCode = "TT-473", StyleId = t.Style.StyleId });
-            var rating = Saved(new TrimTechnicalRating { CompanyId = 473, TrimTechnicalId = request.TrimTechnicalId, StyleTrimId = t.Zip.StyleTrimId, StyleId = t.Style.StyleId });
+            Insert(new Style.Size { PurchaseOrderId = t.Order.PurchaseOrderId, StyleId = t.Style.StyleId, SizeId = small.SizeId, Quantity = 100, Extra = 5 });
+            Insert(new Style.Size { PurchaseOrderId = t.Order.PurchaseOrderId, StyleId = t.Style.StyleId, SizeId = medium.SizeId, Quantity = 50 });
+            var request = Insert(new TrimTechnical { RequestCode = "TT-473", StyleId = t.Style.StyleId });
+            var rating = Insert(new TrimTechnicalRating { CompanyId = 473, TrimTechnicalId = request.TrimTechnicalId, StyleTrimId = t.Zip.StyleTrimId, StyleId = t.Style.StyleId });
             foreach (var (size, value) in new[] { (small, 1m), (medium, 1.2m) })
             {
-                Saved(new TrimTechnicalRating.Detail { TrimTechnicalId = request.TrimTechnicalId, TrimTechnicalRatingId = rating.TrimTechnicalRatingId, SizeId = size.SizeId, RatingValue = value });
+                Insert(new TrimTechnicalRating.Detail { TrimTechnicalId = request.TrimTechnicalId, TrimTechnicalRatingId = rating.TrimTechnicalRatingId, SizeId = size.SizeId, RatingValue = value });
             }
 
             t.Zip.TrimTechnicalRatingId = rating.TrimTechnicalRatingId;
             t.Zip.Update(nameof(Style.Trim.TrimTechnicalRatingId));
             var rejected = Order(473, "PO-473-REJ", POStatus.Reject);
-            var rejectedStyle = Saved(new Style { CompanyId = 473, PurchaseOrderId = rejected.PurchaseOrderId, SeasonId = season.SeasonId });
-            Saved(new Style.Size { PurchaseOrderId = rejected.PurchaseOrderId, StyleId = rejectedStyle.StyleId, SizeId = small.SizeId, Quantity = 10 });
-            Saved(new Style.Trim { CompanyId = 473, StyleId = rejectedStyle.StyleId, PurchaseOrderId = rejected.PurchaseOrderId, Name = "Zip", TrimId = t.Trim.TrimId, SentToBOM = true });
+            var rejectedStyle = Insert(new Style { CompanyId = 473, PurchaseOrderId = rejected.PurchaseOrderId, SeasonId = season.SeasonId });
+            Insert(new Style.Size { PurchaseOrderId = rejected.PurchaseOrderId, StyleId = rejectedStyle.StyleId, SizeId = small.SizeId, Quantity = 10 });
+            Insert(new Style.Trim { CompanyId = 473, StyleId = rejectedStyle.StyleId, PurchaseOrderId = rejected.PurchaseOrderId, Name = "Zip", TrimId = t.Trim.TrimId, SentToBOM = true });
 
             Assert.Equal(5, new ReportTrimList.Item.DataSource { CompanyId = 473 }.PrepairAndGet().Count);
             var items = new ReportTrimList.Item.DataSource { CompanyId = 473, SeasonId = season.SeasonId, WorkType = WorkTypes.Bulk, ExcludeStatus = new List<POStatus> { POStatus.Reject } }.PrepairAndGet();

@@ -20,6 +20,7 @@ using GrayScale = Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSampl
 using Receiving = Core.Business.Entities.ERP.TrimPO.IpoTrimMasterGroupReceiving;
 using ShippingTypes = Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail.ShippingTypes;
 using State = Core.Business.Entities.ERP.TrimPO.IpoTrimMasterGroupReceiving.InspectionState;
+using static Core.Tests.SqlServerReplacement;
 
 namespace Core.Tests.Database
 {
@@ -27,12 +28,6 @@ namespace Core.Tests.Database
     [Collection("Database")]
     public class TrimPoTests
     {
-        private static T Insert<T>(T entity) where T : ModelBase
-        {
-            entity.Insert();
-            return entity;
-        }
-
         /// <summary>The names a trim master, its groups and lines point at.</summary>
         private sealed class Names
         {
