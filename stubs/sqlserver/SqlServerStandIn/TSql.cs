@@ -33,26 +33,7 @@ namespace SqlServerStandIn
                 return $"CALL {Procedure(exec.Groups[1].Value)}({exec.Groups[2].Value})";
             }
 
-            return UpdateFrom(BitTexts(sql));
-        }
-
-        /// <summary>
-        /// UPDATE e SET e.X = 'True', e.Y = 'False' FROM ...  =>  UPDATE e SET e.X = 1, e.Y = 0 FROM ...: the text of a
-        /// bool (Core.Business's SourceUpdate) that SQL Server converts to a bit and MariaDB reads as the number 0. A
-        /// text column set to the very text 'True' or 'False' this way would get 1 or 0.
-        /// </summary>
-        private static string BitTexts(string sql)
-        {
-            var update = UpdateAlias.Match(sql);
-            var from = update.Success ? Find(sql, update.Length, "FROM") : -1;
-            if (from < 0)
-            {
-                return sql;
-            }
-
-            var sets = BitText.Replace(sql.Substring(update.Length, from - update.Length).TrimEnd(),
-                m => m.Groups[1].Value + (m.Groups[2].Value == "True" ? "1" : "0"));
-            return sql.Substring(0, update.Length) + sets + " " + sql.Substring(from);
+            return UpdateFrom(sql);
         }
 
         /// <summary>
@@ -109,7 +90,9 @@ namespace SqlServerStandIn
         }
 
         /// <summary>
-        /// UPDATE e SET sets FROM table e joins WHERE ...  =>  UPDATE table e joins SET sets WHERE ...
+        /// UPDATE e SET sets FROM table e joins WHERE ...  =>  UPDATE table e joins SET sets WHERE ...; in the sets a
+        /// bool written as text (e.X = 'True', Core.Business's SourceUpdate), which SQL Server converts to a bit and
+        /// MariaDB reads as the number 0, becomes 1 or 0 (a text column set to the very text 'True' would get 1).
         /// </summary>
         private static string UpdateFrom(string sql)
         {
@@ -132,8 +115,8 @@ namespace SqlServerStandIn
                 where = sql.Length;
             }
 
-            return "UPDATE " + sql.Substring(from + 4, where - from - 4).Trim() + " SET " + sql.Substring(sets, from - sets).Trim()
-                + " " + sql.Substring(where);
+            var values = BitText.Replace(sql.Substring(sets, from - sets).Trim(), m => m.Groups[1].Value + (m.Groups[2].Value == "True" ? "1" : "0"));
+            return "UPDATE " + sql.Substring(from + 4, where - from - 4).Trim() + " SET " + values + " " + sql.Substring(where);
         }
 
         /// <summary>
