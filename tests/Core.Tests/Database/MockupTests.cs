@@ -256,6 +256,13 @@ namespace Core.Tests.Database
             NewSummary(t, t.Dyewash, true, 5);
             var withDyewash = new TreatmentStrikeOff.Detail.ForPoFabricItem.Query { StyleFabricId = t.StyleFabric.StyleFabricId, SentToBOM = true }.PrepairAndGet();
             Assert.Equal(("Enzyme wash", TreatmentSection.DYEWASH, 0), withDyewash.Where(i => i.DyewashKindId > 0).Select(i => (i.DyewashKindName, i.TreatmentSection, i.TreatmentTypeId)).Single());
+
+            // Job 53 on these rows: the style fabric's draft fabric PO line takes those treatments, a dye/wash by its kind.
+            var line = new Core.Business.Entities.ERP.IPO.IpoFabricItem { CompanyId = 800, StyleFabricId = t.StyleFabric.StyleFabricId, IPOFabricStatus = Core.Business.Entities.ERP.IPO.IpoStatus.Draft };
+            line.Insert();
+            Core.Business.Entities.ERP.IPO.IpoFabricItem.Query.UpdateTreatments(t.StyleFabric.StyleFabricId, null);
+            var row = SqlServerReplacement.Rows("SELECT BlanketTest, TreatmentTypes, TreatmentTypeIds FROM [ERP.IPO.Fabrics.Items] WHERE IPOFabricItemId = @p0", line.IPOFabricItemId).Rows[0];
+            Assert.Equal($"True|Enzyme wash,Screen 800,Foil|{t.Enzyme.TreatmentTypeId},{t.Screen.TreatmentTypeId},{t.Foil.TreatmentTypeId}", $"{row[0]}|{row[1]}|{row[2]}");
         }
 
         [Fact]
