@@ -45,10 +45,7 @@ CREATE PROCEDURE `sp_Acc_Currencies_GetData`(IN p_Name VARCHAR(4000), IN p_Start
     IN p_FieldOrder VARCHAR(128), IN p_Dir VARCHAR(10))
 BEGIN
     DECLARE v_Order VARCHAR(200) DEFAULT '`CurrencyId` DESC';
-    IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE()
-               AND TABLE_NAME = 'Acc.Currencies' AND COLUMN_NAME = p_FieldOrder) THEN
-        SET v_Order = CONCAT('`', p_FieldOrder, '`', IF(UPPER(TRIM(p_Dir)) = 'DESC', ' DESC', ' ASC'));
-    END IF;
+    SET v_Order = `fn_StandIn_OrderBy`('Acc.Currencies', '', p_FieldOrder, p_Dir, v_Order);
     SET @sql = CONCAT('SELECT * FROM `Acc.Currencies` WHERE (? IS NULL OR ? = '''' OR `Name` LIKE CONCAT(''%'', ?, ''%''))',
         ' ORDER BY ', v_Order, ' LIMIT ?, ?');
     SET @name = p_Name, @start = GREATEST(IFNULL(p_Start, 0), 0), @length = IFNULL(p_Length, 2147483647);

@@ -103,10 +103,7 @@ BEGIN
     CALL `sp_ERP_Configs_Trims_Suppliers_FindForReport`(pCompanyId, pPartnerId, pCustomerId, pTrimId, pNationalityId,
         pNumberOfExpiryDay, pLeadTimeWithGreigeType, pKindOfTrimId, pTypeOfTrimId, pTrimCompositionId, pColorId, pUnitId,
         pShippingType, pIsAllCustomer, pKeySearch);
-    IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE()
-               AND TABLE_NAME = 'ERP.Configs.Trims.Suppliers' AND COLUMN_NAME = pFieldOrder) THEN
-        SET vOrder = CONCAT('e.`', pFieldOrder, '` ', IF(LOWER(TRIM(IFNULL(pDir, ''))) = 'desc', 'DESC', 'ASC'));
-    END IF;
+    SET vOrder = `fn_StandIn_OrderBy`('ERP.Configs.Trims.Suppliers', 'e.', pFieldOrder, pDir, vOrder);
     SET @vStart = GREATEST(IFNULL(pStart, 0), 0), @vLength = GREATEST(IFNULL(pLength, 0), 0), @vLanguageId = pLanguageId;
     SET @vSql = CONCAT('SELECT e.*, t.`Code` `TrimCode`, t.`Code`, t.`KindOfTrimId`, t.`TypeOfTrimId`, t.`TrimCompositionId`,
             tk.`Name` `KindOfTrimName`, tt.`Name` `TypeOfTrimName`, tc.`Name` `TrimCompositionName`, t.`Length`, t.`Width`,

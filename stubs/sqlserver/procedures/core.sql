@@ -18,6 +18,18 @@ CREATE TABLE `Companies.PackageServices` (
 
 DELIMITER $$
 
+-- The ORDER BY of a procedure that sorts by a column its caller names (the procedures of every file here): that column
+-- of pTable, after pAlias ('e.' or ''), in the direction pDir (DESC, else ASC), when the table has it; else pDefault.
+CREATE FUNCTION `fn_StandIn_OrderBy`(pTable VARCHAR(128), pAlias VARCHAR(10), pColumn VARCHAR(128), pDir VARCHAR(10),
+    pDefault VARCHAR(200)) RETURNS VARCHAR(200) READS SQL DATA
+BEGIN
+    IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE()
+               AND TABLE_NAME = pTable AND COLUMN_NAME = pColumn) THEN
+        RETURN CONCAT(pAlias, '`', pColumn, '`', IF(UPPER(TRIM(pDir)) = 'DESC', ' DESC', ' ASC'));
+    END IF;
+    RETURN pDefault;
+END$$
+
 -- The modules (one right each) of every package the company has, one row per module (PackageServiceModule
 -- .GetByCompanyId).
 CREATE PROCEDURE `sp_PackageServiceModules_GetByCompanyId`(IN pCompanyId INT)
@@ -43,10 +55,7 @@ CREATE PROCEDURE `sp_Core_WeakPasswords_GetData`(IN pName VARCHAR(300), IN pStar
 BEGIN
     DECLARE orderBy VARCHAR(200) DEFAULT 'e.`WeakPasswordId` DESC';
     DECLARE skip INT DEFAULT GREATEST(IFNULL(pStart, 0), 0);
-    IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE()
-               AND TABLE_NAME = 'Core.WeakPasswords' AND COLUMN_NAME = pFieldOrder) THEN
-        SET orderBy = CONCAT('e.`', pFieldOrder, '`', IF(LOWER(TRIM(pDir)) = 'desc', ' DESC', ' ASC'));
-    END IF;
+    SET orderBy = `fn_StandIn_OrderBy`('Core.WeakPasswords', 'e.', pFieldOrder, pDir, orderBy);
     SET @sql = CONCAT('SELECT e.*, ROW_NUMBER() OVER (ORDER BY ', orderBy, ') AS `Row` FROM `Core.WeakPasswords` e',
         ' WHERE IFNULL(?, '''') = '''' OR e.`Password` LIKE CONCAT(''%'', ?, ''%'')',
         ' ORDER BY ', orderBy, ' LIMIT ?, ?');

@@ -41,10 +41,7 @@ BEGIN
     DECLARE skip INT DEFAULT GREATEST(IFNULL(pStart, 0), 0);
     CALL `sp_CRM_Partners_Find`(pCompanyId, pName, pUserId, pPartnerUserType, pSourceId, pGroupId, pTypeId, pIsCustomer,
         pIsSupplier, pNationalityId, pQualityAgreementId, pEnterpriseSizeId, pActivated);
-    IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = 'CRM.Partners'
-               AND COLUMN_NAME = pFieldOrder) THEN
-        SET orderBy = CONCAT('e.`', pFieldOrder, '`', IF(LOWER(TRIM(pDir)) = 'desc', ' DESC', ' ASC'));
-    END IF;
+    SET orderBy = `fn_StandIn_OrderBy`('CRM.Partners', 'e.', pFieldOrder, pDir, orderBy);
     SET @sql = CONCAT('SELECT e.*, co.`Name` AS `CompanyName2`, u1.`UserName` AS `CreatedByUserName`, u2.`UserName` AS `UpdatedByUserName`, nt.`NationName`',
         ' FROM `tmp_CRM_Partners_Found` f JOIN `CRM.Partners` e ON e.`PartnerId` = f.`PartnerId`',
         ' LEFT JOIN `Companies` co ON co.`CompanyId` = e.`CompanyId`',

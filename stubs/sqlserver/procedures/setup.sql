@@ -13,10 +13,7 @@ CREATE PROCEDURE `sp_Core_Links_GetData`(IN p_CompanyId INT, IN p_Name VARCHAR(4
     IN p_FieldOrder VARCHAR(128), IN p_Dir VARCHAR(10))
 BEGIN
     DECLARE v_Order VARCHAR(200) DEFAULT '`LinkId` DESC';
-    IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE()
-               AND TABLE_NAME = 'Core.Links' AND COLUMN_NAME = p_FieldOrder) THEN
-        SET v_Order = CONCAT('`', p_FieldOrder, '`', IF(UPPER(TRIM(p_Dir)) = 'DESC', ' DESC', ' ASC'));
-    END IF;
+    SET v_Order = `fn_StandIn_OrderBy`('Core.Links', '', p_FieldOrder, p_Dir, v_Order);
     SET @sql = CONCAT('SELECT * FROM `Core.Links` WHERE `CompanyId` = ? AND (? IS NULL OR ? = '''' OR `Name` LIKE CONCAT(''%'', ?, ''%''))',
         ' ORDER BY ', v_Order, ' LIMIT ?, ?');
     SET @companyId = p_CompanyId, @name = p_Name, @start = GREATEST(IFNULL(p_Start, 0), 0), @length = IFNULL(p_Length, 2147483647);
