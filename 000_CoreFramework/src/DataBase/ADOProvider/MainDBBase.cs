@@ -15,13 +15,22 @@ namespace Core.DataBase.ADOProvider
         protected abstract string Provider { get; }
 
         /// <summary>
+        /// The provider chosen on the first connection.
+        /// </summary>
+        private string provider;
+
+        /// <summary>
         /// A new, still closed connection made by the provider's factory: the providerName of the configuration's
         /// connection-string entry that holds ConnectionString when it names one, else Provider.
         /// </summary>
         public DbConnection CreateConnection()
         {
-            var entry = ConfigurationManager.ConnectionStrings.Cast<ConnectionStringSettings>().FirstOrDefault(c => c.ConnectionString == ConnectionString);
-            var provider = string.IsNullOrEmpty(entry?.ProviderName) ? Provider : entry.ProviderName;
+            if (provider == null)
+            {
+                var entry = ConfigurationManager.ConnectionStrings.Cast<ConnectionStringSettings>().FirstOrDefault(c => c.ConnectionString == ConnectionString);
+                provider = string.IsNullOrEmpty(entry?.ProviderName) ? Provider : entry.ProviderName;
+            }
+
             var connection = DbProviderFactories.GetFactory(provider).CreateConnection();
             connection.ConnectionString = ConnectionString;
             return connection;
