@@ -73,14 +73,23 @@ namespace Core.Localhost.Libraries
                 OnHubCreated?.Invoke(hub);
 
                 // On every close but the one Stop asks for this waits five seconds and restarts; a
-                // failed restart throws inside the async handler and is not retried here.
+                // failed restart is shown and not retried here, though the failed Start closes the
+                // connection and so raises Closed again.
                 connection.Closed += async () =>
                 {
                     if (stopped) { return; }
                     ShowMessage?.Invoke("Kết nối bị mất. Đang thực hiện kết nối lại...");
 
                     await Task.Delay(5000);
-                    await connection.Start();
+                    try
+                    {
+                        await connection.Start();
+                    }
+                    catch (Exception ex)
+                    {
+                        ShowMessage?.Invoke("Lỗi kết nối: " + ex.GetBaseException().Message);
+                        return;
+                    }
 
                     ShowMessage?.Invoke("Kết nối đã được khởi tạo lại");
                 };

@@ -48,6 +48,16 @@ namespace Core.Tests
             }
         }
 
+        /// <summary>
+        /// Sets register values by reply position ("3=120", "5=7"); the running machine picks them up.
+        /// </summary>
+        public void Set(params string[] values)
+        {
+            var set = new ProcessStartInfo("python3", "\"" + Path.Combine(ErpServer.RepoRoot, "stubs", "fim_machine", "fim_machine.py") + "\" set " + string.Join(" ", values)) { UseShellExecute = false };
+            set.EnvironmentVariables["FIM_DIR"] = dir;
+            Process.Start(set).WaitForExit();
+        }
+
         public void Dispose()
         {
             var stop = new ProcessStartInfo("bash", "\"" + Path.Combine(ErpServer.RepoRoot, "stubs", "fim_machine", "stop.sh") + "\"") { UseShellExecute = false };

@@ -22,6 +22,8 @@ namespace Core.Api.Drivers.Utilities
             {
                 if((baseUrl = value).IsNotNull())
                 {
+                    // An HttpClient that has sent a request takes no new BaseAddress: a new address gets a new client.
+                    Client = CreateClient();
                     Client.BaseAddress = new Uri(baseUrl);
                 }
             }

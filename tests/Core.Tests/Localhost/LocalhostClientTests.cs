@@ -52,11 +52,10 @@ namespace Core.Tests.Localhost
         private static LocalhostClient Client(Harness h) => h.Form.Client;
 
         /// <summary>
-        /// What the serial port delivers: Mono never raises SerialPort.DataReceived, so the reader's Result is raised here.
+        /// Hands bytes to a reader's Result in the pieces a serial port may deliver them in.
         /// </summary>
-        private static void Reply(Harness h, params byte[] bytes)
+        private static void Reply(PortReader reader, params byte[] bytes)
         {
-            var reader = Client(h).ModbusCenter.FIMReader;
             var result = (Action<byte[]>)typeof(PortReader).GetField("Result", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reader);
             result(bytes);
         }
@@ -97,65 +96,60 @@ namespace Core.Tests.Localhost
         }
 
         [Fact]
-        public void Poll_SendsFunction04_AndAReplyFillsTheRegisters()
+        public void Poll_SendsFunction04_AndTheMachinesReplyFillsTheRegisters()
         {
+            machine.Set("--mute", "off", "3=120", "5=7");
             using (var h = Start(s => s.TimeSendModbusRequest04 = 1000))
             {
                 Harness.WaitUntil(() => machine.Received().Count(f => f == "02 04 03 E8 00 0A F0 4E") >= 3);
-            }
-
-            using (var h = Start())
-            {
-                Reply(h, Reply04);
-                Assert.Equal(120, Client(h).ModbusCenter.Registers[3].Value);
-                Assert.Equal(7, Client(h).ModbusCenter.Registers[5].Value);
+                var registers = Client(h).ModbusCenter.Registers;
+                Harness.WaitUntil(() => registers[3].Value == 120 && registers[5].Value == 7);
             }
         }
 
         [Fact]
         public void CounterValue_GoesToTheApi_AndAResetRequestGoesToTheMachine_AndItsReplyToTheApi()
         {
+            machine.Set("--mute", "off", "3=321", "5=9");
             using (var h = Start())
             {
-                Reply(h, Reply04);
-                Harness.WaitUntil(() => server.Received("api/FIM_Client_Set").Any(b => (string)b["MachineCode"] == machineCode && (decimal)b["Value"] == 127m));
+                Harness.WaitUntil(() => server.Received("api/FIM_Client_Set").Any(b => (string)b["MachineCode"] == machineCode && (decimal)b["Value"] == 330m));
                 Assert.Equal("session-" + machineCode, (string)server.Received("api/FIM_Client_Set").First(b => (string)b["MachineCode"] == machineCode)["UserKey"]);
 
-                var resetsBefore = machine.Received().Count(f => f.StartsWith("02 06 00 3E 00 00 E8 35"));
                 server.Control("reset", new { MachineCode = machineCode });
-                Harness.WaitUntil(() => machine.Received().Count(f => f.StartsWith("02 06 00 3E 00 00 E8 35")) > resetsBefore);
-
-                Reply(h, Reply06);
-                Assert.Contains(server.Received("api/FIM_Client_ResetOK"), b => (string)b["MachineCode"] == machineCode);
+                Harness.WaitUntil(() => server.Received("api/FIM_Client_ResetOK").Any(b => (string)b["MachineCode"] == machineCode));
             }
         }
 
         [Fact]
         public void ModbusReplies_AreJoinedAndSplitIntoFrames_UnknownCodesDropped_And06DiscardsTheRest()
         {
+            // The machine is silent, so that no reply to the program's first poll comes between the pieces.
+            machine.Set("--mute", "on");
             using (var h = Start())
             {
+                var reader = Client(h).ModbusCenter.FIMReader;
                 var registers = Client(h).ModbusCenter.Registers;
                 // A frame in two pieces; bytes past a frame wait for the next read.
-                Reply(h, Reply04.Take(4).ToArray());
+                Reply(reader, Reply04.Take(4).ToArray());
                 Assert.Equal(0, registers[3].Value);
                 var second = (byte[])Reply04.Clone();
                 second[10] = 0x79;
                 second[23] = 0x46;
-                Reply(h, Reply04.Skip(4).Concat(second).ToArray());
+                Reply(reader, Reply04.Skip(4).Concat(second).ToArray());
                 Assert.Equal(120, registers[3].Value);
-                Reply(h, Reply04.Take(3).ToArray());
+                Reply(reader, Reply04.Take(3).ToArray());
                 Assert.Equal(0x79, registers[3].Value);
-                Reply(h, Reply04.Skip(3).ToArray());
+                Reply(reader, Reply04.Skip(3).ToArray());
                 Assert.Equal(120, registers[3].Value);
 
                 // An unknown function code drops what was buffered.
-                Reply(h, 0x02, 0x03, 0x14, 0, 0, 0);
-                Reply(h, second);
+                Reply(reader, 0x02, 0x03, 0x14, 0, 0, 0);
+                Reply(reader, second);
                 Assert.Equal(0x79, registers[3].Value);
 
                 // A 06 reply leads to ResetOk and drops what came after it.
-                Reply(h, Reply06.Concat(Reply04).ToArray());
+                Reply(reader, Reply06.Concat(Reply04).ToArray());
                 Assert.Equal(0x79, registers[3].Value);
                 Assert.Contains(server.Received("api/FIM_Client_ResetOK"), b => (string)b["MachineCode"] == machineCode);
             }
@@ -234,6 +228,7 @@ namespace Core.Tests.Localhost
         [Fact]
         public void SavedSettings_RestartOnlyThePartsThatChanged()
         {
+            using (var other = new ErpServer())
             using (var h = Start())
             {
                 var client = Client(h);
@@ -242,17 +237,20 @@ namespace Core.Tests.Localhost
                 var port = reader.SerialPort;
                 var driver = client.ServerDataApi.Driver;
                 var newCode = machineCode + "-2";
+                Harness.WaitUntil(() => server.Received("api/FIM_Client_Set").Any(b => (string)b["MachineCode"] == machineCode));
 
                 h.On(f =>
                 {
                     var edited = (LocalhostClient.Setting)h.Get<PropertyGrid>("gridSetting").SelectedObject;
+                    edited.ServerDataApi = other.BaseUrl.TrimEnd('/');
                     edited.MachineCode = newCode;
                     edited.PrinterDevice = "Other";
                     h.Get<Button>("btnSaveSetting").PerformClick();
                 });
 
-                Harness.WaitUntil(() => server.Control("hub")["clients"].Any(c => (string)c["m"] == newCode && (bool)c["connected"]));
-                Harness.WaitUntil(() => server.Received("api/FIM_Client_Set").Any(b => (string)b["MachineCode"] == newCode));
+                Harness.WaitUntil(() => other.Control("hub")["clients"].Any(c => (string)c["m"] == newCode && (bool)c["connected"]));
+                Harness.WaitUntil(() => other.Received("api/FIM_Client_Set").Any(b => (string)b["MachineCode"] == newCode));
+                Assert.DoesNotContain(server.Received("api/FIM_Client_Set"), b => (string)b["MachineCode"] == newCode);
                 Assert.Equal("Other", client.PrinterRoll.Driver.PrintDevice);
                 Assert.Same(driver, client.ServerDataApi.Driver);
                 Assert.Same(port, reader.SerialPort);
@@ -261,17 +259,19 @@ namespace Core.Tests.Localhost
 
                 // The replaced hub connection stays closed (its reconnect would come 5 s after the close).
                 System.Threading.Thread.Sleep(7000);
-                Assert.DoesNotContain(server.Control("hub")["clients"], c => (string)c["m"] == machineCode && (bool)c["connected"]);
+                Assert.DoesNotContain(server.Control("hub")["clients"], c => (bool)c["connected"]);
             }
         }
 
         [Fact]
-        public void HubConnection_IsMadeAgainAfterTheServerDropsIt()
+        public void HubConnection_IsMadeAgainAfterTheServerDropsIt_AndAFailedRestartIsShown()
         {
             using (var h = Start())
             {
                 var made = (int)server.Control("hub")["connectionsMade"];
+                server.Control("fail", new { path = "signalr/negotiate", status = 503, count = 1 });
                 server.Control("drop", new { });
+                Harness.WaitUntil(() => Messages(h).Any(m => m.Contains("Lỗi kết nối: ")), 40000);
                 Harness.WaitUntil(() => Messages(h).Any(m => m.Contains("Kết nối đã được khởi tạo lại")), 40000);
                 Assert.True((int)server.Control("hub")["connectionsMade"] > made);
                 Assert.Contains(server.Control("hub")["clients"], c => (string)c["m"] == machineCode && (bool)c["connected"]);

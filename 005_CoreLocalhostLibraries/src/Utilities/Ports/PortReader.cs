@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.IO.Ports;
+using System.Threading;
 
 namespace Core.Localhost.Libraries.Utilities.Ports
 {
@@ -17,6 +19,8 @@ namespace Core.Localhost.Libraries.Utilities.Ports
         public event Action<Exception> ErrorClose;
 
         public event Action<byte[]> Result;
+
+        private Timer monoReceived;
 
         /// <summary>
         /// Does nothing without a port name, before Create, or while open; otherwise tries Open up
@@ -52,6 +56,7 @@ namespace Core.Localhost.Libraries.Utilities.Ports
         /// </summary>
         public void Stop()
         {
+            monoReceived?.Dispose();
             if (SerialPort == null) { return; }
 
             try
@@ -119,7 +124,7 @@ namespace Core.Localhost.Libraries.Utilities.Ports
                 SerialPort.Handshake = Handshake.RequestToSend;
             }
 
-            SerialPort.DataReceived += (object sender, SerialDataReceivedEventArgs args) =>
+            SerialDataReceivedEventHandler received = (object sender, SerialDataReceivedEventArgs args) =>
             {
                 // Reads exactly the bytes buffered now; a Modbus reply may arrive split over
                 // several Result calls.
@@ -129,6 +134,25 @@ namespace Core.Localhost.Libraries.Utilities.Ports
 
                 Result?.Invoke(buffer);
             };
+            SerialPort.DataReceived += received;
+
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                // Mono never raises DataReceived: there, bytes waiting on the open port go to the same
+                // handler, one call at a time, as Windows delivers them; a port that is gone or closed
+                // meanwhile is left to MaintainOpen.
+                var port = SerialPort;
+                monoReceived = new Timer(_ =>
+                {
+                    if (!Monitor.TryEnter(port)) { return; }
+                    try
+                    {
+                        if (port.IsOpen && port.BytesToRead > 0) { received(port, null); }
+                    }
+                    catch (Exception ex) when (ex is IOException || ex is InvalidOperationException) { }
+                    finally { Monitor.Exit(port); }
+                }, null, 20, 20);
+            }
 
             SerialPort.ErrorReceived += (object sender, SerialErrorReceivedEventArgs args) =>
             {
