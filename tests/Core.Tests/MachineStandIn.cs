@@ -51,19 +51,22 @@ namespace Core.Tests
         /// <summary>
         /// Sets register values by reply position ("3=120", "5=7"); the running machine picks them up.
         /// </summary>
-        public void Set(params string[] values)
-        {
-            var set = new ProcessStartInfo("python3", "\"" + Path.Combine(ErpServer.RepoRoot, "stubs", "fim_machine", "fim_machine.py") + "\" set " + string.Join(" ", values)) { UseShellExecute = false };
-            set.EnvironmentVariables["FIM_DIR"] = dir;
-            Process.Start(set).WaitForExit();
-        }
+        public void Set(params string[] values) => Run("python3", "fim_machine.py", "set " + string.Join(" ", values));
 
         public void Dispose()
         {
-            var stop = new ProcessStartInfo("bash", "\"" + Path.Combine(ErpServer.RepoRoot, "stubs", "fim_machine", "stop.sh") + "\"") { UseShellExecute = false };
-            stop.EnvironmentVariables["FIM_DIR"] = dir;
-            Process.Start(stop).WaitForExit();
+            Run("bash", "stop.sh", "");
             process.WaitForExit(5000);
+        }
+
+        /// <summary>
+        /// Runs a script of stubs/fim_machine on this machine's folder and waits for it.
+        /// </summary>
+        private void Run(string program, string script, string arguments)
+        {
+            var info = new ProcessStartInfo(program, "\"" + Path.Combine(ErpServer.RepoRoot, "stubs", "fim_machine", script) + "\" " + arguments) { UseShellExecute = false };
+            info.EnvironmentVariables["FIM_DIR"] = dir;
+            Process.Start(info).WaitForExit();
         }
     }
 }
