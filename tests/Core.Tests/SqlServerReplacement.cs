@@ -39,6 +39,25 @@ namespace Core.Tests
         }
 
         /// <summary>
+        /// What work gives under the Vietnamese culture of the ERP's users, whose decimal separator is a comma.
+        /// </summary>
+        public static T Vietnamese<T>(Func<T> work)
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("vi-VN");
+                return work();
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        public static void Vietnamese(Action work) => Vietnamese(() => { work(); return 0; });
+
+        /// <summary>
         /// The rows of a query, sent as the program sends its own: MainDb's service, through the configured provider.
         /// </summary>
         public static DataTable Rows(string sql, params object[] values)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Core.Attributes;
 
@@ -19,7 +20,10 @@ namespace Core.Utility
         {
             foreach (var field in typeof(TEnum).GetFields(BindingFlags.Public | BindingFlags.Static))
             {
-                var attribute = field.GetCustomAttribute<TAttribute>(true);
+                // A member may carry a TAttribute and one derived from it ([FieldInfo] and [Status]): the one of
+                // exactly TAttribute's type is taken, else the only one there is.
+                var found = field.GetCustomAttributes<TAttribute>(true).ToList();
+                var attribute = found.Find(a => a.GetType() == typeof(TAttribute)) ?? found.FirstOrDefault();
                 var value = (TEnum)field.GetValue(null);
                 // Of two members with one value, the first one declared with the attribute gives it.
                 if (attribute != null && !attributes.ContainsKey(value))

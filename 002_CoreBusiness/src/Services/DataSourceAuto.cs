@@ -237,6 +237,9 @@ namespace Core.Business.Services
 
         public int Delele(IDataBaseService service = null)
         {
+            if (!Condition)
+                return 0;
+
             Sql.PrepairNoneQuery();
 
             if (service == null)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using Core.Extensions;
 
@@ -120,7 +121,7 @@ namespace Core.Business.Services
 
             private void BuildNormal(PropertyInfo pi, object value, IDataSource source)
             {
-                source.Wheres.Add($"{GetFieldWhere(pi)} {Operator} {value}");
+                source.Wheres.Add(FormattableString.Invariant($"{GetFieldWhere(pi)} {Operator} {value}"));
             }
 
             private void BuildDate(PropertyInfo pi, object value, IDataSource source)
@@ -254,7 +255,7 @@ namespace Core.Business.Services
                     || t == typeof(uint) || t == typeof(ulong) || t == typeof(ushort) || t == typeof(sbyte)
                     || t == typeof(decimal) || t == typeof(double) || t == typeof(float))
                 {
-                    return Convert.ToString(v);
+                    return Convert.ToString(v, CultureInfo.InvariantCulture);
                 }
                 return "N'" + Convert.ToString(v).Replace("'", "''") + "'";
             }

@@ -85,6 +85,11 @@ namespace Core.Tests.Database
 
             var counter = SqlServerReplacement.Rows("SELECT CurrentValue FROM [Core.Indentities] WHERE CompanyId = @p0 AND EntityType = 3 AND EntityValue = N'A' AND Date = @p1", 204, day.Date);
             Assert.Equal(3, Convert.ToInt32(counter.Rows.Cast<System.Data.DataRow>().Single()[0]));
+
+            // A code carries the module's prefix, the formatted date and the padded number.
+            Assert.Equal("PO-260315-0001", Identity.GetCode(204, DocumentModule.PurchaseOrder, new DateTime(2026, 3, 15), "x", "yyMMdd", 4));
+            Assert.Equal("PO-260315-0002", Identity.GetCode(204, DocumentModule.PurchaseOrder, new DateTime(2026, 3, 15), "x", "yyMMdd", 4));
+            Assert.Equal("PO-001", Identity.GetCode(204, DocumentModule.PurchaseOrder));
         }
 
         /// <summary>Rows of an entity's language table, one a language (1, 2, ...) with its name.</summary>

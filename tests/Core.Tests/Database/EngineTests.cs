@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
-using System.Globalization;
 using System.Linq;
 using Core.Business;
 using Core.Business.Entities;
@@ -40,6 +39,18 @@ namespace Core.Tests.Database
                 JoinRight<Company>("co").On("(co.Domain IS NOT NULL)");
                 Where("e.Stt < 9");
             }
+        }
+
+        /// <summary>A company's timings by their consumption.</summary>
+        public class TimingList : DataSourceAuto<CmpOperationTiming>.ForCompany
+        {
+            [Where.GreaterOrEqual(Field = "Consumption")]
+            public decimal? Least { get; set; }
+
+            [Where.In(Field = "Consumption")]
+            public List<decimal> Consumptions { get; set; }
+
+            protected override bool Condition => CompanyId > 0;
         }
 
         /// <summary>Consumption and number of timings of one section.</summary>
@@ -191,22 +202,15 @@ namespace Core.Tests.Database
             }, rows.Rows.Cast<System.Data.DataRow>().Select(r => FormattableString.Invariant(
                 $"{r["CompanyId"]} {r["Code"]} {r["Name"]} {r["Stt"]} {r["Version"]} {r["UpdatedDate"] as DateTime?:yyyy-MM-dd HH:mm}").Trim()));
 
-            // Under the Vietnamese culture of the ERP's users a decimal is still written as the number it is.
+            // Under the Vietnamese culture of the ERP's users a decimal is still written as the number it is, in a
+            // set and in a filter.
             NewTiming(107, 1, "Cut", 1m, 1m);
-            var culture = CultureInfo.CurrentCulture;
-            try
-            {
-                CultureInfo.CurrentCulture = new CultureInfo("vi-VN");
-                new CmpOperationTiming.DataSource { CompanyId = 107 }.Set(e => e.Consumption, 2.5m).Set(e => e.Activated, true).Exe();
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
-
-            var timing = SqlServerReplacement.Rows("SELECT Consumption, Activated FROM [ERP.Configs.CMP.Operations.Timings] WHERE CompanyId = 107").Rows[0];
-            Assert.Equal(2.5m, timing["Consumption"]);
-            Assert.Equal(true, timing["Activated"]);
+            SqlServerReplacement.Vietnamese(() => new CmpOperationTiming.DataSource { CompanyId = 107 }.Set(e => e.Consumption, 2.5m).Set(e => e.Activated, true).Exe());
+            NewTiming(107, 1, "Sew", 1m, 1.2m);
+            NewTiming(107, 1, "Iron", 1m, 3m);
+            Assert.Equal(0, new TimingList { Consumptions = new List<decimal> { 2.5m } }.Delele()); // without its condition, nothing
+            Assert.Equal(new[] { "Cut 2.5 True" }, SqlServerReplacement.Vietnamese(() => new TimingList { CompanyId = 107, Least = 1.5m, Consumptions = new List<decimal> { 1.2m, 2.5m } }
+                .PrepairAndGet().Select(t => FormattableString.Invariant($"{t.Code} {t.Consumption:0.##} {t.Activated}"))));
         }
     }
 }

@@ -195,6 +195,8 @@ namespace Core.Tests.Database
             Assert.Equal(("Jersey", "Body", "LD-1", "FB-9-S800", "Fabric of S800", "RE-MAKE", "Develop Accepted"),
                 (latest.FabricTypeName, latest.StyleFabricName, latest.PantoneOfSupplier, latest.FabricCodeBySupplier, latest.FabricNameOfSupplier, latest.RequestKind, latest.StateName));
             Assert.Equal(("", "NEW"), (details[0].FabricCodeBySupplier, details[0].RequestKind));
+            // The rows are answered as JSON, with the customer state's [FieldInfo] name beside its [Status].
+            Assert.Contains("\"CustomerStateName\":\"Rejected\"", Newtonsoft.Json.JsonConvert.SerializeObject(details));
             var dyewash = new TreatmentStrikeOff.Detail.DataSource { StyleId = t.Style.StyleId, TreatmentSection = TreatmentSection.DYEWASH }.PrepairAndGet().Single();
             Assert.Equal(("Enzyme wash", "Light"), (dyewash.DyewashKindName, dyewash.DyewashKindLevel));
 
@@ -344,20 +346,20 @@ namespace Core.Tests.Database
                 return artwork;
             }
 
-            var first = Artwork("AW-71A", 5);
-            Artwork("AW-71B", 5, reuse: first.StyleTreatmentStrikeOffDetailArtWorkId);
+            var first = Artwork("AW-71A", 3.5m);
+            Artwork("AW-71B", 3.5m, reuse: first.StyleTreatmentStrikeOffDetailArtWorkId);
             Artwork("AW-71C", 6);
-            Artwork("AW-71D", 5, partnerId: customer.PartnerId + 100000);
-            var second = Artwork("AW-71E", 5);
+            Artwork("AW-71D", 3.5m, partnerId: customer.PartnerId + 100000);
+            var second = Artwork("AW-71E", 3.5m);
 
             TreatmentStrikeOffDetailArtWork.DataSource.SearchExists Search(int ownId) => new TreatmentStrikeOffDetailArtWork.DataSource.SearchExists
             {
                 PartnerId = customer.PartnerId, ArtworkPositionId = 71, TreatmentSection = TreatmentSection.PRINT, TreatmentTypeId = screen.TreatmentTypeId,
-                AW_Length = 10.5m, AW_Width = 5, AW_Height = 0, NumberOfColor = 2, StyleTreatmentStrikeOffDetailArtWorkId = ownId, FieldOrder = "Code",
+                AW_Length = 10.5m, AW_Width = 3.5m, AW_Height = 0, NumberOfColor = 2, StyleTreatmentStrikeOffDetailArtWorkId = ownId, FieldOrder = "Code",
             };
 
-            // Reuse copies, other measures and other customers are not offered.
-            var found = Search(0).PrepairAndGet();
+            // Reuse copies, other measures and other customers are not offered, under the users' culture too.
+            var found = SqlServerReplacement.Vietnamese(() => Search(0).PrepairAndGet());
             Assert.Equal(new[] { ("AW-71A", "Screen 71", "SCR71", true), ("AW-71E", "Screen 71", "SCR71", true) },
                 found.Select(a => (a.Code, a.TreatmentTypeName, a.TreatmentTypeCode, a.RequireInputSurcharge)));
             // The artwork being edited does not find itself.
@@ -570,6 +572,7 @@ namespace Core.Tests.Database
             t.PrintDetail = Detail(t.Print, "PRT-2", d =>
             {
                 d.State = TreatmentStrikeOff.Status.DevelopAccepted;
+                d.CustomerStatus = PurchaseOrder.Style.CustomerState.Reject;
                 d.IsRemake = true;
                 d.FabricTypeId = jersey.FabricTypeId;
                 d.PartnerId = supplier.PartnerId;

@@ -306,8 +306,10 @@ namespace Core.Tests.Database
             Assert.Equal(3, new AQL.AQLDetail().GetDetails(aql.AqlId).Count);
             Assert.Equal(3m, new AQL.AQLDetail.DataSourceAqlDetail { AqlId = aql.AqlId, TotalOrderQty = 12m }.PrepairAndGet().Single().SampleSize);
             Assert.Equal(5m, new AQL.AQLDetail.DataSourceAqlDetail { AqlId = aql.AqlId, TotalOrderQty = 5000m }.PrepairAndGet().Single().SampleSize);
-            // An AQL is flagged while an active kind of trim has no sample size under it.
-            foreach (var kind in new KindOfTrim.DataSource { IsActivate = true }.PrepairAndGet())
+            // An AQL is flagged while an active kind of trim of its company has no sample size under it; another
+            // company's kinds do not count.
+            new Names(717, "67");
+            foreach (var kind in new KindOfTrim.DataSource { CompanyId = 716, IsActivate = true }.PrepairAndGet())
             {
                 Insert(new AQL.AQLSampleSize { AqlId = aql.AqlId, KindOfTrimId = kind.KindOfTrimId, IsAqlSample = true, SampleSize = 2m });
             }

@@ -6,4 +6,6 @@ namespace Core.Business.Entities.Acc.Enum;
 /// </summary>
 public enum DocumentModule
 {
+    [DocumentModule(Name = "Purchase order", Prefix = "PO")]
+    PurchaseOrder,
 }

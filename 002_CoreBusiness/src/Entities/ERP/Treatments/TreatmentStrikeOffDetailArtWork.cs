@@ -125,13 +125,11 @@ namespace Core.Business.Entities.ERP.Treatments
                 protected override void OnBuilding()
                 {
                     base.OnBuilding();
-                    // The decimals are written straight into the SQL text with the current
-                    // culture's formatting, so a culture with a comma decimal separator would
-                    // produce a different clause.
-                    Sql.Wheres.Add($"e.Length = {AW_Length}");
-                    Sql.Wheres.Add($"e.Width = {AW_Width}");
-                    Sql.Wheres.Add($"e.Height = {AW_Height}");
-                    Sql.Wheres.Add($"e.NumberOfColor = {NumberOfColor}");
+                    // The decimals are written into the SQL text in the invariant culture.
+                    Sql.Wheres.Add(FormattableString.Invariant($"e.Length = {AW_Length}"));
+                    Sql.Wheres.Add(FormattableString.Invariant($"e.Width = {AW_Width}"));
+                    Sql.Wheres.Add(FormattableString.Invariant($"e.Height = {AW_Height}"));
+                    Sql.Wheres.Add(FormattableString.Invariant($"e.NumberOfColor = {NumberOfColor}"));
                     // Only artworks that do not reuse another artwork are matched, so a reuse copy
                     // is never returned as the original.
                     Sql.Wheres.Add("e.StyleTreatmentStrikeOffDetailArtWorkIdReuse = 0");

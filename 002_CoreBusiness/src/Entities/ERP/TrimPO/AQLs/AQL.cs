@@ -72,7 +72,7 @@ namespace Core.Business.Entities.ERP.TrimPO.AQLs
                 // Loads every sample-size row once, unfiltered, rather than querying per standard
                 // and kind.
                 var sampleSizeAqls = new AQLSampleSize.DataSourceSampleSize().PrepairAndGet();
-                var kindOfTrims = new KindOfTrim.DataSource { IsActivate = true }.PrepairAndGet();
+                var kindOfTrims = new KindOfTrim.DataSource { IsActivate = true, CompanyId = CompanyId }.PrepairAndGet();
                 datas.ForEach(item =>
                 {
                     foreach (var k in kindOfTrims)
