@@ -48,18 +48,5 @@ namespace Core.Extensions
         {
             return dictionary.TryGetValue(key, out var value) ? value : default(TValue);
         }
-
-        /// <summary>
-        /// The value under key; when there is none a new TValue is put there and given.
-        /// </summary>
-        public static TValue GetOrNew<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key) where TValue : new()
-        {
-            if (!dictionary.TryGetValue(key, out var value))
-            {
-                value = new TValue();
-                dictionary[key] = value;
-            }
-            return value;
-        }
     }
 }

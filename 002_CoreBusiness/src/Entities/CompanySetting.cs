@@ -94,7 +94,9 @@ namespace Core.Business.Entities
         /// </summary>
         public bool HasPermission(int userId, bool coverAllPermission, params int[] permissions)
         {
-            return HasPermission(Users.GetOrNew(userId), coverAllPermission, permissions);
+            UserInfo user;
+            if (!Users.TryGetValue(userId, out user)) return false;
+            return HasPermission(user, coverAllPermission, permissions);
         }
     }
 }

@@ -46,12 +46,13 @@ namespace Core.Tests.Business
                     setting.HasPermission(7, false, 3, 99),             // any in the company list
                     setting.HasPermission(7, true, 10, 11),             // all in the position list
                     setting.HasPermission(7, false, 99),                // in neither list
+                    setting.HasPermission(9, false, 1),                 // a user the company does not hold
                 };
                 setting.Permissions = null;
                 return withList.Concat(new[] { setting.HasPermission(8, false, 10) }).ToArray(); // an admin needs no list
             });
 
-            Assert.Equal(new[] { true, true, true, true, true, false, true }, answers);
+            Assert.Equal(new[] { true, true, true, true, true, false, false, true }, answers);
         }
 
         [Fact]
