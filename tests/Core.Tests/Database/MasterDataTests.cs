@@ -137,7 +137,7 @@ namespace Core.Tests.Database
             var kept = new ConfigFabric.FabricSupplierDevelopment.DataSource { FabricSupplierId = other.FabricSupplierId }.PrepairAndGet();
 
             Assert.Equal(new[] { 6m, 7m }, details.Select(d => d.BulkPrice.Value).OrderBy(p => p));
-            Assert.All(details, d => Assert.Equal(("US2", "Yard"), (d.BulkCurrencyCode, d.UnitNameCode)));
+            Assert.All(details, d => Assert.Equal(("US2", "YD2"), (d.BulkCurrencyCode, d.UnitNameCode)));
             Assert.Equal(7m, Assert.Single(byDhl).BulkPrice);
             Assert.Equal(new[] { (quote.FabricSupplierId, approved.FabricSupplierRequestId, "FSR-552-1"), (other.FabricSupplierId, 0, null) },
                 last.OrderBy(l => l.FabricSupplierId).Select(l => (l.FabricSupplierId, l.LastApprovedRequestId, l.LastApprovedRequestCode)));
@@ -253,7 +253,7 @@ namespace Core.Tests.Database
             Assert.Equal((0.2m, "LB554-LM", "Label Mill", "Việt Nam"), (p.BulkPrice.Value, p.TrimSupllierCode, p.SupplierName, p.NationName));
             Assert.True(Assert.Single(expired).Expired);
             Assert.Equal(request.TrimSupplierRequestId, Assert.Single(last).LastApprovedRequestId);
-            Assert.Equal((0.09m, "US4", "Piece", ShippingTypes.DHL), (Assert.Single(requestTiers).BulkPrice.Value, requestTiers[0].BulkCurrencyCode, requestTiers[0].UnitNameCode, requestTiers[0].ShippingType));
+            Assert.Equal((0.09m, "US4", "PC4", ShippingTypes.DHL), (Assert.Single(requestTiers).BulkPrice.Value, requestTiers[0].BulkCurrencyCode, requestTiers[0].UnitNameCode, requestTiers[0].ShippingType));
             Assert.Equal(("Rejected", 3), (Assert.Single(summary).StateName, summary[0].Total));
             Assert.Equal((active.KindOfTrimId, 2), (Assert.Single(kinds).KindOfTrimId, allKinds.Count));
             Assert.Equal("LB554", Assert.Single(trims).Name);

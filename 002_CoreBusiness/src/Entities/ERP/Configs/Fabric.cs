@@ -1284,7 +1284,7 @@ namespace Core.Business.Entities.ERP.Configs
                 {
                     this.JoinLeft<Currency>(c => c.SampleCurrencyId).KeyE(f => f.CurrencyId).Get(f => f.Code, e => e.SampleCurrencyCode, false);
                     this.JoinLeft<Currency>(c => c.BulkCurrencyId).KeyE(f => f.CurrencyId).Get(f => f.Code, e => e.BulkCurrencyCode, false);
-                    this.JoinLeft<Unit>().Get(f => f.Name, e => e.UnitNameCode, false);
+                    this.JoinLeft<Unit>().Get(f => f.Code, e => e.UnitNameCode, false);
                 }
             }
             #endregion

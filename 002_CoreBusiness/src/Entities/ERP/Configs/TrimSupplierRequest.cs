@@ -131,10 +131,10 @@ namespace Core.Business.Entities.ERP.Configs
 
                     protected override void OnBuilding()
                     {
-                        // Copies the unit's Name into UnitNameCode, while the supplier detail
+                        // Copies the unit's Code into UnitNameCode, as the supplier detail
                         // source fills that same property from the unit's Code.
                         JoinLeft<Unit>()
-                          .Get(f => f.Name, e => e.UnitNameCode, false);
+                          .Get(f => f.Code, e => e.UnitNameCode, false);
 
                         // Currency is joined twice under separate keys so that the bulk and sample
                         // prices each get their own currency code.
