@@ -125,9 +125,9 @@ namespace Core.Tests.Database
             var lines = new MockupFabric.DataSourceDetail { MockupDetailId = detail.MockupDetailId, FieldOrder = "StyleFabricId" }.PrepairAndGet();
             Assert.Equal(new[] { ("Shell", "FB-1", "YD", 10m, 11m), ("Lining", "FB-1", "YD", 4m, 5m) },
                 lines.Select(l => (l.Name, l.FabricCode, l.UnitCode, l.NetQty.Value, l.GrossQty.Value)));
-            // Ids given win over the detail.
-            Assert.Equal(new[] { 10m, 7m }, new MockupFabric.DataSourceDetail { MockupDetailId = detail.MockupDetailId, StyleFabricIds = new List<int> { sf1.StyleFabricId } }
-                .PrepairAndGet().Select(l => l.NetQty.Value).OrderByDescending(q => q));
+            // Ids given are read within the detail.
+            Assert.Equal(10m, Assert.Single(new MockupFabric.DataSourceDetail { MockupDetailId = detail.MockupDetailId, StyleFabricIds = new List<int> { sf1.StyleFabricId } }
+                .PrepairAndGet()).NetQty.Value);
 
             var style = new PurchaseOrder.Style { CompanyId = 800, StyleNoInternal = "ST-800", StyleName = "Jacket" };
             style.Insert();

@@ -210,9 +210,7 @@ namespace Core.Business.Entities.ERP.Mockups
                     // IN (3,7,9)". The "e" prefix points at the base table, not at the "mf" mockup
                     // fabric join.
                     Sql.Wheres.Add($"e.{nameof(StyleFabricId)} IN (" + string.Join(",", StyleFabricIds) + ")");
-                    // When ids are given, the early return means MockupDetailId is never applied,
-                    // even if it is also set. The id list wins over the detail filter.
-                    return;
+                    // A MockupDetailId, when also set, is applied below as well.
                 }
 
                 // If no ids were given and MockupDetailId is zero or negative, no WHERE clause is
