@@ -621,16 +621,15 @@ namespace Core.Business.Entities.ERP.PO
 							this.JoinLeft<FabricType>().
 								Get(f => f.Name, e => e.FabricTypeName, false);
 
-							// Composition, kind and type are joined here through the ids on Trim,
-							// while the base DataSource joins them through Configs.Trim; the two
-							// queries can therefore give different names for the same row.
-							this.JoinLeft<Configs.Trim.TrimComposition, Trim>("tc", tr => tr.TrimCompositionId).
+							// Composition, kind and type are joined here through the ids on the
+							// Configs.Trim master, as in the base DataSource.
+							this.JoinLeft<Configs.Trim.TrimComposition, Configs.Trim>("tc", tr => tr.TrimCompositionId).
 								Get(tc => tc.Name, e => e.TrimCompositionName, false);
 
-							this.JoinLeft<Configs.Trim.KindOfTrim, Trim>("tk", tr => tr.KindOfTrimId).
+							this.JoinLeft<Configs.Trim.KindOfTrim, Configs.Trim>("tk", tr => tr.KindOfTrimId).
 								 Get(tk => tk.Name, e => e.KindOfTrimName, false);
 
-							this.JoinLeft<Configs.Trim.TypeOfTrim, Trim>("tt", tr => tr.TypeOfTrimId).
+							this.JoinLeft<Configs.Trim.TypeOfTrim, Configs.Trim>("tt", tr => tr.TypeOfTrimId).
 								Get(tt => tt.Name, e => e.TypeOfTrimName, false);
 
 							// The unit is joined through the UnitId of the Configs.Trim master, so
