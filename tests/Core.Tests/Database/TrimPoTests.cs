@@ -180,6 +180,7 @@ namespace Core.Tests.Database
             var drafted = Group(draft, "G65-3", names, g => g.WorkType = WorkTypes.Sample);
 
             Assert.Equal(new[] { "MT65-4" }, Masters(f => { f.SupplierId = second.PartnerId; f.WorkType = WorkTypes.Bulk; }).Select(m => m.IPOTrimMasterCode));
+            Assert.Equal(new[] { "MT65-4", "MT65-1" }, Masters(f => f.SupplierId = names.Supplier.PartnerId).Select(m => m.IPOTrimMasterCode));
             Assert.Equal(new[] { received.IPOTrimMasterGroupId, ordered.IPOTrimMasterGroupId }, new IpoTrimMasterGroup.Query { IPOTrimMasterId = approved.IPOTrimMasterId }.PrepairAndGet().Select(g => g.Key));
             Assert.Equal(new[] { drafted.IPOTrimMasterGroupId }, new IpoTrimMasterGroup.Query
             {

@@ -132,11 +132,11 @@ namespace Core.Business.Entities.ERP.TrimPO
 
                 protected override void OnBuilding()
                 {
-                    // The subquery reads WorkType.Value, so a supplier filter needs WorkType set
-                    // as well.
+                    // The subquery filters on WorkType only when WorkType is set.
                     if (SupplierId > 0)
                     {
-                        Where($"e.{nameof(IpoTrimMaster.IPOTrimMasterId)} IN (SELECT DISTINCT {nameof(TrimPO.IpoTrimMasterGroup.IPOTrimMasterId)} FROM {ModelBase<IpoTrimMasterGroup>.Inst.GetTableName()} WHERE WorkType = {(Byte)this.WorkType.Value} AND SupplierPartnerId = {SupplierId})");
+                        var workTypeFilter = this.WorkType.HasValue ? $"WorkType = {(Byte)this.WorkType.Value} AND " : String.Empty;
+                        Where($"e.{nameof(IpoTrimMaster.IPOTrimMasterId)} IN (SELECT DISTINCT {nameof(TrimPO.IpoTrimMasterGroup.IPOTrimMasterId)} FROM {ModelBase<IpoTrimMasterGroup>.Inst.GetTableName()} WHERE {workTypeFilter}SupplierPartnerId = {SupplierId})");
                     }
 
                     // Reject-and-resend lists rejected masters and proceeded masters with CloneOk
