@@ -117,7 +117,7 @@ namespace Core.Tests.Database
             Assert.Equal("eng_abc123", new FieldConverter.Default { Type = typeof(WeakPassword) }.GetName(weak.WeakPasswordId, service));
             Assert.Equal(string.Empty, new FieldConverter.Default { Type = typeof(WeakPassword) }.GetName(0, service));
             Assert.Equal(string.Empty, new FieldConverter.Default { Type = typeof(Language) }.GetName(1, service)); // shows no name
-            Assert.Equal("Xem theo quý", new FieldConverter.Enum { Type = typeof(DateViewReport) }.GetName(1, service));
+            Assert.Equal(new[] { "Xem theo quý", "7" }, new[] { 1, 7 }.Select(v => new FieldConverter.Enum { Type = typeof(DateViewReport) }.GetName(v, service)));
         }
     }
 }

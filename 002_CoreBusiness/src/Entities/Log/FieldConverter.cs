@@ -59,7 +59,7 @@ namespace Core.Business.Entities.Log
                 // The key is converted to the enum's underlying type and then boxed as a value of
                 // Type, so that it can be compared with FieldValue.
                 var eValue = System.Enum.ToObject(Type, vKey.To(System.Enum.GetUnderlyingType(Type)));
-                return DictionaryCacheBase<Type, List<FieldInfoAttribute>, ReflectFieldInfo<FieldInfoAttribute>>.Inst[Type].FirstOrDefault(f => f.FieldValue.Equals(eValue)).Name;
+                return DictionaryCacheBase<Type, List<FieldInfoAttribute>, ReflectFieldInfo<FieldInfoAttribute>>.Inst[Type].FirstOrDefault(f => f.FieldValue.Equals(eValue))?.Name ?? eValue.ToString();
             }
         }
     }
