@@ -208,6 +208,14 @@ namespace Core.Business.Services
                 {
                     On = $"{ex.GetName()} = {value.As<byte>()}";
                 }
+                else if (value is string text)
+                {
+                    On = $"{ex.GetName()} = N'{text.Replace("'", "''")}'";
+                }
+                else if (value is bool flag)
+                {
+                    On = $"{ex.GetName()} = {(flag ? 1 : 0)}";
+                }
                 else
                 {
                     On = $"{ex.GetName()} = {value}";
