@@ -33,7 +33,7 @@ namespace Core.Business.Services
             }
             else if (t == typeof(string))
             {
-                sets.Add("e." + name + " = '" + value.ToString().Replace("'", "''") + "'");
+                sets.Add("e." + name + " = N'" + value.ToString().Replace("'", "''") + "'");
             }
             else if (t == typeof(System.DateTime))
             {

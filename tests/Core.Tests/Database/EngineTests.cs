@@ -188,7 +188,7 @@ namespace Core.Tests.Database
                 .SetE(e => e.Stt, "e.Stt + 10")
                 .Set<SizeType>(e => e.Code, st => st.Name)
                 .Exe();
-            Assert.StartsWith("UPDATE e SET e.Name = 'Cỡ O''Neil',e.UpdatedDate = '2024-02-10 07:30:00',e.Version = '5',e.Stt = e.Stt + 10,"
+            Assert.StartsWith("UPDATE e SET e.Name = N'Cỡ O''Neil',e.UpdatedDate = '2024-02-10 07:30:00',e.Version = '5',e.Stt = e.Stt + 10,"
                 + "e.Code = st.Name FROM [ERP.Configs.Sizes] e LEFT OUTER JOIN Users u1", small.SqlQuery);
 
             Assert.Equal(1, new SizeList { CompanyId = 104, Codes = new List<string> { "L" } }.Delele());
