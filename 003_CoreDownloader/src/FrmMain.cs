@@ -50,7 +50,7 @@ namespace Core.Downloader
                         console.WriteText("Đang tìm phiên bản cập nhật mới nhất...");
                         console.NewLine();
                     }));
-                    var lastestVersion = client.DownloadString(downTo + "version.txt");
+                    var lastestVersion = client.DownloadString(downTo + "version.txt").Trim();
                     this.Invoke(new Action(() =>
                     { 
                         console.WriteText("Đã phát hiện ra phiên bản mới nhất là: " + lastestVersion);
@@ -58,7 +58,7 @@ namespace Core.Downloader
                     }));
                     var downFrom = downTo + "/v." + lastestVersion +"/";
                     var upFile = this.chkNew.Checked ? (downFrom + "full.txt") : (downFrom + "update.txt");
-                    var files = client.DownloadString(upFile).Split(new string[] { Environment.NewLine, "\n", "\"r" }, StringSplitOptions.None);
+                    var files = client.DownloadString(upFile).Split(new string[] { Environment.NewLine, "\n", "\"r" }, StringSplitOptions.RemoveEmptyEntries);
                     this.Invoke(new Action(() =>
                     {
                         this.pBar.Maximum = files.Length;

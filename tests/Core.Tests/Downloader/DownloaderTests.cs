@@ -93,7 +93,9 @@ namespace Core.Tests.Downloader
         [Fact]
         public void Update_DownloadsTheListedFiles_RenamesConfig_AndStartsTheProgram()
         {
-            Publish("1.2", "a.dll\nconfig.txt", "update.txt", "a.dll", "config.txt", "b.dll");
+            // Both files as an editor saves them, each line ended by a line break.
+            Publish("1.2", "a.dll\nconfig.txt\n", "update.txt", "a.dll", "config.txt", "b.dll");
+            File.WriteAllText(Path.Combine(site, "version.txt"), "1.2\n");
             File.WriteAllText(Path.Combine(site, "v.1.2", "full.txt"), "a.dll\nb.dll");
             var marker = Path.Combine(work, "..", "started");
             var program = Path.Combine(work, "..", "client.sh");
