@@ -128,9 +128,17 @@ namespace Core.Localhost.Libraries.Utilities.Ports
             {
                 // Reads exactly the bytes buffered now; a Modbus reply may arrive split over
                 // several Result calls.
-                var buffer = new byte[SerialPort.BytesToRead];
+                byte[] buffer;
+                try
+                {
+                    buffer = new byte[SerialPort.BytesToRead];
 
-                SerialPort.Read(buffer, 0, buffer.Length);
+                    SerialPort.Read(buffer, 0, buffer.Length);
+                }
+                catch (Exception ex) when (ex is IOException || ex is InvalidOperationException)
+                {
+                    return;
+                }
 
                 Result?.Invoke(buffer);
             };
