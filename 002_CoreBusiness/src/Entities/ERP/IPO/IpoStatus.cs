@@ -1,85 +1,29 @@
+using Core.Attributes;
+
 namespace Core.Business.Entities.ERP.IPO
 {
-    using Core.Attributes;
-
     /// <summary>
-    /// Status display attributes. The Name inherited from FieldInfoAttribute is the readable label,
-    /// and BgColor is its display colour.
+    /// Values have gaps (4, 6, 16, 18). The underlying type is byte, so any new value must stay
+    /// within 0–255.
     /// </summary>
-    public class IpoStatusAttribute : FieldInfoAttribute
+    public enum IpoStatus : byte
     {
-        public string BgColor{ get; set; }
-    }
-    public class IpoMasterStatusAttribute : FieldInfoAttribute
-    {
-        public string BgColor { get; set; }
-    }
-    /// <summary>
-    /// Marks a master status transition from StatusOlder to StatusNew. ConfirmMessage is the prompt
-    /// shown before the change.
-    /// </summary>
-    public class IpoMasterStatusFlowAttribute : FieldInfoAttribute
-    {
-        public IpoMasterStatus StatusOlder { get; set; }
-        public IpoMasterStatus StatusNew { get; set; }
-        public string ConfirmMessage { get; set; }
-    }
-
-    public class IpoGreigeStatusAttribute : FieldInfoAttribute
-    {
-        public string BgColor { get; set; }
-    }
-
-    /// <summary>
-    /// Flow action attributes name the state an action moves to in ChangeToState, with an optional
-    /// confirmation prompt.
-    /// </summary>
-    public class IpoGreigeFlowActionAttribute : FieldInfoAttribute
-    {
-        public IpoGreigeStatus ChangeToState { get; set; }
-        public string ConfirmMessage { get; set; }
-    }
-
-    /// <summary>
-    /// These attributes carry both BgColor and BgColorHex, so a status can supply its colour in two
-    /// forms, plus a TextColor.
-    /// </summary>
-    public class ShippingSampleStatusAttribute : FieldInfoAttribute
-    {
-        public string BgColor { get; set; }
-        public string TextColor { get; set; }
-        public string BgColorHex { get; set; }
-    }
-
-    public class ShippingSampleFlowActionAttribute : FieldInfoAttribute
-    {
-        public ShippingSampleStatus ChangeToState { get; set; }
-        public string ConfirmMessage { get; set; }
-    }
-
-    public class CutTestStatusAttribute : FieldInfoAttribute
-    {
-        public string BgColor { get; set; }
-        public string TextColor { get; set; }
-        public string BgColorHex { get; set; }
-    }
-
-    public class CutTestFlowActionAttribute : FieldInfoAttribute
-    {
-        public CutTestStatus ChangeToState { get; set; }
-        public string ConfirmMessage { get; set; }
-    }
-
-    public class FabricInspectionLotStatusAttribute : FieldInfoAttribute
-    {
-        public string BgColor { get; set; }
-        public string TextColor { get; set; }
-        public string BgColorHex { get; set; }
-    }
-
-    public class FabricInspectionLotFlowActionAttribute : FieldInfoAttribute
-    {
-        public FabricInspectionLotStatus ChangeToState { get; set; }
-        public string ConfirmMessage { get; set; }
+        [IpoStatus(Name = "-- PO Status --")]
+        Unknown = 0,
+        [IpoStatus(Name = "Draft", BgColor = "bg-gray")]
+        Draft = 1,
+        [IpoStatus(Name = "Waiting", BgColor = "bg-yellow")]
+        Waiting = 2,
+        [IpoStatus(Name = "Combined", BgColor = "bg-green")]
+        Combined = 4,
+        /// <summary>
+        /// The member name is RemoveCombine, but the label shown is "Remove Combined".
+        /// </summary>
+        [IpoStatus(Name = "Remove Combined", BgColor = "bg-purple")]
+        RemoveCombine = 6,
+        [IpoStatus(Name = "Merch Cancel", BgColor = "bg-maroon")]
+        MerchCancelled = 16,
+        [IpoStatus(Name = "Purch Cancel", BgColor = "bg-navy")]
+        PurchCancelled = 18,
     }
 }
