@@ -10,8 +10,8 @@ using Xunit;
 namespace Core.Tests.Business
 {
     /// <summary>
-    /// Message texts by code (job 11), the enums given to the client (job 14), report periods (job 16) and the inputs of
-    /// the company-config editor (job 17).
+    /// Message texts by code, the enums given to the client, report periods and the inputs of
+    /// the company-config editor.
     /// </summary>
     public class DisplayTests
     {

@@ -10,7 +10,7 @@ using Permission = Core.Business.Mappers.MenuInfoData.MenuGroup.MenuItem.Permiss
 namespace Core.Tests.Business
 {
     /// <summary>
-    /// Who passes a permission check (job 6), the catalogue of rights and which of them the menu shows a user (job 7).
+    /// Who passes a permission check, the catalogue of rights and which of them the menu shows a user.
     /// </summary>
     public class PermissionTests
     {

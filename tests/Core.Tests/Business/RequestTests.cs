@@ -5,7 +5,7 @@ using Xunit;
 namespace Core.Tests.Business
 {
     /// <summary>
-    /// An API request wrapped by Request.Process (job 4).
+    /// An API request wrapped by Request.Process.
     /// </summary>
     public class RequestTests
     {

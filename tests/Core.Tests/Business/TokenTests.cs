@@ -8,8 +8,8 @@ using Xunit;
 namespace Core.Tests.Business
 {
     /// <summary>
-    /// The login tokens: each decrypts to what was put in it, and a tampered token gives nothing (job 8); the hub key
-    /// of a user's device (job 9).
+    /// The login tokens: each decrypts to what was put in it, and a tampered token gives nothing; the hub key
+    /// of a user's device.
     /// </summary>
     public class TokenTests
     {

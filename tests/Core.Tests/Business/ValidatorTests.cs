@@ -7,7 +7,7 @@ using Xunit;
 namespace Core.Tests.Business
 {
     /// <summary>
-    /// The rules of the login and password forms (job 10): the first broken rule of each field, in the order of the
+    /// The rules of the login and password forms: the first broken rule of each field, in the order of the
     /// rules' Stt, with the message it shows through Const.Data.
     /// </summary>
     public class ValidatorTests

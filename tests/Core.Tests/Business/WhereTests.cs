@@ -7,8 +7,7 @@ using Xunit;
 namespace Core.Tests.Business
 {
     /// <summary>
-    /// The WHERE fragments the [Where.*] attributes of a data source's filter properties add when it is prepared
-    /// (job 1).
+    /// The WHERE fragments the [Where.*] attributes of a data source's filter properties add when it is prepared.
     /// </summary>
     public class WhereTests
     {

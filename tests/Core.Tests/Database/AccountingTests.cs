@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 24–27: accounting, through MainDb against the SQL Server replacement.</summary>
+    /// <summary>Accounting, through MainDb against the SQL Server replacement.</summary>
     [Collection("Database")]
     public class AccountingTests
     {

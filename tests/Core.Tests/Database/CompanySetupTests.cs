@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 18–23: a company's set-up, through MainDb against the SQL Server replacement.</summary>
+    /// <summary>A company's set-up, through MainDb against the SQL Server replacement.</summary>
     [Collection("Database")]
     public class CompanySetupTests
     {

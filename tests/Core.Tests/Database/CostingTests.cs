@@ -17,7 +17,7 @@ using static Core.Tests.SqlServerReplacement;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Job 48: BOM and costing, through MainDb against the SQL Server replacement.</summary>
+    /// <summary>BOM and costing, through MainDb against the SQL Server replacement.</summary>
     [Collection("Database")]
     public class CostingTests
     {

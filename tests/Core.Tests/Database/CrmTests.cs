@@ -18,7 +18,7 @@ using GrayScale = Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSampl
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 28–35: CRM partners, their staff and contacts, and quality standards, through MainDb against the SQL Server replacement.</summary>
+    /// <summary>CRM partners, their staff and contacts, and quality standards, through MainDb against the SQL Server replacement.</summary>
     [Collection("Database")]
     public class CrmTests
     {

@@ -16,7 +16,7 @@ using QALab = Core.Business.Entities.ERP.ShippingSample.QALabs.ShippingSample.QA
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 73–75: cutting dockets, warehouse masters and stock documents, QA-lab standards, through MainDb against the SQL Server replacement.</summary>
+    /// <summary>Cutting dockets, warehouse masters and stock documents, QA-lab standards, through MainDb against the SQL Server replacement.</summary>
     [Collection("Database")]
     public class CuttingWarehouseTests
     {

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 1–3: the data source engine (listing, totals, bulk update and delete) through MainDb.</summary>
+    /// <summary>The data source engine (listing, totals, bulk update and delete) through MainDb.</summary>
     [Collection("Database")]
     public class EngineTests
     {

@@ -14,13 +14,13 @@ using static Core.Business.Entities.ERP.Configs.Fabric.FabricSupplier.Detail;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 52–55: fabric PO lines, their draft-line updates, master POs and shipping samples, through MainDb.</summary>
+    /// <summary>Fabric PO lines, their draft-line updates, master POs and shipping samples, through MainDb.</summary>
     [Collection("Database")]
     public class FabricPoTests
     {
         private static int order;
 
-        /// <summary>Job 52: the line lists join style, order, partners, reason and user; ForCombine needs a customer.</summary>
+        /// <summary>The line lists join style, order, partners, reason and user; ForCombine needs a customer.</summary>
         [Fact]
         public void Fabric_po_lines_are_listed_with_style_order_and_partner_names()
         {
@@ -81,7 +81,7 @@ namespace Core.Tests.Database
             Assert.Equal(new[] { added, waiting }, new IpoFabricItem.Query { IPOFabricItemIds = new List<int> { waiting, added } }.PrepairAndGet().Select(l => l.IPOFabricItemId));
         }
 
-        /// <summary>Job 52: a master's grid shows its lines with their style and the status of the PO line each came from.</summary>
+        /// <summary>A master's grid shows its lines with their style and the status of the PO line each came from.</summary>
         [Fact]
         public void Master_grid_lists_group_lines_with_the_status_of_their_po_line()
         {
@@ -106,7 +106,7 @@ namespace Core.Tests.Database
         }
 
         /// <summary>
-        /// Job 53: a style fabric's lab dip, treatments and costing reach only its Draft lines; a status update only the
+        /// A style fabric's lab dip, treatments and costing reach only its Draft lines; a status update only the
         /// lines named; the actual lab-dip option only lines under a Draft master.
         /// </summary>
         [Fact]
@@ -155,7 +155,7 @@ namespace Core.Tests.Database
         }
 
         /// <summary>
-        /// Job 54: the master list hides unreceived and cloned masters (reject-and-resend shows just those), joins the
+        /// The master list hides unreceived and cloned masters (reject-and-resend shows just those), joins the
         /// customer, the combining user and the currency, and names the suppliers of the id list that exist.
         /// </summary>
         [Fact]
@@ -199,7 +199,7 @@ namespace Core.Tests.Database
         }
 
         /// <summary>
-        /// Job 54: greige POs join their fabric supplier, last approved request, supplier and composition; a QA testing
+        /// Greige POs join their fabric supplier, last approved request, supplier and composition; a QA testing
         /// matrix gets its station flags from its detail rows.
         /// </summary>
         [Fact]
@@ -251,7 +251,7 @@ namespace Core.Tests.Database
         }
 
         /// <summary>
-        /// Job 54: defect types, their details, positions and densities, PO reasons and the state history of a PO line,
+        /// Defect types, their details, positions and densities, PO reasons and the state history of a PO line,
         /// each by company and filter.
         /// </summary>
         [Fact]
@@ -302,7 +302,7 @@ namespace Core.Tests.Database
         }
 
         /// <summary>
-        /// Job 55: a group's shipping-sample requests are listed with the group, master, partners, unit and QA sender;
+        /// A group's shipping-sample requests are listed with the group, master, partners, unit and QA sender;
         /// UpdateTotalLOT counts a request's lots without copies, its top-level lots apart.
         /// </summary>
         [Fact]
@@ -344,7 +344,7 @@ namespace Core.Tests.Database
         }
 
         /// <summary>
-        /// Job 55: a group's lots: the quick view without copies and with their request, the lots still to send to
+        /// A group's lots: the quick view without copies and with their request, the lots still to send to
         /// receiving, the failed leaf lots of approved requests, and the skip requests with their group's names.
         /// </summary>
         [Fact]

@@ -19,7 +19,7 @@ using static Core.Tests.SqlServerReplacement;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 59–63: fabric inspection of lots and rolls, through MainDb against the SQL Server replacement.</summary>
+    /// <summary>Fabric inspection of lots and rolls, through MainDb against the SQL Server replacement.</summary>
     [Collection("Database")]
     public class InspectionTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 5–10 that read the database: logins, a company's rights, weak passwords.</summary>
+    /// <summary>Logins, a company's rights and weak passwords, as read from the database.</summary>
     [Collection("Database")]
     public class LoginTests
     {

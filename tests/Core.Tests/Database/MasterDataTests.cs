@@ -24,7 +24,7 @@ using static Core.Tests.SqlServerReplacement;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 49–51: master data, packing, timeline and worker queue, through MainDb against the SQL Server replacement.</summary>
+    /// <summary>Master data, packing, timeline and worker queue, through MainDb against the SQL Server replacement.</summary>
     [Collection("Database")]
     public class MasterDataTests
     {

@@ -18,7 +18,7 @@ using FcmService = Core.Business.Services.FireBase;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 36–40: outgoing e-mails, SMS and push notifications, through MainDb against the SQL Server replacement,
+    /// <summary>Outgoing e-mails, SMS and push notifications, through MainDb against the SQL Server replacement,
     /// the SMTP stand-in of stubs/smtp and a local HTTP stand-in of Firebase Cloud Messaging.</summary>
     [Collection("Database")]
     public class MessagesTests

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 69–72: mockups, treatment strike-offs, artwork reuse and printing prices, through MainDb against the SQL Server replacement.</summary>
+    /// <summary>Mockups, treatment strike-offs, artwork reuse and printing prices, through MainDb against the SQL Server replacement.</summary>
     [Collection("Database")]
     public class MockupTests
     {
@@ -259,7 +259,7 @@ namespace Core.Tests.Database
             var withDyewash = new TreatmentStrikeOff.Detail.ForPoFabricItem.Query { StyleFabricId = t.StyleFabric.StyleFabricId, SentToBOM = true }.PrepairAndGet();
             Assert.Equal(("Enzyme wash", TreatmentSection.DYEWASH, 0), withDyewash.Where(i => i.DyewashKindId > 0).Select(i => (i.DyewashKindName, i.TreatmentSection, i.TreatmentTypeId)).Single());
 
-            // Job 53 on these rows: the style fabric's draft fabric PO line takes those treatments, a dye/wash by its kind.
+            // On these rows: the style fabric's draft fabric PO line takes those treatments, a dye/wash by its kind.
             var line = new Core.Business.Entities.ERP.IPO.IpoFabricItem { CompanyId = 800, StyleFabricId = t.StyleFabric.StyleFabricId, IPOFabricStatus = Core.Business.Entities.ERP.IPO.IpoStatus.Draft };
             line.Insert();
             Core.Business.Entities.ERP.IPO.IpoFabricItem.Query.UpdateTreatments(t.StyleFabric.StyleFabricId, null);

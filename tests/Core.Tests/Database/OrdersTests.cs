@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 41–43: order headers, change requests, shipping and techpacks, through MainDb against the SQL Server replacement.</summary>
+    /// <summary>Order headers, change requests, shipping and techpacks, through MainDb against the SQL Server replacement.</summary>
     [Collection("Database")]
     public class OrdersTests
     {

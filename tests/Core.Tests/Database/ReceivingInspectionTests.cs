@@ -11,12 +11,12 @@ using Xunit;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 56–58: fabric receiving, inspection requests and lots, and a lot's verdict, through MainDb.</summary>
+    /// <summary>Fabric receiving, inspection requests and lots, and a lot's verdict, through MainDb.</summary>
     [Collection("Database")]
     public class ReceivingInspectionTests
     {
         /// <summary>
-        /// Job 56: a group's receiving lots with their unit and shipping-sample request, the warehouse receipt of the
+        /// A group's receiving lots with their unit and shipping-sample request, the warehouse receipt of the
         /// pending lots, a lot's weight from its rolls, roll selection and the rolls ready for inspection; locations and
         /// revised stock-in dates by lot and group.
         /// </summary>
@@ -79,7 +79,7 @@ namespace Core.Tests.Database
         }
 
         /// <summary>
-        /// Job 57: an inspection request keeps its arrived quantity and writes its roll and cut totals only when asked;
+        /// An inspection request keeps its arrived quantity and writes its roll and cut totals only when asked;
         /// its details, rolls, stations and quick view join the receiving; its lots are listed with request, group,
         /// master and supplier, the top-level ones, those sent to the QA lab and those checked by the physical lab.
         /// </summary>
@@ -164,7 +164,7 @@ namespace Core.Tests.Database
         }
 
         /// <summary>
-        /// Job 58: a lot's final inspection is the review verdict, else undecided while a test its request requires has
+        /// A lot's final inspection is the review verdict, else undecided while a test its request requires has
         /// no result, else passed only when every required test passed; a commercial decision overrides it for the
         /// return of the lot. A roll goes back on a failed final result; a physical result's retest replaces it.
         /// </summary>

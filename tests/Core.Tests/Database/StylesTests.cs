@@ -20,7 +20,7 @@ using static Core.Tests.SqlServerReplacement;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 44–47: styles, their fabrics, technical work and trims, through MainDb against the SQL Server replacement.</summary>
+    /// <summary>Styles, their fabrics, technical work and trims, through MainDb against the SQL Server replacement.</summary>
     [Collection("Database")]
     public class StylesTests
     {

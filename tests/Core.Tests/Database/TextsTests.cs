@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 11–17 that read the database: message texts of a refused write, labels, languages, audit-log texts.</summary>
+    /// <summary>Message texts of a refused write, labels, languages and audit-log texts, as read from the database.</summary>
     [Collection("Database")]
     public class TextsTests
     {

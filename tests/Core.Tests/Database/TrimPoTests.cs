@@ -24,7 +24,7 @@ using static Core.Tests.SqlServerReplacement;
 
 namespace Core.Tests.Database
 {
-    /// <summary>Jobs 64–68: trim purchase orders, their receiving and inspection, through MainDb against the SQL Server replacement.</summary>
+    /// <summary>Trim purchase orders, their receiving and inspection, through MainDb against the SQL Server replacement.</summary>
     [Collection("Database")]
     public class TrimPoTests
     {

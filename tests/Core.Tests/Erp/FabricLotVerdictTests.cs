@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Core.Tests.Erp
 {
-    /// <summary>Job 58: a fabric lot's pass/fail and the decision to return a lot or roll to the supplier.</summary>
+    /// <summary>A fabric lot's pass/fail and the decision to return a lot or roll to the supplier.</summary>
     public class FabricLotVerdictTests
     {
         /// <summary>

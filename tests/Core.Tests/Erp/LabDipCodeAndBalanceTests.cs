@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Core.Tests.Erp
 {
-    /// <summary>Jobs 57-66: the lab-dip code shown for a fabric or trim line, and the balance columns.</summary>
+    /// <summary>The lab-dip code shown for a fabric or trim line, and the balance columns.</summary>
     public class LabDipCodeAndBalanceTests
     {
         /// <summary>

@@ -9,7 +9,7 @@ namespace Core.Tests.Erp
     public class ReportTrimListFormatTests
     {
         /// <summary>
-        /// Job 47: the flat trim-list rows split into colours, styles with their sizes, sizes, the season, job and
+        /// The flat trim-list rows split into colours, styles with their sizes, sizes, the season, job and
         /// merchandiser texts, and suppliers (highest rating row; per-colour item codes for consumption and
         /// trim-list kinds, which come first).
         /// </summary>

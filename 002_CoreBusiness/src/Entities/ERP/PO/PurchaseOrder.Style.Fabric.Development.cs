@@ -34,7 +34,7 @@ namespace Core.Business.Entities.ERP.PO
                     [Field]
                     public int CompanyId { get; set; }
 
-                    //Task#3206 Tạo riêng request Notice để merchandiser tiện quản lý
+                    // Tạo riêng request Notice để merchandiser tiện quản lý
                     [Field]
                     public KindOfRequest RequestKind { get; set; }
 
@@ -345,10 +345,10 @@ namespace Core.Business.Entities.ERP.PO
                         /// </summary>
                         protected override void OnBuilding()
                         {
-                            //Task 2458: Add RequestType condition for DataSource Method
+                            // Development requests only
                             Join<Fabric>("sf");
                             Sql.Wheres.Add(string.Format("sf.RequestType = {0}", (byte)RequestTypes.Development));
-                            //Task#2467 Show POPartnerName
+                            // The order's partner, POPartnerName
                             Sql.Joins.Add("LEFT JOIN [CRM.Partners] pp ON pp.PartnerId = po.PartnerId");
                             // Fills POPartnerName from the partners join added in the line above.
                             // Removing that join while keeping this select breaks the generated
@@ -472,37 +472,30 @@ namespace Core.Business.Entities.ERP.PO
                         public string StateName => Singleton<EnumHelper<Style.Status, Style.StatusAttribute>>.Inst.GetAttribute(State).Name;
 
 
-                        //Task#2467 Tạo UI cho Development page
                         [FieldDenyUpdate]
                         [JsonConverter(typeof(DateTimeNullConverter))]
                         public DateTime? PurSentMerDate { get; set; }
 
 
                         [Field]
-                        //Task#2467 Thêm cột Customer Status
                         public CustomerState CustomerStatus { get; set; }
 
                         public string CustomerStateName => Singleton<EnumHelper<CustomerState, FieldInfoAttribute>>.Inst.GetAttribute(CustomerStatus)?.Name;
 
 
                         [Field]
-                        //Task#2467 Tạo UI cho Development page
                         public string ColorExt { get; set; }
 
                         [Field]
-                        //Task#2467 Tạo UI cho Development page
                         public string Pantone { get; set; }
 
                         [Field]
-                        //Task#2467 Tạo UI cho Development page
                         public string CutWidthExt { get; set; }
 
                         [Field]
-                        //Task#2467 Tạo UI cho Development page
                         public FabricColorOption FabricColorOption { get; set; }
 
                         [Field]
-                        //Task#2467 Tạo UI cho Development page
                         public int FabricTypeId { get; set; }
 
                         public string FabricTypeName { get; set; }
@@ -527,7 +520,6 @@ namespace Core.Business.Entities.ERP.PO
 
                         public string FabricSupplierCode { get; set; }
 
-                        //Task#2489 Bổ sung chức năng Edit cho màn hình Fabric Development
                         [FieldDenyUpdate]
                         [JsonConverter(typeof(DateNullConverter))]
                         public DateTime? CustomerApprovedDate { get; set; }
@@ -556,7 +548,6 @@ namespace Core.Business.Entities.ERP.PO
                         [JsonIgnore]
                         public bool IsEmpty => !SentPurDate.HasValue && !ExpectReceiveDate.HasValue;
 
-                        //Task#2489 Bổ sung chức năng Edit cho màn hình Fabric Development
                         public List<ForStyle> GetDetails(int key)
                         {
                             var ds = new DataSource
