@@ -33,10 +33,10 @@ namespace Core.Api.Drivers.Utilities
 
         protected static HttpClient CreateClient()
         {
-            var _client = new HttpClient();
-            _client.DefaultRequestHeaders.Accept.Clear();
-            _client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            return _client;
+            var client = new HttpClient();
+            client.DefaultRequestHeaders.Accept.Clear();
+            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            return client;
         }
 
         protected TResponse Call<TRequest, TResponse>(string api, TRequest request) where TResponse : ResponseBase

@@ -193,7 +193,7 @@ namespace Core.Business.Services
                 ,
                 CompanyId
                 ,
-                Core.Extensions.ObjectExtension.Is<IAuthor>(Singleton<TEntity>.Inst)
+                Singleton<TEntity>.Inst is IAuthor
                 ,
                 Start
                 ,
@@ -316,7 +316,7 @@ namespace Core.Business.Services
 
         public ISourceUpdate<TEntity> Set<TValue>(Expression<Func<TEntity, TValue>> ex, TValue value)
         {
-            return ((ISourceUpdateSet<TEntity>)GetUpdater()).Set(ex, value);
+            return GetUpdater().Set(ex, value);
         }
 
         public ISourceUpdate<TEntity> SetE(Expression<Func<TEntity, object>> ex, string value)
@@ -326,7 +326,7 @@ namespace Core.Business.Services
 
         public ISourceUpdate<TEntity> Set<TEntityJoin>(Expression<Func<TEntity, object>> ex, Expression<Func<TEntity, object>> value)
         {
-            return ((ISourceUpdateSet<TEntity>)GetUpdater()).Set<TEntityJoin>(ex, value);
+            return GetUpdater().Set<TEntityJoin>(ex, value);
         }
 
         public ISourceUpdate<TEntity> GetUpdater()

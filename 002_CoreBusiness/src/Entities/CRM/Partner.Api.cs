@@ -59,16 +59,14 @@ namespace Core.Business.Entities.CRM
                 /// </summary>
                 public static PartnerInfo Get(string phone)
                 {
-                    var p = Partner.Db.Inst.ExeStoreToFirst<PartnerInfo>("sp_CRM_Partners_Api_GetByPhone", phone);
-                    return p;
+                    return Partner.Db.Inst.ExeStoreToFirst<PartnerInfo>("sp_CRM_Partners_Api_GetByPhone", phone);
                 }
 
                 public static PartnerInfo Get(int partnerId)
                 {
                     // Looks up one partner by id; the same PartnerInfo shape is returned as from
                     // the phone lookup.
-                    var p = Partner.Db.Inst.ExeStoreToFirst<PartnerInfo>("sp_CRM_Partners_Api_GetByPartnerId", partnerId);
-                    return p;
+                    return Partner.Db.Inst.ExeStoreToFirst<PartnerInfo>("sp_CRM_Partners_Api_GetByPartnerId", partnerId);
                 }
             }
         }

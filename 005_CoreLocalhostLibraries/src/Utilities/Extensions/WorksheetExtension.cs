@@ -33,13 +33,12 @@ namespace Core.Localhost.Libraries.Utilities.Extensions
             Type.Missing, Type.Missing, Type.Missing);
             while (foundRange != null)
             {
-                var _left = (float)(double)foundRange.Left;
-                var _top = (float)(double)foundRange.Top;
-                var _width = (float)(double)foundRange.Width;
-                var _height = (float)(double)foundRange.Height;
+                var left = (float)(double)foundRange.Left;
+                var top = (float)(double)foundRange.Top;
+                var width = (float)(double)foundRange.Width;
                 // The picture is kept in the workbook rather than linked, and it is square, sized
                 // by the cell width for both sides.
-                sheet.Shapes.AddPicture(imagePath, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoCTrue, _left, _top, _width, _width);
+                sheet.Shapes.AddPicture(imagePath, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoCTrue, left, top, width, width);
                 // Clearing the placeholder lets the search move on and end.
                 foundRange.Value2 = string.Empty;
                 foundRange = searchRange.FindNext(foundRange);

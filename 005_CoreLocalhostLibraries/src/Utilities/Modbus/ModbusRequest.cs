@@ -112,7 +112,7 @@ namespace Core.Localhost.Libraries.Utilities.Modbus
 
             // Copies no more than the requested count, the values received or the registers
             // stored, so a short or long reply cannot overrun.
-            var count = System.Math.Min((int)NumberOfPoint, System.Math.Min(values.Length, Modbus.Registers.Count));
+            var count = System.Math.Min(NumberOfPoint, System.Math.Min(values.Length, Modbus.Registers.Count));
 
             for (var i = 0; i < count; ++i)
             {

@@ -267,7 +267,7 @@ namespace Core.Business.Entities.ERP.Destinations
             {
                 // SentDate takes the local clock time of the machine running this code at the
                 // moment the update is built.
-                return Set(f => f.SentToPackingAndShipping, true).Set(f => f.SentDate, (DateTime?)DateTime.Now);
+                return Set(f => f.SentToPackingAndShipping, true).Set(f => f.SentDate, DateTime.Now);
             }
 
             protected override void OnBuilding()

@@ -55,7 +55,7 @@ namespace Core.Business.Entities.ERP.IPO
         /// </summary>
         public List<IpoFabricMasterGroupDetail> GetDetails(int key)
         {
-            return ((DataSource<IpoFabricMasterGroupDetail>)new Query() { IPOFabricMasterId = key }).PrepairAndGet();
+            return new Query() { IPOFabricMasterId = key }.PrepairAndGet();
         }
 
         public class Query : DataSourceAuto<IpoFabricMasterGroupDetail>

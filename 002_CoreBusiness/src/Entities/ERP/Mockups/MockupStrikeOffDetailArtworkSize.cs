@@ -23,7 +23,7 @@ namespace Core.Business.Entities.ERP.Mockups
         /// Loads every size row whose MockupStrikeOffDetailId equals key; an unknown key gives an
         /// empty list.
         /// </summary>
-        public List<MockupStrikeOffDetailArtworkSize> GetDetails(int key) => ((Core.Utility.DataSource<MockupStrikeOffDetailArtworkSize>)new DataSource() { MockupStrikeOffDetailId = key }).PrepairAndGet();
+        public List<MockupStrikeOffDetailArtworkSize> GetDetails(int key) => new DataSource() { MockupStrikeOffDetailId = key }.PrepairAndGet();
 
         public class DataSource : Business.Services.DataSourceAuto<MockupStrikeOffDetailArtworkSize>
         {

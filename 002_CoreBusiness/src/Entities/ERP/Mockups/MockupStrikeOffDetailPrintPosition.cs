@@ -27,7 +27,7 @@ namespace Core.Business.Entities.ERP.Mockups
         /// Loads every print position whose MockupStrikeOffDetailId equals key, adding this filter
         /// to the base PrintPosition query.
         /// </summary>
-        public List<MockupStrikeOffDetailPrintPosition> GetDetails(int key) => ((Core.Utility.DataSource<MockupStrikeOffDetailPrintPosition>)new DataSource() { MockupStrikeOffDetailId = key }).PrepairAndGet();
+        public List<MockupStrikeOffDetailPrintPosition> GetDetails(int key) => new DataSource() { MockupStrikeOffDetailId = key }.PrepairAndGet();
 
         public class DataSource : Treatments.TreatmentStrikeOff.Detail.PrintPosition<MockupStrikeOffDetailPrintPosition>.Query
         {

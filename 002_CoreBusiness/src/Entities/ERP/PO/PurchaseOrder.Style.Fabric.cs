@@ -246,8 +246,7 @@ namespace Core.Business.Entities.ERP.PO
                     #region Methods
                     public override bool Condition(ModelBase t)
                     {
-                        Style.Fabric tTyped = t.As<Style.Fabric>();
-                        return tTyped.NeedUpatePurStatus;
+                        return t.As<Style.Fabric>().NeedUpatePurStatus;
                     }
                     #endregion
                 }
@@ -259,8 +258,7 @@ namespace Core.Business.Entities.ERP.PO
                     #region Methods
                     public override bool Condition(ModelBase t)
                     {
-                        Style.Fabric tTyped = t.As<Style.Fabric>();
-                        return !tTyped.PurReceived;
+                        return !t.As<Style.Fabric>().PurReceived;
                     }
                     #endregion
                 }
@@ -273,8 +271,7 @@ namespace Core.Business.Entities.ERP.PO
                     #region Methods
                     public override bool Condition(ModelBase t)
                     {
-                        Style.Fabric tTyped = t.As<Style.Fabric>();
-                        return tTyped.StyleFabricId == 0;
+                        return t.As<Style.Fabric>().StyleFabricId == 0;
                     }
                     #endregion
                 }

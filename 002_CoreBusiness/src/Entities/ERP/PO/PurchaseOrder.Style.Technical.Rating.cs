@@ -73,12 +73,11 @@ namespace Core.Business.Entities.ERP.PO
                         /// </summary>
                         public List<Detail> GetDetails(int key)
                         {
-                            var dts = new DataSource
+                            return new DataSource
                             {
                                 StyleTechnicalPomId = key,
                                 FieldOrder = "Stt"
                             }.PrepairAndGet();
-                            return dts;
                         }
 
 
@@ -129,11 +128,10 @@ namespace Core.Business.Entities.ERP.PO
                             /// </summary>
                             public List<Size> GetDetails(int key)
                             {
-                                var dts = new DataSource
+                                return new DataSource
                                 {
                                     StyleTechnicalPomId = key
                                 }.PrepairAndGet();
-                                return dts;
                             }
 
                             public class DataSource : DataSourceBase
@@ -428,11 +426,10 @@ namespace Core.Business.Entities.ERP.PO
                     /// </summary>
                     public List<Rating> GetDetails(int key)
                     {
-                        var dts = new DataSource
+                        return new DataSource
                         {
                             StyleTechnicalId = key
                         }.PrepairAndGet();
-                        return dts;
                     }
 
 

@@ -91,11 +91,10 @@ namespace Core.Business.Entities.ERP.PO
                 /// </summary>
                 public List<Treatment> GetDetails(int key)
                 {
-                    var dts = new DataSource
+                    return new DataSource
                     {
                         PurchaseOrderId = key
                     }.PrepairAndGet();
-                    return dts;
                 }
 
                 public class DataSource : DataSourceAuto<Treatment>

@@ -466,7 +466,7 @@ namespace Core.Business.Entities.ERP.PO
 						// "SUP" give "BT01-SUP".
 						if (!TrimCode.IsNotNull() || !PartnerCode.IsNotNull())
 							return string.Empty;
-						return $"{TrimCode}-{PartnerCode.ToString()}";
+						return $"{TrimCode}-{PartnerCode}";
 					}
 				}
 

@@ -233,10 +233,9 @@ namespace Core.Business.Entities.ERP.PO
         {
             public override bool Condition(ModelBase t)
             {
-                var trimRatingRandom = (t as TrimTechnicalRating);
                 // The random id column is written only when it is above zero, so a zero or
                 // negative value leaves the stored value untouched on update.
-                return trimRatingRandom.TrimTechnicalRatingRandomId > 0 ? true: false;
+                return (t as TrimTechnicalRating).TrimTechnicalRatingRandomId > 0;
             }
         }
 

@@ -338,7 +338,7 @@ namespace Core.Business.Entities.ERP.Treatments
                 public List<int> StyleTreatmentStrikeOffDetailIds { get; set; }
                 protected override void OnBuilding()
                 {
-                    Join<Detail>("dt", e => (object)e.StyleTreatmentStrikeOffDetailId);
+                    Join<Detail>("dt", e => e.StyleTreatmentStrikeOffDetailId);
                     // The strike-off join keys on LastStyleTreatmentStrikeOffDetailId. Only the
                     // latest detail of each strike-off is returned, and older revisions drop out.
                     Join<TreatmentStrikeOff, Detail>("tso", dt => dt.StyleTreatmentStrikeOffDetailId).KeyE(f => f.LastStyleTreatmentStrikeOffDetailId);
@@ -357,7 +357,7 @@ namespace Core.Business.Entities.ERP.Treatments
                 public List<int> StyleTreatmentStrikeOffDetailIds { get; set; }
                 protected override void OnBuilding()
                 {
-                    Join<Detail>("dt", e => (object)e.StyleTreatmentStrikeOffDetailId);
+                    Join<Detail>("dt", e => e.StyleTreatmentStrikeOffDetailId);
                     Join<TreatmentStrikeOff, Detail>("tso", dt => dt.StyleTreatmentStrikeOffDetailId).KeyE(f => f.LastStyleTreatmentStrikeOffDetailId);
                     
                 }
@@ -664,7 +664,7 @@ namespace Core.Business.Entities.ERP.Treatments
                 public List<int> StyleTreatmentStrikeOffDetailIds { get; set; }
                 protected override void OnBuilding()
                 {
-                    Join<TreatmentStrikeOff>("tso", (Detail f) => (object)f.StyleTreatmentStrikeOffDetailId).KeyE(f => f.LastStyleTreatmentStrikeOffDetailId);
+                    Join<TreatmentStrikeOff>("tso", (Detail f) => f.StyleTreatmentStrikeOffDetailId).KeyE(f => f.LastStyleTreatmentStrikeOffDetailId);
                     // This is a left join, so details whose strike-off has no summary row still
                     // come back, with SttSummary left at its default of 0.
                     JoinLeft<Summary.Entity, TreatmentStrikeOff>("mts", tso => tso.StyleTreatmentStrikeOffId).KeyE(f => f.StyleTreatmentStrikeOffId).Get(f => f.Stt, e => e.SttSummary);

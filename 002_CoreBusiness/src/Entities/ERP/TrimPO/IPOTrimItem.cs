@@ -85,8 +85,7 @@ namespace Core.Business.Entities.ERP.TrimPO
     {
       public override bool Condition(ModelBase t)
       {
-        var isUpdate = (t as IpoTrimItem).NeedUpdateFieldHasSentToPur;
-        return isUpdate.GetValueOrDefault();
+        return (t as IpoTrimItem).NeedUpdateFieldHasSentToPur.GetValueOrDefault();
       }
     }
 
@@ -127,13 +126,11 @@ namespace Core.Business.Entities.ERP.TrimPO
       /// </summary>
       public static ISourceUpdate<IpoTrimItem> GetUpdaterWhenNotSend(int styleTrimId)
       {
-        var updater = new Query
+        return new Query
         {
           StyleTrimId = styleTrimId,
           IPOTrimStatus = IpoTrimStatus.Draft
         }.GetUpdater();
-
-        return updater;
       }
 
       /// <summary>

@@ -144,7 +144,7 @@ namespace Core.Business.Entities.ERP.TrimPO
             /** <summary>
             /// PO.Details
             /// </summary> **/
-            public List<ForEdit> GetDetails(int key) => ((DataSource<ForEdit>)new Query { IPOTrimMasterId = key }).PrepairAndGet();
+            public List<ForEdit> GetDetails(int key) => new Query { IPOTrimMasterId = key }.PrepairAndGet();
             #endregion
         }
 
