@@ -42,7 +42,7 @@ namespace Core.Downloader
             try
             {
                 this.Invoke(new Action(() => this.console.Clear()));
-                string downTo = this.txtLinkDownload.Text;
+                string serverUrl = this.txtLinkDownload.Text;
                 using (var client = new WebClient())
                 {
                     this.Invoke(new Action(() =>
@@ -50,15 +50,15 @@ namespace Core.Downloader
                         console.WriteText("Đang tìm phiên bản cập nhật mới nhất...");
                         console.NewLine();
                     }));
-                    var lastestVersion = client.DownloadString(downTo + "version.txt").Trim();
+                    var latestVersion = client.DownloadString(serverUrl + "version.txt").Trim();
                     this.Invoke(new Action(() =>
                     { 
-                        console.WriteText("Đã phát hiện ra phiên bản mới nhất là: " + lastestVersion);
+                        console.WriteText("Đã phát hiện ra phiên bản mới nhất là: " + latestVersion);
                         console.NewLine();
                     }));
-                    var downFrom = downTo + "/v." + lastestVersion +"/";
-                    var upFile = this.chkNew.Checked ? (downFrom + "full.txt") : (downFrom + "update.txt");
-                    var files = client.DownloadString(upFile).Split(new string[] { Environment.NewLine, "\n", "\"r" }, StringSplitOptions.RemoveEmptyEntries);
+                    var versionUrl = serverUrl + "/v." + latestVersion +"/";
+                    var fileListUrl = this.chkNew.Checked ? (versionUrl + "full.txt") : (versionUrl + "update.txt");
+                    var files = client.DownloadString(fileListUrl).Split(new string[] { Environment.NewLine, "\n", "\"r" }, StringSplitOptions.RemoveEmptyEntries);
                     this.Invoke(new Action(() =>
                     {
                         this.pBar.Maximum = files.Length;
@@ -74,7 +74,7 @@ namespace Core.Downloader
                                 console.NewLine();
                             }));
                             EnsureInsideWorkingFolder(file);
-                            client.DownloadFile(downFrom + file, file);
+                            client.DownloadFile(versionUrl + file, file);
                             if (file.LastIndexOf("config.txt") >= 0)
                             {
                                 var target = file.Replace("config.txt", "config");

@@ -10,7 +10,7 @@ namespace Core.Localhost.Clients
         /// <summary>
         /// 0xFFFF is HWND_BROADCAST, so the post reaches every top-level window.
         /// </summary>
-        private const int CurrentWindow = 0xFFFF;
+        private const int HwndBroadcast = 0xFFFF;
         /// <summary>
         /// Both copies register the same string and so get the same message id.
         /// </summary>
@@ -25,7 +25,7 @@ namespace Core.Localhost.Clients
         internal static void ShowImHereMessage()
         {
             PostMessage(
-                (IntPtr)CurrentWindow,
+                (IntPtr)HwndBroadcast,
                 ImHereMessage,
                 IntPtr.Zero,
                 IntPtr.Zero

@@ -48,75 +48,75 @@ namespace Core.Business.Mappers
                 var lstResult = new List<MenuInfoData>(MenuInfoDataBase.Count);
                 foreach (var item in MenuInfoDataBase)
                 {
-                    var groups = new MenuInfoData()
+                    var menu = new MenuInfoData()
                     {
                         Name = item.Name,
                         Groups = new List<MenuInfoData.MenuGroup>()
                     };
                     foreach (var group in item.Groups)
                     {
-                        var items = new MenuInfoData.MenuGroup()
+                        var menuGroup = new MenuInfoData.MenuGroup()
                         {
                             Name = group.Name,
                             Items = new List<MenuInfoData.MenuGroup.MenuItem>()
                         };
                         foreach (var menuInfo in group.Items)
                         {
-                            var pers = new MenuInfoData.MenuGroup.MenuItem()
+                            var menuItem = new MenuInfoData.MenuGroup.MenuItem()
                             {
                                 Name = menuInfo.Name,
                                 Pers = new List<MenuInfoData.MenuGroup.MenuItem.Permission>()
                             };
-                            foreach (var ptt in menuInfo.Pers)
+                            foreach (var permission in menuInfo.Pers)
                             {
                                 //Xét nếu là Admin
                                 if (isAdmin)
                                 {
-                                    pers.Pers.Add(new MenuInfoData.MenuGroup.MenuItem.Permission()
+                                    menuItem.Pers.Add(new MenuInfoData.MenuGroup.MenuItem.Permission()
                                     {
                                         Has = true,
-                                        Name = ptt.Name,
-                                        PermissionId = ptt.PermissionId,
-                                        NameWithCheckBox = $"☑ {ptt.Name}"
+                                        Name = permission.Name,
+                                        PermissionId = permission.PermissionId,
+                                        NameWithCheckBox = $"☑ {permission.Name}"
                                     });
                                 }
-                                else if (Pers.Contains(ptt.PermissionId))
+                                else if (Pers.Contains(permission.PermissionId))
                                 {
-                                    pers.Pers.Add(new MenuInfoData.MenuGroup.MenuItem.Permission()
+                                    menuItem.Pers.Add(new MenuInfoData.MenuGroup.MenuItem.Permission()
                                     {
                                         Has = true,
-                                        Name = ptt.Name,
-                                        PermissionId = ptt.PermissionId,
-                                        NameWithCheckBox = $"☑ {ptt.Name}"
+                                        Name = permission.Name,
+                                        PermissionId = permission.PermissionId,
+                                        NameWithCheckBox = $"☑ {permission.Name}"
                                     });
                                 }
                                 else if (showAllPer)
                                 {
-                                    pers.Pers.Add(new MenuInfoData.MenuGroup.MenuItem.Permission()
+                                    menuItem.Pers.Add(new MenuInfoData.MenuGroup.MenuItem.Permission()
                                     {
                                         Has = false,
-                                        Name = ptt.Name,
-                                        PermissionId = ptt.PermissionId,
-                                        NameWithCheckBox = $"☐ {ptt.Name}"
+                                        Name = permission.Name,
+                                        PermissionId = permission.PermissionId,
+                                        NameWithCheckBox = $"☐ {permission.Name}"
                                     });
                                 }
                             }
                             // An item left with no permissions is dropped, then empty groups and
                             // empty top levels the same way, so the user never sees an empty
                             // branch.
-                            if (pers.Pers.Count > 0)
+                            if (menuItem.Pers.Count > 0)
                             {
-                                items.Items.Add(pers);
+                                menuGroup.Items.Add(menuItem);
                             }
                         }
-                        if (items.Items.Count > 0)
+                        if (menuGroup.Items.Count > 0)
                         {
-                            groups.Groups.Add(items);
+                            menu.Groups.Add(menuGroup);
                         }
                     }
-                    if (groups.Groups.Count > 0)
+                    if (menu.Groups.Count > 0)
                     {
-                        lstResult.Add(groups);
+                        lstResult.Add(menu);
                     }
                 }
                 return lstResult;

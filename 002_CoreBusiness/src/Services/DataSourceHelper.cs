@@ -94,18 +94,18 @@ namespace Core.Business.Services
                     throw new ErrorMessageException("CORE_2",typeEntity.Name);
                 }
 
-                if (KeyJoin_.IsNull())
+                if (KeyJoin.IsNull())
                 {
-                    KeyJoin_ = "e." + KeyRightJoin;
+                    KeyJoin = "e." + KeyRightJoin;
                 }
-                else if (KeyJoin_.IndexOf('.') < 0)
+                else if (KeyJoin.IndexOf('.') < 0)
                 {
-                    KeyJoin_ = "e." + KeyJoin_;
+                    KeyJoin = "e." + KeyJoin;
                 }
 
                 var join = Singleton<EnumHelper<JoinType, JoinTypeAttribute>>.Inst
                     .GetAttribute(JoinType).SynTax;
-                join += $" {table} {Alias} ON {Alias}.{KeyRightJoin} = {KeyJoin_}";
+                join += $" {table} {Alias} ON {Alias}.{KeyRightJoin} = {KeyJoin}";
 
                 if (On.IsNotNull())
                 {
@@ -143,11 +143,11 @@ namespace Core.Business.Services
                 JoinType = JoinType.Right;
                 return this;
             }
-            public string KeyJoin_ { get; private set; }
+            public string KeyJoin { get; private set; }
 
             public IJoinHelper<T, TE> Key(string keyJoin)
             {
-                KeyJoin_ = keyJoin;
+                KeyJoin = keyJoin;
                 return this;
             }
 
@@ -373,23 +373,23 @@ namespace Core.Business.Services
 
         public static List<FieldAlias> Get(string extendFieldSelect)
         {
-            return extendFieldSelect.Split(',').Select(fs =>
+            return extendFieldSelect.Split(',').Select(item =>
              {
-                 var ffs = fs.Trim().Split(' ');
-                 var fa = new FieldAlias();
-                 var ffff = ffs[0].Split('.');
-                 if (ffs.Length == 2)
+                 var words = item.Trim().Split(' ');
+                 var fieldAlias = new FieldAlias();
+                 var aliasAndField = words[0].Split('.');
+                 if (words.Length == 2)
                  {
-                     fa.Field = ffs[1];
+                     fieldAlias.Field = words[1];
                  }
                  else
                  {
-                     fa.Field = ffff[1];
+                     fieldAlias.Field = aliasAndField[1];
                  }
 
-                 fa.RootField = ffff[1];
-                 fa.Alias = ffff[0];
-                 return fa;
+                 fieldAlias.RootField = aliasAndField[1];
+                 fieldAlias.Alias = aliasAndField[0];
+                 return fieldAlias;
              }).ToList();
         }
         public override string ToString()

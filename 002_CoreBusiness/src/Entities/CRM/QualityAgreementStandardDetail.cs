@@ -135,9 +135,9 @@ namespace Core.Business.Entities.CRM
         /// empty when null; Distribution gives the inch text; GrayScale gives the joined gray scale
         /// name; other types give "".
         /// </summary>
-        private string GetFromTolerance(UnitOfMeasurement.UnitTypes UnitType)
+        private string GetFromTolerance(UnitOfMeasurement.UnitTypes unitType)
         {
-            switch (UnitType)
+            switch (unitType)
             {
                 case UnitOfMeasurement.UnitTypes.Decimal:
                     return FromTolerancePercent.ToString();
@@ -154,9 +154,9 @@ namespace Core.Business.Entities.CRM
         /// Only Decimal and Distribution yield a "to" value; every other unit type, GrayScale
         /// included, returns "".
         /// </summary>
-        private string GetToTolerance(UnitOfMeasurement.UnitTypes UnitType)
+        private string GetToTolerance(UnitOfMeasurement.UnitTypes unitType)
         {
-            switch (UnitType)
+            switch (unitType)
             {
                 case UnitOfMeasurement.UnitTypes.Decimal:
                     return ToTolerancePercent.ToString();

@@ -184,31 +184,31 @@ namespace Core.Localhost.Libraries.Utilities.Modbus
         {
             var msg = new List<byte>();
 
-            var crc = new List<byte>()
+            var body = new List<byte>()
             {
                 request.SlaveAddress,
                 request.CommandCode,
             };
 
             HL start = request.StartAddress;
-            crc.Add(start.High);
-            crc.Add(start.Low);
+            body.Add(start.High);
+            body.Add(start.Low);
 
             HL count = request.NumberOfPoint;
-            crc.Add(count.High);
-            crc.Add(count.Low);
+            body.Add(count.High);
+            body.Add(count.Low);
 
-            var code = CalculateCRC(crc);
+            var crc = CalculateCRC(body);
 
             // Unlike the data fields, the CRC goes out low byte first.
-            var code1 = (byte)((code & 0xFF));
+            var crcLow = (byte)(crc & 0xFF);
 
-            msg.AddRange(crc);
-            msg.Add(code1);
+            msg.AddRange(body);
+            msg.Add(crcLow);
 
-            var code2 = (byte)((code >> 8) & 0xFF);
+            var crcHigh = (byte)((crc >> 8) & 0xFF);
 
-            msg.Add(code2);
+            msg.Add(crcHigh);
 
             // Subclasses may append bytes after the CRC.
             request.FormatMsg(msg);

@@ -149,12 +149,12 @@ namespace Core.Business.Entities.ERP.CMP
             /// </summary>
             public List<Detail> GetDetails(int key)
             {
-                var db = new DataSource
+                var dataSource = new DataSource
                 {
                     CmpTemplateId = key,
                 };
-                db.FieldOrder = "Stt";
-                return db.PrepairAndGet();
+                dataSource.FieldOrder = "Stt";
+                return dataSource.PrepairAndGet();
             }
             /// <summary>
             /// Each left join fills one display name: CmpMachineName, CmpFeatureName,

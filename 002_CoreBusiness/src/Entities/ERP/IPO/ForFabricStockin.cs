@@ -326,13 +326,13 @@ namespace Core.Business.Entities.ERP.IPO
             {
                 // LDCodeOption joins the two codes with an underscore, so L1 and B give L1_B. In
                 // SQL Server this is null when either part is null under default settings.
-                var innerJoins = @"SELECT IPOFabricMasterGroupId, IPOFabricMasterId, UnitId, SupplierPartnerId, FabricSupplierName, CustomerPartnerId,
+                var masterGroupSelect = @"SELECT IPOFabricMasterGroupId, IPOFabricMasterId, UnitId, SupplierPartnerId, FabricSupplierName, CustomerPartnerId,
                                                 FabricSupplierCode, LDCode, LDShadeband, GroupFabricTypes,
                                                 CutWidth,TreatmentTypes,  ActShippingSampleReceivedDate, FabricSupplierId, ActualOrderQty, 
                                                 LDCode+ '_' +LDShadeband LDCodeOption, RevisedStockInDate, LDCode_OptionActual 
                                                 FROM [ERP.IPO.Fabrics.Masters.Groups]";
                 // Refers to the ireq alias, so it is only valid after the inspection request join.
-                return $@"LEFT JOIN ({innerJoins}) ifmg ON ifmg.IPOFabricMasterGroupId = ireq.IPOFabricMasterGroupId";
+                return $@"LEFT JOIN ({masterGroupSelect}) ifmg ON ifmg.IPOFabricMasterGroupId = ireq.IPOFabricMasterGroupId";
             }
         }
         public class UpdateInfo : DataSourceAuto<ForFabricStockin>.ForCompany

@@ -148,9 +148,9 @@ namespace Core.Business.Entities.ERP.IPO
                 return UpdateLabdip(styleFabricId, ldCode, shadeBandId, ldShadeBand)
                                  .Set(f => f.Ref_StyleFabricLabDipId, ref_StyleFabricLabDipId);
             }
-            public static ISourceUpdate UpdateTreatments(int styleFabricId, bool blankTest, string treatmentTypes, string treatmentTypeIds)
+            public static ISourceUpdate UpdateTreatments(int styleFabricId, bool blanketTest, string treatmentTypes, string treatmentTypeIds)
             {
-                return GetUpdaterWhenNotSend(styleFabricId).Set(f => f.BlanketTest, blankTest)
+                return GetUpdaterWhenNotSend(styleFabricId).Set(f => f.BlanketTest, blanketTest)
                                                                 .Set(f => f.TreatmentTypes, treatmentTypes)
                                                                 .Set(f => f.TreatmentTypeIds, treatmentTypeIds);
             }

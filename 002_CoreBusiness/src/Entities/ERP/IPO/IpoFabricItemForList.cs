@@ -160,18 +160,18 @@ namespace Core.Business.Entities.ERP.IPO
             {
                 // The style join always brings SkuNo, StyleNoInternal and StyleName, plus ColorId
                 // and StyleCategoryId for the colour and category joins below.
-                var s1 = this.Join<Style>("s").Get(f => f.SkuNo, true).Get(f => f.StyleNoInternal, true).Get(f => f.StyleName, true).Gets(f => f.ColorId, f => f.StyleCategoryId);
+                var styleJoin = this.Join<Style>("s").Get(f => f.SkuNo, true).Get(f => f.StyleNoInternal, true).Get(f => f.StyleName, true).Gets(f => f.ColorId, f => f.StyleCategoryId);
                 // Values other than Inner, Left or Right leave the style join type as Get set it.
                 switch (JoinTypeStyle)
                 {
                     case JoinType.Inner:
-                        s1.Inner();
+                        styleJoin.Inner();
                         break;
                     case JoinType.Left:
-                        s1.Left();
+                        styleJoin.Left();
                         break;
                     case JoinType.Right:
-                        s1.Right();
+                        styleJoin.Right();
                         break;
                 }
 

@@ -416,8 +416,8 @@ namespace Core.Business.Entities.ERP.IPO
                 {
                     // Details for every group are fetched in one query and then matched in memory,
                     // which avoids a query per row.
-                    List<int> gIpoFabricMasterGroupIds = datas.Select(e => e.IPOFabricMasterGroupId).Distinct().ToList();
-                    List<IpoFabricMasterGroupDetail> details = new Entities.ERP.IPO.IpoFabricMasterGroupDetail.Query() { IPOFabricMasterGroupIds = gIpoFabricMasterGroupIds }.PrepairAndGet();
+                    List<int> ipoFabricMasterGroupIds = datas.Select(e => e.IPOFabricMasterGroupId).Distinct().ToList();
+                    List<IpoFabricMasterGroupDetail> details = new Entities.ERP.IPO.IpoFabricMasterGroupDetail.Query() { IPOFabricMasterGroupIds = ipoFabricMasterGroupIds }.PrepairAndGet();
                     datas.ForEach(d =>
                     {
                         List<IpoFabricMasterGroupDetail> ds = details.Where(dt => dt.IPOFabricMasterGroupId == d.IPOFabricMasterGroupId).ToList();

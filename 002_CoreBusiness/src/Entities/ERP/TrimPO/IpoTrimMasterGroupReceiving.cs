@@ -244,10 +244,9 @@ namespace Core.Business.Entities.ERP.TrimPO
             {
                 get
                 {
-                    int balanceNegativeMiltiplier = -1;
-                    // Multiplying by -1 drops the minus sign inside the parentheses; zero takes
-                    // the first branch and shows as "0".
-                    return Balance.HasValue ? Balance >= 0 ? $"{Balance}" : $"({Balance * balanceNegativeMiltiplier})" : string.Empty;
+                    // Negating drops the minus sign inside the parentheses; zero takes the first
+                    // branch and shows as "0".
+                    return Balance.HasValue ? Balance >= 0 ? $"{Balance}" : $"({-Balance})" : string.Empty;
                 }
             }
 
