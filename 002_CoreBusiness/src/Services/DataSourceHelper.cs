@@ -87,11 +87,11 @@ namespace Core.Business.Services
 
                 if (table.IsNull())
                 {
-                    throw new ErrorMessageException("CORE_1",typeEntity.Name);
+                    throw new ErrorMessageException(Const.CORE_1,typeEntity.Name);
                 }
                 if (KeyRightJoin.IsNull())
                 {
-                    throw new ErrorMessageException("CORE_2",typeEntity.Name);
+                    throw new ErrorMessageException(Const.CORE_2,typeEntity.Name);
                 }
 
                 if (KeyJoin.IsNull())

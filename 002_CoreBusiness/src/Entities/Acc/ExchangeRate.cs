@@ -15,7 +15,7 @@ namespace Core.Business.Entities.Acc;
 /// <summary>
 /// The rate is held per company and currency.
 /// </summary>
-[TableInfo(TableName = "[Acc.ExchangeRates]",Name = "Exchange Rate",TableId = 7)]
+[TableInfo(TableName = "[Acc.ExchangeRates]",Name = "Exchange Rate",TableId = TableId.ExchangeRate)]
 public class ExchangeRate : EntityAuthor<ExchangeRate>, IModel<int>, ICompanyValidate, IEntityForLogShowNameByRef, IVersion
 {
     [Field(IsIdentity = true, IsKey = true)]

@@ -20,7 +20,7 @@ namespace Core.Business.Enums.ERP
         /// <summary>
         /// Only Cancel carries a Permission value.
         /// </summary>
-        [MerStatus(Name = "Cancel", Permission = 100604)]
+        [MerStatus(Name = "Cancel", Permission = Entities.Per.P_100604)]
         Cancel = 10,
         [MerStatus(Name = "Finished")]
         Finished = 15,

@@ -387,7 +387,7 @@ namespace Core.Business.Entities.ERP.Configs
         /// The live supplier quote. Delete checks skip its own detail, development and request
         /// tables, so those rows do not block deleting the quote.
         /// </summary>
-        [TableInfo(TableName = "[ERP.Configs.Fabrics.Suppliers]", Name = "Fabric Supplier", NeedValidateDelete = true, TableId = 1)]
+        [TableInfo(TableName = "[ERP.Configs.Fabrics.Suppliers]", Name = "Fabric Supplier", NeedValidateDelete = true, TableId = TableId.FabricSupplier)]
         [TableExcludeValidateDelete(TableName = "[ERP.Configs.Fabrics.Suppliers.Details]")]
         [TableExcludeValidateDelete(TableName = "[ERP.Configs.Fabrics.Suppliers.Developments]")]
         [TableExcludeValidateDelete(TableName = "[ERP.Configs.Fabrics.Suppliers.Requests]")]

@@ -583,7 +583,7 @@ namespace Core.Business.Entities.ERP.Configs
                     TableName = "[ERP.Configs.Trims.Suppliers]";
                     Name = "Trim Supplier";
                     NeedValidateDelete = true;
-                    TableId = 2;
+                    TableId = Core.Business.TableId.TrimSupplier;
                 }
             }
 

@@ -13,7 +13,7 @@ using Newtonsoft.Json;
 
 namespace Core.Business.Entities.ERP.Costings
 {
-    [TableInfo(TableName = "[ERP.Costing.Configurations]", Name = "CostingConfiguration", TableId = 3)]
+    [TableInfo(TableName = "[ERP.Costing.Configurations]", Name = "CostingConfiguration", TableId = TableId.CostingConfiguration)]
     public class CostingConfiguration : EntityAuthor<CostingConfiguration>, IModel<int>, IVersion, ICompanyValidate, IEntityForLogShowName
     {
 

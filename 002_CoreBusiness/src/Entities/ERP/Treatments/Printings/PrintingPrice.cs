@@ -13,7 +13,7 @@ namespace Core.Business.Entities.ERP.Treatments.Printings
 	/// Dyewash prices share the printing price table; TableId sets them apart from other price
 	/// kinds in the same table.
 	/// </summary>
-	[TableInfo(TableName = "[ERP.Configs.Printing.Price]", NeedValidateDelete = true, Name = "Dyewash Price", TableId = 6)]
+	[TableInfo(TableName = "[ERP.Configs.Printing.Price]", NeedValidateDelete = true, Name = "Dyewash Price", TableId = TableId.DyewashPrice)]
 	public class DyewashPrice : PrintingPrice<DyewashPrice>
 	{
 		/// <summary>

@@ -9,7 +9,7 @@ namespace Core.Business.Entities.ERP.Treatments.Printings
     /// Shares its table with PrintingPriceOuthouse; the two are told apart only by TableId 4 versus
     /// 5.
     /// </summary>
-    [TableInfo(TableName = "[ERP.Configs.Printing.Price]", NeedValidateDelete = true, Name = "Printing Price Inhouse", TableId = 4)]
+    [TableInfo(TableName = "[ERP.Configs.Printing.Price]", NeedValidateDelete = true, Name = "Printing Price Inhouse", TableId = TableId.PrintingPriceInhouse)]
     public class PrintingPriceInhouse : PrintingPrice<PrintingPriceInhouse>
     {
     }

@@ -13,7 +13,7 @@ namespace Core.Business.Entities.ERP.Treatments.Printings
     /// Same table as the in-house list, kept apart by TableId 5. Unlike in-house rows, an
     /// outsourced price must name an embellishment type.
     /// </summary>
-    [TableInfo(TableName = "[ERP.Configs.Printing.Price]", NeedValidateDelete = true, Name = "Printing Price Outsource", TableId = 5)]
+    [TableInfo(TableName = "[ERP.Configs.Printing.Price]", NeedValidateDelete = true, Name = "Printing Price Outsource", TableId = TableId.PrintingPriceOuthouse)]
     public class PrintingPriceOuthouse : PrintingPrice<PrintingPriceOuthouse>
     {
         /// <summary>
