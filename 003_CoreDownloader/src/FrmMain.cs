@@ -176,7 +176,7 @@ namespace Core.Downloader
 
             }
             [XmlElement]
-            public string LinkDowload { get; set; } = "http://erp.example/clients/";
+            public string LinkDowload { get; set; } = "https://erp.example/clients/";
             [XmlElement]
             public bool AutoStart { get; set; }
             [XmlElement]

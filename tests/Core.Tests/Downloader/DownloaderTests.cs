@@ -200,6 +200,7 @@ namespace Core.Tests.Downloader
         {
             using (var h = new Harness(() => new FrmMain()))
             {
+                Assert.StartsWith("https://", h.On(f => h.Get<TextBox>("txtLinkDownload").Text));
                 h.On(f => h.Get<CheckBox>("chkNew").Checked = true);
                 Assert.Equal("Tải phần mềm", h.On(f => h.Get<Button>("btnDownload").Text));
                 h.On(f => h.Get<CheckBox>("chkNew").Checked = false);
