@@ -327,6 +327,7 @@ namespace Core.Tests.Database
             var small = Insert(new Size { CompanyId = company, Code = "S", Name = "Small", SizeTypeId = letters.SizeTypeId, Stt = 1 });
             Insert(new Size { CompanyId = company, Code = "28", Name = "28", SizeTypeId = Insert(new SizeType { CompanyId = company, Code = "NB", Name = "Numbers" }).SizeTypeId, Stt = 2 });
             var unordered = Assert.Throws<ValidatorException>(() => new Size { CompanyId = company, Code = "M", Name = "Medium", SizeTypeId = letters.SizeTypeId }.Insert());
+            var area = Insert(new SizeArea { CompanyId = company, SizeId = small.SizeId, Area = "10x10", FromQty = 1, ToQty = 100 });
             Unit NewUnit(string code) => Insert(new Unit { CompanyId = company, Code = code, Name = code + " unit", UnitType = Unit.Type.Weight, NumberType = Unit.Number.Numeric });
             var (kg, g, lb) = (NewUnit("KG6"), NewUnit("G6"), NewUnit("LB6"));
             var kgToG = Insert(new UnitConversion { CompanyId = company, FromUnitId = kg.UnitId, FromRate = 1, ToUnitId = g.UnitId, ToRate = 1000 });
@@ -350,6 +351,7 @@ namespace Core.Tests.Database
 
             Assert.Equal((small.SizeId, "Letters"), (Assert.Single(sizes).SizeId, sizes[0].SizeTypeName));
             Assert.Equal("Stt", unordered.PropertyName);
+            Assert.Equal((area.SizeAreaId, "S", "Small"), new SizeArea.Datasource { CompanyId = company }.PrepairAndGet().Select(a => (a.SizeAreaId, a.SizeCode, a.SizeName)).Single());
             Assert.Equal(new[] { (kgToG.UnitConversionId, "KG6", "G6", 1000m), (kgToLb.UnitConversionId, "KG6", "LB6", 2.2046m) }, fromKg.Select(c => (c.UnitConversionId, c.FromUnitName, c.ToUnitName, c.ToRate.Value)));
             Assert.Equal((kgToLb.UnitConversionId, (string)null), (Assert.Single(toLb).UnitConversionId, toLb[0].ToUnitName));
             Assert.Equal(new[] { ("Decimal", "Decimal"), ("Grey scale", "GrayScale") }, measures.Select(m => (m.Name, m.UnitTypeName)));

@@ -69,7 +69,10 @@ namespace Core.Business.Entities.ERP.Configs
         #region SERVICES
         public class Datasource : DataSourceAuto<SizeArea>.ForCompany
         {
-
+            protected override void OnBuilding()
+            {
+                JoinLeft<Size>().Get(f => f.Code, e => e.SizeCode).Get(f => f.Name, e => e.SizeName);
+            }
         }
         #endregion
     }
