@@ -95,8 +95,14 @@ namespace Core.Localhost.Libraries
                 };
 
                 // Blocks the caller until the first connect attempt finishes, so the state check
-                // below sees the result.
-                connection.Start().Wait();
+                // below sees the result; a failed attempt leaves the connection disconnected.
+                try
+                {
+                    connection.Start().Wait();
+                }
+                catch (AggregateException)
+                {
+                }
 
                 if (connection.State == ConnectionState.Connected)
                 {
@@ -326,8 +332,16 @@ namespace Core.Localhost.Libraries
                     }
 
                     ShowMessage($"In roll {roll.RollNo}: {requestApi.Ok} - {requestApi.ErrorMessage}");
-                    // Sends the result whether the print succeeded or failed.
-                    ServerDataApi.Driver.FIM_Client_PrintRollResult(requestApi);
+                    // Sends the result whether the print succeeded or failed; a failed report is
+                    // shown and the next roll still prints.
+                    try
+                    {
+                        ServerDataApi.Driver.FIM_Client_PrintRollResult(requestApi);
+                    }
+                    catch (Exception ex)
+                    {
+                        WriteLogError(nameof(PrintRoll), ex);
+                    }
                 });
             }
         }

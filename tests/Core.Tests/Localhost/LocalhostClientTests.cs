@@ -222,6 +222,12 @@ namespace Core.Tests.Localhost
                 Assert.False((bool)result["Ok"]);
                 Assert.Equal("Template File Excel For Print Is Null", (string)result["ErrorMessage"]);
                 Assert.Contains(Messages(h), m => m.Contains("In roll R2: False - Template File Excel For Print Is Null"));
+
+                // A report that cannot reach the API is shown, and the next roll still prints.
+                Client(h).ServerDataApi.Driver.BaseUrl = "http://127.0.0.1:1/";
+                server.Control("print", new { MachineCode = machineCode, Data = new { Rolls = new[] { new { RollNo = "R3" }, new { RollNo = "R4" } }, Request = new { } } });
+                Harness.WaitUntil(() => Messages(h).Any(m => m.Contains("In roll R4: False")));
+                Assert.Contains(Messages(h), m => m.Contains("PrintRoll: ") && m.Contains("HttpRequestException"));
             }
         }
 
@@ -260,6 +266,17 @@ namespace Core.Tests.Localhost
                 // The replaced hub connection stays closed (its reconnect would come 5 s after the close).
                 System.Threading.Thread.Sleep(7000);
                 Assert.DoesNotContain(server.Control("hub")["clients"], c => (bool)c["connected"]);
+
+                // With the new server down, its failed start is shown and the parts after it still restart.
+                h.On(f =>
+                {
+                    var edited = (LocalhostClient.Setting)h.Get<PropertyGrid>("gridSetting").SelectedObject;
+                    edited.ServerDataApi = "http://127.0.0.1:1";
+                    edited.PrinterDevice = "Third";
+                    h.Get<Button>("btnSaveSetting").PerformClick();
+                });
+                Harness.WaitUntil(() => Messages(h).Any(m => m.EndsWith("Lỗi kết nối: Disconnected")));
+                Harness.WaitUntil(() => client.PrinterRoll.Driver.PrintDevice == "Third");
             }
         }
 
