@@ -47,6 +47,15 @@ namespace Core.Tests.Localhost
             return h;
         }
 
+        /// <summary>
+        /// Edits the settings shown in the window's grid and presses "Lưu cấu hình", as a user does.
+        /// </summary>
+        private static void SaveSettings(Harness h, Action<LocalhostClient.Setting> change) => h.On(f =>
+        {
+            change((LocalhostClient.Setting)h.Get<PropertyGrid>("gridSetting").SelectedObject);
+            h.Get<Button>("btnSaveSetting").PerformClick();
+        });
+
         private static string[] Messages(Harness h) => h.On(f => h.Get<ListBox>("lstMessage").Items.Cast<string>().ToArray());
 
         private static LocalhostClient Client(Harness h) => h.Form.Client;
@@ -245,13 +254,11 @@ namespace Core.Tests.Localhost
                 var newCode = machineCode + "-2";
                 Harness.WaitUntil(() => server.Received("api/FIM_Client_Set").Any(b => (string)b["MachineCode"] == machineCode));
 
-                h.On(f =>
+                SaveSettings(h, edited =>
                 {
-                    var edited = (LocalhostClient.Setting)h.Get<PropertyGrid>("gridSetting").SelectedObject;
                     edited.ServerDataApi = other.BaseUrl.TrimEnd('/');
                     edited.MachineCode = newCode;
                     edited.PrinterDevice = "Other";
-                    h.Get<Button>("btnSaveSetting").PerformClick();
                 });
 
                 Harness.WaitUntil(() => other.Control("hub")["clients"].Any(c => (string)c["m"] == newCode && (bool)c["connected"]));
@@ -268,12 +275,10 @@ namespace Core.Tests.Localhost
                 Assert.DoesNotContain(server.Control("hub")["clients"], c => (bool)c["connected"]);
 
                 // With the new server down, its failed start is shown and the parts after it still restart.
-                h.On(f =>
+                SaveSettings(h, edited =>
                 {
-                    var edited = (LocalhostClient.Setting)h.Get<PropertyGrid>("gridSetting").SelectedObject;
                     edited.ServerDataApi = "http://127.0.0.1:1";
                     edited.PrinterDevice = "Third";
-                    h.Get<Button>("btnSaveSetting").PerformClick();
                 });
                 Harness.WaitUntil(() => Messages(h).Any(m => m.EndsWith("Lỗi kết nối: Disconnected")));
                 Harness.WaitUntil(() => client.PrinterRoll.Driver.PrintDevice == "Third");
